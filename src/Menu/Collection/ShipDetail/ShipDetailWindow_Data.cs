@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace Marine.Menu.Collection.ShipDetail
+{
+    [System.Serializable]
+    public struct TabButton
+    {
+        public global::UnityEngine.UI.Button button;
+        public global::UnityEngine.GameObject buttonCover;
+        public global::UnityEngine.GameObject obj;
+    }
+
+    [System.Serializable]
+    public struct CountryData
+    {
+        public int id;
+        public global::UnityEngine.Sprite sprite;
+    }
+}

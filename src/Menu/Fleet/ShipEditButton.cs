@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Marine.Menu.Fleet
+{
+	/// <summary>
+	/// Has no members of its own; all behaviour comes from ItemBase.
+	/// </summary>
+	public class ShipEditButton : ItemBase
+	{
+	}
+}

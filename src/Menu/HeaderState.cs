@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Marine.Menu
+{
+    /// <summary>
+    /// Hide is distinct from Close.
+    /// </summary>
+    public enum HeaderState
+    {
+        Open,
+        Close,
+        Hide,
+    }
+}

@@ -1,0 +1,15 @@
+using VELBEVEX.Network.Common;
+
+namespace Marine.Menu.Sally
+{
+	public class SallyFriendModel : FriendModel
+	{
+		public SallyFriendModel( FriendData data ) : base(data)
+		{
+
+		}
+		public SallyFriendModel() : base()
+		{
+		}
+	}
+}

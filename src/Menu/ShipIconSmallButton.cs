@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Marine.Menu
+{
+	/// <summary>
+	/// Clickable wrapper around a ShipIconSmall.
+	/// </summary>
+	public class ShipIconSmallButton : IconSmallButton<ShipIconSmall>
+	{
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Marine.Menu
+{
+	/// <summary>
+	/// Holds no state or behaviour at present.
+	/// </summary>
+	public class StatusCalculator
+	{
+		public StatusCalculator()
+		{
+		}
+	}
+}
