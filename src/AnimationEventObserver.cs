@@ -15,7 +15,7 @@ namespace Marine
 		/// </summary>
 		private Subject<string> subject = new Subject<string>();
 
-		public IObservable<string> OnAnimationEventAsObservable()
+		public System.IObservable<string> OnAnimationEventAsObservable()
 		{
 			return subject;
 		}

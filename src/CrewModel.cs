@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using VELBEVEX.Network;
-using VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common;
 using UniRx;
 
 namespace Marine

@@ -1,5 +1,5 @@
-using VELBEVEX.Network.Common;
-using VELBEVEX.Network.Common.MasterData;
+using static VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common.MasterData;
 
 namespace Marine
 {

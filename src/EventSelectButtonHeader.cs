@@ -1,7 +1,6 @@
 using VELBEVEX.Text;
 using UnityEngine;
 using UnityEngine.UI;
-using VELBEVEX.Network.EventNotice;
 
 namespace Marine
 {

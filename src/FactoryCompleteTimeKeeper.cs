@@ -1,5 +1,5 @@
 using Marine.Menu.Factory;
-using VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common;
 
 namespace Marine
 {

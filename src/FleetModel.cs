@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using VELBEVEX.Network;
-using VELBEVEX.Network.Common;
-using VELBEVEX.Network.Common.MasterData;
+using static VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common.MasterData;
 using UniRx;
 
 namespace Marine

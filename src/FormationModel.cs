@@ -1,4 +1,4 @@
-using VELBEVEX.Network.Common.MasterData;
+using static VELBEVEX.Network.Common.MasterData;
 using UnityEngine;
 
 namespace Marine

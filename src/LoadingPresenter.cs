@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
 using TextManager = VELBEVEX.Text.TextManager;
-using Loading = VELBEVEX.Text.Loading;
 using UniRx.Triggers;
 using VELBEVEX.AssetBundle;
 

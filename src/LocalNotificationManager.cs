@@ -65,12 +65,12 @@ namespace Marine
 			{
 				// Only jobs finishing after the current time are kept, so a finished expedition
 				// never gets a notification with zero or negative delay.
-				List<ExpeditionCompleteTimeKeeper> expeditionList = SingletonClass<GameModel>.Instance.CompleteTimeKeeper.ExpeditionList.Where(data => data.CompleteTime > Marine.SingletonClass<Marine.TimeManager>.Instance.GetCurrentTime()).ToList();
+				List<ExpeditionCompleteTimeKeeper> expeditionList = SingletonClass<GameModel>.Instance.CompleteTimeKeeper.ExpeditionList.Where(data => data.CompleteTime > SingletonClass<Marine.TimeManager>.Instance.GetCurrentTime()).ToList();
 				foreach(var data in expeditionList)
 				{
 					// The delay is the whole seconds until completion; each fleet gets its own
 					// notification keyed by FleetId.
-					long remainingTime = Convert.ToInt64(Marine.SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(data.CompleteTime).TotalSeconds);
+					long remainingTime = Convert.ToInt64(SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(data.CompleteTime).TotalSeconds);
 					string message = GetMessage(CompleteType.Expedition);
 					LocalNotificationModel model = new LocalNotificationModel(CompleteType.Expedition, data.FleetId, message, remainingTime);
 					notificationList.Add(model);
@@ -86,10 +86,10 @@ namespace Marine
 			{
 				if(town.RebuildFacilityList != null)
 				{
-					var rebuildFacilityList = town.RebuildFacilityList.Where(data => data.CompleteTime > Marine.SingletonClass<Marine.TimeManager>.Instance.GetCurrentTime());
+					var rebuildFacilityList = town.RebuildFacilityList.Where(data => data.CompleteTime > SingletonClass<Marine.TimeManager>.Instance.GetCurrentTime());
 					foreach(var rebuildFacility in rebuildFacilityList)
 					{
-						long remainingTime = Convert.ToInt64(Marine.SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(rebuildFacility.CompleteTime).TotalSeconds);
+						long remainingTime = Convert.ToInt64(SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(rebuildFacility.CompleteTime).TotalSeconds);
 						LocalNotificationModel model = new LocalNotificationModel(CompleteType.TownRebuild, rebuildFacility.Id, GetMessage(CompleteType.TownRebuild), remainingTime);
 						notificationList.Add(model);
 						VELBEVEX.LHDebug.LogWarning("施設拡張　" + string.Format("{0}:{1:D2}", (long)remainingTime / 60, (long)remainingTime % 60));
@@ -100,10 +100,10 @@ namespace Marine
 			// 艦艇建造
 			if(SingletonClass<GameModel>.Instance.CompleteTimeKeeper.FactoryShipList != null)
 			{
-				List<FactoryCompleteTimeKeeper> factoryShipList = SingletonClass<GameModel>.Instance.CompleteTimeKeeper.FactoryShipList.Where(data => data.CompleteTime > Marine.SingletonClass<Marine.TimeManager>.Instance.GetCurrentTime()).ToList() ;
+				List<FactoryCompleteTimeKeeper> factoryShipList = SingletonClass<GameModel>.Instance.CompleteTimeKeeper.FactoryShipList.Where(data => data.CompleteTime > SingletonClass<Marine.TimeManager>.Instance.GetCurrentTime()).ToList() ;
 				foreach(var data in factoryShipList)
 				{
-					long remainingTime = Convert.ToInt64(Marine.SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(data.CompleteTime).TotalSeconds);
+					long remainingTime = Convert.ToInt64(SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(data.CompleteTime).TotalSeconds);
 					LocalNotificationModel model = new LocalNotificationModel(CompleteType.FactoryShip, data.Id, GetMessage(CompleteType.FactoryShip), remainingTime);
 					notificationList.Add(model);
 					VELBEVEX.LHDebug.LogWarning("艦艇建造　" + string.Format("{0}:{1:D2}", (long)remainingTime / 60, (long)remainingTime % 60));
@@ -112,10 +112,10 @@ namespace Marine
 			// パーツ生産
 			if(SingletonClass<GameModel>.Instance.CompleteTimeKeeper.FactoryPartsList != null)
 			{
-				List<FactoryCompleteTimeKeeper> factoryPartsList = SingletonClass<GameModel>.Instance.CompleteTimeKeeper.FactoryPartsList.Where(data => data.CompleteTime > Marine.SingletonClass<Marine.TimeManager>.Instance.GetCurrentTime()).ToList() ;
+				List<FactoryCompleteTimeKeeper> factoryPartsList = SingletonClass<GameModel>.Instance.CompleteTimeKeeper.FactoryPartsList.Where(data => data.CompleteTime > SingletonClass<Marine.TimeManager>.Instance.GetCurrentTime()).ToList() ;
 				foreach(var data in factoryPartsList)
 				{
-					long remainingTime = Convert.ToInt64(Marine.SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(data.CompleteTime).TotalSeconds);
+					long remainingTime = Convert.ToInt64(SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(data.CompleteTime).TotalSeconds);
 					LocalNotificationModel model = new LocalNotificationModel(CompleteType.FactoryParts, data.Id, GetMessage(CompleteType.FactoryParts), remainingTime);
 					notificationList.Add(model);
 					VELBEVEX.LHDebug.LogWarning("パーツ生産　" + string.Format("{0}:{1:D2}", (long)remainingTime / 60, (long)remainingTime % 60));
@@ -127,7 +127,7 @@ namespace Marine
 			{
 				// Each town contributes only the first still-running production facility in list
 				// order, not necessarily its earliest one.
-				ProductionFacilityCompleteTimeKeeper tmp = town.ProductionFacilityList.FirstOrDefault(data => data.CompleteTime > Marine.SingletonClass<Marine.TimeManager>.Instance.GetCurrentTime());
+				ProductionFacilityCompleteTimeKeeper tmp = town.ProductionFacilityList.FirstOrDefault(data => data.CompleteTime > SingletonClass<Marine.TimeManager>.Instance.GetCurrentTime());
 				if(tmp != null)
 				{
 					// Keeps the earliest completion across towns, so at most one
@@ -140,7 +140,7 @@ namespace Marine
 			}
 			if(productionFacility != null)
 			{
-				long remainingTime = Convert.ToInt64(Marine.SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(productionFacility.CompleteTime).TotalSeconds);
+				long remainingTime = Convert.ToInt64(SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(productionFacility.CompleteTime).TotalSeconds);
 				LocalNotificationModel model = new LocalNotificationModel(CompleteType.Facility, productionFacility.Id, GetMessage(CompleteType.Facility), remainingTime);
 				notificationList.Add(model);
 				VELBEVEX.LHDebug.LogWarning("資源回収　" + string.Format("{0}:{1:D2}", (long)remainingTime / 60, (long)remainingTime % 60));

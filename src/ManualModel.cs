@@ -4,7 +4,7 @@ using UnityEngine;
 using UniRx;
 using VELBEVEX;
 using VELBEVEX.Network;
-using VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common;
 using ManualResponseBody = VELBEVEX.Network.Home.ResponseBody.BasicData.ManualData;
 
 namespace Marine

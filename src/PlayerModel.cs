@@ -74,7 +74,7 @@ namespace Marine {
     /// The tutorial data carries no code, VIP or experience values, so those start at empty or
     /// zero.
     /// </summary>
-    public PlayerModel(Tutorial.ResponseBody.BasicData.PlayerData data) {
+    public PlayerModel(VELBEVEX.Network.Tutorial.ResponseBody.BasicData.PlayerData data) {
       Name = data.Name;
       Code = string.Empty;
       IconId = data.IconId;

@@ -61,7 +61,7 @@ namespace Marine
         [SerializeField]
         private Marine.Menu.NonClosePopupPresenter nonClosePopup;
         [SerializeField]
-        private Marine.Menu.MaintenancePopupPresenter maintenancePopup;
+        private Marine.Menu.Popup.MaintenancePopupPresenter maintenancePopup;
 
         private List<PopupWindow> popupWindowList = new List<PopupWindow>();
 
@@ -401,7 +401,7 @@ namespace Marine
 
             UIManager.ForceApply(true);
 
-            Marine.Menu.MaintenancePopupPresenter popup = Instantiate(Instance.maintenancePopup);
+            Marine.Menu.Popup.MaintenancePopupPresenter popup = Instantiate(Instance.maintenancePopup);
             Open(popup, () =>
             {
                 Destroy(popup.gameObject);

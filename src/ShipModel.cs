@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using VELBEVEX.Text;
 using VELBEVEX.Network;
+using Common = VELBEVEX.Text.Common;
 using UnityEngine.UI;
 using VELBEVEX.Sound;
 using Marine.Menu.Home;

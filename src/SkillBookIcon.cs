@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
 using VELBEVEX.Network;
-using VELBEVEX.Network.EnhanceSkill;
 using Marine.Menu.Popup;
 
 namespace Marine

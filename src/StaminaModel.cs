@@ -1,5 +1,5 @@
 using System;
-using VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common;
 using UniRx;
 
 namespace Marine {
@@ -80,7 +80,7 @@ namespace Marine {
 		/// <summary>
 		/// リアクティブプロパティのcurrentValue
 		/// </summary>
-		public UniRx.IObservable<int> CurrentValueAsObservable { get { return this.currentValue.ToReactiveProperty(); } }
+		public IObservable<int> CurrentValueAsObservable { get { return this.currentValue.ToReactiveProperty(); } }
 
 		/// <summary>
 		/// スタミナMAX値に到達したかどうか

@@ -1,5 +1,6 @@
 using VELBEVEX.Network;	
 using VELBEVEX.Text;
+using Common = VELBEVEX.Text.Common;
 
 using System;
 

@@ -4,7 +4,6 @@ using Marine.Ship;
 using Unity.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Marine.DataModel.MasterData;
 using UniRx;
 
 namespace Marine.AssetBundle
@@ -48,7 +47,7 @@ namespace Marine.AssetBundle
 		/// The id is padded to two digits. For example, id 7 with Ground_High gives
 		/// "Airplanes/High/gaon_07", and id 123 gives "gaon_123".
 		/// </summary>
-		public IObservable<GameObject> LoadAirplaneAsObservable(int airplaneId, AirplaneModelQuality quality)
+		public System.IObservable<GameObject> LoadAirplaneAsObservable(int airplaneId, AirplaneModelQuality quality)
 		{
 			string path = string.Empty;
 			switch (quality)

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Marine.Battle.Model;
 using Marine.Ship;
-using Marine.Ship.Mono;
 using Unity.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -1,19 +1,13 @@
 using DG.Tweening;
 using Marine.Battle.Logic;
 using Marine.Battle.Model;
-using Marine.Battle.Model.Splash;
 using Marine.Ship;
-using Marine.Ship.Mono;
-using Marine.UI;
-using Marine.UI.Pages.Battle;
 using UniRx;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Marine.AssetBundle;
-using Marine.Common.Data.SystemSetting;
-using Stronghold.Logic.LHShader.Lightmapping;
 using UniRx.Triggers;
 using Unity.Linq;
 
@@ -91,10 +85,10 @@ namespace Marine.Battle
         private void LoadAirPlaneModel()
         {
             var modelIndex = planeModelIndexArray[planeModelCurrentIndex];
-            IObservable<GameObject> highPolyAirModelObservable = AirplaneModelLoader.Instance.LoadAirplaneAsObservable(modelIndex, AirplaneModelQuality.Air_High);
-            IObservable<GameObject> lowPolyAirModelObservable = AirplaneModelLoader.Instance.LoadAirplaneAsObservable(modelIndex, AirplaneModelQuality.Air_Low);
-            IObservable<GameObject> highPolyGroundModelObservable = AirplaneModelLoader.Instance.LoadAirplaneAsObservable(modelIndex, AirplaneModelQuality.Ground_High);
-            IObservable<GameObject> lowPolyGroundModelObservable = AirplaneModelLoader.Instance.LoadAirplaneAsObservable(modelIndex, AirplaneModelQuality.Ground_Low);
+            System.IObservable<GameObject> highPolyAirModelObservable = AirplaneModelLoader.Instance.LoadAirplaneAsObservable(modelIndex, AirplaneModelQuality.Air_High);
+            System.IObservable<GameObject> lowPolyAirModelObservable = AirplaneModelLoader.Instance.LoadAirplaneAsObservable(modelIndex, AirplaneModelQuality.Air_Low);
+            System.IObservable<GameObject> highPolyGroundModelObservable = AirplaneModelLoader.Instance.LoadAirplaneAsObservable(modelIndex, AirplaneModelQuality.Ground_High);
+            System.IObservable<GameObject> lowPolyGroundModelObservable = AirplaneModelLoader.Instance.LoadAirplaneAsObservable(modelIndex, AirplaneModelQuality.Ground_Low);
             List<GameObject> airPrefabList = new List<GameObject>();
             highPolyAirModelObservable.Subscribe(highPrefab =>
             {

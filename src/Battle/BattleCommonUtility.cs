@@ -1,5 +1,4 @@
 using UnityEngine;
-using MarineModel;
 
 namespace Marine.Battle {
 	/// <summary>

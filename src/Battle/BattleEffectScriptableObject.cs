@@ -1,5 +1,4 @@
 using UnityEngine;
-using ShipGirlsExcel;
 using Marine.Environment;
 
 namespace Marine.Battle

@@ -1,7 +1,4 @@
 using UnityEngine;
-using ShipGirlsExcel;
-using Marine.Battle.Logic.Data.Excel;
-using Marine.Battle.Logic.Data.Excel.Master;
 
 namespace Marine.Battle
 {

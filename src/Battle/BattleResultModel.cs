@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common;
 
 namespace Marine.Battle
 {

@@ -14,7 +14,7 @@ using Marine.Battle.Model;
 using Marine.Battle.Script;
 using Object = UnityEngine.Object;
 using Marine.Bgm;
-using VELBEVEX.Network.CommonBattle;
+using static VELBEVEX.Network.CommonBattle;
 using VELBEVEX.AssetBundle;
 using DG.Tweening.Core;
 using VELBEVEX;

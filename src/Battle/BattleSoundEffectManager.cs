@@ -1,5 +1,3 @@
-using Battle.Config;
-using Unit;
 using UnityEngine;
 using VELBEVEX.Sound;
 

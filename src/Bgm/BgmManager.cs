@@ -9,6 +9,7 @@ namespace Marine.Bgm
     {
         public enum BgmType
         {
+            NoneChange = -1,
             None = 0,
             M03Main = 3,
             M04Home = 4,

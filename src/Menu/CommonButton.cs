@@ -20,7 +20,7 @@ namespace Marine.Menu
 			set { (disableLabel = disableLabel ?? this.gameObject.Children().OfComponent<Image>().LastOrDefault()).gameObject.SetActive(!value);}
 		}
 
-		public IObservable<Unit> OnClickAsObservable()
+		public System.IObservable<Unit> OnClickAsObservable()
 		{
 			if(button == null)
 			{

@@ -20,7 +20,7 @@ namespace Marine.Menu
 
         public List<CountryTab> CountryTabList { get { return countryTabList; } }
 
-        public IObservable<int> OnCountryChangeAsObservable { get { return selectedCountryId.AsObservable(); } }
+        public System.IObservable<int> OnCountryChangeAsObservable { get { return selectedCountryId.AsObservable(); } }
 
         void Start()
         {

@@ -33,7 +33,7 @@ namespace Marine.Menu
 		/// <summary>
 		/// A null model is allowed only with Empty. The other modes read model.Level or model.Name.
 		/// </summary>
-		public void SetData(Type type, SkillModel model, bool isFlagShipSkill)
+		public void SetData(Type type, SkillModel model, bool isFlagShipSkill = false)
 		{
 			view.InitCommon(model);
 
@@ -116,7 +116,7 @@ namespace Marine.Menu
 					view.SetNameAndType(typeStr);
 					view.SetLevel(model.Level);
 					Button.interactable = false;
-					view.SetLevelLimitDescription(TextManager.Get(Enhance.SkillLvMax));
+					view.SetLevelLimitDescription(TextManager.Get(VELBEVEX.Text.Enhance.SkillLvMax));
 					break;
 				case Type.Learn:
 					// Learn shows the plain name without the type label and adds the maximum

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using UniRx;
-using VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common;
 using VELBEVEX.Network;
 using VELBEVEX.Text;
 

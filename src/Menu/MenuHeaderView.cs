@@ -4,7 +4,6 @@ using UniRx;
 using System;
 using VELBEVEX;
 using Marine.Menu.Home;
-using UnityEngine.UI.Extensions;
 
 namespace Marine.Menu
 {

@@ -331,7 +331,7 @@ namespace Marine.Menu
 
 			// Index 0 is the current screen, so going back needs at least two entries. HomePort
 			// and Town always go back to Home instead.
-			if (1 < returnedSceneNames.Count && this.currentMenu.SceneName != HomePort.SceneName && currentMenu.SceneName != Town.SceneName)
+			if (1 < returnedSceneNames.Count && this.currentMenu.SceneName != SceneNames.HomePort && currentMenu.SceneName != SceneNames.Town)
 			{
 				returnedSceneNames.RemoveAt(0);
 				// isReturned is true so the screen being returned to is not pushed onto the

@@ -5,10 +5,9 @@ using DG.Tweening;
 using UniRx;
 using UniRx.Triggers;
 using VELBEVEX.AssetBundle;
-using VELBEVEX.Network.Home;
+using static VELBEVEX.Network.Home;
 using Unity.Linq;
 using Marine.Bgm;
-using Marine.Se;
 
 namespace Marine.Menu{
 	/// <summary>
@@ -20,7 +19,7 @@ namespace Marine.Menu{
 		private const float FadeTime = 0.3f;
 
 		[SerializeField]
-		private CommonElement commonElement = null;
+		private CommonElement commonElement;
 		private CommonBoard commonBoard = null;
 
 		public abstract string SceneName{ get; }
@@ -277,7 +276,7 @@ namespace Marine.Menu{
 			if(!commonElement.isDontDestroy){
 				OnEndAnimation(() => {
 					OnRelease();
-					AssetLoader.UnloadScene(string.Format("Scenes/{0}", SceneName), isResoueceUnload:true, OnComplete:()=>{
+					AssetLoader.UnloadScene(string.Format("Scenes/{0}", SceneName), isUnloadScene:true, completedEvent:()=>{
 						// UnloadUnusedAssets runs only after the scene unload completes, so the
 						// scene's assets can be found unused.
 						if(GameManager.IsUnloadUnusedAssets) {
@@ -302,7 +301,7 @@ namespace Marine.Menu{
 		/// </summary>
 		public void UnloadImmediate(){
 			OnRelease();
-			AssetLoader.UnloadScene(string.Format("Scenes/{0}", SceneName), isResoueceUnload:true, OnComplete:null);
+			AssetLoader.UnloadScene(string.Format("Scenes/{0}", SceneName), isUnloadScene:true, completedEvent:null);
 		}
 		/// <summary>
 		/// Front screens use the "Default" sorting layer and back screens use "Previous". Input is

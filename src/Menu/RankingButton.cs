@@ -143,7 +143,7 @@ namespace Marine.Menu
 
         public void SetOrder(int no)
         {
-            order.text = string.Format("{0}{1}", no, TextManager.Get(PvP.Unit));
+            order.text = string.Format("{0}{1}", no, TextManager.Get(VELBEVEX.Text.PvP.Unit));
         }
 
         public void SetAccountName(string str)

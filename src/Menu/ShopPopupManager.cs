@@ -3,7 +3,6 @@ using Marine.Menu.Home;
 using Marine.Menu.PurchasePass;
 using Marine.Menu.Shop;
 using Marine.WebView;
-using VELBEVEX.Presentation;
 using VELBEVEX.Text;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Marine.DataModel.MasterData;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;

@@ -26,7 +26,7 @@ namespace Marine.ShipModelViewer
 		/// 座標データアセット情報がロードされた時のストリーム.
 		/// </summary>
 		/// <returns></returns>
-		public IObservable<NullObjectAssetInfo> OnLoadNullObjectAsObservable()
+		public System.IObservable<NullObjectAssetInfo> OnLoadNullObjectAsObservable()
 		{
 			// The three streams below pass straight through to the child presenters, so callers
 			// never subscribe to them directly.
@@ -37,7 +37,7 @@ namespace Marine.ShipModelViewer
 		/// モデルアセット情報がロードされた時のストリーム.
 		/// </summary>
 		/// <returns></returns>
-		public IObservable<MeshAssetInfo> OnLoadMeshAsObservable()
+		public System.IObservable<MeshAssetInfo> OnLoadMeshAsObservable()
 		{
 			return shipModelLoadUI.OnLoadAsObservable();
 		}
@@ -46,7 +46,7 @@ namespace Marine.ShipModelViewer
 		/// テクスチャアセット情報がロードされた時のストリーム.
 		/// </summary>
 		/// <returns></returns>
-		public IObservable<TextureAssetInfo> OnLoadTextureAsObservable()
+		public System.IObservable<TextureAssetInfo> OnLoadTextureAsObservable()
 		{
 			return shipTextureLoadUI.OnLoadAsObservable();
 		}

@@ -15,7 +15,7 @@ namespace Marine.ShipModelViewer
 		/// ボタンにストリームを取得する.
 		/// </summary>
 		/// <returns></returns>
-		public IObservable<Unit> OnClickButtonAsObservable()
+		public System.IObservable<Unit> OnClickButtonAsObservable()
 		{
 			return view.Button.OnClickAsObservable();
 		}

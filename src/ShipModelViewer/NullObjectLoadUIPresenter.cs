@@ -31,7 +31,7 @@ namespace Marine.ShipModelViewer
 		/// 座標アセットの読み込みを行った時に流れるストリーム.
 		/// </summary>
 		/// <returns></returns>
-		public IObservable<NullObjectAssetInfo> OnLoadAsObservable()
+		public System.IObservable<NullObjectAssetInfo> OnLoadAsObservable()
 		{
 			return onLoadSubject;
 		}

@@ -29,7 +29,7 @@ namespace Marine.ShipModelViewer
 		/// </summary>
 		private Subject<MeshAssetInfo> onLoadModelSubject = new Subject<MeshAssetInfo>();
 
-		public IObservable<MeshAssetInfo> OnLoadAsObservable()
+		public System.IObservable<MeshAssetInfo> OnLoadAsObservable()
 		{
 			return onLoadModelSubject;
 		}

@@ -27,7 +27,7 @@ namespace Marine.ShipModelViewer
         /// モデルがロードされた時に投げられるオブザーバ
         /// </summary>
         /// <returns>Observable</returns>
-        public IObservable<TextureAssetInfo> OnLoadAsObservable()
+        public System.IObservable<TextureAssetInfo> OnLoadAsObservable()
         {
             // The subject is returned directly, so subscribers receive whatever is passed to
             // OnNext on it.

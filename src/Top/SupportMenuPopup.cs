@@ -6,7 +6,6 @@ using UniRx.Triggers;
 using DG.Tweening;
 using VELBEVEX;
 using VELBEVEX.Text;
-using UnityEngine.UI.Extensions;
 using Marine.Menu;
 using Marine.Menu.SubMenu.Popup;
 

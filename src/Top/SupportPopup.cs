@@ -7,7 +7,6 @@ using DG.Tweening;
 using VELBEVEX;
 using VELBEVEX.Text;
 using VELBEVEX.Network;
-using UnityEngine.UI.Extensions;
 using VELBEVEX.Sound;
 using WWWUtility = UnityEngine.WWW;
 

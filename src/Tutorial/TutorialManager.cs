@@ -8,10 +8,8 @@ using UniRx;
 using UniRx.Triggers;
 using UnityEngine.SceneManagement;
 using Marine;
-using Marine.button;
 using VELBEVEX.Text;
 using VELBEVEX.Sound;
-using VELBEVEX.Display;
 using Marine.Ship;
 
 namespace Marine.Tutorial

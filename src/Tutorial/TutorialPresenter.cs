@@ -4,15 +4,11 @@ using UniRx.Triggers;
 using UnityEngine.UI;
 using DG.Tweening;
 using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using System;
-using Marine.button;
 using Marine.Menu;
 using System.Linq;
 using VELBEVEX.Text;
 using VELBEVEX.Sound;
-using VELBEVEX.Display;
-using Marine.Menu.Ship.HomePort;
 
 namespace Marine.Tutorial
 {

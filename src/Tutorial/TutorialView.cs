@@ -6,18 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
 using GameObjectExtension;
-using Marine.Battle.Enhance;
 using Marine.Battle.Result;
-using Marine.Battle.Unit;
-using Marine.Dock;
-using Marine.Dock.Ui;
-using Marine.GachaUi.View;
-using Marine.Invitation;
-using Marine.MainMenu;
-using Marine.OptionUI.View;
-using Marine.Port;
-using Marine.Port.Ui;
-using Marine.Title;
 namespace Marine.Tutorial {
     public class TutorialView : MonoBehaviour {
         [SerializeField]private Canvas blocker;
@@ -42,8 +31,8 @@ namespace Marine.Tutorial {
             public RenderTexture    rt;
             public RawImage img;
         }
-        public UniRx.IObservable<UniRx.Unit> SkipObserver { get { return skipButton.OnClickAsObservableWithTime(0.5f); } }
-        public UniRx.IObservable<UniRx.Unit> BlockerObserver { get { return blockerButton.OnClickAsObservable(); } }
+        public IObservable<UniRx.Unit> SkipObserver { get { return skipButton.OnClickAsObservableWithTime(0.5f); } }
+        public IObservable<UniRx.Unit> BlockerObserver { get { return blockerButton.OnClickAsObservable(); } }
         public void OnInit(){
             blockerGroup.alpha=0;
             blockerGroup.blocksRaycasts=false;

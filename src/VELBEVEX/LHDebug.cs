@@ -155,9 +155,9 @@ namespace VELBEVEX
 		/// ログを表示する
 		/// (デバッグモードの時のみログを表示)
 		/// </summary>
-		public static void LogKey(string key, object log)
+		public static void LogKey(string key, object value)
 		{
-			BasicLogObject.AddKey(key, log);
+			BasicLogObject.AddKey(key, value);
 		}
 
 		#endregion

@@ -20,22 +20,22 @@ namespace Marine.Weather {
 		/// Maps a weather kind to its label text. An unknown kind logs an error and leaves the
 		/// label empty rather than keeping the old text.
 		/// </summary>
-		public void SetWeatherText(Marine.Environment.Weather.WeatherKind kind) {
+		public void SetWeatherText(Marine.Weather.WeatherKind kind) {
 			var text = string.Empty;
 			switch(kind) {
-				case Marine.Environment.Weather.WeatherKind.Sunny: {
+				case Marine.Weather.WeatherKind.Sunny: {
 					text = "晴れ";
 					break;
 				}
-				case Marine.Environment.Weather.WeatherKind.Rain: {
+				case Marine.Weather.WeatherKind.Rain: {
 					text = "雨";
 					break;
 				}
-				case Marine.Environment.Weather.WeatherKind.Cloudy: {
+				case Marine.Weather.WeatherKind.Cloudy: {
 					text = "くもり";
 					break;
 				}
-				case Marine.Environment.Weather.WeatherKind.Snow: {
+				case Marine.Weather.WeatherKind.Snow: {
 					text = "雪";
 					break;
 				}

@@ -20,7 +20,7 @@ namespace Marine.WebView {
 		/// <summary>
 		/// サポート
 		/// </summary>
-		Support,
+		SupportMenu,
 
 		/// <summary>
 		/// プライバシーポリシー
@@ -45,7 +45,7 @@ namespace Marine.WebView {
 		/// <summary>
 		/// PaymentGoogle
 		/// </summary>
-		PaymentGoogle,
+		PaymentAndroid,
 	}
 
 

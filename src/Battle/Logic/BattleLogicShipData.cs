@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using VELBEVEX.Network.CommonBattle;
+using static VELBEVEX.Network.CommonBattle;
 
 namespace Marine.Battle.Logic
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using VELBEVEX;
-using VELBEVEX.Device;
 using Marine.Menu;
 
 namespace Marine.Battle.Result

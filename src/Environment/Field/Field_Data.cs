@@ -10,7 +10,8 @@ namespace Marine.Environment.Field
         HomeIslands,      // 自国近海
         Ocean,            // 広大な海域
         Strait,           // 海峡属
-        Cliff             // 断崖絶壁
+        Cliff,            // 断崖絶壁
+        Forest,           // 森
     }
     public enum FieldTextureType
     {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Marine.Environment.CameraManagement;
 using Marine.Tools.Skybox;
-using Marine.Network.Packet.Payload.Response;
 using Marine.Weather;
 using Marine.Environment.Sea;
 using Marine.Environment.Skybox;

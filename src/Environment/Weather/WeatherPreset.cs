@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using VELBEVEX;
-using LH.Environment;
 
 namespace Marine.Environment.Weather {
 	/// <summary>

@@ -3,6 +3,7 @@ namespace Marine.Menu.Achievement
     using System;
     using UnityEngine;
     using UnityEngine.UI;
+    using UniRx;
 
 
     public class MissionContentsView : MonoBehaviour

@@ -1,8 +1,7 @@
 using UnityEngine;
 using VELBEVEX.Network;
-using VELBEVEX.Network.CollectionCrewList.ResponseBody.BasicData;
-using VELBEVEX.Network.Common;
-using LH.Item;
+using static VELBEVEX.Network.CollectionCrewList.ResponseBody.BasicData;
+using static VELBEVEX.Network.Common;
 
 namespace Marine.Menu.Collection
 {

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.Video;
 using UniRx;
-using VELBEVEX.Network.CollectionStoryList;
+using static VELBEVEX.Network.CollectionStoryList;
 
 namespace Marine.Menu.Collection
 {
@@ -66,7 +66,7 @@ namespace Marine.Menu.Collection
         {
             string filename = string.Format(thumbnailPath, Id);
 
-            VELBEVEX.AssetBundle.AssetLoader.LoadAsObservable<Sprite>(filename, assetsErrorThrow: true).Subscribe(
+            VELBEVEX.AssetBundle.AssetLoader.LoadAsObservable<Sprite>(filename, retryHandlingEvent: (ex, retry, error, ignore) => ignore()).Subscribe(
                 (Sprite sp) =>
                 {
                     Thumbnail = sp;

@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using LH.Download;
 using LH.Manager;
-using VELBEVEX.Network.Data;
 using VELBEVEX.Text;
 using LH.Ui;
 

@@ -1,8 +1,7 @@
 using System;
 using System.Linq;
 using VELBEVEX.Network;
-using VELBEVEX.Network.Data;
-using VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common;
 using UnityEngine;
 using Marine.Menu.Enhance.Popup;
 

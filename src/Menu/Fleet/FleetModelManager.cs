@@ -1,13 +1,8 @@
 using VELBEVEX.Network;
 using VELBEVEX.Text;
-using Marine.Menu.Edit;
-using Marine.Menu.Edit.Resize;
-using Marine.Menu.Edit.Skill;
 using Marine.Menu.Gacha;
-using Marine.Menu.Maintenance;
 using Marine.Menu.Popup;
 using Marine.Menu.Sally;
-using Marine.Menu.Tutorial;
 using UniRx;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ using System.Linq;
 using VELBEVEX.Network.CommonGacha;
 using UniRx;
 using Marine.Tutorial;
-using VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common;
 
 namespace Marine.Menu.Gacha
 {

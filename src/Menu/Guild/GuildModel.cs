@@ -1,8 +1,7 @@
 using VELBEVEX.Network;
-using VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common;
 using VELBEVEX.Network.CommonGuild;
 using LH.Utility.Game;
-using MagicOnion;
 using System;
 using System.Collections.Generic;
 using System.Linq;

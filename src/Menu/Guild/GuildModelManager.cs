@@ -1,5 +1,4 @@
 using VELBEVEX.Network;
-using MagicOnion;
 using System;
 using System.Linq;
 using UniRx;

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Collections.Generic;
 using VELBEVEX;
 using VELBEVEX.Network;
-using VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common;
 using VELBEVEX.Text;
 using UniRx;
 using UnityEngine;

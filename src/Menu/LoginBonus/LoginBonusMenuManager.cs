@@ -2,7 +2,6 @@ using UnityEngine;
 using VELBEVEX.Network.CommonHome;
 using UniRx;
 using VELBEVEX.Text;
-using VELBEVEX.Network.App;
 using UniRx.Triggers;
 
 namespace Marine.Menu.LoginBonus

@@ -1,5 +1,4 @@
 using UnityEngine;
-using VELBEVEX.Network.App;
 using UniRx;
 using VELBEVEX.Network.CommonHome;
 using UniRx.Triggers;

@@ -32,7 +32,7 @@ namespace Marine.Menu.Popup
         public void Init(SkillModel[] skillModels, string title, bool isCrew)
         {
             this.title.text = title;
-            var type = isCrew ? DetailSkillButton.Type.CrewSkillList : DetailSkillButton.Type.PartsSkillList;
+            var type = isCrew ? DetailSkillButton.Type.CrewSkillDetail : DetailSkillButton.Type.PartsSkillDetail;
             for (int i = 0; i < skillModels.Length; i++)
             {
                 var skillButton = Instantiate<DetailSkillButton>(skillButtonPrefab, buttonParent, false);

@@ -1,4 +1,4 @@
-using VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common;
 
 namespace Marine.Menu.Sally
 {

@@ -50,7 +50,7 @@ namespace Marine.Menu.Tree
             get { return partsList.FirstOrDefault(l => l.Id == selectedPartsIdProp.Value); }
         }
 
-        public UniRx.IObservable<TreePartsModel> OnChangedModelAsObservable
+        public System.IObservable<TreePartsModel> OnChangedModelAsObservable
         {
             get
             {

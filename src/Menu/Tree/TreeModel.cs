@@ -53,7 +53,7 @@ namespace Marine.Menu.Tree
             get { return countryModelList.FirstOrDefault(l => l.Id == selectedCountryIdProp.Value); }
         }
 
-        public UniRx.IObservable<TreeCountryModel> OnChangedModelAsObservable
+        public IObservable<TreeCountryModel> OnChangedModelAsObservable
         {
             get
             {

@@ -13,7 +13,7 @@ namespace Marine.Menu.Tree
         [SerializeField]
         private CountryTabManager tabManager;
         
-        public UniRx.IObservable<int> OnCountryChangeAsObservable
+        public System.IObservable<int> OnCountryChangeAsObservable
         {
             get { return tabManager.OnCountryChangeAsObservable; }
         }

@@ -40,7 +40,7 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
         /// ビュータイプが変更された時に流すサブジェクトを返すメソッド
         /// </summary>
         /// <returns>Observable</returns>
-        public IObservable<ViewType> OnChangeViewAsObservable()
+        public System.IObservable<ViewType> OnChangeViewAsObservable()
         {
             return onChangeViewSubject;
         }

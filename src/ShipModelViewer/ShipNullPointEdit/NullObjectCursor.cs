@@ -129,17 +129,17 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
 			this.sphereTransform.localScale = localScale;
 		}
 
-		public IObservable<Vector3> OnStartArrowDragAsObservable()
+		public System.IObservable<Vector3> OnStartArrowDragAsObservable()
 		{
 			return this.onStartArrowDragSubject;
 		}
 
-		public IObservable<Vector3> OnChangePositionAsObservable()
+		public System.IObservable<Vector3> OnChangePositionAsObservable()
 		{
 			return this.onChangePositionSubject;
 		}
 
-		public IObservable<Vector3> OnFinishArrowDragAsObservable()
+		public System.IObservable<Vector3> OnFinishArrowDragAsObservable()
 		{
 			return this.onFinishArrowDragSubject;
 		}

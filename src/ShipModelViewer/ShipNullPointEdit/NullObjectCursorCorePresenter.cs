@@ -67,17 +67,17 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
             }
         }
         
-        public IObservable<Vector3> OnStartArrowDragAsObservable()
+        public System.IObservable<Vector3> OnStartArrowDragAsObservable()
         {
             return onStartArrowDragSubject;
         }
 
-        public IObservable<Vector3> OnChangePositionAsObservable()
+        public System.IObservable<Vector3> OnChangePositionAsObservable()
         {
             return onChangePositionSubject;
         }
         
-        public IObservable<Vector3> OnFinishArrowDragAsObservable()
+        public System.IObservable<Vector3> OnFinishArrowDragAsObservable()
         {
             return onFinishArrowDragSubject;
         }

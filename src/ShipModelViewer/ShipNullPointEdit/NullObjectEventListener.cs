@@ -16,7 +16,7 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
             onEventSubject.OnNext(type);
         }
 
-        public IObservable<NullObjectEvent> OnListenEventAsObservable()
+        public System.IObservable<NullObjectEvent> OnListenEventAsObservable()
         {
             return onEventSubject;
         }

@@ -58,7 +58,7 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
         }
 
         /// <summary>アンドゥの実行を取得する</summary>
-        public IObservable<Unit> OnUndoAsObservable()
+        public System.IObservable<Unit> OnUndoAsObservable()
         {
             return onUndoSubject;
         }

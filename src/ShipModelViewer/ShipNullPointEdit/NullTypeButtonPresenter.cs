@@ -33,7 +33,7 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
             OnClickButtonAsObservable().Subscribe(_ => Next());
         }
 
-        public IObservable<Unit> OnClickButtonAsObservable()
+        public System.IObservable<Unit> OnClickButtonAsObservable()
         {
             return view.Button.Button.OnClickAsObservable();
         }

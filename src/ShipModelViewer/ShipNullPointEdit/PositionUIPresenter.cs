@@ -105,7 +105,7 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
             return view.FieldX.isFocused | view.FieldY.isFocused | view.FieldZ.isFocused;
         }
 
-        public IObservable<Vector3> OnChangeValueAsObservable()
+        public System.IObservable<Vector3> OnChangeValueAsObservable()
         {
             return onChangeValueAsObservable;
         }

@@ -22,14 +22,14 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
 
         public float LastSliderValue { get; private set; }
 
-        public IObservable<float> OnSliderValueChangedAsObservable()
+        public System.IObservable<float> OnSliderValueChangedAsObservable()
         {
             // DistinctUntilChanged drops repeats of the same value, so the label is not rewritten
             // for no change.
             return view.Slider.OnValueChangedAsObservable().DistinctUntilChanged();
         }
 
-        public IObservable<float> OnReleaseRotationSliderAsObservable()
+        public System.IObservable<float> OnReleaseRotationSliderAsObservable()
         {
             // Gives the value captured at drag start, not the value on release; repeated equal
             // values are suppressed.
@@ -37,7 +37,7 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
         }
 
         /// <summary>インプットフィールドから回転量を決める</summary>
-        public IObservable<float> OnEnterRotationSliderValueAsObservable()
+        public System.IObservable<float> OnEnterRotationSliderValueAsObservable()
         {
             // Captured local written by TryParse inside Where and read by Select; it works only
             // because both run in order for the same element.

@@ -2,7 +2,6 @@ namespace VELBEVEX.Network
 {
 	using System;
 	using UnityEngine;
-	using UnityEngine.Scripting;
 
 	/// <summary>
 	/// Container for the battle payload. Every nested type is a serializable data holder with

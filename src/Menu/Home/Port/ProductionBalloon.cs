@@ -1,6 +1,6 @@
 using System;
 using VELBEVEX.Network;
-using VELBEVEX.Network.TownMaterialCollect.ResponseBody;
+using static VELBEVEX.Network.TownMaterialCollect.ResponseBody;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using VELBEVEX;
 using VELBEVEX.Network;
-using VELBEVEX.Network.Common.Queue;
 using UniRx;
 using Object = System.Object;
 

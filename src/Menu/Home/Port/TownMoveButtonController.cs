@@ -6,7 +6,6 @@ using Marine.Menu.Home.Port;
 using Marine.Menu.MyFleets.Edit;
 using UniRx;
 using UnityEngine;
-using UnityEngine.Networking.Types;
 using UnityEngine.UI;
 
 namespace Marine.Menu.Home.Port

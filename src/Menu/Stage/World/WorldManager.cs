@@ -2,7 +2,6 @@ using System.Linq;
 using UnityEngine;
 using Dragon.Item;
 using VELBEVEX.Network;
-using VELBEVEX.Network.Resource;
 using Dragon.Resource;
 using AssetBundles;
 using Marine.Menu.Stage.Sea;

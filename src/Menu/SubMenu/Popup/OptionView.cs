@@ -5,12 +5,6 @@ using UniRx;
 
 namespace Marine.Menu.SubMenu.Popup
 {
-    /// <summary>
-    /// Returns the new on/off state after the toggle.
-    /// </summary>
-    public delegate bool OnPushSettingChange(int type);
-    public delegate void OnVolumeChange(int idx, int value);
-
     public class OptionView : MonoBehaviour
     {
         [SerializeField]

@@ -1,6 +1,6 @@
 using System;
 using VELBEVEX.Network;
-using VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common;
 using VELBEVEX.Text;
 using UniRx;
 using UniRx.Triggers;

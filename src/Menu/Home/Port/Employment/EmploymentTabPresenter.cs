@@ -12,7 +12,7 @@ namespace Marine.Menu.Home.Port.Employment
         [SerializeField]
         CountryTabManager tabManager = null;
 
-        public UniRx.IObservable<int> OnCountryChangeAsObservable
+        public IObservable<int> OnCountryChangeAsObservable
         {
             get { return tabManager.OnCountryChangeAsObservable; }
         }

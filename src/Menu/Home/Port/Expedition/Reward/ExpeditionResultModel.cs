@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using VELBEVEX.Network;
-using VELBEVEX.Network.Common;
+using static VELBEVEX.Network.Common;
 
 namespace Marine.Menu.Home.Port.Expedition.Reward
 {

@@ -1,0 +1,333 @@
+// Stand-in for the game's server: an HTTP server on 127.0.0.1 that answers each API of the client
+// from api/<apiname>.json (the response's data object), with the keys, sessions and accounts that
+// the client's protocol needs. No game rules.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading;
+
+namespace GameServer
+{
+    public class Server
+    {
+        // Result codes in LHF_RESULT. The client takes code / 100000 as its ErrorLevel.
+        public const int ResultOk = 0;
+        // ErrorLevel.Critical (the client's default network error id): unknown API, unreadable request, no session.
+        public const int ResultCritical = 200000;
+        // ErrorLevel.Others, NetworkResultCode.InviteInvalidId (an entered code is invalid): wrong transfer id or password.
+        public const int ResultTransferInvalid = 302406;
+        // ErrorLevel.BreakSharedKey: unknown session id or hash mismatch; answered under the initial key.
+        public const int ResultBreakSharedKey = 800000;
+        // ErrorLevel.AccountNotFound: login with a uid/pwd the server does not know.
+        public const int ResultAccountNotFound = 900000;
+
+        public const string ConfigFileName = "VELBEVEX.Network.Config.json";
+
+        class Session
+        {
+            public string Key;
+            public string Uid;
+        }
+
+        class State
+        {
+            public Dictionary<string, string> Accounts { get; set; } = new Dictionary<string, string>();
+            public Dictionary<string, string> Transfers { get; set; } = new Dictionary<string, string>();
+        }
+
+        class Reply
+        {
+            public int Result;
+            public string Key;
+            public string Json;
+        }
+
+        readonly string initialSharedKey;
+        readonly string apiDirectory;
+        readonly string stateFile;
+        readonly object gate = new object();
+        readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
+        State state = new State();
+        HttpListener listener;
+        Thread thread;
+
+        public int Port { get; private set; }
+
+        public string BaseUrl { get { return "http://127.0.0.1:" + Port + "/"; } }
+
+        public string InitialSharedKey { get { return initialSharedKey; } }
+
+        // One line per request when set.
+        public Action<string> Log { get; set; }
+
+        // apiDirectory: folder of <apiname>.json (default: api/ beside this assembly).
+        // stateFile: where accounts and transfer passwords are kept between runs (default: memory only).
+        public Server(string initialSharedKey, string apiDirectory = null, string stateFile = null)
+        {
+            this.initialSharedKey = initialSharedKey;
+            this.apiDirectory = apiDirectory ?? Path.Combine(AppContext.BaseDirectory, "api");
+            this.stateFile = stateFile;
+        }
+
+        // A server with the initial shared key of the client's settings asset.
+        public static Server FromClientConfig(string configPath, string apiDirectory = null, string stateFile = null)
+        {
+            return new Server((string)CurrentSettings(configPath)["initialSharedKey"], apiDirectory, stateFile);
+        }
+
+        // The port of the settings asset's hostName ("127.0.0.1:<port>").
+        public static int ConfigPort(string configPath)
+        {
+            var hostName = (string)CurrentSettings(configPath)["hostName"];
+            return int.Parse(hostName.Substring(hostName.LastIndexOf(':') + 1));
+        }
+
+        // The client's settings asset: Resources/ beside this assembly, or src/Resources/ above the
+        // working folder or this assembly.
+        public static string FindClientConfig()
+        {
+            foreach (var start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+            {
+                for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                {
+                    foreach (var path in new[] { Path.Combine(dir.FullName, "Resources", ConfigFileName), Path.Combine(dir.FullName, "src", "Resources", ConfigFileName) })
+                    {
+                        if (File.Exists(path)) return path;
+                    }
+                }
+            }
+            throw new FileNotFoundException("client settings not found", ConfigFileName);
+        }
+
+        static JsonNode CurrentSettings(string configPath)
+        {
+            var config = JsonNode.Parse(File.ReadAllText(configPath));
+            var type = (int)config["networkType"];
+            return config["settingList"].AsArray().First(s => (int)s["networkType"] == type);
+        }
+
+        public static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        // port 0 takes a free port; Port tells which.
+        public void Start(int port)
+        {
+            Port = (port == 0) ? FreePort() : port;
+            if (stateFile != null && File.Exists(stateFile))
+            {
+                state = JsonSerializer.Deserialize<State>(File.ReadAllText(stateFile));
+            }
+            listener = new HttpListener();
+            listener.Prefixes.Add(BaseUrl);
+            listener.Start();
+            thread = new Thread(Loop) { IsBackground = true, Name = "GameServer" };
+            thread.Start();
+        }
+
+        public void Stop()
+        {
+            if (listener == null) return;
+            listener.Stop();
+            listener.Close();
+            thread.Join(2000);
+            listener = null;
+        }
+
+        // A known account that login accepts (entry adds one as well).
+        public void AddAccount(string uid, string pwd)
+        {
+            lock (gate)
+            {
+                state.Accounts[uid] = pwd;
+                SaveState();
+            }
+        }
+
+        void Loop()
+        {
+            var current = listener;
+            while (current.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = current.GetContext();
+                }
+                catch (Exception)
+                {
+                    break;
+                }
+                try
+                {
+                    Handle(context);
+                }
+                catch (Exception e)
+                {
+                    Log?.Invoke(e.ToString());
+                    context.Response.Abort();
+                }
+            }
+        }
+
+        void Handle(HttpListenerContext context)
+        {
+            byte[] body;
+            using (var input = new MemoryStream())
+            {
+                context.Request.InputStream.CopyTo(input);
+                body = input.ToArray();
+            }
+            var segments = context.Request.Url.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries);
+            var api = (segments.Length > 0) ? segments[segments.Length - 1].ToLowerInvariant() : string.Empty;
+
+            var reply = Answer(api, body, context.Request.Headers["hash"], context.Request.Headers["sid"]);
+
+            var bytes = Protocol.Encode(reply.Json, reply.Key);
+            var response = context.Response;
+            response.StatusCode = 200;
+            response.ContentType = "application/octet-stream";
+            response.Headers["LHFHASH"] = Protocol.Hash(bytes, reply.Key);
+            response.Headers["LHF_RESULT"] = reply.Result.ToString();
+            response.ContentLength64 = bytes.Length;
+            response.OutputStream.Write(bytes, 0, bytes.Length);
+            response.Close();
+            Log?.Invoke(string.Format("{0} -> {1}", api, reply.Result));
+        }
+
+        Reply Answer(string api, byte[] body, string hash, string sid)
+        {
+            lock (gate)
+            {
+                Session session = null;
+                var key = initialSharedKey;
+                if (!string.IsNullOrEmpty(sid))
+                {
+                    if (!sessions.TryGetValue(sid, out session))
+                        return Error(ResultBreakSharedKey, initialSharedKey, "unknown session");
+                    key = session.Key;
+                }
+                if (hash != Protocol.Hash(body, key))
+                    return Error(ResultBreakSharedKey, initialSharedKey, "hash mismatch");
+
+                JsonObject request;
+                try
+                {
+                    request = JsonNode.Parse(Protocol.Decode(body, key)).AsObject();
+                }
+                catch (Exception)
+                {
+                    return Error(ResultCritical, key, "unreadable request");
+                }
+
+                var path = Path.Combine(apiDirectory, api + ".json");
+                if (api.Length == 0 || !File.Exists(path))
+                    return Error(ResultCritical, key, "unknown api: " + api);
+
+                var text = File.ReadAllText(path).Replace("{base}", BaseUrl).Replace("{uid}", session?.Uid ?? string.Empty);
+                var data = (JsonNode.Parse(text) as JsonObject) ?? new JsonObject();
+
+                switch (api)
+                {
+                    case "user_entry":
+                    {
+                        var uid = (100000001 + state.Accounts.Count).ToString();
+                        var pwd = NewKey(16);
+                        state.Accounts[uid] = pwd;
+                        SaveState();
+                        data["uid"] = uid;
+                        data["pwd"] = pwd;
+                        OpenSession(data, uid);
+                        break;
+                    }
+                    case "user_login":
+                    {
+                        var uid = Text(request, "uid");
+                        string pwd;
+                        if (uid == null || !state.Accounts.TryGetValue(uid, out pwd) || pwd != Text(request, "pwd"))
+                            return Error(ResultAccountNotFound, key, "account not found");
+                        OpenSession(data, uid);
+                        break;
+                    }
+                    case "user_transfer_info":
+                        if (session == null) return Error(ResultCritical, key, "no session");
+                        data["is_publish"] = state.Transfers.ContainsKey(session.Uid);
+                        break;
+                    case "user_transfer_register":
+                        if (session == null) return Error(ResultCritical, key, "no session");
+                        state.Transfers[session.Uid] = Text(request, "password");
+                        SaveState();
+                        break;
+                    case "user_transfer_confirm":
+                    case "user_transfer_play":
+                    {
+                        var id = Text(request, "user_id");
+                        string password;
+                        if (id == null || !state.Transfers.TryGetValue(id, out password) || password != Text(request, "password"))
+                            return Error(ResultTransferInvalid, key, "The transfer ID or password is wrong.");
+                        if (api == "user_transfer_play")
+                        {
+                            data["uid"] = id;
+                            data["pwd"] = state.Accounts[id];
+                        }
+                        break;
+                    }
+                }
+                return Wrap(ResultOk, key, data, string.Empty);
+            }
+        }
+
+        void OpenSession(JsonObject data, string uid)
+        {
+            var sid = NewKey(32);
+            var sessionKey = NewKey(40);
+            sessions[sid] = new Session { Key = sessionKey, Uid = uid };
+            data["sessionid"] = sid;
+            data["shared_key"] = sessionKey;
+        }
+
+        Reply Error(int result, string key, string message)
+        {
+            return Wrap(result, key, new JsonObject(), message);
+        }
+
+        static Reply Wrap(int result, string key, JsonObject data, string message)
+        {
+            var body = new JsonObject
+            {
+                ["timestamp"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                ["message"] = message,
+                ["data"] = data,
+            };
+            return new Reply { Result = result, Key = key, Json = body.ToJsonString() };
+        }
+
+        static string Text(JsonObject request, string name)
+        {
+            string value;
+            return (request[name] is JsonValue v && v.TryGetValue(out value)) ? value : null;
+        }
+
+        static string NewKey(int length)
+        {
+            return new string(RandomNumberGenerator.GetItems<char>("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789", length));
+        }
+
+        void SaveState()
+        {
+            if (stateFile != null)
+                File.WriteAllText(stateFile, JsonSerializer.Serialize(state));
+        }
+    }
+}

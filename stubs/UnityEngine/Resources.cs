@@ -1,0 +1,97 @@
+// Stand-in for the engine's Resources (UnityEngine): Load reads Resources/<path>.json beside the running
+// assembly into a new ScriptableObject of the asked type, Resources/<path>.* into a TextAsset; art that is
+// not there comes back as a blank placeholder, anything else missing as null. Loaded assets are cached.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		static readonly Dictionary<(string, Type), Object> s_Cache = new Dictionary<(string, Type), Object>();
+
+		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
+		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			if (path == null) return null;
+			path = path.Replace('\\', '/').Trim('/');
+			var key = (path, systemTypeInstance);
+			if (s_Cache.TryGetValue(key, out var cached) && cached) return cached;
+			var o = LoadUncached(path, systemTypeInstance);
+			if (o != null) s_Cache[key] = o;
+			return o;
+		}
+
+		static Object LoadUncached(string path, Type type)
+		{
+			string file = Path.Combine(Root, path);
+			string name = Path.GetFileName(path);
+			if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract)
+			{
+				if (!File.Exists(file + ".json")) return null;
+				string json = File.ReadAllText(file + ".json");
+				return ScriptableObject.CreateInstance(type, so => { so.m_Name = name; JsonUtility.FromJsonOverwrite(json, so); });
+			}
+			if (type == typeof(TextAsset) || type == typeof(Object))
+			{
+				var found = FindFile(path);
+				if (found == null) return null;
+				return new TextAsset(File.ReadAllBytes(found)) { name = name };
+			}
+			if (IsArt(type)) return Placeholder(type, name);
+			return null;
+		}
+
+		static string FindFile(string path)
+		{
+			string dir = Path.GetDirectoryName(Path.Combine(Root, path));
+			if (!Directory.Exists(dir)) return null;
+			string n = Path.GetFileName(path);
+			return Directory.GetFiles(dir).Where(f => Path.GetFileNameWithoutExtension(f) == n).OrderBy(f => f).FirstOrDefault();
+		}
+
+		static bool IsArt(Type t)
+		{
+			return typeof(Texture).IsAssignableFrom(t) || typeof(Sprite).IsAssignableFrom(t) || typeof(AudioClip).IsAssignableFrom(t)
+				|| typeof(Font).IsAssignableFrom(t) || typeof(Material).IsAssignableFrom(t) || typeof(Shader).IsAssignableFrom(t)
+				|| typeof(Mesh).IsAssignableFrom(t) || typeof(AnimationClip).IsAssignableFrom(t)
+				|| (!typeof(Component).IsAssignableFrom(t) && !typeof(ScriptableObject).IsAssignableFrom(t) && t != typeof(GameObject) && t != typeof(Object) && t != typeof(TextAsset) && typeof(Object).IsAssignableFrom(t) && t.Namespace != null && t.Namespace.StartsWith("UnityEngine"));
+		}
+
+		// a blank object of an asset type (art that the project lacks)
+		internal static Object Placeholder(Type t, string name)
+		{
+			if (t.IsAbstract || !typeof(Object).IsAssignableFrom(t)) return null;
+			Object o;
+			try { o = (Object)Activator.CreateInstance(t, true); }
+			catch (MissingMethodException) { return null; }
+			o.m_Name = name ?? "";
+			return o;
+		}
+
+		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+		public static ResourceRequest LoadAsync(string path, Type type)
+		{
+			var r = new ResourceRequest();
+			EngineLoop.s_Pollers.Add(() => { r.m_Asset = Load(path, type); r.Complete(); return true; });
+			return r;
+		}
+
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			var op = new AsyncOperation();
+			EngineLoop.s_Pollers.Add(() => { op.Complete(); return true; });
+			return op;
+		}
+	}
+
+	public class ResourceRequest : AsyncOperation
+	{
+		internal Object m_Asset;
+		public Object asset { get { return m_Asset; } }
+	}
+}

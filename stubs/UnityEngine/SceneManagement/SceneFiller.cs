@@ -1,0 +1,97 @@
+// Stand-in for what a scene file gives a scene's objects (UnityEngine.SceneManagement, internal): each
+// serialized field of an engine-object type gets a blank object of its declared type (a component on a new
+// child GameObject, a new child GameObject, a blank asset or ScriptableObject; fields named like "...prefab..."
+// get a prefab outside the scene), recursively with a depth bound and no cycles; arrays and lists stay empty.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine.SceneManagement
+{
+	internal static class SceneFiller
+	{
+		const int MaxDepth = 8;
+		const int MaxObjects = 20000;
+		[ThreadStatic] static int s_Count;
+
+		internal static void Fill(Component root)
+		{
+			s_Count = 0;
+			var path = new HashSet<Type> { root.GetType() };
+			Fill(root, 1, path, root.m_GameObject, root.m_GameObject.m_IsAsset);
+		}
+
+		static void Fill(object target, int depth, HashSet<Type> path, GameObject owner, bool asset)
+		{
+			foreach (var f in SerializationRules.Fields(target.GetType()))
+			{
+				var ft = f.FieldType;
+				var v = f.GetValue(target);
+				if (typeof(Object).IsAssignableFrom(ft))
+				{
+					if (v is Object o && o) continue;
+					var made = Create(ft, f.Name, depth, path, owner, asset || f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0);
+					if (made != null) f.SetValue(target, made);
+				}
+				else if (v != null && !SerializationRules.IsPlainData(ft)) continue;
+				else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+				else if (SerializationRules.IsList(ft)) f.SetValue(target, Activator.CreateInstance(ft));
+				else if (SerializationRules.IsPlainData(ft) && depth < MaxDepth && !path.Contains(ft))
+				{
+					if (v == null)
+					{
+						try { v = Activator.CreateInstance(ft, true); }
+						catch (MissingMethodException) { v = RuntimeHelpers.GetUninitializedObject(ft); }
+					}
+					path.Add(ft);
+					Fill(v, depth + 1, path, owner, asset);
+					path.Remove(ft);
+					f.SetValue(target, v);
+				}
+			}
+		}
+
+		static Object Create(Type ft, string name, int depth, HashSet<Type> path, GameObject owner, bool asset)
+		{
+			if (depth > MaxDepth || s_Count >= MaxObjects || ft.IsAbstract) return null;
+			if (ft == typeof(GameObject)) { s_Count++; return NewChild(name, owner, asset); }
+			if (typeof(Component).IsAssignableFrom(ft))
+			{
+				if (path.Contains(ft) || ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour)) return null;
+				s_Count++;
+				var go = NewChild(name, owner, asset);
+				Component c = ft == typeof(Transform) ? go.m_Transform : go.AddComponent(ft);
+				if (c == null) return null;
+				path.Add(ft);
+				Fill(c, depth + 1, path, go, asset);
+				path.Remove(ft);
+				return c;
+			}
+			if (typeof(ScriptableObject).IsAssignableFrom(ft))
+			{
+				if (path.Contains(ft)) return null;
+				s_Count++;
+				return ScriptableObject.CreateInstance(ft, so =>
+				{
+					so.m_Name = name;
+					path.Add(ft);
+					Fill(so, depth + 1, path, null, true);
+					path.Remove(ft);
+				});
+			}
+			s_Count++;
+			return Resources.Placeholder(ft, name);
+		}
+
+		static GameObject NewChild(string name, GameObject owner, bool asset)
+		{
+			if (owner == null || (asset && !owner.m_IsAsset)) return new GameObject(name, true);
+			var go = new GameObject(name, owner.m_IsAsset);
+			if (owner.m_Transform is RectTransform) go.MakeRectTransform();
+			go.m_Transform.SetParent(owner.m_Transform, false);
+			return go;
+		}
+	}
+}

@@ -1,0 +1,17 @@
+// Stand-in for the engine's CanvasGroup (UnityEngine): alpha and interactable/raycast switches for a UI
+// subtree; Selectable.IsInteractable reads the groups above it.
+namespace UnityEngine
+{
+	public sealed class CanvasGroup : Behaviour
+	{
+		[SerializeField] private float m_Alpha = 1f;
+		[SerializeField] private bool m_Interactable = true;
+		[SerializeField] private bool m_BlocksRaycasts = true;
+		[SerializeField] private bool m_IgnoreParentGroups;
+
+		public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
+		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+		public bool blocksRaycasts { get { return m_BlocksRaycasts; } set { m_BlocksRaycasts = value; } }
+		public bool ignoreParentGroups { get { return m_IgnoreParentGroups; } set { m_IgnoreParentGroups = value; } }
+	}
+}

@@ -1,0 +1,47 @@
+// Stand-in for the engine's Slider (UnityEngine.UI): a value between minValue and maxValue (whole numbers if
+// asked); setting it clamps it and, when it changes, raises onValueChanged.
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+	public class Slider : Selectable
+	{
+		[Serializable]
+		public class SliderEvent : UnityEvent<float> { }
+
+		[SerializeField] private float m_MinValue = 0f;
+		[SerializeField] private float m_MaxValue = 1f;
+		[SerializeField] private bool m_WholeNumbers;
+		[SerializeField] protected float m_Value;
+		[SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
+
+		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+
+		public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, true); } }
+		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, true); } }
+		public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, true); } }
+
+		public virtual float value
+		{
+			get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
+			set { Set(value, true); }
+		}
+
+		public float normalizedValue
+		{
+			get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value); }
+			set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
+		}
+
+		protected virtual void Set(float input, bool sendCallback)
+		{
+			float lo = Mathf.Min(m_MinValue, m_MaxValue), hi = Mathf.Max(m_MinValue, m_MaxValue);
+			float v = Mathf.Clamp(input, lo, hi);
+			if (m_WholeNumbers) v = Mathf.Round(v);
+			if (m_Value == v) return;
+			m_Value = v;
+			if (sendCallback) m_OnValueChanged.Invoke(v);
+		}
+	}
+}
