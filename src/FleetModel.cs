@@ -386,7 +386,7 @@ namespace Marine
 						    FleetRelease(onSuccess, onReload);
 						}
 						else
-						    PopupWindowManager.NetworkError(apiError.Message, onReload: () => { onReload(); });
+						    PopupWindowManager.NetworkError(apiError.Message, completedEvent: () => { onReload(); });
 					});
 			}
 			else	// オフライン時。
@@ -449,7 +449,7 @@ namespace Marine
                                 FleetRecommendedApply(shipIds, onSuccess, onReload);
                             }
                             else
-                                PopupWindowManager.NetworkError(apiError.Message, onReload: () => { onReload(); });
+                                PopupWindowManager.NetworkError(apiError.Message, completedEvent: () => { onReload(); });
                         });
 
                 }
@@ -501,7 +501,7 @@ namespace Marine
                             FleetFormationUpdate(formationId, onSuccess, onReload);
                         }
                         else
-                            PopupWindowManager.NetworkError(apiError.Message, onReload: () => { onReload(); });
+                            PopupWindowManager.NetworkError(apiError.Message, completedEvent: () => { onReload(); });
                     });
             }
             else  // オフライン時。

@@ -183,6 +183,13 @@ namespace GameServer
 
         void Handle(HttpListenerContext context)
         {
+            if (context.Request.HttpMethod != "POST")
+            {
+                // Only the API calls (POST) are served.
+                context.Response.StatusCode = 404;
+                context.Response.Close();
+                return;
+            }
             byte[] body;
             using (var input = new MemoryStream())
             {

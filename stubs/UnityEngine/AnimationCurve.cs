@@ -1,7 +1,6 @@
 // Stand-in for the engine's AnimationCurve and Keyframe (UnityEngine): keys with tangents, evaluated by
 // Hermite interpolation; outside the keys the end values hold.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -9,8 +8,6 @@ namespace UnityEngine
 	public struct Keyframe
 	{
 		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0f; }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 	}
 
 	[Serializable]
@@ -19,23 +16,6 @@ namespace UnityEngine
 		[SerializeField] Keyframe[] m_Keys;
 
 		public AnimationCurve() { m_Keys = new Keyframe[0]; }
-		public AnimationCurve(params Keyframe[] keys) { m_Keys = Sorted(keys ?? new Keyframe[0]); }
-
-		static Keyframe[] Sorted(Keyframe[] k) { var c = (Keyframe[])k.Clone(); Array.Sort(c, (a, b) => a.time.CompareTo(b.time)); return c; }
-
-		public Keyframe[] keys { get { return (Keyframe[])m_Keys.Clone(); } set { m_Keys = Sorted(value ?? new Keyframe[0]); } }
-		public int length { get { return m_Keys.Length; } }
-		public Keyframe this[int index] { get { return m_Keys[index]; } }
-
-		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-		public int AddKey(Keyframe key)
-		{
-			var l = new List<Keyframe>(m_Keys);
-			if (l.Exists(k => k.time == key.time)) return -1;
-			l.Add(key);
-			m_Keys = Sorted(l.ToArray());
-			return Array.FindIndex(m_Keys, k => k.time == key.time);
-		}
 
 		public float Evaluate(float time)
 		{
@@ -52,16 +32,6 @@ namespace UnityEngine
 			float t = (time - a.time) / dt, t2 = t * t, t3 = t2 * t;
 			return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * dt * a.outTangent
 				+ (-2 * t3 + 3 * t2) * b.value + (t3 - t2) * dt * b.inTangent;
-		}
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float s = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, s), new Keyframe(timeEnd, valueEnd, s, 0f));
-		}
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
 		}
 	}
 }

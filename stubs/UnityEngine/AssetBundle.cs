@@ -53,23 +53,15 @@ namespace UnityEngine
 	{
 		readonly ulong m_Hi, m_Lo;
 		public Hash128(ulong hi, ulong lo) { m_Hi = hi; m_Lo = lo; }
-		public bool isValid { get { return m_Hi != 0 || m_Lo != 0; } }
 		public static Hash128 Compute(string data)
 		{
 			var h = MD5.HashData(Encoding.UTF8.GetBytes(data));
 			return new Hash128(BitConverter.ToUInt64(h, 0), BitConverter.ToUInt64(h, 8));
 		}
-		public static Hash128 Parse(string hashString)
-		{
-			hashString = (hashString ?? "").PadRight(32, '0');
-			return new Hash128(Convert.ToUInt64(hashString.Substring(0, 16), 16), Convert.ToUInt64(hashString.Substring(16, 16), 16));
-		}
 		public override string ToString() { return m_Hi.ToString("x16") + m_Lo.ToString("x16"); }
 		public bool Equals(Hash128 o) { return m_Hi == o.m_Hi && m_Lo == o.m_Lo; }
 		public override bool Equals(object o) { return o is Hash128 h && Equals(h); }
 		public override int GetHashCode() { return HashCode.Combine(m_Hi, m_Lo); }
-		public static bool operator ==(Hash128 a, Hash128 b) { return a.Equals(b); }
-		public static bool operator !=(Hash128 a, Hash128 b) { return !a.Equals(b); }
 	}
 
 	// the engine's download cache of bundles by url and hash (kept in memory)

@@ -25,9 +25,7 @@ namespace UnityEngine
 
 		public static void Log(object message) { Write(LogType.Log, Str(message), null); }
 		public static void Log(object message, Object context) { Write(LogType.Log, Str(message), null); }
-		public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), null); }
 		public static void LogWarning(object message) { Write(LogType.Warning, Str(message), null); }
-		public static void LogWarning(object message, Object context) { Write(LogType.Warning, Str(message), null); }
 		public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args), null); }
 		public static void LogError(object message) { Write(LogType.Error, Str(message), null); }
 		public static void LogError(object message, Object context) { Write(LogType.Error, Str(message), null); }
@@ -37,21 +35,13 @@ namespace UnityEngine
 		{
 			Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
 		}
-		public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed", null); }
-		public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, Str(message), null); }
 
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}
 
 	public class UnityException : Exception
 	{
 		public UnityException() { }
 		public UnityException(string message) : base(message) { }
-		public UnityException(string message, Exception innerException) : base(message, innerException) { }
 	}
 }

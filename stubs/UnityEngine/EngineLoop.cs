@@ -2,7 +2,6 @@
 // the host and tests call Start() once, then Tick() for each frame or RunUntil(...).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine.SceneManagement;

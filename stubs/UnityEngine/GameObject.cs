@@ -123,15 +123,7 @@ namespace UnityEngine
 			foreach (var c in m_Components) if (type.IsInstanceOfType(c) && c.IsAlive) return c;
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (var c in m_Components) if (c.IsAlive && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-			return null;
-		}
-		public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
 		public T[] GetComponents<T>() { return m_Components.Where(c => c.IsAlive).OfType<T>().ToArray(); }
-		public Component[] GetComponents(Type type) { return m_Components.Where(c => c.IsAlive && type.IsInstanceOfType(c)).ToArray(); }
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 
 		internal IEnumerable<GameObject> SelfAndDescendants(bool includeInactive)
 		{
@@ -151,50 +143,17 @@ namespace UnityEngine
 			foreach (var g in SelfAndDescendants(includeInactive)) { var c = g.GetComponent<T>(); if (c != null) return c; }
 			return default(T);
 		}
-		public Component GetComponentInChildren(Type type, bool includeInactive = false)
-		{
-			foreach (var g in SelfAndDescendants(includeInactive)) { var c = g.GetComponent(type); if (c != null) return c; }
-			return null;
-		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return SelfAndDescendants(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray(); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return SelfAndDescendants(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray(); }
 		public T GetComponentInParent<T>()
 		{
 			foreach (var g in SelfAndAncestors()) { var c = g.GetComponent<T>(); if (c != null) return c; }
 			return default(T);
 		}
-		public Component GetComponentInParent(Type type)
-		{
-			foreach (var g in SelfAndAncestors()) { var c = g.GetComponent(type); if (c != null) return c; }
-			return null;
-		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			return SelfAndAncestors().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
-		}
 
 		// ---- messages ----
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			bool found = false;
-			foreach (var c in m_Components.ToArray())
-				if (c.IsAlive && c is MonoBehaviour && c.CallByName(methodName, value)) found = true;
-			if (!found && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (var g in SelfAndDescendants(false)) g.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-		}
 
 		// ---- find ----
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return s_All.Where(g => g.IsAlive && g.activeInHierarchy && g.m_Tag == tag).ToArray();
-		}
 
 		internal override void DestroyNow() { if (!m_Destroyed) Lifecycle.DestroyGameObject(this); }
 	}

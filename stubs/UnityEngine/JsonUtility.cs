@@ -2,7 +2,6 @@
 // of [Serializable] types, no properties, arrays and List<T>, no dictionaries, engine objects left out;
 // null strings/lists/objects written as empty ones) on top of Newtonsoft.Json.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;

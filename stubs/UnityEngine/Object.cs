@@ -17,10 +17,6 @@ namespace UnityEngine
 		internal virtual string GetName() { return m_Name; }
 		internal virtual void SetName(string value) { m_Name = value ?? ""; }
 
-		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID() { return m_InstanceID; }
-
 		internal bool IsAlive { get { return !m_Destroyed; } }
 
 		static bool IsNull(Object o) { return o is null || o.m_Destroyed; }
@@ -91,7 +87,6 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type) { return FindAll(type).FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindAll(typeof(T)).Cast<T>().ToArray(); }
-		public static Object[] FindObjectsOfType(Type type) { return FindAll(type).ToArray(); }
 
 		internal static IEnumerable<Object> FindAll(Type type)
 		{
@@ -115,7 +110,4 @@ namespace UnityEngine
 				if (so.IsAlive && type.IsInstanceOfType(so)) yield return so;
 		}
 	}
-
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 }

@@ -33,13 +33,11 @@ namespace UnityEngine
 		static void Set(string key, JToken value) { Values[key] = value; Save(); }
 
 		public static void SetInt(string key, int value) { Set(key, new JValue(value)); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
 		{
 			return Values.TryGetValue(key, out var v) && v.Type == JTokenType.Integer ? (int)v : defaultValue;
 		}
 		public static void SetString(string key, string value) { Set(key, new JValue(value ?? "")); }
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue)
 		{
 			return Values.TryGetValue(key, out var v) && v.Type == JTokenType.String ? (string)v : defaultValue;

@@ -1,6 +1,5 @@
 // Stand-in for the engine's RectTransform (UnityEngine): anchors, pivot, anchoredPosition and sizeDelta;
 // rect and localPosition computed from them and the parent's rect, as the layout rules go.
-using System;
 
 namespace UnityEngine
 {
@@ -9,7 +8,6 @@ namespace UnityEngine
 		Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f);
 		Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 		Vector2 m_AnchoredPosition, m_SizeDelta = new Vector2(100f, 100f);
-
 
 		internal RectTransform() { }
 
@@ -72,15 +70,5 @@ namespace UnityEngine
 			m_AnchoredPosition = new Vector2(v.x, v.y) - AnchorReference;
 			m_LocalPosition = v;
 		}
-
-		public void GetLocalCorners(Vector3[] fourCornersArray)
-		{
-			var r = rect;
-			fourCornersArray[0] = new Vector3(r.xMin, r.yMin, 0);
-			fourCornersArray[1] = new Vector3(r.xMin, r.yMax, 0);
-			fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0);
-			fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0);
-		}
-
 	}
 }

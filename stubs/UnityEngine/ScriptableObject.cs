@@ -11,16 +11,6 @@ namespace UnityEngine
 
 		public ScriptableObject() { }
 
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-		public static ScriptableObject CreateInstance(string className)
-		{
-			foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
-				foreach (var t in Lifecycle.SafeTypes(a))
-					if ((t.Name == className || t.FullName == className) && typeof(ScriptableObject).IsAssignableFrom(t)) return CreateInstance(t);
-			return null;
-		}
-		public static ScriptableObject CreateInstance(Type type) { return CreateInstance(type, null); }
-
 		// fill (stand-in only use: resources and scenes) runs on the new object before Awake, as loading an asset does
 		internal static ScriptableObject CreateInstance(Type type, Action<ScriptableObject> fill)
 		{

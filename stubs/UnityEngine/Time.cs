@@ -30,6 +30,5 @@ namespace UnityEngine
 			deltaTime = System.Math.Min(dt, maximumDeltaTime) * timeScale;
 			time += deltaTime;
 		}
-
 	}
 }

@@ -43,7 +43,6 @@ namespace UnityEngine
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 
-
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			var v = m_LocalRotation * Vector3.Scale(m_LocalScale, p) + localPosition;
@@ -54,30 +53,13 @@ namespace UnityEngine
 			if (m_Parent != null) p = m_Parent.InverseTransformPoint(p);
 			return DivScale(Quaternion.Inverse(m_LocalRotation) * (p - localPosition), m_LocalScale);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		static Vector3 DivScale(Vector3 v, Vector3 s)
 		{
 			return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
 		}
 
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			var q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) localRotation = m_LocalRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			var q = Quaternion.AngleAxis(angle, axis);
-			if (relativeTo == Space.Self) localRotation = m_LocalRotation * q;
-			else rotation = q * rotation;
-		}
+		public void Rotate(Vector3 eulers) { localRotation = m_LocalRotation * Quaternion.Euler(eulers); }
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			var q = Quaternion.AngleAxis(angle, axis);
@@ -183,6 +165,4 @@ namespace UnityEngine
 			old.m_Parent = null;
 		}
 	}
-
-	public enum Space { World = 0, Self = 1 }
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
 		Texture2D m_Texture;
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
@@ -43,11 +42,9 @@ namespace UnityEngine
 
 		public string url { get; }
 		public bool isDone { get { return m_Done; } }
-		public float progress { get { return m_Done ? 1f : 0f; } }
 		public override bool keepWaiting { get { return !m_Done; } }
 		public string error { get { return m_Error; } }
 		public byte[] bytes { get { return m_Bytes; } }
-		public int bytesDownloaded { get { return m_Bytes.Length; } }
 		public string text { get { return m_Done ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
 		public Dictionary<string, string> responseHeaders { get { return m_Headers; } }
 		public Texture2D texture

@@ -65,7 +65,7 @@ public class BattleLogicCrewSkillManager
         foreach (BattleLogicShipData.EmbarkedCrewData.CrewSkill crewSkill in actorShip.GetCrewSkillList())
         {
             BattleLogicMasterModel.CrewSkillMaster crewSkillMaster = SingletonClass<BattleLogicMasterModel>.Instance.GetCrewSkillMasterById(crewSkill.SkillId);
-            if (crewSkillMaster != null && crewSkillMaster.Timing == (int)BattleLogicSkillManager.SkillTypeEnum.Boost)
+            if (crewSkillMaster != null && crewSkillMaster.Timing == (int)BattleLogicSkillManager.TimingEnum.BeginningOfTurn)
             {
                 // 発動確認
                 bool invokeResult = BattleLogicMasterModel.CheckRandom(crewSkill.FiringRate);
@@ -122,7 +122,7 @@ public class BattleLogicCrewSkillManager
         foreach (BattleLogicShipData.EmbarkedCrewData.CrewSkill crewSkill in actorShip.GetCrewSkillList())
         {
             BattleLogicMasterModel.CrewSkillMaster crewSkillMaster = SingletonClass<BattleLogicMasterModel>.Instance.GetCrewSkillMasterById(crewSkill.SkillId);
-            if (crewSkillMaster != null && crewSkillMaster.Timing == (int)BattleLogicSkillManager.SkillTypeEnum.Survive)
+            if (crewSkillMaster != null && crewSkillMaster.Timing == (int)BattleLogicSkillManager.TimingEnum.Sank)
             {
                 // 発動確認
                 bool invokeResult = BattleLogicMasterModel.CheckRandom(crewSkill.FiringRate);
@@ -163,7 +163,7 @@ public class BattleLogicCrewSkillManager
         {
             BattleLogicMasterModel.CrewSkillMaster crewSkillMaster = SingletonClass<BattleLogicMasterModel>.Instance.GetCrewSkillMasterById(crewSkill.SkillId);
             /** 回復 */
-            if (crewSkillMaster != null && crewSkillMaster.Timing == (int)BattleLogicSkillManager.SkillTypeEnum.CounterHeal)
+            if (crewSkillMaster != null && crewSkillMaster.Timing == (int)BattleLogicSkillManager.TimingEnum.Damaged)
             {
                 // 発動確認
                 bool invokeResult = BattleLogicMasterModel.CheckRandom(crewSkill.FiringRate);
@@ -183,28 +183,28 @@ public class BattleLogicCrewSkillManager
                             CounterEffectValue = healValue,
                             MasterId = crewSkillMaster.MasterId,
                             EffectType = crewSkillMaster.EffectType1,
-                            UiEffectId = (int)BattleLogicSkillManager.UiEffectEnum.Heal,
+                            UiEffectId = (int)BattleUIEffectType.Recovery,
                             CrewId = crewSkill.CrewId
                         };
                     }
                 }
             }
             /** 状態異常 */
-            if (crewSkillMaster != null && crewSkillMaster.Timing == (int)BattleLogicSkillManager.SkillTypeEnum.CounterSuccessHeal)
+            if (crewSkillMaster != null && crewSkillMaster.Timing == (int)BattleLogicSkillManager.TimingEnum.GotSick)
             {
                 // 発動確認
                 bool invokeResult = BattleLogicMasterModel.CheckRandom(crewSkill.FiringRate);
                 if (invokeResult)
                 {
                     // 状態異常解除確認
-                    if ((int)crewSkillMaster.EffectType1 == (int)BattleLogicSkillManager.EffectTypeEnum.SickFire && actorShip.IsFire())
+                    if ((int)crewSkillMaster.EffectType1 == (int)BattleLogicSkillManager.EffectTypeEnum.CureFirespread && actorShip.IsFire())
                     {
                         actorShip.RemoveSickData(BattleLogicSkillManager.EffectTypeEnum.Firespread);
                         // GetDamage(0) comes after the removal; the code does not show why it is
                         // needed.
                         actorShip.GetDamage(0);
                     }
-                    else if ((int)crewSkillMaster.EffectType1 == (int)BattleLogicSkillManager.EffectTypeEnum.SickBreakdown && actorShip.IsBroken())
+                    else if ((int)crewSkillMaster.EffectType1 == (int)BattleLogicSkillManager.EffectTypeEnum.CureBroken && actorShip.IsBroken())
                     {
                         actorShip.RemoveSickData(BattleLogicSkillManager.EffectTypeEnum.Break);
                         actorShip.GetDamage(0);
@@ -221,7 +221,7 @@ public class BattleLogicCrewSkillManager
                         SDActionType = BattleSDActionType.HealSickCounter,
                         MasterId = crewSkillMaster.MasterId,
                         EffectType = crewSkillMaster.EffectType1,
-                        UiEffectId = (int)BattleLogicSkillManager.UiEffectEnum.Heal
+                        UiEffectId = (int)BattleUIEffectType.Recovery
                     };
                 }
             }

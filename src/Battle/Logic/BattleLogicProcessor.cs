@@ -184,18 +184,18 @@ namespace Marine.Battle.Logic
 						{
 							actionScript = new BattlePhaseScript(0, turn, playerShipDataList, enemyShipDataList);
 							actionScript.SetHealActionParameters(
-								actorIsPlayer: true, actorIndex: playerShip.Index,
-								skillId: invokedCrewSkillData.SkillId, crewId: invokedCrewSkillData.CrewId,
-								value: invokedCrewSkillData.EffectValue,
-								sequence: boostIndex++);
+								isPlayer: true, actorId: playerShip.Index,
+								crewSkillId: invokedCrewSkillData.SkillId, crewSkillUseCrewId: invokedCrewSkillData.CrewId,
+								heal: invokedCrewSkillData.EffectValue,
+								sameShipCounter: boostIndex++);
 						}
 						else
 						{
 							actionScript = new BattlePhaseScript(0, turn, playerShipDataList, enemyShipDataList);
 							actionScript.SetBoostActionParameters(
-								actorIsPlayer: true, actorIndex: playerShip.Index,
-								skillId: invokedCrewSkillData.SkillId, crewId: invokedCrewSkillData.CrewId,
-								sequence: boostIndex++);
+								isPlayer: true, actorId: playerShip.Index,
+								crewSkillId: invokedCrewSkillData.SkillId, crewSkillUseCrewId: invokedCrewSkillData.CrewId,
+								sameShipCounter: boostIndex++);
 						}
 						scriptBaseList.Add(actionScript);
 					}
@@ -211,18 +211,18 @@ namespace Marine.Battle.Logic
 						{
 							actionScript = new BattlePhaseScript(0, turn, playerShipDataList, enemyShipDataList);
 							actionScript.SetHealActionParameters(
-								actorIsPlayer: false, actorIndex: enemyShip.Index,
-								skillId: invokedCrewSkillData.SkillId, crewId: invokedCrewSkillData.CrewId,
-								value: invokedCrewSkillData.EffectValue,
-								sequence: boostIndex++);
+								isPlayer: false, actorId: enemyShip.Index,
+								crewSkillId: invokedCrewSkillData.SkillId, crewSkillUseCrewId: invokedCrewSkillData.CrewId,
+								heal: invokedCrewSkillData.EffectValue,
+								sameShipCounter: boostIndex++);
 						}
 						else
 						{
 							actionScript = new BattlePhaseScript(0, turn, playerShipDataList, enemyShipDataList);
 							actionScript.SetBoostActionParameters(
-								actorIsPlayer: false, actorIndex: enemyShip.Index,
-								skillId: invokedCrewSkillData.SkillId, crewId: invokedCrewSkillData.CrewId,
-								sequence: boostIndex++);
+								isPlayer: false, actorId: enemyShip.Index,
+								crewSkillId: invokedCrewSkillData.SkillId, crewSkillUseCrewId: invokedCrewSkillData.CrewId,
+								sameShipCounter: boostIndex++);
 						}
 						scriptBaseList.Add(actionScript);
 					}

@@ -28,8 +28,8 @@ namespace Marine.Menu.Shop
 
             //コールバック関数をセットし、生成したポップアップのインスタンスを渡して、ポップアップを表示、ウィンドウを生成
             PopupWindow window = PopupWindowManager.Open(
-                currentPopupPresenter: popup,
-                destroyActionCallWhenClosed:
+                presenter: popup,
+                completedEvent:
                 () => {
                     // The popup object is destroyed only when the window closes, whichever path
                     // closed it.

@@ -3,7 +3,6 @@
 // started by SendWebRequest; completion is seen at a frame boundary of EngineLoop.
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine.Networking
 {
@@ -14,7 +13,7 @@ namespace UnityEngine.Networking
 
 	public class UnityWebRequest : IDisposable
 	{
-		public enum Result { InProgress = 0, Success = 1, ConnectionError = 2, ProtocolError = 3, DataProcessingError = 4 }
+		public enum Result { Success = 1, ConnectionError = 2, ProtocolError = 3 }
 
 		readonly Dictionary<string, string> m_RequestHeaders = new Dictionary<string, string>();
 		HttpJob m_Job;
@@ -32,9 +31,6 @@ namespace UnityEngine.Networking
 		public long responseCode { get; private set; }
 		public string error { get; private set; }
 		public float downloadProgress { get { return isDone ? 1f : 0f; } }
-		public Dictionary<string, string> GetResponseHeaders() { return m_Job?.Headers; }
-
-		public void SetRequestHeader(string name, string value) { m_RequestHeaders[name] = value; }
 
 		public UnityWebRequestAsyncOperation SendWebRequest()
 		{
@@ -68,13 +64,9 @@ namespace UnityEngine.Networking
 		}
 	}
 
-	public class DownloadHandler : IDisposable
+	public class DownloadHandler
 	{
-		byte[] m_Data = new byte[0];
-		internal virtual void Received(byte[] data, UnityWebRequest request) { m_Data = data; }
-		public byte[] data { get { return m_Data; } }
-		public string text { get { return Encoding.UTF8.GetString(m_Data); } }
-		public void Dispose() { }
+		internal virtual void Received(byte[] data, UnityWebRequest request) { }
 	}
 
 	public sealed class DownloadHandlerAssetBundle : DownloadHandler
@@ -82,14 +74,12 @@ namespace UnityEngine.Networking
 		AssetBundle m_Bundle;
 		internal override void Received(byte[] data, UnityWebRequest request)
 		{
-			base.Received(data, request);
 			if (request.result == UnityWebRequest.Result.Success)
 			{
 				var path = new Uri(request.url, UriKind.RelativeOrAbsolute);
 				m_Bundle = new AssetBundle(path.IsAbsoluteUri ? System.IO.Path.GetFileName(path.AbsolutePath) : request.url);
 			}
 		}
-		public AssetBundle assetBundle { get { return m_Bundle; } }
 		public static AssetBundle GetContent(UnityWebRequest www) { return (www.downloadHandler as DownloadHandlerAssetBundle)?.m_Bundle; }
 	}
 

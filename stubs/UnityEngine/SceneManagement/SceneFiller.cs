@@ -3,9 +3,7 @@
 // child GameObject, a new child GameObject, a blank asset or ScriptableObject; fields named like "...prefab..."
 // get a prefab outside the scene), recursively with a depth bound and no cycles; arrays and lists stay empty.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine.SceneManagement

@@ -12,7 +12,6 @@ namespace UnityEngine.SceneManagement
 	{
 		internal sealed class SceneData { public int Handle; public string Name; public bool Loaded; }
 
-		static readonly List<string> s_BuildOrder = new List<string>();
 		static readonly Dictionary<string, Type[]> s_Table = new Dictionary<string, Type[]>();
 		static readonly List<SceneData> s_Scenes = new List<SceneData>();
 		static readonly List<Action> s_Pending = new List<Action>();
@@ -28,32 +27,17 @@ namespace UnityEngine.SceneManagement
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 		public static event UnityAction<Scene> sceneUnloaded;
-		public static event UnityAction<Scene, Scene> activeSceneChanged;
 
 		// stand-in only: the scene `name` holds one GameObject per root type, each with that component
 		public static void RegisterScene(string name, params Type[] roots)
 		{
-			if (!s_BuildOrder.Contains(name)) s_BuildOrder.Add(name);
 			s_Table[name] = roots ?? Type.EmptyTypes;
 		}
 
 		internal static SceneData Find(int handle) { return s_Scenes.FirstOrDefault(s => s.Handle == handle); }
-		internal static int BuildIndex(string name) { return s_BuildOrder.IndexOf(name); }
-		static string NameOf(int buildIndex) { return buildIndex >= 0 && buildIndex < s_BuildOrder.Count ? s_BuildOrder[buildIndex] : null; }
 		static string Short(string name) { int i = name.LastIndexOf('/'); name = i >= 0 ? name.Substring(i + 1) : name; return name.EndsWith(".unity") ? name.Substring(0, name.Length - 6) : name; }
 
-		public static int sceneCount { get { return s_Scenes.Count(s => s.Handle != DontDestroyHandle && s.Loaded); } }
-		public static int sceneCountInBuildSettings { get { return s_BuildOrder.Count; } }
 		public static Scene GetActiveScene() { return new Scene(s_ActiveHandle); }
-		public static bool SetActiveScene(Scene scene)
-		{
-			if (!scene.isLoaded || scene.handle == DontDestroyHandle) return false;
-			var old = GetActiveScene();
-			s_ActiveHandle = scene.handle;
-			activeSceneChanged?.Invoke(old, scene);
-			return true;
-		}
-		public static Scene GetSceneAt(int index) { return new Scene(s_Scenes.Where(s => s.Handle != DontDestroyHandle && s.Loaded).ElementAt(index).Handle); }
 		public static Scene GetSceneByName(string name)
 		{
 			var d = s_Scenes.LastOrDefault(s => s.Loaded && s.Handle != DontDestroyHandle && s.Name == Short(name));
@@ -62,8 +46,6 @@ namespace UnityEngine.SceneManagement
 
 		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 		public static void LoadScene(string sceneName, LoadSceneMode mode) { Queue(sceneName, mode, null); }
-		public static void LoadScene(int sceneBuildIndex) { LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadScene(NameOf(sceneBuildIndex), mode); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
 		{
@@ -71,10 +53,8 @@ namespace UnityEngine.SceneManagement
 			Queue(sceneName, mode, op);
 			return op;
 		}
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { return LoadSceneAsync(NameOf(sceneBuildIndex), mode); }
 
 		public static AsyncOperation UnloadSceneAsync(string sceneName) { return UnloadSceneAsync(GetSceneByName(sceneName)); }
-		public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) { return UnloadSceneAsync(GetSceneByName(NameOf(sceneBuildIndex) ?? "")); }
 		public static AsyncOperation UnloadSceneAsync(Scene scene)
 		{
 			var d = scene.Data;
@@ -86,7 +66,6 @@ namespace UnityEngine.SceneManagement
 
 		static void Queue(string sceneName, LoadSceneMode mode, AsyncOperation op)
 		{
-			if (sceneName == null) { Debug.LogError("Scene with build index is not in the build settings"); return; }
 			string name = Short(sceneName);
 			if (op != null) op.progress = 0.9f;
 			Action load = null;
@@ -155,7 +134,6 @@ namespace UnityEngine.SceneManagement
 			foreach (var go in created) if (!go.m_Destroyed) go.SetActive(true);
 			if (mode == LoadSceneMode.Single)
 			{
-				activeSceneChanged?.Invoke(old, new Scene(data.Handle));
 			}
 			return new Scene(data.Handle);
 		}

@@ -9,6 +9,5 @@ namespace UnityEngine.Serialization
 	{
 		readonly string m_OldName;
 		public FormerlySerializedAsAttribute(string oldName) { m_OldName = oldName; }
-		public string oldName { get { return m_OldName; } }
 	}
 }
