@@ -1,5 +1,5 @@
 using static VELBEVEX.Network.Common;
-using VELBEVEX.Network.CommonVip;
+using static VELBEVEX.Network.CommonVip;
 
 namespace Marine
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UniRx;
 
-using VELBEVEX.Network.CommonVip;
+using static VELBEVEX.Network.CommonVip;
 
 namespace Marine
 {

@@ -354,21 +354,21 @@ namespace Marine
 				switch (impotantItem)
 				{
 					case ImportantItem.CurrencyMoney:
-						model = new ItemModel(type, id, quantity, TextManager.Get(Common.Currency));
+						model = new ItemModel(type, id, quantity, TextManager.Get(VELBEVEX.Text.Common.Currency));
 						break;
 					case ImportantItem.CurrencyExchange:
-						model = new ItemModel(type, id, quantity, TextManager.Get(Common.ExChange));
+						model = new ItemModel(type, id, quantity, TextManager.Get(VELBEVEX.Text.Common.ExChange));
 						break;
 					case ImportantItem.CurrencyFriend:
-						model = new ItemModel(type, id, quantity, TextManager.Get(Common.FriendPoint));
+						model = new ItemModel(type, id, quantity, TextManager.Get(VELBEVEX.Text.Common.FriendPoint));
 						break;
 					case ImportantItem.TicketRetry:
-						model = new ItemModel(type, id, quantity, TextManager.Get(Common.RetryTicket));
+						model = new ItemModel(type, id, quantity, TextManager.Get(VELBEVEX.Text.Common.RetryTicket));
 						break;
 					case ImportantItem.IngotFree:
 					case ImportantItem.IngotPay:
 					case ImportantItem.IngotTotal:
-						model = new ItemModel(type, id, quantity, TextManager.Get(Common.Ingot));
+						model = new ItemModel(type, id, quantity, TextManager.Get(VELBEVEX.Text.Common.Ingot));
 						break;
 					default:
 						model = new ItemModel(type, id, quantity, null);

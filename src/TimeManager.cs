@@ -139,7 +139,7 @@ namespace Marine
 			var start = GetUnixDateTime(startTime).ToString("HH:mm");
 			var end = GetUnixDateTime(endTime).ToString("HH:mm");
 			
-			return string.Format(TextManager.Get(Competition.CompetitionDuration), year, start, end);
+			return string.Format(TextManager.Get(VELBEVEX.Text.Competition.CompetitionDuration), year, start, end);
 		}
 
 		public string GetLongDurationString(long startTime, long endTime)

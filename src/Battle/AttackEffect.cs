@@ -372,7 +372,7 @@ namespace Marine.Battle
 		/// <summary>
 		/// 艦の状態を更新し、撃沈モーションを行う
 		/// </summary>
-		public Sequence GetSmokeAndSinkAnimation(BattleLogicShipData shipData, Transform receiverTr, int maxHp, int currentHp, int damage, BattleUIEffectType effectType, bool isSurvived)
+		public Sequence GetSmokeAndSinkAnimation(BattleLogicShipData shipData, Transform receiverTr, int maxHp, int currentHp, int damage, BattleUIEffectType effectType, bool isSurvived = false)
 		{
 			var sequence = DOTween.Sequence();
 			sequence.AppendCallback(() =>

@@ -233,7 +233,7 @@ namespace Marine.Battle
 
                 BattleLogicMasterModel.Instance.SetMasterDataFromMock(mockData);
                 //スキル音声をロード
-                var crewMasterModel = BattleLogicMasterModel.Instance.CrewMasterModel;
+                var crewMasterModel = BattleLogicMasterModel.Instance.CrewMasterList;
                 var crewIdList =
                     mockData.CrewMasterData.param
                     .Select(x => x.MasterId)
@@ -477,18 +477,18 @@ namespace Marine.Battle
 
             //プレビュー用戦艦のモデルを生成
             BattleShipObject battleShipModel = attackerShipTr.GetComponent<BattleShipObject>();           // 艦オブジェクト格納用変数
-            battleShipModel.Recreate(shipImageId);                                           // 戦艦アセットロード
+            battleShipModel.Recreate(shipImageId, true);                                           // 戦艦アセットロード
 
             //プレビュー用迎撃艦のモデルを生成
             BattleShipObject enemyShipModel = receiverShipTr.GetComponent<BattleShipObject>();          // 艦オブジェクト格納用変数
-            enemyShipModel.Recreate(shipImageId);                                           // 戦艦アセットロード
+            enemyShipModel.Recreate(shipImageId, true);                                           // 戦艦アセットロード
 
             //中央のダミー艦(Enemyの砲撃を表現するため攻撃側を攻撃するためのカットシーンのため必要)のモデルを生成
             if (isDisplayDummy)
             {
                 // The center dummy gets the same model only when isDisplayDummy is set.
                 BattleShipObject centerDummyShipModel = centerDummyShipTr.GetComponent<BattleShipObject>();          // 艦オブジェクト格納用変数
-                centerDummyShipModel.Recreate(shipImageId);                                           // 戦艦アセットロード
+                centerDummyShipModel.Recreate(shipImageId, true);                                           // 戦艦アセットロード
             }
 
             //航空機も

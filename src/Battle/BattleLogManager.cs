@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Marine.Battle.Script;
-using ShipGirlsExcel;
 using Marine.Battle.Logic;
 
 namespace Marine.Battle

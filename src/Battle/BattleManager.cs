@@ -46,8 +46,8 @@ namespace Marine.Battle
         {
             BackButtonManager.ResetEvent();
 
-            // With BattleType.Unknown nothing is set up and no battle starts.
-            if (SingletonClass<BattleModel>.Instance.CurrentBattleType != BattleType.Unknown)
+            // With BattleType.None nothing is set up and no battle starts.
+            if (SingletonClass<BattleModel>.Instance.CurrentBattleType != BattleModel.BattleType.None)
             {
                 if (SingletonClass<BattleModel>.Instance.IsDebugMode)
                 {
@@ -67,7 +67,7 @@ namespace Marine.Battle
 
                     // The server ids are cast directly to the enums, so their numbering must match
                     // SkyboxTime, WeatherKind and FieldType.
-                    SingletonMonoBehaviour<EnvironmentManager>.Instance.Setup((Skybox.SkyboxTime)timeType, (WeatherKind)weatherType, (FieldType)fieldType);
+                    SingletonMonoBehaviour<EnvironmentManager>.Instance.Setup((Marine.Skybox.SkyboxTime)timeType, (WeatherKind)weatherType, (FieldType)fieldType);
 
                     BattleStart();
                 }
@@ -472,7 +472,7 @@ namespace Marine.Battle
             var stageData = debugParameter.BattleExcelMockData.StageExcelData.param[0];
 
             // The debug field is always Strait, and time and weather come from the stage sheet.
-            SingletonMonoBehaviour<EnvironmentManager>.Instance.Setup((Skybox.SkyboxTime)stageData.TimeType, (WeatherKind)stageData.WeatherType, FieldType.Strait);
+            SingletonMonoBehaviour<EnvironmentManager>.Instance.Setup((Marine.Skybox.SkyboxTime)stageData.TimeType, (WeatherKind)stageData.WeatherType, FieldType.Strait);
 
             var canvas = SingletonMonoBehaviour<BattleDebugManager>.Instance.GetComponent<Canvas>();
             canvas.enabled = true;

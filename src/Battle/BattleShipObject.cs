@@ -60,7 +60,7 @@ namespace Marine.Battle
         {
         }
 
-        public void Recreate(BattleLogicShipData shipData, bool isForCutScene)
+        public void Recreate(BattleLogicShipData shipData, bool isForCutScene = false)
         {
             // shipData is kept for the smoke and flag passes. The modelId overload leaves the
             // previous shipData and category in place.
@@ -367,7 +367,7 @@ namespace Marine.Battle
             if (!isSubmarine)
             {
                 // On Low spec only the low quality trail shows, whatever isHighQuality says.
-                if (SingletonMonoBehaviour<GameManager>.Instance.Spec == GameManager.SpecLevel.Low)
+                if (SingletonMonoBehaviour<GameManager>.Instance.Spec == VELBEVEX.Spec.Low)
                 {
                     if (shipHeadParticleTr != null)
                     {

@@ -7,7 +7,6 @@ using UniRx;
 using UniRx.Triggers;
 using UnityEngine;
 using VELBEVEX.AssetBundle;
-using Marine.Battle.Controller;
 using Marine.Battle.Logic;
 using Marine.Battle.Script;
 
@@ -102,7 +101,7 @@ namespace Marine.Battle
 
             // Only phases that have a cut-scene and a first crew member add a load entry; the
             // voice comes from the first crew member only.
-            foreach (var process in battlePhaseScriptList.Where(x => x.BattleCutSceneType != BattleCutSceneType.Invalid &&  x.ActorShip.GetFirstCrew() != 0))
+            foreach (var process in battlePhaseScriptList.Where(x => x.BattleCutSceneType != BattleCutSceneType.None &&  x.ActorShip.GetFirstCrew() != 0))
             {
                 var crewMaster = SingletonClass<BattleLogicMasterModel>.Instance.GetCrewMasterById(process.ActorShip.GetFirstCrew());
                 if (crewMaster != null && crewMaster.VoiceType > 0)

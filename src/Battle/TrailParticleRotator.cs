@@ -1,4 +1,3 @@
-using Unit;
 using UnityEngine;
 
 namespace Marine.Battle {

@@ -30,7 +30,7 @@ namespace Marine.Menu
 		/// </summary>
 		public void SetNumText(int no)
 		{
-			numText.text = string.Format(TextManager.Get(Sally.SallyRepeatDescription), no);
+			numText.text = string.Format(TextManager.Get(VELBEVEX.Text.Sally.SallyRepeatDescription), no);
 		}
 	}
 }

@@ -1,7 +1,7 @@
 using System;
 using VELBEVEX.Network;
 using static VELBEVEX.Network.Common;
-using VELBEVEX.Network.CommonVip;
+using static VELBEVEX.Network.CommonVip;
 using UniRx;
 
 namespace Marine.Menu

@@ -24,12 +24,12 @@ namespace Marine.Menu
         public void SetTownMessage(int townId)
         {
             string name = GameManager.Instance.BasicAssets.GetCountryResource(townId).Name;
-            message.text = string.Format(TextManager.Get(Sally.TownName), name);
+            message.text = string.Format(TextManager.Get(VELBEVEX.Text.Sally.TownName), name);
         }
 
         public void SetTreeMessage(int rarity)
         {
-            message.text = string.Format(TextManager.Get(Tree.TreeRarity), rarity);
+            message.text = string.Format(TextManager.Get(VELBEVEX.Text.Tree.TreeRarity), rarity);
         }
 
         public void SetDifficultyMessage(string seaName, Menu.Stage.Sea.AreaDifficulty difficulty)

@@ -217,7 +217,7 @@ namespace Marine.ShipModelViewer
             nullPointEdit.gameObject.SetActive(true);
             //環境設定を行う
             EnvironmentManager.Instance.gameObject.SetActive(true);
-            EnvironmentManager.Instance.Setup(SkyboxTime.Daytime, WeatherKind.Sunny, Field.FieldType.HomeIslands);
+            EnvironmentManager.Instance.Setup(SkyboxTime.Daytime, WeatherKind.Sunny, Marine.Environment.Field.FieldType.HomeIslands);
         }
 
         /// <summary>

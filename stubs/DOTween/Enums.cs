@@ -41,20 +41,14 @@ namespace DG.Tweening
 	public enum RotateMode
 	{
 		/// <summary>To the end rotation the shortest way, no axis turning more than 180 degrees.</summary>
-		Fast,
-		/// <summary>To the end angles as given, turning beyond 360 degrees if they say so.</summary>
-		FastBeyond360,
-		/// <summary>Adds the given angles around the world axes.</summary>
-		WorldAxisAdd,
+		Fast = 0,
 		/// <summary>Adds the given angles around the local axes.</summary>
-		LocalAxisAdd,
+		LocalAxisAdd = 3,
 	}
 
+	/// <summary>Tweens move in the frame's Update.</summary>
 	public enum UpdateType
 	{
 		Normal,
-		Late,
-		Fixed,
-		Manual,
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for DOTween's control extensions (DG.Tweening.TweenExtensions): play, pause, kill and ask a tween.
+// Stand-in for DOTween's control extensions (DG.Tweening.TweenExtensions): play, kill and ask a tween.
 namespace DG.Tweening
 {
 	public static class TweenExtensions
@@ -6,12 +6,6 @@ namespace DG.Tweening
 		public static T Play<T>(this T t) where T : Tween
 		{
 			if (t.active) t.isPlaying = true;
-			return t;
-		}
-
-		public static T Pause<T>(this T t) where T : Tween
-		{
-			if (t.active) t.isPlaying = false;
 			return t;
 		}
 

@@ -49,7 +49,7 @@ namespace DG.Tweening
 		}
 
 		/// <summary>
-		/// Rotation to end angles (Fast, FastBeyond360) or by added angles (WorldAxisAdd, LocalAxisAdd).
+		/// Rotation to end angles the shortest way (Fast) or by angles added around the local axes (LocalAxisAdd).
 		/// get/set read and write the rotation as a Quaternion (world or local).
 		/// </summary>
 		internal static Tweener RotationTween(object target, Func<Quaternion> get, Action<Quaternion> set, Vector3 end, float duration, RotateMode mode)
@@ -61,14 +61,9 @@ namespace DG.Tweening
 				{
 					return e => set(startRotation * Quaternion.Euler(end * e));
 				}
-				if (mode == RotateMode.WorldAxisAdd)
-				{
-					return e => set(Quaternion.Euler(end * e) * startRotation);
-				}
-
 				Vector3 from = startRotation.eulerAngles;
 				Vector3 to = t.isRelative ? from + end : end;
-				if (mode == RotateMode.Fast && !t.isRelative)
+				if (!t.isRelative)
 				{
 					to = new Vector3(Nearest(from.x, to.x), Nearest(from.y, to.y), Nearest(from.z, to.z));
 				}

@@ -11,7 +11,8 @@ namespace UnityEngine
 		// stand-in only: receives every log line (type, message); when nobody listens the line goes to Console.Out
 		public static event Action<LogType, string> LogHandler;
 
-		public static bool isDebugBuild { get; set; } = true;
+		// a release build, as on a device
+		public static bool isDebugBuild { get { return false; } }
 
 		internal static void Write(LogType type, string message, string stackTrace)
 		{

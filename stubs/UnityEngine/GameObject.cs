@@ -151,10 +151,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		// ---- messages ----
-
-		// ---- find ----
-
 		internal override void DestroyNow() { if (!m_Destroyed) Lifecycle.DestroyGameObject(this); }
 	}
 }

@@ -155,11 +155,11 @@ namespace UnityEngine
 		// used when a plain Transform is replaced by a RectTransform
 		internal void TakeOver(Transform old)
 		{
-			m_LocalPosition = old.m_LocalPosition;
 			m_LocalRotation = old.m_LocalRotation;
 			m_LocalScale = old.m_LocalScale;
 			m_Parent = old.m_Parent;
 			if (m_Parent != null) m_Parent.m_Children[m_Parent.m_Children.IndexOf(old)] = this;
+			SetLocalPosition(old.m_LocalPosition);
 			foreach (var c in old.m_Children) { c.m_Parent = this; m_Children.Add(c); }
 			old.m_Children.Clear();
 			old.m_Parent = null;

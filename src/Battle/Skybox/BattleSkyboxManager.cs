@@ -1,4 +1,3 @@
-using Battle.Config;
 using UnityEngine;
 
 namespace Marine.Battle.Skybox

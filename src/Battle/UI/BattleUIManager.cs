@@ -5,11 +5,7 @@ using DG.Tweening;
 using VELBEVEX;
 using static VELBEVEX.Network.CommonBattle;
 using Marine.Battle.Logic;
-using Marine.Config;
 using Marine.Menu;
-using Marine.SharedConstantVariableSettings;
-using Marine.View;
-using Marine.View.UI;
 using Unity.Linq;
 using UniRx;
 using UniRx.Triggers;
@@ -2070,7 +2066,7 @@ namespace Marine.Battle.UI
         }
 
         public RectTransform UpdateShipBaseInfoHP(bool isPlayer, int shipIndex, int maxHp, int currentHp, int damage,
-            BattleUIEffectType uiEffectType, bool isSurvived)
+            BattleUIEffectType uiEffectType, bool isSurvived = false)
         {
             RectTransform targetTr;
             if (isPlayer)

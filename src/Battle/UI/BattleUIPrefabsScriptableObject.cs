@@ -1,4 +1,3 @@
-using VELBEVEX.UI;
 using UnityEngine;
 
 namespace Marine.Battle.UI

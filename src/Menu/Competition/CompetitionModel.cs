@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using VELBEVEX.Network.Competition;
+using static VELBEVEX.Network.Competition;
 using UniRx;
 using Marine.Menu.Sally;
 

@@ -2,10 +2,8 @@ using UnityEngine;
 using VELBEVEX;
 using VELBEVEX.Sound;
 using Marine.Menu.Sally;
-using VELBEVEX.Sound.Se;
 using VELBEVEX.Network;
 using VELBEVEX.Text;
-using static VELBEVEX.DataManager;
 
 namespace Marine.Menu.Competition {
     /// <summary>

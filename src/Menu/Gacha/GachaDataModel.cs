@@ -1,4 +1,4 @@
-using VELBEVEX.Network.CommonGacha;
+using static VELBEVEX.Network.CommonGacha;
 using System;
 using System.Linq;
 using UnityEngine;

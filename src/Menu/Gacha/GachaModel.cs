@@ -2,7 +2,7 @@ using VELBEVEX;
 using VELBEVEX.Network;
 using System;
 using System.Linq;
-using VELBEVEX.Network.CommonGacha;
+using static VELBEVEX.Network.CommonGacha;
 using UniRx;
 using Marine.Tutorial;
 using static VELBEVEX.Network.Common;

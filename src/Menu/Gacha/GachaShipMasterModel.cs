@@ -1,5 +1,5 @@
 using System.Linq;
-using VELBEVEX.Network.CommonGacha;
+using static VELBEVEX.Network.CommonGacha;
 
 namespace Marine.Menu.Gacha
 {

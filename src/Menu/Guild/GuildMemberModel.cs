@@ -1,6 +1,6 @@
 using VELBEVEX;
 using VELBEVEX.Network;
-using VELBEVEX.Network.CommonGuild;
+using static VELBEVEX.Network.CommonGuild;
 using System;
 using UniRx;
 

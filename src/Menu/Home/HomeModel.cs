@@ -155,7 +155,7 @@ namespace Marine.Menu.Home
 
 			//バナー
 			this.BannerList = new List<BannerModel>();
-			foreach (BannerData bannerData in data.BannerList)
+			foreach (VELBEVEX.Network.Common.BannerData bannerData in data.BannerList)
 			{
 				this.BannerList.Add(new BannerModel(bannerData));
 			}
@@ -250,7 +250,7 @@ namespace Marine.Menu.Home
 
 			//バナー
 			this.BannerList = new List<BannerModel>();
-			foreach (BannerData bannerData in data.BannerList)
+			foreach (VELBEVEX.Network.Common.BannerData bannerData in data.BannerList)
 			{
 				this.BannerList.Add(new BannerModel(bannerData));
 			}

@@ -1,6 +1,6 @@
 using UnityEngine;
 using MsgPack;
-using VELBEVEX.Network.CommonHome;
+using static VELBEVEX.Network.CommonHome;
 
 namespace Marine.Menu.LoginBonus
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using VELBEVEX.Network.CommonHome;
+using static VELBEVEX.Network.CommonHome;
 using UniRx;
 using VELBEVEX.Text;
 using UniRx.Triggers;

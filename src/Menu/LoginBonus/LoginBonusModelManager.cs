@@ -1,7 +1,7 @@
 using System.Linq;
 using VELBEVEX;
 using VELBEVEX.Network;
-using VELBEVEX.Network.CommonHome;
+using static VELBEVEX.Network.CommonHome;
 using UniRx;
 using UnityEngine;
 

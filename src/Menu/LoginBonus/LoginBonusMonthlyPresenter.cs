@@ -1,6 +1,6 @@
 using UnityEngine;
 using UniRx;
-using VELBEVEX.Network.CommonHome;
+using static VELBEVEX.Network.CommonHome;
 using UniRx.Triggers;
 using VELBEVEX.Text;
 

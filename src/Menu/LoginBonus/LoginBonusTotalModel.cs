@@ -1,4 +1,4 @@
-using VELBEVEX.Network.CommonHome;
+using static VELBEVEX.Network.CommonHome;
 
 namespace Marine.Menu.LoginBonus
 {

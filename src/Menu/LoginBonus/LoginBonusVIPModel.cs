@@ -1,5 +1,5 @@
 using System.Linq;
-using VELBEVEX.Network.CommonHome;
+using static VELBEVEX.Network.CommonHome;
 
 namespace Marine.Menu.LoginBonus
 {

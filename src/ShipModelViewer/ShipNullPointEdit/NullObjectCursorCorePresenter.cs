@@ -186,7 +186,7 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
         /// Creates the cursor only if the slot is empty; otherwise it just moves and rotates the
         /// existing one, keeping its icon and subscriptions.
         /// </summary>
-        public void PlaceNullObject(int index, NullObjectType nullType, Vector3 localPosition, Vector3 eulerAngles)
+        public void PlaceNullObject(int index, Marine.NullObjectType nullType, Vector3 localPosition, Vector3 eulerAngles)
         {
             if (model.NullObjectArray[index] == null)
             {
@@ -230,21 +230,21 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
         /// Only AP carries an icon; other known types return null, and unknown types log an error
         /// and also return null.
         /// </summary>
-        private Transform GetIconPrefab(NullObjectType nullType)
+        private Transform GetIconPrefab(Marine.NullObjectType nullType)
         {
             Transform prefab = null;
             switch (nullType)
             {
-                case NullObjectType.CDE:
-                case NullObjectType.BDE:
-                case NullObjectType.RDE:
-                case NullObjectType.CAM:
+                case Marine.NullObjectType.CDE:
+                case Marine.NullObjectType.BDE:
+                case Marine.NullObjectType.RDE:
+                case Marine.NullObjectType.CAM:
                     prefab = null;
                     break;
-                case NullObjectType.CCAM: 
+                case Marine.NullObjectType.CCAM: 
                     prefab = null;
                     break;
-                case NullObjectType.AP:
+                case Marine.NullObjectType.AP:
                     prefab = airplaneModelPrefab;
                     break;
                 default:

@@ -490,8 +490,8 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
             // For effect types a second click plays an effect preview there.
             switch (nullTypeButton.CurrentType)
             {
-                case NullObjectType.CAM:
-                case NullObjectType.CCAM:
+                case Marine.NullObjectType.CAM:
+                case Marine.NullObjectType.CCAM:
                     if (isSameClick)
                     {
                         cameraManager.FocusCamera(nullObjectCursor.GetWorldPosition(nullIndex));
@@ -500,10 +500,10 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
                     else
                         nullObjectButton.SetCameraResetButtonActive(false);
                     break;
-                case NullObjectType.CDE:
-                case NullObjectType.BDE:
-                case NullObjectType.RDE:
-                case NullObjectType.AP:
+                case Marine.NullObjectType.CDE:
+                case Marine.NullObjectType.BDE:
+                case Marine.NullObjectType.RDE:
+                case Marine.NullObjectType.AP:
                     // エフェクトをプレビューする
                     if (isSameClick)
                         SingletonMonoBehaviour<PreviewEffectManager>.Instance.CreateEffect(nullTypeButton.CurrentType, nullObjectCursor.GetWorldPosition(nullIndex));

@@ -18,7 +18,7 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
         /// The type is looked up by index each time, so it changes immediately after the index
         /// advances.
         /// </summary>
-        public NullObjectType CurrentType
+        public Marine.NullObjectType CurrentType
         {
             get { return NullTypeInfo.NullTypeInfoArray[model.CurrentNullTypeIndex].NullType; }
         }

@@ -5,7 +5,6 @@ public class GrowthPush
 {
 	public enum Environment
 	{
-		Unknown,
 		Development,
 		Production,
 	}

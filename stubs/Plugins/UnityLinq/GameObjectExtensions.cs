@@ -1,5 +1,6 @@
 // Stand-in for LINQ to GameObject (Unity.Linq): walks the engine stand-in's Transform hierarchy as sequences of
-// GameObjects (children, descendants in depth-first order, ancestors, later siblings), picks components and destroys.
+// GameObjects (children, descendants in depth-first order, ancestors, later siblings), picks components, destroys,
+// and runs an action for each item.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -72,6 +73,11 @@ namespace Unity.Linq
 				var component = go.GetComponent<T>();
 				if (component != null) yield return component;
 			}
+		}
+
+		public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+		{
+			foreach (var item in source) action(item);
 		}
 
 		private static void DestroyOne(GameObject self, bool useDestroyImmediate, bool detachParent)

@@ -7,11 +7,9 @@ namespace Marine.Menu.Sally.Confirm
     using UnityEngine.UI;
     using DG.Tweening;
     using VELBEVEX.Text;
-    using VELBEVEX.Animation;
     using VELBEVEX.Network;
     using System;
     using Marine.Battle;
-    using Marine.Weapon.Data;
     using Battle;
 	using Marine.Tutorial;
 	using Marine.Menu.Popup;

@@ -4,8 +4,6 @@ namespace Marine.Menu.Sally.Confirm
 	using UnityEngine.UI;
 	using DG.Tweening;
 	using UniRx;
-	using Marine.Weapon.Data;
-	using Marine.Weapon;
 	using VELBEVEX.Text;
 
 	public class ShipGroup : MonoBehaviour

@@ -48,11 +48,11 @@ namespace Marine.Menu.Sally.Popup
         {
             string[] text = new[]
             {
-                TextManager.Get(Battle.Quota1),
-                TextManager.Get(Battle.Quota2),
-                TextManager.Get(Battle.Quota3),
-                TextManager.Get(Battle.Quota4),
-                TextManager.Get(Battle.Quota5)
+                TextManager.Get(VELBEVEX.Text.Battle.Quota1),
+                TextManager.Get(VELBEVEX.Text.Battle.Quota2),
+                TextManager.Get(VELBEVEX.Text.Battle.Quota3),
+                TextManager.Get(VELBEVEX.Text.Battle.Quota4),
+                TextManager.Get(VELBEVEX.Text.Battle.Quota5)
             };
 
             for (var i = 0; i < 5; i++)

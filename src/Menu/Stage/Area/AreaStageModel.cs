@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;
-using VELBEVEX.Network.QuestStageList.ResponseBody.BasicData;
+using static VELBEVEX.Network.QuestStageList.ResponseBody.BasicData;
 using Marine.Menu.Sally;
 
 namespace Marine.Menu.Stage.Area {

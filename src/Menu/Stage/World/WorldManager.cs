@@ -1,9 +1,6 @@
 using System.Linq;
 using UnityEngine;
-using Dragon.Item;
 using VELBEVEX.Network;
-using Dragon.Resource;
-using AssetBundles;
 using Marine.Menu.Stage.Sea;
 
 namespace Marine.Menu.Stage.World

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(missionId);
         }
 
+        public IObservable<AchievementGet> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<AchievementGet>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

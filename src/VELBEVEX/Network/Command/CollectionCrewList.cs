@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(page);
         }
 
+        public IObservable<CollectionCrewList> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<CollectionCrewList>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

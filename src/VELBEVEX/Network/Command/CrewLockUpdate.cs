@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(crewId, isLock);
         }
 
+        public IObservable<CrewLockUpdate> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<CrewLockUpdate>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

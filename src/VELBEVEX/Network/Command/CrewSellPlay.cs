@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(crewIds);
         }
 
+        public IObservable<CrewSellPlay> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<CrewSellPlay>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -16,6 +16,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody();
         }
 
+        public IObservable<DebugStrongest> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<DebugStrongest>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(expeditionId, isHalt);
         }
 
+        public IObservable<ExpeditionPatrolCompleted> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ExpeditionPatrolCompleted>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

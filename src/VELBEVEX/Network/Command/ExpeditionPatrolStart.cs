@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(expeditionId, fleetId, isConsecutive, shortcutState);
         }
 
+        public IObservable<ExpeditionPatrolStart> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ExpeditionPatrolStart>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(factoryId);
         }
 
+        public IObservable<FactoryPartsCompleted> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FactoryPartsCompleted>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(masterRequest);
         }
 
+        public IObservable<FactoryPartsList> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FactoryPartsList>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(factoryId, blueprintId, shortcut);
         }
 
+        public IObservable<FactoryPartsStart> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FactoryPartsStart>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(factoryId);
         }
 
+        public IObservable<FactoryShipCompleted> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FactoryShipCompleted>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

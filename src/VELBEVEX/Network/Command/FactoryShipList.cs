@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(masterRequest);
         }
 
+        public IObservable<FactoryShipList> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FactoryShipList>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

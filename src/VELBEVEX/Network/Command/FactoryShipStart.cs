@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(factoryId, blueprintId, shortcut);
         }
 
+        public IObservable<FactoryShipStart> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FactoryShipStart>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

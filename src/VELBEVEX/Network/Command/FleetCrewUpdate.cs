@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId, slotId, crewId);
         }
 
+        public IObservable<FleetCrewUpdate> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FleetCrewUpdate>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

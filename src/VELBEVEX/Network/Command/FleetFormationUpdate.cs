@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(fleetId, formationId);
         }
 
+        public IObservable<FleetFormationUpdate> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FleetFormationUpdate>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId);
         }
 
+        public IObservable<FleetPartsRelease> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FleetPartsRelease>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

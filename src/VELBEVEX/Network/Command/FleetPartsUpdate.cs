@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId, slotId, partsId);
         }
 
+        public IObservable<FleetPartsUpdate> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FleetPartsUpdate>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(fleetId, shipIds);
         }
 
+        public IObservable<FleetRecommendedApply> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FleetRecommendedApply>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(fleetId);
         }
 
+        public IObservable<FleetRelease> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FleetRelease>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

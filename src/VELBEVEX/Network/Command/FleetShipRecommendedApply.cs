@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId, crewIds, partsIds);
         }
 
+        public IObservable<FleetShipRecommendedApply> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FleetShipRecommendedApply>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

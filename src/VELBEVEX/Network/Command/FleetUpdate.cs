@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(fleetId, slotId, shipId);
         }
 
+        public IObservable<FleetUpdate> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<FleetUpdate>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

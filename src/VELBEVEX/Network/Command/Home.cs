@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(isFirstAccess);
         }
 
+        public IObservable<Home> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<Home>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -16,6 +16,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody();
         }
 
+        public IObservable<HomeNewsList> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<HomeNewsList>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(facilityId, level);
         }
 
+        public IObservable<HomeportRebuildCompleted> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<HomeportRebuildCompleted>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(facilityId, shortcutState);
         }
 
+        public IObservable<HomeportRebuildStart> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<HomeportRebuildStart>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -16,6 +16,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody();
         }
 
+        public IObservable<Item> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<Item>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

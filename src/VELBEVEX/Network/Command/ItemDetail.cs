@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(type, id);
         }
 
+        public IObservable<ItemDetail> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ItemDetail>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

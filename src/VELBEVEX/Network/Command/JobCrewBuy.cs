@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(townId, slotId, crewId);
         }
 
+        public IObservable<JobCrewBuy> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<JobCrewBuy>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(townId);
         }
 
+        public IObservable<JobCrewList> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<JobCrewList>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

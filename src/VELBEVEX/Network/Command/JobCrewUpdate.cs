@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(townId, itemType, ingot, ticketQuantity);
         }
 
+        public IObservable<JobCrewUpdate> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<JobCrewUpdate>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(partsId, isLock);
         }
 
+        public IObservable<PartsLockUpdate> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<PartsLockUpdate>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

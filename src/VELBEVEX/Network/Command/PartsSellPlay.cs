@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(partsIds);
         }
 
+        public IObservable<PartsSellPlay> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<PartsSellPlay>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

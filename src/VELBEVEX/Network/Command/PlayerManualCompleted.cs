@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(manualId);
         }
 
+        public IObservable<PlayerManualCompleted> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<PlayerManualCompleted>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(staminaId, itemId);
         }
 
+        public IObservable<PlayerStaminaRecovery> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<PlayerStaminaRecovery>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

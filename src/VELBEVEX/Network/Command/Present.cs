@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(page);
         }
 
+        public IObservable<Present> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<Present>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(presentIds);
         }
 
+        public IObservable<PresentGet> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<PresentGet>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(page);
         }
 
+        public IObservable<PresentHistory> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<PresentHistory>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

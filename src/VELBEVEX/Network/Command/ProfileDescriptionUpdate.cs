@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(description);
         }
 
+        public IObservable<ProfileDescriptionUpdate> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ProfileDescriptionUpdate>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

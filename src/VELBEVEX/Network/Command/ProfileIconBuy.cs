@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(iconId);
         }
 
+        public IObservable<ProfileIconBuy> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ProfileIconBuy>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(iconId);
         }
 
+        public IObservable<ProfileIconUpdate> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ProfileIconUpdate>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

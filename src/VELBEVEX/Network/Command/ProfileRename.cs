@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(name);
         }
 
+        public IObservable<ProfileRename> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ProfileRename>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId);
         }
 
+        public IObservable<ShipEvolutionInfo> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ShipEvolutionInfo>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

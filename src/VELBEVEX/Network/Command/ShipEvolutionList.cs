@@ -16,6 +16,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody();
         }
 
+        public IObservable<ShipEvolutionList> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ShipEvolutionList>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

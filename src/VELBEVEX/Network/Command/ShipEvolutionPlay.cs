@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId);
         }
 
+        public IObservable<ShipEvolutionPlay> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ShipEvolutionPlay>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId, levelupType);
         }
 
+        public IObservable<ShipLevelupPlay> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ShipLevelupPlay>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

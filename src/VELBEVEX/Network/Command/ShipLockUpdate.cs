@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId, isLock);
         }
 
+        public IObservable<ShipLockUpdate> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ShipLockUpdate>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId, materialShipIds);
         }
 
+        public IObservable<ShipOverlimitPlay> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ShipOverlimitPlay>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

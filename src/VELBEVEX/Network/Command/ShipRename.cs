@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId, name);
         }
 
+        public IObservable<ShipRename> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ShipRename>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

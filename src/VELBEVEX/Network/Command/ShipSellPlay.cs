@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipIds);
         }
 
+        public IObservable<ShipSellPlay> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ShipSellPlay>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

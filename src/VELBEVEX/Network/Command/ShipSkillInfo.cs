@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId);
         }
 
+        public IObservable<ShipSkillInfo> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ShipSkillInfo>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId, slotId, skillBookId);
         }
 
+        public IObservable<ShipSkillLearnPlay> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ShipSkillLearnPlay>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

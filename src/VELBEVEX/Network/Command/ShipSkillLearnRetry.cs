@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId, slotId, skillBookId, costType);
         }
 
+        public IObservable<ShipSkillLearnRetry> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ShipSkillLearnRetry>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId, slotId, level);
         }
 
+        public IObservable<ShipSkillLevelupPlay> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ShipSkillLevelupPlay>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipId, slotId);
         }
 
+        public IObservable<ShipSkillRelease> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<ShipSkillRelease>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(townId);
         }
 
+        public IObservable<Town> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<Town>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

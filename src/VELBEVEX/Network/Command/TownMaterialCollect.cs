@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(townId, facilityId);
         }
 
+        public IObservable<TownMaterialCollect> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<TownMaterialCollect>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

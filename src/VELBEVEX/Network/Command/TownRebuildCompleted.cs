@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(townId, facilityId, level);
         }
 
+        public IObservable<TownRebuildCompleted> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<TownRebuildCompleted>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

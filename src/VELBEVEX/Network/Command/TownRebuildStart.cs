@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(townId, facilityId, shortcutState);
         }
 
+        public IObservable<TownRebuildStart> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<TownRebuildStart>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

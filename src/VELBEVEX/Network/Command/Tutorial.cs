@@ -16,6 +16,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody();
         }
 
+        public IObservable<Tutorial> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<Tutorial>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

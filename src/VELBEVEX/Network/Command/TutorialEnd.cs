@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(shipIds);
         }
 
+        public IObservable<TutorialEnd> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<TutorialEnd>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

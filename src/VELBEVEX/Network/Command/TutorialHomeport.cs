@@ -21,6 +21,11 @@ namespace VELBEVEX.Network
             this.Request = new RequestBody(progress);
         }
 
+        public IObservable<TutorialHomeport> OnRequestAsObservable()
+        {
+            return this.OnRequestAsObservable<TutorialHomeport>();
+        }
+
         public override void SetResponseBody(string json)
         {
             var body = JsonUtility.FromJson<ResponseBody>(json);

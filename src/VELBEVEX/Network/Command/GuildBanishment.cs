@@ -1,0 +1,58 @@
+using System;
+using UnityEngine;
+
+namespace VELBEVEX.Network
+{
+    ///<summary>
+    ///ギルド除名
+    ///<summary>
+    public class GuildBanishment : CommandBase
+    {
+        public ResponseBody.BasicData ResponseData { get; private set; }
+
+        public GuildBanishment()
+            : this(string.Empty)
+        {
+        }
+
+        public GuildBanishment(string code)
+        {
+            this.ApiName = "guild_banishment";
+            this.Request = new RequestBody(code);
+        }
+
+        public override void SetResponseBody(string json)
+        {
+            var body = JsonUtility.FromJson<ResponseBody>(json);
+            this.ResponseBase = body;
+            this.ResponseData = (ResponseBody.BasicData)body.Data;
+        }
+
+        [Serializable]
+        public class RequestBody : RequestBodyBase
+        {
+            [SerializeField] private ApiBase api;
+            [SerializeField] private string code;
+
+            protected override ApiBase Api { get{return this.api;} set{this.api = value;} }
+
+            public RequestBody(string code)
+            {
+                this.code = code;
+            }
+        }
+
+        [Serializable]
+        public class ResponseBody : ResponseBodyBase
+        {
+            [SerializeField] private BasicData data;
+
+            public override ResponseDataBase Data { get{return this.data;} protected set{this.data = value as BasicData;} }
+
+            [Serializable]
+            public class BasicData : ResponseDataBase
+            {
+            }
+        }
+    }
+}
