@@ -197,7 +197,7 @@ namespace Marine
 		/// <summary>
 		/// 並び変えした艦隊リストを返す
 		/// </summary>
-		public ShipModel[] GetSortedShipList(ListFilterData data, SortingBelongType type, long[] ignoreList = null)
+		public ShipModel[] GetSortedShipList(ListFilterData data, SortingBelongType type = SortingBelongType.None, long[] ignoreList = null)
 		{
 			// The values are copied to an array, so sorting and filtering never reorder or change
 			// the dictionaries.
@@ -207,7 +207,7 @@ namespace Marine
 			return sortFilterShip.Do(array, data, type, ignoreList);
 		}
 
-		public CrewModel[] GetSortedCrewList(ListFilterData data, SortingBelongType type, long[] ignoreList = null)
+		public CrewModel[] GetSortedCrewList(ListFilterData data, SortingBelongType type = SortingBelongType.None, long[] ignoreList = null)
 		{
 			CrewModel[] array = new CrewModel[this.CrewModelList.Count];
 			this.CrewModelList.Values.CopyTo(array, 0);

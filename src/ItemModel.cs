@@ -313,7 +313,7 @@ namespace Marine
             // icon.
             switch ((ItemType)type) {
                 case ItemType.ShipSkillMastery:
-                    SkillModel skillModel = SkillModel.GetSkillResource(id);
+                    SkillResource skillModel = SkillModel.GetSkillResource(id);
                     return new ItemIconData(skillModel.BookIcon);
                 case ItemType.ShipBlueprint:
                 case ItemType.PartsBlueprint:

@@ -34,7 +34,7 @@ namespace Marine
         /// Order of steps: filter, sort by the main key with Belong as tiebreak, then a stable
         /// grouping of in-fleet items, so the grouping keeps the order from the sort.
         /// </summary>
-        public T[] Do(T[] items, ListFilterData data, SortingBelongType type, long[] ignoreList)
+        public T[] Do(T[] items, ListFilterData data, SortingBelongType type, long[] ignoreList = null)
         {
             this.data = data;
             this.ignoreList = ignoreList;

@@ -1,4 +1,3 @@
-using Marine.Collection;
 using System;
 using UniRx;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Marine.Crew;
 using UnityEngine;
 
 namespace Marine.Menu

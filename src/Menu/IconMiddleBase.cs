@@ -24,6 +24,7 @@ namespace Marine.Menu
             Positive,
             Negative,
             Blue,
+            Attention,
         }
 
         public delegate void DetailCloseEvent();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Marine.TopMenu;
 
 namespace Marine.Menu
 {

@@ -4,7 +4,6 @@ using UniRx;
 using UniRx.Async;
 using UnityEngine;
 using UnityEngine.UI;
-using Marine.TMAssets;
 using Marine;
 using Marine.Menu;
 using VELBEVEX.Text;

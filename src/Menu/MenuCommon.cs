@@ -16,6 +16,7 @@ namespace Marine.Menu
 		/// </summary>
 		[SerializeField] private CommonBoard[] boards;
 		[SerializeField] private Button backButton;
+		[SerializeField] private MenuHeaderPresenter header;
 
 		private Action backEvent;
 
@@ -39,6 +40,11 @@ namespace Marine.Menu
 			});
 			BackButtonManager.SetBackMenu();
 		}
+
+		/// <summary>
+		/// The header over every menu screen (title, player data).
+		/// </summary>
+		public MenuHeaderPresenter Header { get { return header; } }
 
 		public CommonBoard GetBoard(CommonBoardType type)
 		{

@@ -52,7 +52,7 @@ namespace Marine.Menu
 
                 if (isHaveStoryStaminaTicket)
                 {
-                    SelectStaminaTicketsPopupPresenter.Create(this.selectStaminaTicketsPopup, halfItemModel, allItemModel, staminaModel);   
+                    SelectStaminaTicketsPopupPresenter.Create(this.selectStaminaTicketsPopup, halfItemModel, allItemModel, staminaModel, false);   
                 } 
                 else
                 {

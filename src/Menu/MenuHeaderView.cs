@@ -7,7 +7,7 @@ using Marine.Menu.Home;
 
 namespace Marine.Menu
 {
-    using ProfileIconUtility = UserProfile.IconUtility;
+    using ProfileIconUtility = Marine.IconUtility;
 
     public class MenuHeaderView : MonoBehaviour
     {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Marine.Se;
 using UnityEngine;
 using UnityEngine.UI;
 using Unity.Linq;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Marine.TopMenu;
 using Marine.Menu.Popup;
 using UniRx;
 

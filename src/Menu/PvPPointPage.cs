@@ -1,11 +1,7 @@
 using VELBEVEX;
-using LH.Device;
-using LH.Device.ContentsData;
-using LH.Device.ContentsData.ComponentData;
 using Marine.Menu.PvP.Reward;
 using UnityEngine;
 using UnityEngine.UI;
-using LH.Linker.ActivityProductExtensions;
 using Marine.Menu.PvP;
 using System.Linq;
 using UniRx;

@@ -2,9 +2,6 @@ using UnityEngine;
 
 using Marine.Menu.PvP.Reward;
 using UnityEngine.UI;
-using LH.Device;
-using LH.Device.ContentsData;
-using LH.Device.ContentsData.ComponentData;
 using Marine.Menu.PvP;
 
 namespace Marine.Menu

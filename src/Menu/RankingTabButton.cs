@@ -17,7 +17,7 @@ namespace Marine.Menu
         /// </summary>
         public void SetData(int no, bool isJoin = true)
         {
-            rank.text = string.Format(TextManager.Get(PvP.GradeInTabIs), no);
+            rank.text = string.Format(TextManager.Get(VELBEVEX.Text.PvP.GradeInTabIs), no);
             OptionalImage.enabled = isJoin;
         }
 

@@ -1,6 +1,5 @@
 namespace Marine.Menu
 {
-	using Marine.HR.Data;
 	using Marine.Menu.PvP;
 	using System.Collections.Generic;
 	using System.Linq;

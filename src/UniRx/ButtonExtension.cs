@@ -27,6 +27,14 @@ namespace UniRx
 		}
 
 		/// <summary>
+		/// Emits as soon as the button is pressed down, without waiting for the release.
+		/// </summary>
+		public static IObservable<Unit> OnPressAsObservable(this Button button)
+		{
+			return button.OnPointerDownAsObservable().Select(_ => Unit.Default);
+		}
+
+		/// <summary>
 		/// Emits time once the button has been held down for time seconds; releasing or leaving
 		/// the button earlier cancels that press.
 		/// </summary>

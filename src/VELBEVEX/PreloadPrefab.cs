@@ -32,6 +32,14 @@ namespace VELBEVEX
         }
 
         /// <summary>
+        /// GetPrefab で作るコピーの親を設定する (Load without making copies)
+        /// </summary>
+        public void SetParentObj(Transform parent)
+        {
+            poolParent = parent;
+        }
+
+        /// <summary>
         /// 空いているコピーを取り出して表示する (なければ作る)
         /// </summary>
         public T GetPrefab()
@@ -53,6 +61,31 @@ namespace VELBEVEX
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             return copy;
+        }
+
+        /// <summary>
+        /// コピーを取り出して parent の下に置く
+        /// </summary>
+        public T GetPrefab(Transform parent)
+        {
+            var copy = GetPrefab();
+            copy.transform.SetParent(parent, false);
+            return copy;
+        }
+
+        /// <summary>
+        /// このプレハブから作ったコピーをすべて破棄する
+        /// </summary>
+        public void UnloadAll()
+        {
+            foreach (var copy in pool)
+            {
+                if (copy != null)
+                {
+                    Destroy(copy.gameObject);
+                }
+            }
+            pool.Clear();
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
-// Stand-in for the engine's Debug (UnityEngine): log calls go to the stand-in-only Debug.LogHandler event
-// when someone listens, else to the console; Application.logMessageReceived is raised as well.
+// Stand-in for the engine's Debug, UnityException and MissingReferenceException (UnityEngine): log calls go
+// to the stand-in-only Debug.LogHandler event when someone listens, else to the console;
+// Application.logMessageReceived is raised as well.
 using System;
 
 namespace UnityEngine
@@ -42,7 +43,11 @@ namespace UnityEngine
 
 	public class UnityException : Exception
 	{
-		public UnityException() { }
 		public UnityException(string message) : base(message) { }
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException() : base("The object of type has been destroyed but you are still trying to access it.") { }
 	}
 }

@@ -2,7 +2,6 @@ using UnityEngine;
 using UniRx;
 using System;
 using VELBEVEX;
-using LH.Menu;
 
 namespace Marine.Menu.Achievement {
 	public class AchievementLevelupPopupPresenter : PopupPresenterBase {

@@ -3,7 +3,6 @@ using VELBEVEX;
 using UniRx;
 using UniRx.Triggers;
 using System;
-using LH.Menu;
 using VELBEVEX.Network;
 using VELBEVEX.Text;
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UniRx;
 using System;
 using VELBEVEX.Text;
-using Marine.Menu.Dock;
 
 namespace Marine.Menu.Achievement
 {

@@ -97,7 +97,7 @@ namespace Marine.Menu.Enhance
       var window = PopupWindowManager.Open(popup, () => Destroy(popup.gameObject));
 
       popup.Init(Model, view.Materials,
-        okAction: () =>
+        onOK: () =>
         {
         // 開始通信
         Model.LoadEvolution(() =>
@@ -134,7 +134,7 @@ namespace Marine.Menu.Enhance
           // The window closes as soon as the request starts, without waiting for the result.
           window.Close();
         },
-        ngAction: () => {
+        onCancel: () => {
           window.Close();
         }
       );

@@ -93,7 +93,7 @@ namespace Marine.Menu.Enhance
         public void ShowConfirmPopUp()
         {
             var popup = UnityEngine.Object.Instantiate(confirmPrefab);
-            Components.PopupWindow window = Components.PopupWindowManager.Open(popup, () =>
+            PopupWindow window = PopupWindowManager.Open(popup, () =>
             {
                 UnityEngine.Object.Destroy(popup.gameObject);
             });

@@ -1,4 +1,3 @@
-using Components;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Marine.Marine.Scenario;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,15 +1,11 @@
 using DG.Tweening;
 using Marine.Menu.Enhance.Popup;
 using UnityEngine;
-using LH.DownloadBlobMng;
 using UnityEngine.UI;
 using UniRx;
 using System;
 using System.Collections.Generic;
-using LH.Download;
-using LH.Manager;
 using VELBEVEX.Text;
-using LH.Ui;
 
 namespace Marine.Menu.Enhance
 {

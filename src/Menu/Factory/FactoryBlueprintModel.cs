@@ -1,6 +1,5 @@
 using UnityEngine;
 using VELBEVEX.Text;
-using Marine.Menu.Common;
 using System.Linq;
 using VELBEVEX.Network;
 

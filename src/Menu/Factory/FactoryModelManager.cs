@@ -1,5 +1,4 @@
 using System.Linq;
-using Marine.Menu.Common;
 using VELBEVEX.Text;
 using VELBEVEX.Network;
 using UniRx;
@@ -165,7 +164,7 @@ namespace Marine.Menu.Factory
 		{
 			// Master data is requested only while no ship blueprint list is cached; once cached,
 			// later calls ask the server to skip it.
-			MasterRequest masterRequest = ((this.Master != null) && (this.Master.ShipBlueprintList != null)) ? MasterRequest.False : MasterRequest.True;
+			MasterRequest masterRequest = ((this.Master != null) && (this.Master.ShipBlueprintList != null)) ? MasterRequest.No : MasterRequest.Yes;
 
 			if (NetworkManager.Config.IsConnectServer) {
 
@@ -196,7 +195,7 @@ namespace Marine.Menu.Factory
 		public void LoadFactoryPartsList(ConnectCompletedDelegate completedEvent, System.Action errorEvent)
 		{
 			//装備
-			MasterRequest masterRequest = ((this.Master != null) && (this.Master.PartsBlueprintList != null)) ? MasterRequest.False : MasterRequest.True;
+			MasterRequest masterRequest = ((this.Master != null) && (this.Master.PartsBlueprintList != null)) ? MasterRequest.No : MasterRequest.Yes;
 
 			if (NetworkManager.Config.IsConnectServer) {
 				var task = new FactoryPartsList((int)masterRequest);

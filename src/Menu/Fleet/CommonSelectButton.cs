@@ -5,7 +5,7 @@ namespace Marine.Menu.Fleet
     /// <summary>
     /// 一覧に使うボタン
     /// </summary>
-    public class CommonSelectButton : ItemBase
+    public class CommonSelectButton : ScrollItemBase
 	{
 		#region SerializeField
 		/// <summary> View </summary>

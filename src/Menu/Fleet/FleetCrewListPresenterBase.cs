@@ -1,12 +1,6 @@
-using LH.Tables;
 using VELBEVEX.Text;
-using Marine.Menu.Ship;
 using Marine.Menu.Popup;
-using LH.Models;
-using LH.Models.Fleet;
-using LH.Settings;
 using UnityEngine;
-using Marine.Menu.Help;
 
 namespace Marine.Menu.Fleet
 {

@@ -1,15 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using LH.Tables;
 using VELBEVEX.Text;
-using LH.Menu.Info;
-using Marine.Menu.Ship;
 using Marine.Menu.Popup;
-using LH.Menu.Settings;
-using LH.Menu.Settings.Language;
-using LH.Models;
-using LH.Models.Fleet;
-using LH.Settings;
 using UnityEngine;
 
 namespace Marine.Menu.Fleet

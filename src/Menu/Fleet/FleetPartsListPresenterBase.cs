@@ -5,9 +5,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using UniRx;
 using UniRx.Triggers;
-using Marine.Menu.Edit;
 using VELBEVEX.Text;
-using LH.Audio;
 
 namespace Marine.Menu.Fleet
 {

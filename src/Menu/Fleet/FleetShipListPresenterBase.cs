@@ -5,8 +5,6 @@ using UnityEngine.Events;
 using VELBEVEX.Text;
 using UniRx;
 using UniRx.Triggers;
-using LH.Audio;
-using Marine.Menu.Edit;
 
 namespace Marine.Menu.Fleet
 {

@@ -56,7 +56,7 @@ namespace Marine.Menu.Fleet
 				result = TextManager.Get(VELBEVEX.Text.Fleet.Parts);
 				break;
 			case NoValidItem.ItemType.Ration:
-				result = TextManager.Get(Sally.Ration);
+				result = TextManager.Get(VELBEVEX.Text.Sally.Ration);
 				break;
 			}
 			return result;

@@ -3,9 +3,9 @@ using UnityEngine;
 namespace Marine.Menu.Fleet
 {
 	/// <summary>
-	/// Has no members of its own; all behaviour comes from ItemBase.
+	/// Has no members of its own; all behaviour comes from ScrollItemBase.
 	/// </summary>
-	public class ShipEditButton : ItemBase
+	public class ShipEditButton : ScrollItemBase
 	{
 	}
 }

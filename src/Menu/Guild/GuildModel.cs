@@ -1,7 +1,6 @@
 using VELBEVEX.Network;
 using static VELBEVEX.Network.Common;
 using static VELBEVEX.Network.CommonGuild;
-using LH.Utility.Game;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -79,7 +79,7 @@ namespace Marine.Menu.Home
                 this.environmentManager.LoadCompletedEvent += this.OnLoadEnvironmentCompleted;
 
                 // 環境情報初期化.
-                this.environmentManager.Setup(SingletonClass<HomeModel>.Instance.TimeType, WeatherKind.Sunny, Field.FieldType.HomeIslands);
+                this.environmentManager.Setup(SingletonClass<HomeModel>.Instance.TimeType, WeatherKind.Sunny, Marine.Environment.Field.FieldType.HomeIslands);
             }
 
             // ヘッダー表示更新

@@ -4,7 +4,6 @@ using UniRx.Triggers;
 using UnityEngine;
 using VELBEVEX;
 using VELBEVEX.Text;
-using Marine.Battle.Main;
 using Marine.Menu.PvP;
 using Marine.Menu.Competition;
 using Marine.Menu.Popup;

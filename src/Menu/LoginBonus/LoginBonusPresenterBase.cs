@@ -2,7 +2,6 @@ using UnityEngine;
 using UniRx;
 using VELBEVEX.Text;
 using UniRx.Triggers;
-using Stores;
 
 namespace Marine.Menu.LoginBonus
 {

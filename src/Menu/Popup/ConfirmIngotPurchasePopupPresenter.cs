@@ -50,7 +50,7 @@ namespace Marine.Menu.Popup
         public void Init(int requiredQuantity, bool payOnly)
         {
             // payOnly counts paid ingots only; otherwise the total is used.
-            var ingotModel = ItemManager.Instance.GetItemModel(payOnly ? ImportantItem.IngotPaid : ImportantItem.IngotTotal);
+            var ingotModel = ItemManager.Instance.GetItemModel(payOnly ? ImportantItem.IngotPay : ImportantItem.IngotTotal);
 
             // The cost board is created once and reused when Init runs again after a purchase.
             this.costBoard = this.costBoard ?? Instantiate(costBoardPrefab, view.CostBoardBase, false);

@@ -1,5 +1,4 @@
 using System;
-using LH.Evolution;
 using VELBEVEX.Text;
 using UniRx;
 using UnityEngine;
@@ -72,7 +71,7 @@ namespace Marine.Menu.Popup
                         }
                         else
                         {
-                            PopupWindowManager.Warning(TextManager.Get(PvP.NoTicket));
+                            PopupWindowManager.Warning(TextManager.Get(VELBEVEX.Text.PvP.NoTicket));
                         }
 
                         break;
@@ -88,7 +87,7 @@ namespace Marine.Menu.Popup
                         }
                         else
                         {
-                            PopupWindowManager.Warning(TextManager.Get(PvP.NoTicket));
+                            PopupWindowManager.Warning(TextManager.Get(VELBEVEX.Text.PvP.NoTicket));
                         }
 
                         break;

@@ -33,12 +33,12 @@ namespace Marine.Menu.Popup
                     caution.text = VELBEVEX.Text.TextManager.Get(VELBEVEX.Text.Sally.LackStaminaCaution);
                     break;
                 case StaminaType.Pvp:
-                    title.text = VELBEVEX.Text.TextManager.Get(PvP.RecoverPvPStamina);
+                    title.text = VELBEVEX.Text.TextManager.Get(VELBEVEX.Text.PvP.RecoverPvPStamina);
                     description.text = isAutomatically
-                        ? VELBEVEX.Text.TextManager.Get(PvP.LackStaminaDescription) + "\n" +
-                          VELBEVEX.Text.TextManager.Get(PvP.LackStaminaQuestion)
-                        : VELBEVEX.Text.TextManager.Get(PvP.LackStaminaQuestion);
-                    caution.text = VELBEVEX.Text.TextManager.Get(PvP.LackStaminaCaution);
+                        ? VELBEVEX.Text.TextManager.Get(VELBEVEX.Text.PvP.LackStaminaDescription) + "\n" +
+                          VELBEVEX.Text.TextManager.Get(VELBEVEX.Text.PvP.LackStaminaQuestion)
+                        : VELBEVEX.Text.TextManager.Get(VELBEVEX.Text.PvP.LackStaminaQuestion);
+                    caution.text = VELBEVEX.Text.TextManager.Get(VELBEVEX.Text.PvP.LackStaminaCaution);
                     break;
             }
         }

@@ -1,4 +1,3 @@
-using LH.Evolution;
 using VELBEVEX.Text;
 using UniRx;
 using UnityEngine;
@@ -38,7 +37,7 @@ namespace Marine.Menu.Popup
         /// </summary>
         public void Init(int before,StaminaModel stamina, StaminaType staminaType)
         {
-            view.Title.text = staminaType == StaminaType.Story ? TextManager.Get(VELBEVEX.Text.Sally.RecoverStamina) : TextManager.Get(PvP.RecoverPvPStamina);
+            view.Title.text = staminaType == StaminaType.Story ? TextManager.Get(VELBEVEX.Text.Sally.RecoverStamina) : TextManager.Get(VELBEVEX.Text.PvP.RecoverPvPStamina);
             // Story uses the story stamina item. Any other type falls back to the PvP stamina
             // item.
             var item = staminaType == StaminaType.Story ? SingletonClass<ItemManager>.Instance.GetItemModel(ImportantItem.StaminaStory) : SingletonClass<ItemManager>.Instance.GetItemModel(ImportantItem.StaminaPvP);

@@ -301,8 +301,8 @@ namespace Marine.Menu.Tree
     {
         // This local shadows the field of the same name; both come from the same call.
         StaminaModel staminaModel = SingletonClass<GameModel>.Instance.PlayerModel.GetStaminaModel(StaminaType.Story);
-        ItemModel tiny = SingletonClass<ItemManager>.Instance.GetItemModel(global::ItemType.Usable, 1);
-        ItemModel small = SingletonClass<ItemManager>.Instance.GetItemModel(global::ItemType.Usable, 2);
+        ItemModel tiny = SingletonClass<ItemManager>.Instance.GetItemModel(global::Marine.ItemType.Usable, 1);
+        ItemModel small = SingletonClass<ItemManager>.Instance.GetItemModel(global::Marine.ItemType.Usable, 2);
         ItemModel ingot = SingletonClass<ItemManager>.Instance.GetItemModel(ImportantItem.IngotTotal);
         bool isExistStaminaItem = false;
 
@@ -314,7 +314,7 @@ namespace Marine.Menu.Tree
         }
         else
         {
-            Menu.Popup.StaminaRecoverPopupPresenter.Create(staminaRecoverPrefab, ingot, global::StaminaType.Story, isAutomatically);
+            Menu.Popup.StaminaRecoverPopupPresenter.Create(staminaRecoverPrefab, ingot, global::Marine.StaminaType.Story, isAutomatically);
         }
     }
 

@@ -1,7 +1,6 @@
 using VELBEVEX;
 using VELBEVEX.Network;
 using VELBEVEX.Text;
-using LH.Utility;
 using System;
 using UniRx;
 using UniRx.Triggers;

@@ -81,6 +81,15 @@ namespace VELBEVEX.Sound
         }
 
         /// <summary>
+        /// BGMを止める. The next PlayBgm starts its track again.
+        /// </summary>
+        public void StopBgm()
+        {
+            bgmSource.Stop();
+            bgmData = null;
+        }
+
+        /// <summary>
         /// BGM音量の倍率をすぐに変更し、ユーザー設定の音量を反映する
         /// </summary>
         public void ChangeBgmVolume(float volumeRate)
@@ -102,6 +111,22 @@ namespace VELBEVEX.Sound
             }
             bgmTargetRate = volumeRate;
             bgmFadeSpeed = Mathf.Abs(bgmTargetRate - bgmRate) / time;
+        }
+
+        /// <summary>
+        /// BGMを time 秒かけて消音する. The track keeps playing, so FadeInBgm brings it back.
+        /// </summary>
+        public void FadeOutBgm(float time)
+        {
+            FadeBgmVolume(0f, time);
+        }
+
+        /// <summary>
+        /// BGMを time 秒かけて通常の音量へ戻す
+        /// </summary>
+        public void FadeInBgm(float time)
+        {
+            FadeBgmVolume(1f, time);
         }
 
         /// <summary>

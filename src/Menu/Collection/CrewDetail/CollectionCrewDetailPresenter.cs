@@ -1,8 +1,6 @@
-using Drarivan.CrewPortrait;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using LH.Item;
 
 namespace Marine.Menu.Collection.CrewDetail
 {

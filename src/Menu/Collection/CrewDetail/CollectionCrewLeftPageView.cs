@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-using LH.Item;
 
 namespace Marine.Menu.Collection.CrewDetail
 {

@@ -33,7 +33,7 @@ namespace Marine.Menu.Collection.ShipDetail
 			}
 
 			this.skillIcon.Init(model, false);
-			this.skillType.text = TextManager.Get(isFlagShip ? TextCollection.Flagship : TextCollection.Skill);
+			this.skillType.text = TextManager.Get(isFlagShip ? TextCollection.FlagShipSkill : TextCollection.NormalShipSkill);
 			// Empty skill slots show a localized placeholder name instead of the model's name.
 			this.skillName.text = model.IsEmpty ? TextManager.Get(TextCollection.SkillEmpty) : model.Name;
 			this.description.text = model.Description;

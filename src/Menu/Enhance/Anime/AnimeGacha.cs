@@ -168,8 +168,8 @@ namespace Marine.Menu.Enhance.Anime
 			// アイコンのロード
 			foreach(var ship in GachaModel.Instance.GetShipList)
 			{
-				ship.LoadIconAnime(this.gameObject);
-                ship.LoadIconSmall(this.gameObject);
+				ship.LoadIconAnime(this.gameObject, null);
+                ship.LoadIconSmall(this.gameObject, null);
             }
 			// loadCompletedEvent runs once for each emission of LoadCompletedAsObservable, not
 			// only the first.

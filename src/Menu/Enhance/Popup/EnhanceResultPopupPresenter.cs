@@ -1,7 +1,6 @@
 using UniRx;
 using System;
 using DG.Tweening;
-using Helper;
 using VELBEVEX.Text;
 using UnityEngine;
 using UnityEngine.UI;

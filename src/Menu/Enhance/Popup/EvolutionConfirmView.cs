@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using VELBEVEX.Text;
-using Helper;
 
 namespace Marine.Menu.Enhance.Popup
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using UniRx;
-using Helper;
 
 namespace Marine.Menu.Enhance.Popup
 {

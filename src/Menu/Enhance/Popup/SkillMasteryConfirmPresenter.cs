@@ -1,7 +1,6 @@
 using UnityEngine;
 using UniRx;
 using System;
-using Helper;
 
 namespace Marine.Menu.Enhance.Popup
 {

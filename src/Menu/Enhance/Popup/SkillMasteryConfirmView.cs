@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Helper;
 
 namespace Marine.Menu.Enhance.Popup
 {

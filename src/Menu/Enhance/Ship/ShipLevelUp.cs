@@ -28,7 +28,7 @@ namespace Marine.Menu.Enhance.Ship
 		private ShipIconMiddle selectedButton = null;
 		#region プロパティ
 
-		public override Marine.EnhanceType MyEnhanceType{get{ return Marine.EnhanceType.ShipLevelUp;}}
+		public override EnhanceType MyEnhanceType{get{ return EnhanceType.ShipLevelUp;}}
 
 		/// <summary>表示しているアイテム情報</summary>
 		ScrollAssistant<ShipIconMiddle> scroll = new ScrollAssistant<ShipIconMiddle>();
@@ -240,7 +240,7 @@ namespace Marine.Menu.Enhance.Ship
 			}
 			else
 			{
-				((IconMiddleBase)button).SetTextEffect(false,null,IconMiddleBase.TextEffectType.Positive);
+				((IconMiddleBase)button).SetTextEffect(false,(string)null,IconMiddleBase.TextEffectType.Positive);
 				button.SetDisablePanel(false);
 			}
 		}	

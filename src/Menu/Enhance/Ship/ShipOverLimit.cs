@@ -11,7 +11,7 @@ namespace Marine.Menu.Enhance.Ship
         #endregion
 
         #region プロパティ
-        public override Marine.EnhanceType MyEnhanceType{get{ return Marine.EnhanceType.ShipOverLimit;}}
+        public override EnhanceType MyEnhanceType{get{ return EnhanceType.ShipOverLimit;}}
         protected override EnhanceOverLimitMaterial MaterialPrefab{get{ return this.materialPrefab;}}
         protected override string EnhanceAnimeName{get{ return "AnimeShipOverlimit";}}
         #endregion

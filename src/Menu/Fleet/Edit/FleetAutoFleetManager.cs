@@ -1,5 +1,4 @@
 using UnityEngine;
-using Marine.Menu.Common;
 using VELBEVEX.Text;
 
 namespace Marine.Menu.Fleet.Edit

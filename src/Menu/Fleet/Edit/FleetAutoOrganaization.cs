@@ -18,7 +18,7 @@ namespace Marine.Menu.Fleet.Edit
             Durability
         }
 
-        public struct Data
+        public class Data
         {
             public Policy policy;
             public int nation;

@@ -4,7 +4,6 @@ using Marine.Menu.Sally.Formation;
 using UnityEngine;
 
 using VELBEVEX.Text;
-using LH.Audio;
 
 namespace Marine.Menu.Fleet.Formation
 {

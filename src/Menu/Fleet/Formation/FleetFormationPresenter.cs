@@ -7,20 +7,11 @@ using UniRx;
 using UniRx.Triggers;
 
 using VELBEVEX.Text;
-using Debug = LH.Logger.Debug;
 using VELBEVEX.Network;
 using Marine.Menu.Popup;
-using Marine.Menu.Edit;
 using Marine.Menu.Sally;
-using Marine.Menu.Tutorial;
-using Marine.Menu.Edit.Skill;
-using Marine.Menu.Edit.Resize;
-using Marine.Menu.Ship;
 using VELBEVEX;
-using Marine.Menu.Help;
-using Marine.Menu.Encyclopedia;
 using Marine.Menu.Gacha;
-using LH.Audio;
 
 namespace Marine.Menu.Fleet.Formation
 {

@@ -25,7 +25,7 @@ namespace Marine.Menu.Fleet.List
 		{
 			// Crew are sorted ascending; the array is captured by the item callback, so its
 			// indexes must match the count passed to Load.
-			CrewModel[] crewList = SingletonClass<GameModel>.Instance.GetSortedCrewList(data, Def.SortingBelongType.Ascending, null);
+			CrewModel[] crewList = SingletonClass<GameModel>.Instance.GetSortedCrewList(data, SortingBelongType.Ascending, null);
 			sortedNum = crewList.Length;
 
 			scroll.Init(view.Scroll, itemPrefab, true);

@@ -23,7 +23,7 @@ namespace Marine.Menu.Fleet.List
 		{
 			// This reads the FilterData property rather than the data argument, while items
 			// receive data below.
-			PartsModel[] partsList = SingletonClass<GameModel>.Instance.GetSortedPartsList(FilterData, Def.SortingBelongType.Ascending, null);
+			PartsModel[] partsList = SingletonClass<GameModel>.Instance.GetSortedPartsList(FilterData, SortingBelongType.Ascending, null);
 			sortedNum = partsList.Length;
 			
 			scroll.Init(view.Scroll, itemPrefab, true);

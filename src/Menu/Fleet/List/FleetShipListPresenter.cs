@@ -23,7 +23,7 @@ namespace Marine.Menu.Fleet.List
 		{
 			// Ships are sorted ascending; the captured array must stay the same length as the
 			// count passed to Load.
-			ShipModel[] shipList = SingletonClass<GameModel>.Instance.GetSortedShipList(data, Def.SortingBelongType.Ascending, null);
+			ShipModel[] shipList = SingletonClass<GameModel>.Instance.GetSortedShipList(data, SortingBelongType.Ascending, null);
 			sortedNum = shipList.Length;
 			
 			scroll.Init(view.Scroll, itemPrefab, true);

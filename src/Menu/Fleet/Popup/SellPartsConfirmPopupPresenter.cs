@@ -7,7 +7,6 @@ using UniRx.Triggers;
 using VELBEVEX;
 using VELBEVEX.Text;
 
-using Marine.Def;
 using Marine.Menu.Popup;
 
 

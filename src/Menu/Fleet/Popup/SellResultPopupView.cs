@@ -1,7 +1,5 @@
 using VELBEVEX;
-using LH.SM;
 using VELBEVEX.Text;
-using LH.Utility;
 using VELBEVEX.Text;
 using Marine.Menu.Fleet.Sell;
 using UnityEngine;

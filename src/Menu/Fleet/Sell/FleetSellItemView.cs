@@ -1,4 +1,3 @@
-using VELBEVEX.Audio;
 using UnityEngine;
 using UnityEngine.UI;
 

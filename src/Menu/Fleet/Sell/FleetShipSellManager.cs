@@ -1,6 +1,5 @@
 using VELBEVEX.Text;
 using UnityEngine;
-using VELBEVEX.Json;
 using Marine.Menu.Fleet.Popup;
 using UniRx;
 

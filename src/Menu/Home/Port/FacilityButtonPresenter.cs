@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Marine.Utility;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Marine.Menu.Home.Port.Production;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -119,7 +119,11 @@ namespace Marine.Menu.Home.Port
 			/// <summary> チケット使用 </summary>
 			UseTicket,
 			/// <summary> 礎石使用 </summary>
-			UseIngot
+			UseIngot,
+			/// <summary> 確認なしでチケット使用 </summary>
+			NoConfirm,
+			/// <summary> 確認なしで礎石使用 </summary>
+			NoConfirmIngot
 		}
 
         /// <summary>

@@ -86,7 +86,7 @@ namespace Marine.Menu.Home.Port
                 .Subscribe(asset => { onCompleted(asset); },
                     ex =>
                     {
-                        PopupWindowManager.AssetLoadError(null, () => { GameManager.Logout(); });
+                        PopupWindowManager.AssetLoadError((string)null, () => { GameManager.Logout(); });
                     });
         }
 

@@ -25,7 +25,7 @@ namespace Marine.Menu.Home.Port
                 var townName = SingletonMonoBehaviour<GameManager>.Instance.BasicAssets
                     .GetCountryResource(TownModel.Instance.TownId).Name;
                 symbolInfomationPopupView.DscriptionText.text =
-                    string.Format(TextManager.Get(Town.SymbolDescription), townName);
+                    string.Format(TextManager.Get(VELBEVEX.Text.Town.SymbolDescription), townName);
 
                 // Only the first next-release entry is shown; an empty list adds nothing.
                 var nextReleaseContentModel = model.NextReleaseContentList.FirstOrDefault();

@@ -3,7 +3,6 @@ using System.Linq;
 using DG.Tweening;
 using Marine;
 using Marine.Menu.Home.Port;
-using Marine.Menu.MyFleets.Edit;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Marine.Menu.SceneBaseClass;
 using VELBEVEX.Network;
 
 namespace Marine.Menu.PvP.Confirm

@@ -76,7 +76,7 @@ namespace Marine.Menu.PvP.Confirm
 
 			SetRation();
 
-			var staminaModel = SingletonClass<GameModel>.Instance.PlayerModel.GetStaminaModel(Helper.UserDefine.StaminaType.Pvp);
+			var staminaModel = SingletonClass<GameModel>.Instance.PlayerModel.GetStaminaModel(StaminaType.Pvp);
 			view.StaminaView.SetTicket(staminaModel);
 			staminaModel.CurrentValueAsObservable
 				.Subscribe(stamina =>
@@ -197,7 +197,7 @@ namespace Marine.Menu.PvP.Confirm
 			CheckFleet(() =>
 			{
 				var player = SingletonClass<GameModel>.Instance.PlayerModel;
-				var stamina = player.GetStaminaModel(Helper.UserDefine.StaminaType.Pvp);
+				var stamina = player.GetStaminaModel(StaminaType.Pvp);
 
 				if(stamina.CurrentValue > 0)
 				{

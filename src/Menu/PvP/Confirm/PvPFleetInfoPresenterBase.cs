@@ -1,12 +1,8 @@
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using Helper;
-using Helper.Constant;
 using Marine.Battle;
-using Marine.Menu.Notification;
 using Marine.Menu.Popup;
-using com.telledor.marine;
 
 namespace Marine.Menu.PvP.Confirm
 {

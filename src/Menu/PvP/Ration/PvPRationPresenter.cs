@@ -1,8 +1,4 @@
 using VELBEVEX;
-using LH.Device;
-using LH.Device.ContentsData;
-using LH.Device.ContentsData.ComponentData;
-using LH.Linker;
 using VELBEVEX.Network;
 using VELBEVEX.Text;
 using Marine.Menu.Sally.Ration;

@@ -1,7 +1,6 @@
 namespace Marine.Menu.PvP.Top
 {
 	using DG.Tweening;
-	using HR.Data;
 	using VELBEVEX.Text;
 	using UnityEngine;
 	using UnityEngine.UI;

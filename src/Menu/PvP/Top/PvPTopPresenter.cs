@@ -1,4 +1,3 @@
-using VELBEVEX.Protocol.LoginResponses;
 using Marine.Menu.Popup;
 using Marine.Menu.Sally;
 using System;

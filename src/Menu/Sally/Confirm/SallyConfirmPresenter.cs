@@ -532,7 +532,7 @@ namespace Marine.Menu.Sally.Confirm
 				{
 					string title = TextManager.Get(Sally.FleetInExpedition);
 					string text = TextManager.Get(Sally.ExpeditionDescription);
-					SimpleYesNoPopupPresenter dialog = SimpleYesNoPopupPresenter.Create(expeditionConfirmPrefab, title, text,
+					SimpleYesNoPopupPresenter.Create(expeditionConfirmPrefab, title, text,
 					() =>
 					{
 						SingletonClass<SallyModelManager>.Instance.SaveFleet();
@@ -632,7 +632,7 @@ namespace Marine.Menu.Sally.Confirm
 					var value = string.Format("<color=red>{0}</color>", capacity);
 					var message = string.Format(TextManager.Get(Sally.PurchaseFoodDescription), value);
 
-					var popup = SimpleYesNoPopupPresenter.Create(simpleYesNoPopupPrefab, title, message, () =>
+					SimpleYesNoPopupPresenter.Create(simpleYesNoPopupPrefab, title, message, () =>
 					{
 						// 食料の購入
 						this.ShowItemShopPopup();
@@ -654,7 +654,7 @@ namespace Marine.Menu.Sally.Confirm
 				// 探索中編成ポップアップの表示
 				string title = TextManager.Get(Sally.FleetInExpedition);
 				string text = TextManager.Get(Sally.ExpeditionDescription);
-				SimpleYesNoPopupPresenter dialog = SimpleYesNoPopupPresenter.Create(expeditionConfirmPrefab, title, text, () =>
+				SimpleYesNoPopupPresenter.Create(expeditionConfirmPrefab, title, text, () =>
 				{
 					SingletonClass<SallyModelManager>.Instance.SaveFleet();
 					SingletonMonoBehaviour<MenuManager>.Instance.ChangeScene("Expedition", null, null, false, TransitionType.Loading);

@@ -4,7 +4,6 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Stores;
 
 namespace Marine.Menu.UserProfile.ProfileIconChange
 {

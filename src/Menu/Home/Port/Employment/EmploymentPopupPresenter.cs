@@ -99,8 +99,8 @@ namespace Marine.Menu.Home.Port.Employment
                 {
                     Destroy(popup.gameObject);
                 });
-                var title = TextManager.Get(Town.EmploymentUpdateList);
-                var message = string.Format(TextManager.Get(Town.EmploymentUpdateListConfirmationMessage),
+                var title = TextManager.Get(VELBEVEX.Text.Town.EmploymentUpdateList);
+                var message = string.Format(TextManager.Get(VELBEVEX.Text.Town.EmploymentUpdateListConfirmationMessage),
                     item.Name);
                 popup.Setup(title, message, item, quantity, () =>
                 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using VELBEVEX.Text;
 using VELBEVEX.Network;
-using Routine;
 using Marine.Menu.Home.Port.Expedition.Reward;
 
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Unity.Linq;
 using System;
 using System.Linq;
-using Routine;
 
 namespace Marine.Menu.Home.Port.Expedition
 {

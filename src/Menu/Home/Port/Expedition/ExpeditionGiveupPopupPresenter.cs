@@ -67,7 +67,7 @@ namespace Marine.Menu.Home.Port.Expedition
         /// <summary>
         /// 遠征が終わっているか
         /// </summary>
-        public static bool IsEnd(ExpeditionSeaModel model, Action onEnd)
+        public static bool IsEnd(ExpeditionSeaModel model, Action onEnd = null)
         {
             model.CheckExpeditionFinished();
             
@@ -75,7 +75,7 @@ namespace Marine.Menu.Home.Port.Expedition
             if (model.ExpeditionState == ExpeditionState.Finished) 
             {
                 string explanation = TextManager.Get(Error.ErrorTitle);
-                string text = TextManager.Get(Town.ExpeditionAlwaysCompleted);
+                string text = TextManager.Get(VELBEVEX.Text.Town.ExpeditionAlwaysCompleted);
                 
                 PopupWindowManager.Open(explanation, text, () =>
                 {

@@ -326,7 +326,7 @@ namespace Marine.Menu.Home.Port.Expedition
                     }, ex => 
                     {
                         // On a load error the callback never runs, so the map stays hidden.
-                        PopupWindowManager.AssetLoadError(null, () => {});
+                        PopupWindowManager.AssetLoadError((string)null, () => {});
                 } );
             }
 

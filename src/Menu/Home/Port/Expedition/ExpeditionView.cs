@@ -79,15 +79,15 @@ namespace Marine.Menu.Home.Port.Expedition
 			switch (state)
 			{
 				case ExpeditionState.Expeditable:
-					statelabel.text = TextManager.Get(Town.ExpeditionExpeditable);
+					statelabel.text = TextManager.Get(VELBEVEX.Text.Town.ExpeditionExpeditable);
 					statelabel.color = Color.white;
 					break;
 				case ExpeditionState.Expediting:
-					statelabel.text = TextManager.Get(Town.ExpeditionExpediting);
+					statelabel.text = TextManager.Get(VELBEVEX.Text.Town.ExpeditionExpediting);
 					statelabel.color = Color.red;
 					break;
 				case ExpeditionState.Finished:
-					statelabel.text = TextManager.Get(Town.ExpeditionCompleted);
+					statelabel.text = TextManager.Get(VELBEVEX.Text.Town.ExpeditionCompleted);
 					statelabel.color = Color.red;
 					break;
 			}

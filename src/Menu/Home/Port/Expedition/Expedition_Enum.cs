@@ -34,6 +34,8 @@ namespace Marine.Menu.Home.Port.Expedition
 		Normal = 0,     // どちらも要求しない
 		UseTicket,      // 時間短縮アイテムを要求する
 		UseIngot,       // インゴットを要求する
+		Expedition,     // 遠征中の艦隊に時間短縮アイテムを使う
+		Ingot,          // 遠征中の艦隊にインゴットを使う
 	}
 
 }
