@@ -56,6 +56,7 @@ namespace Marine.Menu
 		/// </summary>
 		public void SetCommonElement(CommonElement element)
 		{
+			header.Setting(element.headerState, element.hasTopButton);
 			backButton.gameObject.SetActive(element.hasBackButton);
 		}
 	}

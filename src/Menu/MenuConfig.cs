@@ -35,6 +35,9 @@ namespace Marine.Menu
 		/// <summary>紙面(明るい背景)上の低下・制限の文字色</summary>
 		public static readonly Color LowColorOnPaper = new Color32(0xD2, 0x1E, 0x1E, 0xFF);
 
+		/// <summary>紙面(明るい背景)上の通常の文字色</summary>
+		public static readonly Color BrownColor = new Color32(0x5A, 0x3C, 0x28, 0xFF);
+
 		/// <summary>スキル名の文字色</summary>
 		public const string SkillColor = "#FFD24C";
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Marine.Menu.Popup;
-using Marine.Const;
 using UniRx;
 
 namespace Marine.Menu

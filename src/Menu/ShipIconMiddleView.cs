@@ -4,17 +4,23 @@ using UnityEngine.UI;
 namespace Marine.Menu
 {
 	/// <summary>
-	/// Adds the ship marks (special attack, flagship, no air attack) and the aircraft counts to the
-	/// middle icon view.
+	/// Adds the level, the ship marks (special attack, flagship, no air attack) and the aircraft
+	/// counts to the middle icon view.
 	/// </summary>
 	public class ShipIconMiddleView : IconMiddleBaseView
 	{
+		[SerializeField]	private Text		level;
 		[SerializeField]	private GameObject	specialMark;
 		[SerializeField]	private GameObject	flagMark;
 		[SerializeField]	private GameObject	cantAircraftAttackMark;
 		[SerializeField]	private GameObject	aircraftArea;
 		[SerializeField]	private Text		bomberNum;
 		[SerializeField]	private Text		fighterNum;
+
+		public void SetLevel( int level )
+		{
+			this.level.text = string.Format( "Lv.{0}", level );
+		}
 
 		public void SetSpecialMark( bool enable )
 		{

@@ -68,6 +68,11 @@ namespace UniRx
             return Rx.SkipWhile(source, predicate);
         }
 
+        public static IObservable<T> Skip<T>(this IObservable<T> source, int count)
+        {
+            return Rx.Skip(source, count);
+        }
+
         // The first value, then completion; a stream that ends with no (matching) value ends in an error.
         public static IObservable<T> First<T>(this IObservable<T> source)
         {

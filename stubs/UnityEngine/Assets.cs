@@ -1,4 +1,4 @@
-// Stand-in for the engine's plain asset types (UnityEngine): Font, Mesh, AudioClip, AnimationClip; blank
+// Stand-in for the engine's plain asset types (UnityEngine): Font, Mesh, AudioClip; blank
 // placeholders that keep what is set on them.
 namespace UnityEngine
 {
@@ -20,10 +20,5 @@ namespace UnityEngine
 	{
 		internal AudioClip() { }
 		public float length { get; internal set; }
-	}
-
-	public sealed class AnimationClip : Object
-	{
-		public AnimationClip() { }
 	}
 }

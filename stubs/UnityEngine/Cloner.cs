@@ -75,7 +75,7 @@ namespace UnityEngine
 		}
 
 		// engine stand-in types keep their state in ordinary fields: copy those of plain kinds
-		static bool IsEngineType(Type t) { return t.Namespace != null && t.Namespace.StartsWith("UnityEngine"); }
+		static bool IsEngineType(Type t) { return t.Assembly == typeof(Object).Assembly && t.Namespace != null && t.Namespace.StartsWith("UnityEngine"); }
 
 		static FieldInfo[] FieldsToCopy(Type type)
 		{

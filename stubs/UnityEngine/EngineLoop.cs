@@ -17,8 +17,6 @@ namespace UnityEngine
 		// things polled at the start of each frame (web requests, async loads); return true when finished
 		internal static readonly List<Func<bool>> s_Pollers = new List<Func<bool>>();
 
-		public static bool InFrame { get; private set; }
-
 		// Finds the [RuntimeInitializeOnLoadMethod] methods of the loaded assemblies; they run in the first frame,
 		// after its scene load (Tick calls Start if the host did not). Only the first call counts.
 		public static void Start()
@@ -45,7 +43,7 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
 		}
 
-		// Runs one frame: pending scene loads, finished web requests and loads, Start, Update, Invoke timers,
+		// Runs one frame: pending scene loads, finished web requests and loads, Start, Update,
 		// coroutines, LateUpdate, end-of-frame coroutines, then the Destroy calls that are due.
 		// Frames are paced to Application.targetFrameRate (60 when unset), as a device would.
 		public static void Tick()
@@ -53,31 +51,25 @@ namespace UnityEngine
 			Start();
 			Pace();
 			Time.BeginFrame();
-			InFrame = true;
-			try
+			SceneManager.ProcessPending();
+			if (!s_AfterSceneLoadDone)
 			{
-				SceneManager.ProcessPending();
-				if (!s_AfterSceneLoadDone)
-				{
-					s_AfterSceneLoadDone = true;
-					foreach (var m in s_AfterSceneLoad) Invoke(m);
-				}
-				foreach (var p in s_Pollers.ToArray())
-				{
-					bool done;
-					try { done = p(); }
-					catch (Exception e) { Debug.LogException(e); done = true; }
-					if (done) s_Pollers.Remove(p);
-				}
-				Lifecycle.RunStarts();
-				Lifecycle.RunUpdates("FixedUpdate");
-				Lifecycle.RunUpdates("Update");
-				Coroutines.Run(false);
-				Lifecycle.RunUpdates("LateUpdate");
-				Coroutines.Run(true);
-				RunDestroys();
+				s_AfterSceneLoadDone = true;
+				foreach (var m in s_AfterSceneLoad) Invoke(m);
 			}
-			finally { InFrame = false; }
+			foreach (var p in s_Pollers.ToArray())
+			{
+				bool done;
+				try { done = p(); }
+				catch (Exception e) { Debug.LogException(e); done = true; }
+				if (done) s_Pollers.Remove(p);
+			}
+			Lifecycle.RunStarts();
+			Lifecycle.RunUpdates("Update");
+			Coroutines.Run(false);
+			Lifecycle.RunUpdates("LateUpdate");
+			Coroutines.Run(true);
+			RunDestroys();
 		}
 
 		// Runs frames until done() is true (checked before each frame) or maxFrames have run; returns done().

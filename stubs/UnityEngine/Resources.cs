@@ -1,6 +1,8 @@
 // Stand-in for the engine's Resources (UnityEngine): Load reads Resources/<path>.json beside the running
-// assembly into a new ScriptableObject of the asked type, Resources/<path>.* into a TextAsset; art that is
-// not there comes back as a blank placeholder, anything else missing as null. Loaded assets are cached.
+// assembly into a new ScriptableObject of the asked type (the engine objects it refers to are blank, as
+// a scene's are), Resources/<path>.* into a TextAsset; art that is
+// not there comes back as a blank placeholder, a prefab (a GameObject or a component) as a blank prefab
+// filled as a scene fills its roots, anything else missing as null. Loaded assets are cached.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -34,7 +36,7 @@ namespace UnityEngine
 			{
 				if (!File.Exists(file + ".json")) return null;
 				string json = File.ReadAllText(file + ".json");
-				return ScriptableObject.CreateInstance(type, so => { so.m_Name = name; JsonUtility.FromJsonOverwrite(json, so); });
+				return ScriptableObject.CreateInstance(type, so => { so.m_Name = name; JsonUtility.FromJsonOverwrite(json, so); SceneManagement.SceneFiller.Fill(so); });
 			}
 			if (type == typeof(TextAsset) || type == typeof(Object))
 			{
@@ -43,6 +45,14 @@ namespace UnityEngine
 				return new TextAsset(File.ReadAllBytes(found)) { name = name };
 			}
 			if (IsArt(type)) return Placeholder(type, name);
+			if (type == typeof(GameObject)) return SceneManagement.SceneFiller.NewObject(name, true);
+			if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+			{
+				var prefab = SceneManagement.SceneFiller.NewObject(name, true);
+				var c = type == typeof(Transform) ? prefab.transform : prefab.AddComponent(type);
+				SceneManagement.SceneFiller.Fill(c);
+				return c;
+			}
 			return null;
 		}
 
@@ -54,12 +64,11 @@ namespace UnityEngine
 			return Directory.GetFiles(dir).Where(f => Path.GetFileNameWithoutExtension(f) == n).OrderBy(f => f).FirstOrDefault();
 		}
 
+		// an engine asset type (texture, sprite, audio clip, font, material, mesh, animation clip, ...)
 		static bool IsArt(Type t)
 		{
-			return typeof(Texture).IsAssignableFrom(t) || typeof(Sprite).IsAssignableFrom(t) || typeof(AudioClip).IsAssignableFrom(t)
-				|| typeof(Font).IsAssignableFrom(t) || typeof(Material).IsAssignableFrom(t) || typeof(Shader).IsAssignableFrom(t)
-				|| typeof(Mesh).IsAssignableFrom(t) || typeof(AnimationClip).IsAssignableFrom(t)
-				|| (!typeof(Component).IsAssignableFrom(t) && !typeof(ScriptableObject).IsAssignableFrom(t) && t != typeof(GameObject) && t != typeof(Object) && t != typeof(TextAsset) && typeof(Object).IsAssignableFrom(t) && t.Namespace != null && t.Namespace.StartsWith("UnityEngine"));
+			return t.Assembly == typeof(Object).Assembly && typeof(Object).IsAssignableFrom(t) && t != typeof(Object) && t != typeof(GameObject)
+				&& t != typeof(TextAsset) && !typeof(Component).IsAssignableFrom(t) && !typeof(ScriptableObject).IsAssignableFrom(t);
 		}
 
 		// a blank object of an asset type (art that the project lacks)

@@ -76,7 +76,6 @@ namespace UnityEngine
 
 		// ---- hierarchy ----
 		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
-		public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index)
 		{

@@ -126,7 +126,6 @@ namespace Marine.Menu.Enhance
               case NetworkResultCode.ShipMaterialShort:
               case NetworkResultCode.ShipCurrencyShort:
               case NetworkResultCode.ShipEvolutionLevelShort:
-              case NetworkResultCode.HitInvalidMaster:
                 Model.LoadInfo(() => { OnInitialize(); }, () => SingletonMonoBehaviour<MenuManager>.Instance.BackMenu());
                 break;
             }

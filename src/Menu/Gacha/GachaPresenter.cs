@@ -48,7 +48,7 @@ namespace Marine.Menu.Gacha
 
             // The tab switch completes only after onPageChange calls back, so the caller decides
             // when the new page is ready.
-            tabManager.OnStart(defaultTabPage, (index, b, completed) =>
+            tabManager.OnStart<MonoBehaviour>(defaultTabPage, (index, b, completed) =>
             {
                 onPageChange(index, () =>
                 {

@@ -3,6 +3,7 @@ using UnityEngine;
 using UniRx;
 using VELBEVEX.Text;
 using VELBEVEX.Network;
+using Marine.Menu.Shop;
 
 namespace Marine.Menu.PurchasePass
 {

@@ -56,7 +56,7 @@ namespace Marine.Menu.Shop
 				}
 				else
 				{
-					VELBEVEX.Presentation.PopupWindowManager.NetworkError(ex.Message, () =>
+					PopupWindowManager.NetworkError(ex.Message, () =>
 					{
 						errorEvent();
 					});

@@ -195,7 +195,7 @@ namespace Marine.Menu.UserProfile
                 set;
             }
 
-            public void LoadIcon(GameObject obj, Action<Sprite> onCompleted)
+            public void LoadIcon(GameObject obj, Action<Sprite> onCompleted = null)
             {
                 IconLoader.LoadProfileIcon(obj, this.Id, onCompleted);
             }

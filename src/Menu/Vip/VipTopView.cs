@@ -1,5 +1,4 @@
 using DG.Tweening;
-using VELBEVEX.Model.Notice;
 using VELBEVEX.Text;
 using Marine;
 using Marine.Menu.Vip;
@@ -7,7 +6,6 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 using Unity.Linq;
-using VELBEVEX.Api.Response.Model.Player;
 
 namespace Marine.Menu.Vip
 {
@@ -38,7 +36,7 @@ namespace Marine.Menu.Vip
 		public Button LoginBonusButton => loginBonusButton;
 
 		public void SetData(VipModel.VipInfo info) {
-			int currentRank = Marine.SingletonClass<Marine.GameModel>.Instance.PlayerModel.VipRank;
+			int currentRank = SingletonClass<Marine.GameModel>.Instance.PlayerModel.VipRank;
 
 			// Three title variants: a higher rank shows its number, equal and lower ranks use
 			// fixed text with no arguments.

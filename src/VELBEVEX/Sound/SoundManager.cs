@@ -60,7 +60,7 @@ namespace VELBEVEX.Sound
         /// </summary>
         /// <param name="volumeRate">音量の倍率</param>
         /// <param name="fadeTime">フェードイン時間(秒)</param>
-        public void PlayBgm(SoundData data, float volumeRate, float fadeTime)
+        public void PlayBgm(SoundData data, float volumeRate = 1f, float fadeTime = 0.5f)
         {
             if (data == null)
             {

@@ -21,6 +21,13 @@ namespace UnityEngine.SceneManagement
 			Fill(root, 1, path, root.m_GameObject, root.m_GameObject.m_IsAsset);
 		}
 
+		// an asset read from its data file: the engine objects it refers to, which a data file can't hold
+		internal static void Fill(ScriptableObject asset)
+		{
+			s_Count = 0;
+			Fill(asset, 1, new HashSet<Type> { asset.GetType() }, null, true);
+		}
+
 		static void Fill(object target, int depth, HashSet<Type> path, GameObject owner, bool asset)
 		{
 			foreach (var f in SerializationRules.Fields(target.GetType()))
@@ -83,11 +90,19 @@ namespace UnityEngine.SceneManagement
 			return Resources.Placeholder(ft, name);
 		}
 
+		// scene-made objects carry a RectTransform: UI code finds one where the scene had it, and without UI
+		// parents it acts as a plain Transform
+		internal static GameObject NewObject(string name, bool asset)
+		{
+			var go = new GameObject(name, asset);
+			go.MakeRectTransform();
+			return go;
+		}
+
 		static GameObject NewChild(string name, GameObject owner, bool asset)
 		{
-			if (owner == null || (asset && !owner.m_IsAsset)) return new GameObject(name, true);
-			var go = new GameObject(name, owner.m_IsAsset);
-			if (owner.m_Transform is RectTransform) go.MakeRectTransform();
+			if (owner == null || (asset && !owner.m_IsAsset)) return NewObject(name, true);
+			var go = NewObject(name, owner.m_IsAsset);
 			go.m_Transform.SetParent(owner.m_Transform, false);
 			return go;
 		}

@@ -28,7 +28,8 @@ namespace UnityEngine.SceneManagement
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 		public static event UnityAction<Scene> sceneUnloaded;
 
-		// stand-in only: the scene `name` holds one GameObject per root type, each with that component
+		// stand-in only: the scene `name` holds one GameObject per root type, each with that component (a Camera
+		// root is the scene's main camera)
 		public static void RegisterScene(string name, params Type[] roots)
 		{
 			s_Table[name] = roots ?? Type.EmptyTypes;
@@ -120,8 +121,10 @@ namespace UnityEngine.SceneManagement
 			{
 				foreach (var t in roots)
 				{
-					var go = new GameObject(t.Name);
+					var go = SceneFiller.NewObject(t.Name, false);
 					go.m_ActiveSelf = false;
+					// a Camera root is the scene's "Main Camera", tagged as such, as a new scene has it
+					if (t == typeof(Camera)) { go.name = "Main Camera"; go.tag = "MainCamera"; }
 					var c = go.AddComponent(t);
 					if (c != null) SceneFiller.Fill(c);
 					created.Add(go);

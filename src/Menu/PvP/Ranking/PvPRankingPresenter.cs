@@ -165,7 +165,7 @@ namespace Marine.Menu.PvP.Ranking
                        // Focus is cleared on every row before the detail popup opens, so no row
                        // stays highlighted behind it.
                        ResetDisp();
-                       DetailFriendPopupPresenter.Create(detailAccountInfoPopupPrefab, model.UserInfo);
+                       DetailFriendPopupPresenter.Create(detailAccountInfoPopupPrefab, model.UserInfo, DetailFriendPopupType.CloseOnly);
                    });
                    if (rankingList.Length - 1 == index)
                    {
