@@ -49,6 +49,7 @@ namespace UnityEngine
 		{
 			var dst = new GameObject(src.name, false);
 			dst.m_ActiveSelf = src.m_ActiveSelf;
+			dst.m_IsBlank = src.m_IsBlank;
 			dst.layer = src.layer;
 			dst.tag = src.tag;
 			dst.isStatic = src.isStatic;

@@ -19,7 +19,7 @@ namespace UnityEngine
 		{
 			var h = LogHandler;
 			if (h != null) h(type, message);
-			else Console.Out.WriteLine((type == LogType.Log ? "" : "[" + type + "] ") + message);
+			else Console.Out.WriteLine((type == LogType.Log ? "" : "[" + type + "] ") + message + (type == LogType.Exception ? "\n" + stackTrace : ""));
 			Application.RaiseLog(message, stackTrace ?? "", type);
 		}
 

@@ -15,6 +15,7 @@ namespace UnityEngine
 		internal Transform m_Transform;
 		internal bool m_ActiveSelf = true;
 		internal bool m_IsAsset;          // a prefab or asset: outside every scene, no lifecycle
+		internal bool m_IsBlank;          // stands for an object of a scene or prefab file that is not here
 		internal int m_SceneHandle;
 		string m_Tag = "Untagged";
 
@@ -115,13 +116,27 @@ namespace UnityEngine
 
 		public T GetComponent<T>()
 		{
-			foreach (var c in m_Components) if (c is T t && c.IsAlive) return t;
-			return default(T);
+			var found = Find<T>();
+			return found != null ? found : (T)(object)Blank(typeof(T));
 		}
 		public Component GetComponent(Type type)
 		{
 			foreach (var c in m_Components) if (type.IsInstanceOfType(c) && c.IsAlive) return c;
-			return null;
+			return Blank(type);
+		}
+		internal T Find<T>()
+		{
+			foreach (var c in m_Components) if (c is T t && c.IsAlive) return t;
+			return default(T);
+		}
+		// a blank object stands for one that a scene or prefab file gives: a component that the game's code
+		// asks of it was there in the file, so it is added blank (filled as the scene fills its objects)
+		Component Blank(Type type)
+		{
+			if (!m_IsBlank || m_Destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return null;
+			var c = AddComponent(type);
+			if (c != null) SceneManagement.SceneFiller.Fill(c);
+			return c;
 		}
 		public T[] GetComponents<T>() { return m_Components.Where(c => c.IsAlive).OfType<T>().ToArray(); }
 
@@ -140,14 +155,14 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
-			foreach (var g in SelfAndDescendants(includeInactive)) { var c = g.GetComponent<T>(); if (c != null) return c; }
-			return default(T);
+			foreach (var g in SelfAndDescendants(includeInactive)) { var c = g.Find<T>(); if (c != null) return c; }
+			return (T)(object)Blank(typeof(T));
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return SelfAndDescendants(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray(); }
 		public T GetComponentInParent<T>()
 		{
-			foreach (var g in SelfAndAncestors()) { var c = g.GetComponent<T>(); if (c != null) return c; }
+			foreach (var g in SelfAndAncestors()) { var c = g.Find<T>(); if (c != null) return c; }
 			return default(T);
 		}
 

@@ -1,6 +1,6 @@
 // Stand-in for the engine's Resources (UnityEngine): Load reads Resources/<path>.json beside the running
-// assembly into a new ScriptableObject of the asked type (the engine objects it refers to are blank, as
-// a scene's are), Resources/<path>.* into a TextAsset; art that is
+// assembly into a new ScriptableObject of the asked type (the assets it holds as nested objects of the same
+// form, the other engine objects it refers to blank, as a scene's are), Resources/<path>.* into a TextAsset; art that is
 // not there comes back as a blank placeholder, a prefab (a GameObject or a component) as a blank prefab
 // filled as a scene fills its roots, anything else missing as null. Loaded assets are cached.
 using System;
@@ -36,7 +36,7 @@ namespace UnityEngine
 			{
 				if (!File.Exists(file + ".json")) return null;
 				string json = File.ReadAllText(file + ".json");
-				return ScriptableObject.CreateInstance(type, so => { so.m_Name = name; JsonUtility.FromJsonOverwrite(json, so); SceneManagement.SceneFiller.Fill(so); });
+				return ReadAsset(type, name, Newtonsoft.Json.Linq.JObject.Parse(json));
 			}
 			if (type == typeof(TextAsset) || type == typeof(Object))
 			{
@@ -54,6 +54,29 @@ namespace UnityEngine
 				return c;
 			}
 			return null;
+		}
+
+		// an asset from its data: its serialized fields, and the assets it holds (a field or array of a
+		// ScriptableObject type) as nested objects of the same form
+		static ScriptableObject ReadAsset(Type type, string name, Newtonsoft.Json.Linq.JObject json)
+		{
+			return ScriptableObject.CreateInstance(type, so =>
+			{
+				so.m_Name = name;
+				JsonUtility.FromJsonOverwrite(json.ToString(), so);
+				foreach (var f in SerializationRules.Fields(type))
+				{
+					var et = SerializationRules.ElementType(f.FieldType);
+					var t = et ?? f.FieldType;
+					if (!typeof(ScriptableObject).IsAssignableFrom(t) || t.IsAbstract || json[f.Name] == null) continue;
+					if (et == null) { f.SetValue(so, ReadAsset(t, f.Name, (Newtonsoft.Json.Linq.JObject)json[f.Name])); continue; }
+					var items = json[f.Name].Select(j => j.Type == Newtonsoft.Json.Linq.JTokenType.Object ? ReadAsset(t, f.Name, (Newtonsoft.Json.Linq.JObject)j) : null).ToArray();
+					var array = Array.CreateInstance(t, items.Length);
+					for (int i = 0; i < items.Length; i++) array.SetValue(items[i], i);
+					f.SetValue(so, f.FieldType.IsArray ? array : Activator.CreateInstance(f.FieldType, array));
+				}
+				SceneManagement.SceneFiller.Fill(so);
+			});
 		}
 
 		static string FindFile(string path)

@@ -70,7 +70,7 @@ namespace Unity.Linq
 		{
 			foreach (var go in source)
 			{
-				var component = go.GetComponent<T>();
+				var component = go.Find<T>();
 				if (component != null) yield return component;
 			}
 		}

@@ -2,6 +2,7 @@
 // serialized field of an engine-object type gets a blank object of its declared type (a component on a new
 // child GameObject, a new child GameObject, a blank asset or ScriptableObject; fields named like "...prefab..."
 // get a prefab outside the scene), recursively with a depth bound and no cycles; arrays and lists stay empty.
+// Such blank objects also give, blank, any component that the game asks of them (see GameObject.Blank).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -95,6 +96,7 @@ namespace UnityEngine.SceneManagement
 		internal static GameObject NewObject(string name, bool asset)
 		{
 			var go = new GameObject(name, asset);
+			go.m_IsBlank = true;
 			go.MakeRectTransform();
 			return go;
 		}

@@ -12,7 +12,7 @@ namespace UnityEngine.SceneManagement
 	{
 		internal sealed class SceneData { public int Handle; public string Name; public bool Loaded; }
 
-		static readonly Dictionary<string, Type[]> s_Table = new Dictionary<string, Type[]>();
+		static readonly Dictionary<string, Type[][]> s_Table = new Dictionary<string, Type[][]>();
 		static readonly List<SceneData> s_Scenes = new List<SceneData>();
 		static readonly List<Action> s_Pending = new List<Action>();
 		static int s_NextHandle = 2;
@@ -32,7 +32,22 @@ namespace UnityEngine.SceneManagement
 		// root is the scene's main camera)
 		public static void RegisterScene(string name, params Type[] roots)
 		{
-			s_Table[name] = roots ?? Type.EmptyTypes;
+			RegisterScene(name, (roots ?? Type.EmptyTypes).Select(t => new[] { t }).ToArray());
+		}
+
+		// stand-in only: the scene `name` holds one GameObject per array, with those components on it
+		public static void RegisterScene(string name, params Type[][] objects)
+		{
+			s_Table[name] = objects ?? new Type[0][];
+		}
+
+		// stand-in only: an object of the active scene as its file would give it, with component T, filled
+		// as the scene's roots are (for the arrays of objects that the scene table hands its roots)
+		public static T NewSceneObject<T>(string name) where T : Component
+		{
+			var go = SceneFiller.NewObject(name, false);
+			var c = go.GetComponent<T>();
+			return c;
 		}
 
 		internal static SceneData Find(int handle) { return s_Scenes.FirstOrDefault(s => s.Handle == handle); }
@@ -107,7 +122,7 @@ namespace UnityEngine.SceneManagement
 			if (!s_Table.TryGetValue(name, out var roots))
 			{
 				Debug.LogWarning("Scene '" + name + "' has no registered roots; it loads empty.");
-				roots = Type.EmptyTypes;
+				roots = new Type[0][];
 			}
 			var old = GetActiveScene();
 			if (mode == LoadSceneMode.Single)
@@ -119,14 +134,17 @@ namespace UnityEngine.SceneManagement
 			var created = new List<GameObject>();
 			try
 			{
-				foreach (var t in roots)
+				foreach (var types in roots)
 				{
-					var go = SceneFiller.NewObject(t.Name, false);
+					var go = SceneFiller.NewObject(types[0].Name, false);
 					go.m_ActiveSelf = false;
 					// a Camera root is the scene's "Main Camera", tagged as such, as a new scene has it
-					if (t == typeof(Camera)) { go.name = "Main Camera"; go.tag = "MainCamera"; }
-					var c = go.AddComponent(t);
-					if (c != null) SceneFiller.Fill(c);
+					if (types.Contains(typeof(Camera))) { go.name = "Main Camera"; go.tag = "MainCamera"; }
+					foreach (var t in types)
+					{
+						var c = go.GetComponent(t) ?? go.AddComponent(t);
+						if (c != null) SceneFiller.Fill(c);
+					}
 					created.Add(go);
 				}
 			}
