@@ -31,6 +31,39 @@ namespace Marine.Tests
 			Host.Scenes.Register();
 		}
 
+		/// <summary>The title's version text, as the start showed it.</summary>
+		public static string TitleVersion { get; private set; }
+
+		/// <summary>Whether the start asked for the user policy.</summary>
+		public static bool PolicyAsked { get; private set; }
+
+		/// <summary>
+		/// Starts the game as a player does, once a process: Boot, the title (a new player is entered), the start
+		/// button, the user policy accepted, then the menu, which opens on the first menu scene (the login bonus
+		/// when there is one today, else home).
+		/// </summary>
+		public static void StartToMenu()
+		{
+			Setup();
+			if (Find<Marine.Menu.MenuManager>() != null) return;
+			SceneManager.LoadScene(SceneNames.Boot);
+			RunUntil(() => Find<Marine.Top.TopManager>() != null, "the title");
+			var top = Find<Marine.Top.TopManager>();
+			var version = Get<UnityEngine.UI.Text>(top, "versionText");
+			RunUntil(() => !string.IsNullOrEmpty(version.text), "the version text");
+			TitleVersion = version.text;
+			EngineLoop.RunUntil(() => false, 60);
+			Get<UnityEngine.UI.Button>(top, "nextButton").onClick.Invoke();
+			Func<Marine.Menu.SimpleWebPopupPresenter> popup = () => Static<Marine.Menu.SimpleWebPopupPresenter>(typeof(Marine.Menu.SimpleWebPopupPresenter), "popup");
+			PolicyAsked = EngineLoop.RunUntil(() => popup() != null, 120);
+			if (PolicyAsked)
+			{
+				EngineLoop.RunUntil(() => false, 30);
+				Get<Marine.Menu.SimpleWebPopupView>(popup(), "view").OkButton.onClick.Invoke();
+			}
+			RunUntil(() => Find<Marine.Menu.MenuSceneBase>() != null, "the first menu scene");
+		}
+
 		/// <summary>Runs frames until `done` holds; fails the test when it doesn't within `seconds`.</summary>
 		public static void RunUntil(Func<bool> done, string what, float seconds = 20f)
 		{

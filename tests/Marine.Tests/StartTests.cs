@@ -1,8 +1,6 @@
 // P0, the start: Boot's logos and warning, GameManager.Initialize, the title, login or entry, and the way
 // to the home menu.
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using VELBEVEX.Network;
 using Xunit;
 
@@ -11,30 +9,14 @@ namespace Marine.Tests
 	[Collection("EngineLoop")]
 	public class StartTests
 	{
-		public StartTests() { Game.Setup(); }
-
-		static Marine.Menu.SimpleWebPopupPresenter Popup() { return Game.Static<Marine.Menu.SimpleWebPopupPresenter>(typeof(Marine.Menu.SimpleWebPopupPresenter), "popup"); }
-
 		[Fact]
 		public void ANewPlayerGoesFromBootThroughTheTitleToTheMenu()
 		{
-			SceneManager.LoadScene(SceneNames.Boot);
-			Game.RunUntil(() => Game.Find<Marine.Top.TopManager>() != null, "the title");
-			var top = Game.Find<Marine.Top.TopManager>();
-			var version = Game.Get<Text>(top, "versionText");
-			Game.RunUntil(() => !string.IsNullOrEmpty(version.text), "the version text");
-			Assert.Equal("Ver.1.0.0", version.text);
-			// GameManager.Initialize entered the new player
+			Game.StartToMenu();
+			Assert.Equal("Ver.1.0.0", Game.TitleVersion);
+			// GameManager.Initialize entered the new player, and the policy was accepted and saved
 			Assert.True(NetworkManager.IsEntry);
-
-			EngineLoop.RunUntil(() => false, 60);
-			Game.Get<Button>(top, "nextButton").onClick.Invoke();
-			// a new player is asked to accept the user policy first
-			Game.RunUntil(() => Popup() != null, "the policy popup");
-			EngineLoop.RunUntil(() => false, 30);
-			Game.Get<Marine.Menu.SimpleWebPopupView>(Popup(), "view").OkButton.onClick.Invoke();
-
-			Game.RunUntil(() => Game.Find<Marine.Menu.MenuManager>() != null, "the menu");
+			Assert.True(Game.PolicyAsked);
 			Assert.Equal(GameManager.PolicyVersion, GameManager.UserSaveData.UserPolicyVersion);
 			Assert.NotNull(SingletonClass<GameModel>.Instance.PlayerModel);
 		}
