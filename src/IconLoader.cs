@@ -8,7 +8,8 @@ namespace Marine
 {
 	/// <summary>
 	/// Loads icon sprites by image id. A loaded sprite is kept until Release, so later requests
-	/// answer at once; the load is tied to the given object and stops when it is destroyed.
+	/// answer at once; the load is tied to the given object and stops when it is destroyed. A null
+	/// callback only loads the icon ahead (as the cut scenes do).
 	/// </summary>
 	public static class IconLoader
 	{
@@ -100,7 +101,7 @@ namespace Marine
 			Sprite sprite;
 			if (cache.TryGetValue(path, out sprite) && sprite != null)
 			{
-				onCompleted(sprite);
+				onCompleted?.Invoke(sprite);
 				return;
 			}
 			// A failed load leaves the icon as it is; the loader's retry handling reports it.
@@ -108,7 +109,7 @@ namespace Marine
 				.Subscribe(sp =>
 				{
 					cache[path] = sp;
-					onCompleted(sp);
+					onCompleted?.Invoke(sp);
 				}, ex => { Debug.LogWarningFormat("Icon load failed: {0}", path); })
 				.AddTo(obj);
 		}

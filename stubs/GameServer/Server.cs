@@ -10,6 +10,7 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace GameServer
@@ -243,6 +244,8 @@ namespace GameServer
                     return Error(ResultCritical, key, "unknown api: " + api);
 
                 var text = File.ReadAllText(path).Replace("{base}", BaseUrl).Replace("{uid}", session?.Uid ?? string.Empty);
+                // "{now+N}" (a string in the file): the unix time N seconds from now, as a number (e.g. when timed work ends)
+                text = Regex.Replace(text, "\"\\{now([+-][0-9]+)?\\}\"", m => (DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (m.Groups[1].Success ? long.Parse(m.Groups[1].Value) : 0)).ToString());
                 var data = (JsonNode.Parse(text) as JsonObject) ?? new JsonObject();
 
                 switch (api)

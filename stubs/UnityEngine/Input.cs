@@ -1,5 +1,5 @@
 // Stand-in for the engine's Input (UnityEngine): no keys, buttons or touches are pressed; tests may set the
-// touches and the mouse position (setters: stand-in only).
+// touches and the mouse position, and tap the mouse button (setters and Tap: stand-in only).
 namespace UnityEngine
 {
 	public enum TouchPhase { Began = 0, Ended = 3 }
@@ -25,9 +25,14 @@ namespace UnityEngine
 		public static int touchCount { get { return s_Touches.Length; } }
 		public static Touch GetTouch(int index) { return s_Touches[index]; }
 
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		static int s_TapButton = -1, s_TapFrame = -1;
+
+		// stand-in only: the player taps the button: it goes down in the next frame and up in the frame after
+		public static void Tap(int button) { s_TapButton = button; s_TapFrame = Time.frameCount + 1; }
+
+		public static bool GetMouseButton(int button) { return button == s_TapButton && Time.frameCount == s_TapFrame; }
+		public static bool GetMouseButtonDown(int button) { return button == s_TapButton && Time.frameCount == s_TapFrame; }
+		public static bool GetMouseButtonUp(int button) { return button == s_TapButton && Time.frameCount == s_TapFrame + 1; }
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static float GetAxis(string axisName) { return 0f; }

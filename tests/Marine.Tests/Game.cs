@@ -1,4 +1,4 @@
-// What the tests share: the game started as the host starts it (the server stand-in on the settings' port,
+// What the tests share: the game started as the host starts it (the server stand-in, on a free port,
 // the scene table, a fresh save folder), frames run until a condition holds, and the serialized fields that
 // a scene file would fill, read and set by name.
 using System;
@@ -20,14 +20,17 @@ namespace Marine.Tests
 
 		public static GameServer.Server Server { get { return server; } }
 
-		/// <summary>Starts the server stand-in on the port the client's settings name and registers the scenes, once.</summary>
+		/// <summary>Starts the server stand-in on a free port, points the client's settings at it and registers the scenes, once.</summary>
 		public static void Setup()
 		{
 			if (server != null) return;
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "marine-tests-" + Guid.NewGuid().ToString("N"));
 			var config = Path.Combine(AppContext.BaseDirectory, "Resources", NetworkConfig.ConfigName + ".json");
 			server = GameServer.Server.FromClientConfig(config, null, Path.Combine(Application.persistentDataPath, "accounts.json"));
-			server.Start(GameServer.Server.ConfigPort(config));
+			server.Start(0);
+			// the client's settings point at this test's server (a free port, so that test processes don't meet)
+			var settings = Get<Array>(Resources.Load<NetworkConfig>(NetworkConfig.ConfigName), "settingList").GetValue(0);
+			Set(settings, "hostName", "127.0.0.1:" + server.Port);
 			Host.Scenes.Register();
 		}
 
@@ -63,6 +66,68 @@ namespace Marine.Tests
 			}
 			RunUntil(() => Find<Marine.Menu.MenuSceneBase>() != null, "the first menu scene");
 		}
+
+		/// <summary>
+		/// The title, ready for the player's taps: once a process the game starts from Boot (a new player is
+		/// entered); later calls wait until the title is back (after a logout) with its buttons wired, which
+		/// TopManager does when the curtain has opened after the login.
+		/// </summary>
+		public static Marine.Top.TopManager StartToTitle()
+		{
+			Setup();
+			if (!titleStarted && SingletonMonoBehaviour<GameManager>.Instance == null)
+				SceneManager.LoadScene(SceneNames.Boot);
+			titleStarted = true;
+			Func<Marine.Top.TopManager> top = () => Find<Marine.Top.TopManager>();
+			RunUntil(() => top() != null && Get<bool>(top(), "isInitialized") && !TransitionManager.IsTransition, "the title");
+			TitleVersion = Get<UnityEngine.UI.Text>(top(), "versionText").text;
+			return top();
+		}
+
+		static bool titleStarted;
+
+		/// <summary>
+		/// Starts the game to the menu (StartToMenu), then goes through the login bonus as the player does, until
+		/// the home menu (HomeManager) is up. Once a process; later calls return at once.
+		/// </summary>
+		public static void StartToHome()
+		{
+			StartToMenu();
+			if (homeReached) return;
+			RunUntil(() => { TapThroughLoginBonus(); return Find<Marine.Menu.Home.HomeManager>() != null; }, "the home menu", 60f);
+			homeReached = true;
+		}
+
+		static bool homeReached;
+
+		/// <summary>
+		/// One look at the login bonus as the player sees it: taps the close button of each reward popup that is
+		/// open, and taps the screen when the page asks for it (its touch-screen prompt is showing).
+		/// Returns what it tapped ("popup", "screen") or null.
+		/// </summary>
+		public static string TapThroughLoginBonus()
+		{
+			foreach (var popup in UnityEngine.Object.FindObjectsOfType<Marine.Menu.LoginBonus.LoginBonusGetPopup>())
+			{
+				if (popup.transform.parent == null || popup.GetComponentInParent<Marine.PopupWindow>() == null) continue;
+				if (Time.frameCount - lastTap < 40) return null;
+				lastTap = Time.frameCount;
+				Get<UnityEngine.UI.Button>(popup, "closeButton").onClick.Invoke();
+				return "popup";
+			}
+			foreach (var page in UnityEngine.Object.FindObjectsOfType<Marine.Menu.LoginBonus.LoginBonusPresenterBase>())
+			{
+				var prompt = Get<GameObject>(page, "touchScreenEffect");
+				if (prompt == null || !prompt.activeInHierarchy) continue;
+				if (Time.frameCount - lastTap < 40) return null;
+				lastTap = Time.frameCount;
+				Input.Tap(0);
+				return "screen";
+			}
+			return null;
+		}
+
+		static int lastTap = -1000;
 
 		/// <summary>Runs frames until `done` holds; fails the test when it doesn't within `seconds`.</summary>
 		public static void RunUntil(Func<bool> done, string what, float seconds = 20f)
