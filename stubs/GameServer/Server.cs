@@ -54,6 +54,7 @@ namespace GameServer
         readonly string stateFile;
         readonly object gate = new object();
         readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
+        readonly Dictionary<string, string> answers = new Dictionary<string, string>();
         State state = new State();
         HttpListener listener;
         Thread thread;
@@ -66,6 +67,9 @@ namespace GameServer
 
         // One line per request when set.
         public Action<string> Log { get; set; }
+
+        // Each readable request when set: the API's name and the request's JSON.
+        public Action<string, string> Received { get; set; }
 
         // apiDirectory: folder of <apiname>.json (default: api/ beside this assembly).
         // stateFile: where accounts and transfer passwords are kept between runs (default: memory only).
@@ -144,6 +148,17 @@ namespace GameServer
             listener.Close();
             thread.Join(2000);
             listener = null;
+        }
+
+        // Stand-in only, for a test's own case: the data that an API answers with (as its file would hold it)
+        // in place of its file; null goes back to the file.
+        public void SetAnswer(string api, string data)
+        {
+            lock (gate)
+            {
+                if (data == null) answers.Remove(api);
+                else answers[api] = data;
+            }
         }
 
         // A known account that login accepts (entry adds one as well).
@@ -238,12 +253,14 @@ namespace GameServer
                 {
                     return Error(ResultCritical, key, "unreadable request");
                 }
+                Received?.Invoke(api, request.ToJsonString());
 
                 var path = Path.Combine(apiDirectory, api + ".json");
                 if (api.Length == 0 || !File.Exists(path))
                     return Error(ResultCritical, key, "unknown api: " + api);
 
-                var text = File.ReadAllText(path).Replace("{base}", BaseUrl).Replace("{uid}", session?.Uid ?? string.Empty);
+                string own;
+                var text = (answers.TryGetValue(api, out own) ? own : File.ReadAllText(path)).Replace("{base}", BaseUrl).Replace("{uid}", session?.Uid ?? string.Empty);
                 // "{now+N}" (a string in the file): the unix time N seconds from now, as a number (e.g. when timed work ends)
                 text = Regex.Replace(text, "\"\\{now([+-][0-9]+)?\\}\"", m => (DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (m.Groups[1].Success ? long.Parse(m.Groups[1].Value) : 0)).ToString());
                 var data = (JsonNode.Parse(text) as JsonObject) ?? new JsonObject();
@@ -270,6 +287,18 @@ namespace GameServer
                         OpenSession(data, uid);
                         break;
                     }
+                    case "home":
+                        // the day's login bonus is given with the first access only
+                        if (!(request["is_first_access"] is JsonValue first && first.TryGetValue(out int isFirst) && isFirst == 1) && data["login_bonus"] is JsonObject bonus)
+                            bonus["is_get_bonus"] = false;
+                        break;
+                    case "gacha_rare_play":
+                    case "gacha_event_play":
+                    case "gacha_point_play":
+                    case "gacha_ticket_play":
+                        // a draw gives as many of the file's ships as the drawn package (in gacha.json) names
+                        DrawnShips(data, request);
+                        break;
                     case "user_transfer_info":
                         if (session == null) return Error(ResultCritical, key, "no session");
                         data["is_publish"] = state.Transfers.ContainsKey(session.Uid);
@@ -321,6 +350,20 @@ namespace GameServer
                 ["data"] = data,
             };
             return new Reply { Result = result, Key = key, Json = body.ToJsonString() };
+        }
+
+        void DrawnShips(JsonObject data, JsonObject request)
+        {
+            var gachas = JsonNode.Parse(File.ReadAllText(Path.Combine(apiDirectory, "gacha.json")))?["gacha_list"] as JsonArray;
+            var id = request["package_id"]?.GetValue<int>();
+            var package = gachas?.SelectMany(g => (g["package_list"] as JsonArray) ?? new JsonArray()).FirstOrDefault(p => p?["id"]?.GetValue<int>() == id);
+            if (package == null) return;
+            var count = package["get_ship_quantity"].GetValue<int>();
+            foreach (var list in new[] { "get_ship_master_list", "add_ship_list" })
+            {
+                if (data[list] is JsonArray ships)
+                    while (ships.Count > count) ships.RemoveAt(ships.Count - 1);
+            }
         }
 
         static string Text(JsonObject request, string name)

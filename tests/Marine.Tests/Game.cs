@@ -95,7 +95,28 @@ namespace Marine.Tests
 			StartToMenu();
 			if (homeReached) return;
 			RunUntil(() => { TapThroughLoginBonus(); return Find<Marine.Menu.Home.HomeManager>() != null; }, "the home menu", 60f);
+			// home then shows its login popups; the news is open when there is any: the player closes it
+			var closed = Marine.Menu.Home.HomeModel.Instance.NewsCount == 0;
+			RunUntil(() =>
+			{
+				var news = OpenPopup<Marine.Menu.NewsPopupPresenter>();
+				if (news != null && Time.frameCount - lastTap >= 40)
+				{
+					lastTap = Time.frameCount;
+					Get<Marine.Menu.NewsPopupView>(news, "view").CloseButton.onClick.Invoke();
+					closed = true;
+				}
+				return closed && !Marine.PopupWindowManager.IsOpened;
+			}, "the home's login popups");
 			homeReached = true;
+		}
+
+		/// <summary>The popup of type T that is open in a popup window, or null.</summary>
+		public static T OpenPopup<T>() where T : Component
+		{
+			foreach (var popup in UnityEngine.Object.FindObjectsOfType<T>())
+				if (popup.GetComponentInParent<Marine.PopupWindow>() != null) return popup;
+			return null;
 		}
 
 		static bool homeReached;
@@ -107,9 +128,9 @@ namespace Marine.Tests
 		/// </summary>
 		public static string TapThroughLoginBonus()
 		{
-			foreach (var popup in UnityEngine.Object.FindObjectsOfType<Marine.Menu.LoginBonus.LoginBonusGetPopup>())
+			var popup = OpenPopup<Marine.Menu.LoginBonus.LoginBonusGetPopup>();
+			if (popup != null)
 			{
-				if (popup.transform.parent == null || popup.GetComponentInParent<Marine.PopupWindow>() == null) continue;
 				if (Time.frameCount - lastTap < 40) return null;
 				lastTap = Time.frameCount;
 				Get<UnityEngine.UI.Button>(popup, "closeButton").onClick.Invoke();
