@@ -134,8 +134,13 @@ namespace UnityEngine
 		Component Blank(Type type)
 		{
 			if (!m_IsBlank || m_Destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return null;
-			var c = AddComponent(type);
-			if (c != null) SceneManagement.SceneFiller.Fill(c);
+			if (type == typeof(Transform) || type == typeof(RectTransform)) return AddComponent(type);
+			// as loaded from the file: its serialized fields are filled before its Awake
+			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+				if (GetComponent(req.m_Type0) == null && !req.m_Type0.IsAbstract) AddComponent(req.m_Type0);
+			var c = NewComponent(type);
+			SceneManagement.SceneFiller.Fill(c);
+			Lifecycle.Added(c);
 			return c;
 		}
 		public T[] GetComponents<T>() { return m_Components.Where(c => c.IsAlive).OfType<T>().ToArray(); }
