@@ -1,0 +1,391 @@
+// P3, factory and enhance: each job goes from home through the footer's fleet button to the fleet top, then
+// through the buttons the player taps, with the server stand-in answering.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Marine.Menu;
+using Marine.Menu.Factory;
+using Marine.Menu.Fleet.Top;
+using Marine.Menu.Enhance;
+using Marine.Menu.Enhance.Anime;
+using Marine.Menu.Enhance.Popup;
+using Marine.Menu.Enhance.Ship;
+using Marine.Menu.Home;
+using Xunit;
+
+namespace Marine.Tests
+{
+	[Collection("EngineLoop")]
+	public class P3FactoryEnhanceTests
+	{
+		// the requests the server stand-in received: the API and the request's JSON
+		static readonly List<KeyValuePair<string, string>> calls = new List<KeyValuePair<string, string>>();
+
+		/// <summary>
+		/// The fleet top, where the factory and enhance buttons are: from home through the footer's fleet button;
+		/// from elsewhere back (the header's back button) to it or to home (through the login bonus, which the
+		/// server stand-in offers each time home loads).
+		/// </summary>
+		static FleetTopView FleetTop()
+		{
+			Game.StartToHome();
+			Game.Server.Received = (api, json) => { lock (calls) calls.Add(new KeyValuePair<string, string>(api, json)); };
+			for (int i = 0; i < 8 && MenuManager.PreviousMenu.SceneName != SceneNames.FleetTop; i++)
+			{
+				var from = MenuManager.PreviousMenu.SceneName;
+				if (from == SceneNames.Home)
+				{
+					var footer = Game.Get<FooterPresenter>(Game.Find<HomeManager>(), "footer");
+					Game.Get<FooterButtonView>(footer, "fleetButton").NextButton.onClick.Invoke();
+				}
+				else if (from == SceneNames.LoginBonus)
+				{
+					Game.RunUntil(() => { Game.TapThroughLoginBonus(); return MenuManager.PreviousMenu.SceneName != from; }, "home", 60f);
+				}
+				else
+				{
+					MenuManager.Instance.BackMenu();
+				}
+				Game.RunUntil(() => !MenuManager.Instance.IsChangeScene && MenuManager.PreviousMenu.SceneName != from, "the way back from " + from);
+				EngineLoop.RunUntil(() => false, 30);
+			}
+			return Game.Get<FleetTopView>(Game.Get<FleetTopPresenter>(Scene<FleetTopManager>(SceneNames.FleetTop), "topPresenter"), "view");
+		}
+
+		/// <summary>The menu scene `name` once the menu has changed to it and settled.</summary>
+		static T Scene<T>(string name) where T : MenuSceneBase
+		{
+			Game.RunUntil(() => !MenuManager.Instance.IsChangeScene && MenuManager.PreviousMenu != null && MenuManager.PreviousMenu.SceneName == name, name);
+			EngineLoop.RunUntil(() => false, 30);
+			return (T)MenuManager.PreviousMenu;
+		}
+
+		/// <summary>The topmost popup window's presenter of type T, if that is what it holds.</summary>
+		static T Popup<T>() where T : Component
+		{
+			var windows = Game.Get<System.Collections.IList>(PopupWindowManager.Instance, "popupWindowList");
+			return windows.Count == 0 ? null : ((Component)windows[windows.Count - 1]).GetComponentsInChildren<T>(true).FirstOrDefault();
+		}
+
+		static T WaitPopup<T>(string what) where T : Component
+		{
+			Game.RunUntil(() => Popup<T>() != null, what);
+			return Popup<T>();
+		}
+
+		/// <summary>A tap on a list icon.</summary>
+		static void Tap(IconMiddleBase icon)
+		{
+			var view = (IconMiddleBaseView)typeof(IconMiddleBase).GetProperty("BaseView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(icon);
+			view.Button.onClick.Invoke();
+		}
+
+		/// <summary>A moment between taps (a button takes one tap in half a second).</summary>
+		static void Pause() { EngineLoop.RunUntil(() => false, 40); }
+
+		static int Calls(string api) { lock (calls) return calls.Count(c => c.Key == api); }
+
+		static System.Text.Json.Nodes.JsonNode LastRequest(string api)
+		{
+			lock (calls) return System.Text.Json.Nodes.JsonNode.Parse(calls.Last(c => c.Key == api).Value);
+		}
+
+		static string StatusText(FactoryBaseView view, int row)
+		{
+			return Game.Get<Text>(((Array)Game.Get<object>(view.Status, "datas")).GetValue(row), "text").text;
+		}
+
+		[Fact]
+		public void AShipIsBuiltFromABlueprintInADockAndReceivedWhenItsTimeHasPassed()
+		{
+			FleetTop().ToShipDockButton.Button.onClick.Invoke();
+			var docks = Game.Get<FactoryDockView>(Game.Get<FactoryDockShipPresenter>(Scene<FactoryDockShipManager>(SceneNames.FactoryDockShip), "presenter"), "view").Docks;
+			Assert.Equal(new[] { FactoryState.Empty, FactoryState.Locked, FactoryState.Locked, FactoryState.Locked }, docks.Select(d => d.State));
+
+			// the empty dock opens the ship blueprints: those the player holds enough of come first
+			docks[0].EmptyButton.onClick.Invoke();
+			var presenter = Game.Get<FactoryShipPresenter>(Scene<FactoryShipManager>(SceneNames.FactoryShip), "presenter");
+			var view = Game.Get<FactoryBaseView>(presenter, "view");
+			Assert.Equal(new[] { "Light Cruiser B", "Carrier E", "Heavy Cruiser C" }, Game.Get<List<ShipModel>>(presenter, "shipModelList").Select(s => s.Name));
+			Assert.True(view.FactoryButtons.OkButton.Enable);
+			Assert.Equal("540", StatusText(view, 0));
+
+			// build: the confirm popup names the ship and its build time
+			view.FactoryButtons.OkButton.Button().onClick.Invoke();
+			var confirm = Game.Get<FactoryConfirmPopupView>(WaitPopup<FactoryConfirmPopupPresenter>("the confirm popup"), "view");
+			Assert.EndsWith("Light Cruiser B", confirm.TargetText.text);
+			Assert.Equal("01:00:00", confirm.FactoryTime.text);
+			confirm.OkButton.onClick.Invoke();
+
+			// back at the docks, the first dock works on the ship and shows the time left
+			docks = Game.Get<FactoryDockView>(Game.Get<FactoryDockShipPresenter>(Scene<FactoryDockShipManager>(SceneNames.FactoryDockShip), "presenter"), "view").Docks;
+			Assert.Equal(1, Calls("factory_ship_start"));
+			Assert.Equal(FactoryState.Working, docks[0].State);
+			Assert.Equal("<size=\"32\">59</size>分", Game.Get<Text>(Game.Get<FactoryDockItemView>(docks[0], "view"), "time").text);
+
+			// an hour later (the server's clock) the dock's timer finds the ship done
+			var time = SingletonClass<TimeManager>.Instance;
+			time.SetServerTime(time.GetCurrentTime() + 3600);
+			Game.RunUntil(() => docks[0].State == FactoryState.Complete, "the dock to complete", 3f);
+
+			// receive: the new ship joins the player's ships and the result popup shows it
+			var ships = SingletonClass<GameModel>.Instance.ShipModelList;
+			Assert.False(ships.ContainsKey(1006));
+			docks[0].CompletedButton.onClick.Invoke();
+			var result = WaitPopup<FactoryResultPopupPresenter>("the result popup");
+			Assert.Equal("Light Cruiser B", ships[1006].Name);
+			Assert.Equal(FactoryState.Empty, SingletonClass<FactoryModelManager>.Instance.ShipDockList[0].State);
+			Game.Get<FactoryResultPopupView>(result, "view").CloseButton.onClick.Invoke();
+			Game.RunUntil(() => docks[0].State == FactoryState.Empty, "the dock to empty");
+		}
+
+		[Fact]
+		public void ABlueprintHeldShortOfWhatItNeedsCannotBeBuiltAndSaysSo()
+		{
+			FleetTop().ToShipDockButton.Button.onClick.Invoke();
+			var docks = Game.Get<FactoryDockView>(Game.Get<FactoryDockShipPresenter>(Scene<FactoryDockShipManager>(SceneNames.FactoryDockShip), "presenter"), "view").Docks;
+			docks[0].EmptyButton.onClick.Invoke();
+			var presenter = Game.Get<FactoryShipPresenter>(Scene<FactoryShipManager>(SceneNames.FactoryShip), "presenter");
+			var view = Game.Get<FactoryBaseView>(presenter, "view");
+			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(presenter, "scroll");
+			Game.RunUntil(() => scroll.Items.Count == 3, "the blueprint list");
+
+			// blueprint 3 (Heavy Cruiser C) needs three, the player holds one
+			Tap(scroll.Items[2]);
+			Assert.Equal(2, Game.Get<int>(presenter, "selected"));
+			Assert.False(view.FactoryButtons.OkButton.Enable);
+			var starts = Calls("factory_ship_start");
+			view.FactoryButtons.OkButton.Button().onClick.Invoke();
+			var popup = WaitPopup<SimplePopupPresenter>("the error popup");
+			Assert.Equal("Factory.ErrorText", Game.Get<SimplePopupView>(popup, "view").MainLabel.text);
+			Assert.Null(Popup<FactoryConfirmPopupPresenter>());
+			Game.Get<SimplePopupView>(popup, "view").OkButton.Button().onClick.Invoke();
+			Game.RunUntil(() => Popup<SimplePopupPresenter>() == null, "the error popup to close");
+			Assert.Equal(starts, Calls("factory_ship_start"));
+		}
+
+		[Fact]
+		public void PartsAreBuiltAtOnceWithAQuickBuildTicketAndReceived()
+		{
+			FleetTop().ToPartsDockButton.Button.onClick.Invoke();
+			var docks = Game.Get<FactoryDockView>(Game.Get<FactoryDockPartsPresenter>(Scene<FactoryDockPartsManager>(SceneNames.FactoryDockParts), "presenter"), "view").Docks;
+			docks[0].EmptyButton.onClick.Invoke();
+			var presenter = Game.Get<FactoryPartsPresenter>(Scene<FactoryPartsManager>(SceneNames.FactoryParts), "presenter");
+			var view = Game.Get<FactoryBaseView>(presenter, "view");
+			Assert.Equal(new[] { "35.6cm Gun" }, Game.Get<List<PartsModel>>(presenter, "partsModelList").Select(p => p.Name));
+			Assert.True(view.FactoryButtons.ReadyButton.Enable);
+
+			// the instant build asks for a quick build ticket (three held, one needed) and sends the blueprint
+			view.FactoryButtons.ReadyButton.Button().onClick.Invoke();
+			var ready = Game.Get<FactoryReadyPopupView>(WaitPopup<FactoryReadyPopupPresenter>("the instant build popup"), "view");
+			Assert.True(ready.OkButton.Enable);
+			ready.OkButton.Button().onClick.Invoke();
+			docks = Game.Get<FactoryDockView>(Game.Get<FactoryDockPartsPresenter>(Scene<FactoryDockPartsManager>(SceneNames.FactoryDockParts), "presenter"), "view").Docks;
+			var start = LastRequest("factory_parts_start");
+			Assert.Equal((int)Shortcut.Ticket, (int)start["shortcut"]);
+			Assert.Equal(1, (int)start["blueprint_id"]);
+			Assert.Equal(FactoryState.Complete, docks[0].State);
+
+			docks[0].CompletedButton.onClick.Invoke();
+			var result = WaitPopup<FactoryResultPopupPresenter>("the result popup");
+			Assert.Equal("35.6cm Gun", SingletonClass<GameModel>.Instance.PartsModelList[3005].Name);
+			Game.Get<FactoryResultPopupView>(result, "view").CloseButton.onClick.Invoke();
+			Game.RunUntil(() => docks[0].State == FactoryState.Empty, "the dock to empty");
+		}
+
+		static string LevelUpStatus(EnhanceLevelUpView view, string row)
+		{
+			var status = Game.Get<object>(view, "status");
+			return ((Text)status.GetType().GetField(row).GetValue(status)).text;
+		}
+
+		[Fact]
+		public void AShipLevelsUpOnceThenInBulkShowingItsStatusBeforeAndAfter()
+		{
+			FleetTop().ShipLevelUp.button.onClick.Invoke();
+			var presenter = Game.Get<ShipLevelUp>(Scene<ShipLevelUpManager>(SceneNames.EnhanceShipLevelUp), "presenter");
+			var view = presenter.View;
+			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(presenter, "scroll");
+			var ships = Game.Get<ShipModel[]>(presenter, "shipModelList");
+			Game.RunUntil(() => scroll.Items.Count == ships.Length, "the ship list");
+
+			// pick Destroyer A (level 12): the status shows it now and after one level
+			var ship = SingletonClass<GameModel>.Instance.ShipModelList[1001];
+			Tap(scroll.Items[Array.FindIndex(ships, s => s.Id == 1001)]);
+			Assert.Equal(1001, Game.Get<long>(presenter, "selectedId"));
+			Assert.StartsWith("12 → <color=\"#1E8C1E\">13</color>/" + ship.GetMaxLevel(), LevelUpStatus(view, "level"));
+			Assert.True(presenter.OkButton.Enable);
+			presenter.OkButton.Button().onClick.Invoke();
+			Game.RunUntil(() => ship.Level == 13, "the level-up");
+			Assert.Equal(1, (int)LastRequest("ship_levelup_play")["levelup_type"]);
+			Assert.StartsWith("13 → <color=\"#1E8C1E\">14</color>/" + ship.GetMaxLevel(), LevelUpStatus(view, "level"));
+
+			// bulk: the preview is fetched for the cap, and the level-up asks for it
+			view.FullLevelUpToggle.isOn = true;
+			Game.RunUntil(() => LevelUpStatus(view, "level").StartsWith("13 → <color=\"#1E8C1E\">20</color>"), "the bulk preview");
+			Assert.Equal("52", LevelUpStatus(view, "hp"));
+			var previews = Calls("ship_levelup_bulk_info");
+			Pause();
+			presenter.OkButton.Button().onClick.Invoke();
+			Game.RunUntil(() => Calls("ship_levelup_bulk_info") == previews + 1, "the next bulk preview");
+			Assert.Equal(2, (int)LastRequest("ship_levelup_play")["levelup_type"]);
+			Assert.Equal(1001, (long)LastRequest("ship_levelup_play")["ship_id"]);
+		}
+
+		/// <summary>A cut scene played through: its end shows the touch prompt, and a tap goes on.</summary>
+		static void PlayThrough(Marine.Menu.CutAnimeBase anime, string next)
+		{
+			Game.RunUntil(() => Game.Get<GameObject>(anime, "touchScreenObject").activeSelf, "the animation's end");
+			EngineLoop.RunUntil(() => false, 40);
+			Input.Tap(0);
+			Scene<MenuSceneBase>(next);
+		}
+
+		[Fact]
+		public void AShipBreaksItsLimitWithAMaterialShipAndTheAnimationShowsTheResult()
+		{
+			FleetTop().ShipOverLimit.button.onClick.Invoke();
+			var select = Game.Get<ShipSelectPresenter>(Scene<ShipSelectManager>(SceneNames.EnhanceShipSelect), "shipSelectPresenter");
+			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(select, "scroll");
+			var ships = Game.Get<ShipModel[]>(select, "shipModelList");
+			Game.RunUntil(() => scroll.Items.Count == ships.Length, "the ship list");
+			Tap(scroll.Items[Array.FindIndex(ships, s => s.Id == 1001)]);
+			var overLimit = Game.Get<ShipOverLimit>(Scene<ShipOverLimitManager>(SceneNames.EnhanceShipOverLimit), "presenter");
+
+			// with no material the over-limit is refused with a warning
+			Assert.False(overLimit.OkButton.Enable);
+			overLimit.OkButton.Button().onClick.Invoke();
+			var warning = WaitPopup<SimplePopupPresenter>("the warning popup");
+			Assert.Equal("Enhance.WarningMaterialNoSelect", Game.Get<SimplePopupView>(warning, "view").MainLabel.text);
+			Game.Get<SimplePopupView>(warning, "view").OkButton.Button().onClick.Invoke();
+			Game.RunUntil(() => !PopupWindowManager.IsOpened, "the warning to close");
+			Pause();
+
+			// the material list offers the ship outside the fleets; picking it fills the material
+			overLimit.SelectButton.onClick.Invoke();
+			var materials = Game.Get<EnhanceSelectMaterialShip>(Scene<EnhanceSelectMaterialShipManager>(SceneNames.EnhanceSelectMaterialShip), "presenter");
+			var materialScroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(materials, "scroll");
+			Game.RunUntil(() => materialScroll.Items.Count == 1, "the material list");
+			Assert.Equal(1005, Game.Get<ShipModel[]>(materials, "shipModelList")[0].Id);
+			Tap(materialScroll.Items[0]);
+			Game.Get<EnhanceSelectMaterialView>(materials, "view").OkButton.onClick.Invoke();
+			overLimit = Game.Get<ShipOverLimit>(Scene<ShipOverLimitManager>(SceneNames.EnhanceShipOverLimit), "presenter");
+			Assert.Equal(new long[] { 1005 }, EnhanceModel.Instance.MaterialList);
+			Assert.True(overLimit.OkButton.Enable);
+
+			overLimit.OkButton.Button().onClick.Invoke();
+			var confirm = WaitPopup<OverLimitConfirmPresenter>("the over-limit confirm popup");
+			Game.Get<OverLimitConfirmView>(confirm, "view").OkButton.onClick.Invoke();
+			var anime = Scene<AnimeShipOverlimit>(SceneNames.AnimeShipOverlimit);
+			Assert.Equal(new[] { 1005 }, LastRequest("ship_overlimit_play")["material_ship_ids"].AsArray().Select(n => (int)n));
+			Assert.Equal(1, SingletonClass<GameModel>.Instance.ShipModelList[1001].Overlimit);
+			Assert.False(SingletonClass<GameModel>.Instance.ShipModelList.ContainsKey(1005));
+			var result = Game.Get<object>(anime, "result");
+			Assert.Equal("1", ((Text)result.GetType().GetField("OverlimitNum").GetValue(result)).text);
+			PlayThrough(anime, SceneNames.EnhanceShipOverLimit);
+		}
+
+		[Fact]
+		public void AShipEvolvesAfterItsConfirmAndTheAwakeningAnimationShowsTheResult()
+		{
+			FleetTop().ShipEvolution.button.onClick.Invoke();
+			var select = Game.Get<ShipSelectPresenter>(Scene<ShipSelectManager>(SceneNames.EnhanceShipSelect), "shipSelectPresenter");
+			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(select, "scroll");
+			var ships = Game.Get<ShipModel[]>(select, "shipModelList");
+			Game.RunUntil(() => scroll.Items.Count == ships.Length, "the ship list");
+			// ships that can evolve come first; one short of level after them
+			Assert.Equal(1003, ships.Last().Id);
+			Assert.Equal(EnhanceEvolutionModelBase.State.ShortLevel, EnhanceModel.Instance.ShipEvolutionModel.EvolutionState[1003]);
+			Tap(scroll.Items[Array.FindIndex(ships, s => s.Id == 1001)]);
+			var evolution = Game.Get<ShipEvolution>(Scene<ShipEvolutionManager>(SceneNames.EnhanceShipEvolution), "presenter");
+			Assert.True(evolution.OkButton.Enable);
+
+			evolution.OkButton.Button().onClick.Invoke();
+			var confirm = WaitPopup<EvolutionConfirmPresenter>("the evolution confirm popup");
+			Game.Get<EvolutionConfirmView>(confirm, "view").OkButton.onClick.Invoke();
+			var anime = Scene<AnimeShipAwakening>(SceneNames.AnimeShipAwakening);
+			Assert.Equal(1001, (long)LastRequest("ship_evolution_play")["ship_id"]);
+			Assert.Equal(2, SingletonClass<GameModel>.Instance.ShipModelList[1001].Rarity);
+			var model = EnhanceModel.Instance.ShipEvolutionModel;
+			var result = Game.Get<AnimeShipAwakening.Result>(anime, "result");
+			Assert.Equal(model.Before.MaxLevel.ToString(), result.Before.MaxLevel.text);
+			Assert.Equal(model.After.MaxLevel.ToString(), result.After.MaxLevel.text);
+			PlayThrough(anime, SceneNames.EnhanceShipSelect);
+		}
+
+		[Fact]
+		public void AShipShortOfLevelCannotEvolveAndIsWarned()
+		{
+			FleetTop().ShipEvolution.button.onClick.Invoke();
+			var select = Game.Get<ShipSelectPresenter>(Scene<ShipSelectManager>(SceneNames.EnhanceShipSelect), "shipSelectPresenter");
+			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(select, "scroll");
+			var ships = Game.Get<ShipModel[]>(select, "shipModelList");
+			Game.RunUntil(() => scroll.Items.Count == ships.Length, "the ship list");
+			Tap(scroll.Items[Array.FindIndex(ships, s => s.Id == 1003)]);
+			var evolution = Game.Get<ShipEvolution>(Scene<ShipEvolutionManager>(SceneNames.EnhanceShipEvolution), "presenter");
+			Assert.False(evolution.OkButton.Enable);
+			var plays = Calls("ship_evolution_play");
+			evolution.OkButton.Button().onClick.Invoke();
+			var warning = WaitPopup<SimplePopupPresenter>("the warning popup");
+			Assert.Equal("Enhance.WarningShortLevel", Game.Get<SimplePopupView>(warning, "view").MainLabel.text);
+			Assert.Null(Popup<EvolutionConfirmPresenter>());
+			Game.Get<SimplePopupView>(warning, "view").OkButton.Button().onClick.Invoke();
+			Game.RunUntil(() => !PopupWindowManager.IsOpened, "the warning to close");
+			Assert.Equal(plays, Calls("ship_evolution_play"));
+		}
+
+		[Fact]
+		public void AShipsSkillLevelsUpIsLearnedOnRetryAfterAFailureAndIsReleased()
+		{
+			FleetTop().ShipSkill.button.onClick.Invoke();
+			var select = Game.Get<ShipSelectPresenter>(Scene<ShipSelectManager>(SceneNames.EnhanceShipSelect), "shipSelectPresenter");
+			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(select, "scroll");
+			var ships = Game.Get<ShipModel[]>(select, "shipModelList");
+			Game.RunUntil(() => scroll.Items.Count == ships.Length, "the ship list");
+			Tap(scroll.Items[Array.FindIndex(ships, s => s.Id == 1001)]);
+			var presenter = Game.Get<ShipSkill>(Scene<ShipSkillManager>(SceneNames.EnhanceShipSkill), "presenter");
+			var view = Game.Get<EnhanceSkillView>(presenter, "view");
+			var model = Game.Get<EnhanceSkillModelBase>(presenter, "model");
+			var ship = SingletonClass<GameModel>.Instance.ShipModelList[1001];
+
+			// level up the first slot's skill
+			Assert.Equal(2, model.Skill[0].Level);
+			Assert.Null(model.Skill[1]);
+			presenter.OkButton.Button().onClick.Invoke();
+			var levelup = WaitPopup<SkillLevelupConfirmPresenter>("the level-up confirm popup");
+			Game.Get<SkillLevelupConfirmView>(levelup, "view").OkButton.onClick.Invoke();
+			Game.RunUntil(() => model.Skill[0].Level == 3, "the skill level-up");
+			Assert.Equal(3, ship.SkillList[0].Level);
+
+			// learn into the empty slot from the skill book: it fails, the retry (a retry ticket) learns it
+			Pause();
+			view.Skill[1].Button.onClick.Invoke();
+			presenter.OkButton.Button().onClick.Invoke();
+			var mastery = WaitPopup<SkillMasteryConfirmPresenter>("the learn confirm popup");
+			Game.Get<SkillMasteryConfirmView>(mastery, "view").OkButton.onClick.Invoke();
+			var failed = WaitPopup<SkillMasteryFailedPopupPresenter>("the learn failed popup");
+			Assert.Equal(2, (int)LastRequest("ship_skill_learn_play")["slot_id"]);
+			Assert.Null(model.Skill[1]);
+			Game.Get<SkillMasteryFailedPopupView>(failed, "view").OkButton.onClick.Invoke();
+			var learned = WaitPopup<SkillMasteryResultPresenter>("the learn result popup");
+			Assert.Equal((int)RetryCostType.Ticket, (int)LastRequest("ship_skill_learn_retry")["cost_type"]);
+			Assert.Equal(5001, model.Skill[1].Id);
+			Assert.Equal(5001, ship.SkillList[1].Id);
+			Game.Get<SkillMasteryResultView>(learned, "view").CloseButton.onClick.Invoke();
+			Game.RunUntil(() => Popup<SkillMasteryResultPresenter>() == null, "the result popup to close");
+
+			// release the first slot's skill
+			Pause();
+			view.Skill[0].Button.onClick.Invoke();
+			view.ReleaseButton.onClick.Invoke();
+			var remove = WaitPopup<SkillRemoveConfirmPresenter>("the release confirm popup");
+			Game.Get<SkillRemoveConfirmView>(remove, "view").OkButton.onClick.Invoke();
+			Game.RunUntil(() => model.Skill[0] == null, "the release");
+			Assert.Equal(1, (int)LastRequest("ship_skill_release")["slot_id"]);
+			Assert.Equal(0, ship.SkillList[0].Id);
+		}
+	}
+}
