@@ -288,9 +288,12 @@ namespace GameServer
                         break;
                     }
                     case "home":
-                        // the day's login bonus is given with the first access only
-                        if (!(request["is_first_access"] is JsonValue first && first.TryGetValue(out int isFirst) && isFirst == 1) && data["login_bonus"] is JsonObject bonus)
-                            bonus["is_get_bonus"] = false;
+                        // the day's login bonus and the news shown at login come with the first access only
+                        if (!(request["is_first_access"] is JsonValue first && first.TryGetValue(out int isFirst) && isFirst == 1))
+                        {
+                            if (data["login_bonus"] is JsonObject bonus) bonus["is_get_bonus"] = false;
+                            if (data["news_list"] is JsonArray) data["news_list"] = new JsonArray();
+                        }
                         break;
                     case "gacha_rare_play":
                     case "gacha_event_play":
