@@ -132,7 +132,6 @@ namespace Marine {
 
 			// タイマー更新
 			this.RemainingTime.Value = (long)SingletonClass<TimeManager>.Instance.GetTimeToTargetTime(this.CompletedRecoveryTime).TotalSeconds;
-			this.currentRecoverTime.Value = SingletonClass<TimeManager>.Instance.GetTimeToTargetTime(this.CompletedRecoveryTime);
 			if (this.RemainingTime.Value < 0) {
 				this.RemainingTime.Value = 0;
 			}
@@ -143,6 +142,7 @@ namespace Marine {
 				// gives 100 - 4 - 1 = 95.
 				this.currentValue.Value = this.MaxValue - (int)(this.RemainingTime.Value / recoverySeconds) - (this.RemainingTime.Value % recoverySeconds == 0 ? 0 : 1);
 			}
+			this.currentRecoverTime.Value = SingletonClass<TimeManager>.Instance.GetTimeToTargetTime(this.CompletedRecoveryTime);
 		}
 
 		/// <summary>

@@ -2,7 +2,9 @@
 // the scene table, a fresh save folder), frames run until a condition holds, and the serialized fields that
 // a scene file would fill, read and set by name.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -108,7 +110,16 @@ namespace Marine.Tests
 				}
 				return closed && !Marine.PopupWindowManager.IsOpened;
 			}, "the home's login popups");
+			// the change to home is over once the login bonus scene is unloaded and input is accepted
+			RunUntil(() => Marine.Menu.MenuManager.PreviousMenu is Marine.Menu.Home.HomeManager && !Marine.Menu.MenuManager.Instance.IsChangeScene
+				&& Marine.Menu.MenuManager.LoadedScenes.All(m => m == Marine.Menu.MenuManager.PreviousMenu) && AcceptsInput(), "the home menu to settle");
 			homeReached = true;
+		}
+
+		/// <summary>Whether a tap reaches the game now, as UIManager enables its event system (no scene here holds one).</summary>
+		public static bool AcceptsInput()
+		{
+			return Marine.UIManager.IsForceApply || (!Marine.UIManager.IsForceBlock && !Marine.TransitionManager.IsTransition && !NetworkManager.IsLoading);
 		}
 
 		/// <summary>The popup of type T that is open in a popup window, or null.</summary>
@@ -122,6 +133,12 @@ namespace Marine.Tests
 		static bool homeReached;
 
 		/// <summary>
+		/// What the player saw of the login bonus on the way home, in order: each reward popup as "&lt;popup
+		/// prefab&gt; x&lt;quantity&gt; day &lt;the day shown&gt;" and each page that asked for a tap as "tap &lt;page&gt;".
+		/// </summary>
+		public static readonly List<string> LoginBonusSeen = new List<string>();
+
+		/// <summary>
 		/// One look at the login bonus as the player sees it: taps the close button of each reward popup that is
 		/// open, and taps the screen when the page asks for it (its touch-screen prompt is showing).
 		/// Returns what it tapped ("popup", "screen") or null.
@@ -133,6 +150,7 @@ namespace Marine.Tests
 			{
 				if (Time.frameCount - lastTap < 40) return null;
 				lastTap = Time.frameCount;
+				LoginBonusSeen.Add(Describe(popup));
 				Get<UnityEngine.UI.Button>(popup, "closeButton").onClick.Invoke();
 				return "popup";
 			}
@@ -142,10 +160,22 @@ namespace Marine.Tests
 				if (prompt == null || !prompt.activeInHierarchy) continue;
 				if (Time.frameCount - lastTap < 40) return null;
 				lastTap = Time.frameCount;
+				LoginBonusSeen.Add("tap " + page.GetType().Name);
 				Input.Tap(0);
 				return "screen";
 			}
 			return null;
+		}
+
+		// the reward's quantity and the day, read back from the digit images the popup placed
+		static string Describe(Marine.Menu.LoginBonus.LoginBonusGetPopup popup)
+		{
+			var current = Get<Marine.Menu.LoginBonus.LoginBonusGetPopup.Icon>(popup, "current");
+			var number = Get<GameObject>(popup, "number");
+			var sprites = Get<Sprite[]>(popup, "numSprites");
+			var digits = Enumerable.Range(0, number.transform.parent.childCount).Select(i => number.transform.parent.GetChild(i))
+				.Where(t => t.name == number.name + "(Clone)").Select(t => Array.IndexOf(sprites, t.GetComponentInChildren<UnityEngine.UI.Image>().sprite));
+			return popup.name.Replace("(Clone)", "") + " x" + Get<UnityEngine.UI.Text>(current.item, "quantity").text + " day " + string.Concat(digits);
 		}
 
 		static int lastTap = -1000;

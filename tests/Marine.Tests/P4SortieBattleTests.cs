@@ -1,0 +1,442 @@
+// P4: sortie and battle. From home the player taps the sortie button, picks a stage (the story's area, the
+// tree, the daily and competition stages), a friend's support, the fleet's formation and rations, confirms,
+// and the battle scene plays the server's battle through the game's battle logic, UI and cut scenes, then
+// the result screen shows the rank, ship states and rewards and the game goes back to the stage list.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Marine.Battle;
+using Marine.Battle.Result;
+using Marine.Menu;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Marine.Tests
+{
+	[Collection("EngineLoop")]
+	public class P4SortieBattleTests
+	{
+		static MenuSceneBase Current() { return MenuManager.PreviousMenu; }
+
+		static void Wait(int frames) { EngineLoop.RunUntil(() => false, frames); }
+
+		/// <summary>Runs until the menu shows scene T, loaded and with no change under way.</summary>
+		static T Until<T>(string what, float seconds = 20f) where T : MenuSceneBase
+		{
+			Game.RunUntil(() => Current() is T && !SingletonMonoBehaviour<MenuManager>.Instance.IsChangeScene, what, seconds);
+			Wait(30);
+			return (T)Current();
+		}
+
+		/// <summary>The server's requests of one API (its decoded JSON) while `run` runs.</summary>
+		static List<JsonNode> Requests(string api, Action run)
+		{
+			Game.Setup();
+			var seen = new List<JsonNode>();
+			Action<string, string> record = (name, json) => { if (name == api) lock (seen) seen.Add(JsonNode.Parse(json)); };
+			Game.Server.Received += record;
+			try { run(); }
+			finally { Game.Server.Received -= record; }
+			return seen;
+		}
+
+		/// <summary>The popup of type T that a popup window shows.</summary>
+		static T Popup<T>() where T : Component
+		{
+			return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(p => p.GetComponentInParent<PopupWindow>() != null);
+		}
+
+		/// <summary>Home, then its sortie button.</summary>
+		static Marine.Menu.Sally.SallyTopView ToSallyTop()
+		{
+			Game.StartToHome();
+			if (!(Current() is Marine.Menu.Home.HomeManager))
+			{
+				MenuManager.ToHomeMenu();
+				Until<Marine.Menu.Home.HomeManager>("home");
+			}
+			var footer = Game.Get<Marine.Menu.Home.FooterPresenter>(Current(), "footer");
+			Game.Get<Button>(footer, "sallyButton").onClick.Invoke();
+			var top = Until<Marine.Menu.Sally.SallyTopManager>("the sortie top");
+			var view = Game.Get<Marine.Menu.Sally.SallyTopView>(top, "view");
+			Game.RunUntil(() => view.ToStoryButton.interactable, "the sortie top's buttons");
+			return view;
+		}
+
+		/// <summary>The sortie top's story button: the area of the newest sea, its stages listed.</summary>
+		static Marine.Menu.Stage.Area.AreaPresenter ToArea()
+		{
+			ToSallyTop().ToStoryButton.onClick.Invoke();
+			var area = Until<Marine.Menu.Stage.Area.AreaManager>("the area");
+			return Game.Get<Marine.Menu.Stage.Area.AreaPresenter>(area, "areaPresenter");
+		}
+
+		static Marine.Menu.Stage.Area.AreaView View(Marine.Menu.Stage.Area.AreaPresenter presenter)
+		{
+			return Game.Get<Marine.Menu.Stage.Area.AreaView>(presenter, "view");
+		}
+
+		/// <summary>The area's sortie button, the friend list's decide button: the sortie confirm.</summary>
+		static Marine.Menu.Sally.Confirm.SallyConfirmPresenter ToConfirm(Marine.Menu.Stage.Area.AreaPresenter area)
+		{
+			View(area).OkButton.Button().onClick.Invoke();
+			var friend = Until<Marine.Menu.Sally.Friend.SallyFriendManager>("the friend list");
+			var friends = Game.Get<Marine.Menu.Sally.Friend.SallyFriendPresenter>(friend, "friendPresenter");
+			Game.Get<Marine.Menu.Sally.Friend.SallyFriendView>(friends, "view").DecideButton.Button().onClick.Invoke();
+			return Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the sortie confirm"), "fleetPresenter");
+		}
+
+		/// <summary>
+		/// What the scene's animator controller and clips do (the stand-in has neither): a trigger starts the
+		/// state of its name, and the state's clip sends its events (`events` by state name).
+		/// </summary>
+		static void PlayTriggers(Animator animator, Dictionary<string, Action> events)
+		{
+			var parameters = Game.Get<Dictionary<string, object>>(animator, "parameters");
+			foreach (var trigger in parameters.Where(p => p.Value is bool b && b).Select(p => p.Key).ToList())
+			{
+				parameters.Remove(trigger);
+				animator.Play(trigger);
+				Action send;
+				if (events.TryGetValue(trigger, out send)) send();
+			}
+		}
+
+		/// <summary>An animation event: the clip calls the named method of the component.</summary>
+		static Action Event(Component target, string method)
+		{
+			return () => target.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).Invoke(target, null);
+		}
+
+		/// <summary>
+		/// The battle from the confirm's sortie button: the battle UI at triple speed, until the result screen
+		/// shows its rank.
+		/// </summary>
+		static BattleResultManager Battle(Marine.Menu.Sally.Confirm.SallyConfirmPresenter confirm)
+		{
+			Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmView>(confirm, "view").SallyButton.Button().onClick.Invoke();
+			Game.RunUntil(() => Game.Find<Marine.Battle.UI.BattleUIManager>() != null, "the battle");
+			Wait(30);
+			var speed = Game.Get<Button>(Game.Find<Marine.Battle.UI.BattleUIManager>(), "speedUpButton");
+			speed.onClick.Invoke();
+			speed.onClick.Invoke();
+			Game.RunUntil(() => Game.Find<BattleResultManager>() != null, "the battle's result", 90f);
+			var result = Game.Find<BattleResultManager>();
+			Next(result, "RankShown");
+			return result;
+		}
+
+		/// <summary>Runs the result screen's animation to its next step (the state the game marks when it ends).</summary>
+		static void Next(BattleResultManager result, string progress)
+		{
+			var canvas = Game.Get<Animator>(result, "canvasAnimator");
+			// the result's clips: the rank shows its stars and rank, the rewards their items
+			var clips = Game.Get<BattleResultAnimatorController>(result, "battleResultAnimatorController");
+			var events = new Dictionary<string, Action>
+			{
+				{ "ShowRank", Event(clips, "ShowStar") + Event(clips, "ShineStar") + Event(clips, "ShowRankParticle") },
+				{ "ShowRewards", Event(clips, "ShowItem") },
+			};
+			Game.RunUntil(() => { PlayTriggers(canvas, events); return Game.Get<object>(result, "battleResultProgress").ToString() == progress; }, "the result's " + progress);
+		}
+
+		static void TapNext(BattleResultManager result)
+		{
+			Wait(40); // the button takes one tap in half a second
+			Game.Get<Button>(result, "nextButton").onClick.Invoke();
+		}
+
+		[Fact]
+		public void ExploreTree()
+		{
+			var log = new List<string>();
+			Application.LogCallback h = (m, st, t) => { if (t != LogType.Log) log.Add(Current()?.SceneName + " " + t + ": " + m + "\n" + st); };
+			Game.StartToHome();
+			Application.logMessageReceived += h;
+			try
+			{
+				ToSallyTop().ToTreeButton.onClick.Invoke();
+				EngineLoop.RunUntil(() => false, 300);
+				log.Add("tree: " + Current()?.SceneName);
+				var parts = Marine.Menu.Tree.TreeModel.Instance.SelectedCountryModel.SelectedPartsModel;
+				log.Add("parts " + parts.Id + " " + parts.State + " read " + parts.IsAlreadyRead + " scenario " + parts.HasScenario);
+				var footer = Game.Get<object>(Current(), "footerPresenter");
+				Game.Get<Marine.Menu.Tree.TreeFooterView>(footer, "view").NextButton.Button().onClick.Invoke();
+				EngineLoop.RunUntil(() => false, 300);
+				log.Add("tree next: " + Current()?.SceneName);
+				var stage = Game.Get<object>(Current(), "presenter");
+				Game.Get<Marine.Menu.Tree.TreeStageView>(stage, "view").OkButton.Button().onClick.Invoke();
+				var tfriend = Until<Marine.Menu.Sally.Friend.SallyFriendManager>("the tfriend list");
+				var tfriends = Game.Get<Marine.Menu.Sally.Friend.SallyFriendPresenter>(tfriend, "friendPresenter");
+				Game.Get<Marine.Menu.Sally.Friend.SallyFriendView>(tfriends, "view").DecideButton.Button().onClick.Invoke();
+				var tconfirm = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the sortie confirm"), "fleetPresenter");
+				var tresult = Battle(tconfirm);
+				TapNext(tresult); Next(tresult, "ShipIconShown");
+				TapNext(tresult); Next(tresult, "RewardsShown");
+				TapNext(tresult);
+				EngineLoop.RunUntil(() => false, 600);
+				log.Add("after tree: " + Current()?.SceneName);
+				return;
+				ToSallyTop().ToEventButton.onClick.Invoke();
+				EngineLoop.RunUntil(() => false, 300);
+				log.Add("event: " + Current()?.SceneName);
+				var buttons = UnityEngine.Object.FindObjectsOfType<Marine.Menu.Sally.EventSelectButton>();
+				log.Add("event buttons " + buttons.Length);
+				buttons[0].Button.onClick.Invoke();
+				EngineLoop.RunUntil(() => false, 300);
+				log.Add("daily: " + Current()?.SceneName);
+				var daily = Game.Get<object>(Current(), "stageSelectPresenter");
+				Game.Get<Marine.Menu.Daily.DailyStageSelectView>(daily, "view").OkButton.Button().onClick.Invoke();
+				var friend = Until<Marine.Menu.Sally.Friend.SallyFriendManager>("the friend list");
+				var friends = Game.Get<Marine.Menu.Sally.Friend.SallyFriendPresenter>(friend, "friendPresenter");
+				Game.Get<Marine.Menu.Sally.Friend.SallyFriendView>(friends, "view").DecideButton.Button().onClick.Invoke();
+				var confirm = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the sortie confirm"), "fleetPresenter");
+				var result = Battle(confirm);
+				TapNext(result); Next(result, "ShipIconShown");
+				TapNext(result); Next(result, "RewardsShown");
+				TapNext(result);
+				EngineLoop.RunUntil(() => false, 600);
+				log.Add("after daily: " + Current()?.SceneName);
+			}
+			finally
+			{
+				Application.logMessageReceived -= h;
+				System.IO.File.WriteAllLines("/tmp/p4tree.txt", log.Take(30));
+			}
+		}
+
+		[Fact]
+		public void TheStoryButtonListsTheNewestAreasStagesWithTheirStateRewardsAndEnemies()
+		{
+			List<JsonNode> stageRequests = null;
+			Marine.Menu.Stage.Area.AreaPresenter area = null;
+			stageRequests = Requests("quest_stage_list", () => area = ToArea());
+			var view = View(area);
+
+			// the newest sea (2) and its last area: Coral Reef, quest 4, not yet cleared
+			Assert.Equal(4, (int)stageRequests.Single()["quest_id"]);
+			Assert.Equal("Coral Reef", view.Title.text);
+			Assert.Equal("0%", view.Suppress.text);
+
+			// one button a stage; the first cleared, the others not
+			var buttons = Game.Get<ScrollAssistant<Marine.Menu.Stage.Area.AreaStageButton>>(area, "scroll").Items;
+			Assert.Equal(new[] { "4-1 Coastal Patrol", "4-2 Supply Line", "4-3 Harbor Raid" },
+				buttons.Select(b => Game.Get<Text>(Game.Get<object>(b, "view"), "stageName").text).ToArray());
+			var cleared = buttons.Select(b => Game.Get<Image>(Game.Get<object>(b, "areaButtonActiveState"), "clearImage").gameObject.activeSelf).ToArray();
+			Assert.Equal(new[] { true, false, false }, cleared);
+
+			// an area not cleared opens on its last stage: its boss, enemies, fuel and rewards (area rewards in
+			// the row, the rank and first clear rewards apart)
+			var right = view.SallyRight;
+			Assert.Equal("4-3 Harbor Raid", Game.Get<Text>(right, "title").text);
+			Assert.True(Game.Get<GameObject>(right, "bossIcon").activeSelf);
+			Assert.Equal(3, Game.Get<Text>(right, "enemyShips").text.Split('\n').Length);
+			Assert.Equal("8", Game.Get<Text>(right, "needStamina").text);
+			Assert.Equal(1, Game.Get<RectTransform>(right, "rewardBase").childCount);
+			Assert.True(Game.Get<Marine.Menu.Sally.StageReward>(right, "clearRankReward").gameObject.activeSelf);
+			Assert.True(view.OkButton.Enable);
+
+			// tapping the first stage shows its data; the enemy button shows the enemy fleet in place of the rewards
+			buttons[0].Button.onClick.Invoke();
+			Assert.Equal("4-1 Coastal Patrol", Game.Get<Text>(right, "title").text);
+			Assert.Equal(2, Game.Get<Text>(right, "enemyShips").text.Split('\n').Length);
+			Game.Get<Button>(right, "enemyButton").onClick.Invoke();
+			Assert.True(Game.Get<GameObject>(right, "enemyLayer").activeSelf);
+			Assert.False(Game.Get<GameObject>(right, "rewardLayer").activeSelf);
+		}
+
+		[Fact]
+		public void ASortieTakesTheChosenFriendFormationAndRationIntoTheBattle()
+		{
+			var area = ToArea();
+			View(area).OkButton.Button().onClick.Invoke();
+
+			// the friends of the server's list and an empty place; a first tap picks one, a second goes on
+			var friendScene = Until<Marine.Menu.Sally.Friend.SallyFriendManager>("the friend list");
+			var friends = Game.Get<ScrollAssistant<Marine.Menu.Sally.Friend.FriendAccountButton>>(Game.Get<object>(friendScene, "friendPresenter"), "scroll").Items;
+			var listed = Marine.Menu.Sally.SallyModelManager.Instance.FriendList.Count;
+			Assert.True(listed > 0);
+			Assert.Equal(listed + 1, friends.Count);
+			var code = friends[0].Code;
+			friends[0].Button.onClick.Invoke();
+			Assert.True(Game.Get<GameObject>(friends[0], "selectedFrame").activeSelf);
+			friends[0].Button.onClick.Invoke();
+			var confirm = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the sortie confirm"), "fleetPresenter");
+			Assert.Equal(code, BattleModel.Instance.SelectedFriendModel.FriendCode);
+
+			// the formation icon: the formation screen, its second tab, OK (the fleet's formation is changed on the
+			// server) and back
+			Game.Get<Button>(Game.Get<FormationIcon>(confirm, "formationIcon"), "button").onClick.Invoke();
+			var formationScene = Until<Marine.Menu.Sally.Formation.FormationManager>("the formation screen");
+			var formation = Game.Get<object>(formationScene, "formationPresenter");
+			var tabs = Game.Get<System.Collections.IList>(Game.Get<object>(formation, "tabManager"), "tabDataList");
+			var second = GameModel.Instance.FormationModelList.Values.ToList()[1].MasterId;
+			((TabManager.TabData)tabs[1]).tabButton.Button.onClick.Invoke();
+			Wait(40);
+			var updates = Requests("fleet_formation_update", () =>
+			{
+				Game.Get<Marine.Menu.Sally.Formation.FormationView>(formation, "view").OkButton.onClick.Invoke();
+				confirm = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the confirm again"), "fleetPresenter");
+			});
+			Assert.Equal(second, (int)updates.Single()["formation_id"]);
+
+			// the first ration slot: the ration list, its first ration, back
+			Game.Get<Marine.Menu.RationIconSmall[]>(confirm, "rationIcon")[0].Button.onClick.Invoke();
+			var rationScene = Until<Marine.Menu.Sally.Ration.RationManager>("the ration list");
+			var rations = Game.Get<ScrollAssistant<Marine.Menu.Sally.Ration.RationItemDetailButton>>(Game.Get<object>(rationScene, "rationPresenter"), "scroll").Items;
+			var ration = rations[0].RationId;
+			rations[0].Button.onClick.Invoke();
+			confirm = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the confirm with a ration"), "fleetPresenter");
+
+			// the sortie asks the server for the battle with all of it; a skippable battle skips to its result
+			var play = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "battle_quest_play.json")));
+			play["player"]["is_skip"] = true;
+			Game.Server.SetAnswer("battle_quest_play", play.ToJsonString());
+			try
+			{
+				var plays = Requests("battle_quest_play", () =>
+				{
+					Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmView>(confirm, "view").SallyButton.Button().onClick.Invoke();
+					Game.RunUntil(() => Game.Find<Marine.Battle.UI.BattleUIManager>() != null, "the battle");
+				});
+				var sent = plays.Single();
+				Assert.Equal(4, (int)sent["quest_id"]);
+				Assert.Equal(3, (int)sent["stage_id"]);
+				Assert.Equal(GameModel.Instance.FleetModelList[0].Id, (int)sent["fleet_id"]);
+				Assert.Equal(second, (int)sent["formation_id"]);
+				Assert.Equal(new[] { ration }, sent["ration_ids"].AsArray().Select(n => (int)n).ToArray());
+				Assert.Equal(code, (string)sent["friend_code"]);
+			}
+			finally
+			{
+				Game.Server.SetAnswer("battle_quest_play", null);
+			}
+			Wait(60);
+			Game.Get<Button>(Game.Find<Marine.Battle.UI.BattleUIManager>(), "skipButton").onClick.Invoke();
+			Game.RunUntil(() => Game.Find<BattleResultManager>() != null, "the skipped battle's result", 30f);
+			var result = Game.Find<BattleResultManager>();
+			Next(result, "RankShown");
+			TapNext(result);
+			Next(result, "ShipIconShown");
+			TapNext(result);
+			Next(result, "RewardsShown");
+			TapNext(result);
+			Until<Marine.Menu.Stage.Area.AreaManager>("the area after the battle", 30f);
+		}
+
+		[Fact]
+		public void WithTooLittleFuelTheSortieButtonOffersFuelInsteadOfTheSortie()
+		{
+			var stages = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "quest_stage_list.json")));
+			stages["player"]["stamina"][0]["current_value"] = 5; // the stages need 6 to 8
+			Game.Setup();
+			Game.Server.SetAnswer("quest_stage_list", stages.ToJsonString());
+			try
+			{
+				var view = View(ToArea());
+				Assert.False(view.OkButton.Enable);
+				Assert.Equal("005/100", Game.Get<Text>(view.StaminaView, "fuelCount").text);
+				view.OkButton.Button().onClick.Invoke();
+				// the player holds story fuel tickets: the popup offers them
+				Game.RunUntil(() => Popup<Marine.Menu.Popup.SelectStaminaTicketsPopupPresenter>() != null, "the fuel popup");
+				Wait(60);
+				Assert.IsType<Marine.Menu.Stage.Area.AreaManager>(Current());
+				var popup = Popup<Marine.Menu.Popup.SelectStaminaTicketsPopupPresenter>();
+				Game.Get<Marine.Menu.Popup.SelectStaminaTicketsPopupView>(popup, "view").CloseButton.onClick.Invoke();
+				Game.RunUntil(() => Popup<Marine.Menu.Popup.SelectStaminaTicketsPopupPresenter>() == null, "the fuel popup to close");
+			}
+			finally
+			{
+				Game.Server.SetAnswer("quest_stage_list", null);
+			}
+		}
+
+		[Fact]
+		public void AConsecutiveSortieOfAClearedStageReportsEachBattlesRewards()
+		{
+			var area = ToArea();
+			var view = View(area);
+			var buttons = Game.Get<ScrollAssistant<Marine.Menu.Stage.Area.AreaStageButton>>(area, "scroll").Items;
+			// the last stage is not cleared yet: no consecutive sortie
+			Assert.False(view.ConsecutiveButton.Enable);
+			buttons[0].Button.onClick.Invoke();
+			Assert.True(view.ConsecutiveButton.Enable);
+
+			// the popup offers as many sorties as the fuel allows, five at most (80 fuel, 6 a sortie)
+			Wait(40);
+			view.ConsecutiveButton.Button().onClick.Invoke();
+			Game.RunUntil(() => Popup<Marine.Menu.Sally.Popup.ConsecutivePopupPresenter>() != null, "the consecutive sortie popup");
+			var popup = Popup<Marine.Menu.Sally.Popup.ConsecutivePopupPresenter>();
+			var popupView = Game.Get<Marine.Menu.Sally.Popup.ConsecutivePopupView>(popup, "view");
+			Assert.Equal("30", Game.Get<Text>(popupView, "needStamina").text);
+			Assert.Equal("80", Game.Get<Text>(popupView, "currentStamina").text);
+			Wait(40);
+			Marine.Menu.CommonReportPopup report = null;
+			var plays = Requests("quest_continuous_play", () =>
+			{
+				popupView.SallyButton.Button().onClick.Invoke();
+				Game.RunUntil(() => (report = Popup<Marine.Menu.CommonReportPopup>()) != null, "the sortie report");
+			});
+			Assert.Equal(4, (int)plays.Single()["quest_id"]);
+			Assert.Equal(1, (int)plays.Single()["stage_id"]);
+			Assert.Equal(5, (int)plays.Single()["sally_count"]);
+
+			// the report lists each battle of the server's answer; the fuel and sorties left are the answer's
+			Assert.Equal(3, Game.Get<ScrollAssistant<Marine.Menu.CommonReportItemGroup>>(report, "scroll").Items.Count);
+			Assert.Equal(62, GameModel.Instance.PlayerModel.GetStaminaModel(StaminaType.Story).CurrentValue);
+			Assert.Equal(2, Marine.Menu.Sally.SallyModelManager.Instance.ConsecutiveCount);
+			Wait(40);
+			Game.Get<Button>(report, "closeButton").onClick.Invoke();
+			Game.RunUntil(() => Popup<Marine.Menu.CommonReportPopup>() == null, "the report to close");
+		}
+
+		[Fact]
+		public void TheBattlePlaysTheServersBattleAndTheResultShowsRankShipsAndRewards()
+		{
+			var confirm = ToConfirm(ToArea());
+			BattleResultManager result = null;
+			var results = Requests("battle_quest_result", () => result = Battle(confirm));
+
+			// the battle logic played the server's battle: the battle UI showed each ship's info and the result
+			// went to the server as the logic decided it
+			var logic = BattleModel.Instance.LogicProcessor;
+			var sent = results.Single();
+			Assert.Equal(logic.IsWon ? 1 : 0, (int)sent["is_win"]);
+			Assert.Equal(logic.IsQuotaArray.Select(q => q ? 1 : 0).ToArray(), sent["is_quotas"].AsArray().Select(n => (int)n).ToArray());
+			var ui = Game.Find<Marine.Battle.UI.BattleUIManager>();
+			Assert.Equal(3, Game.Get<List<RectTransform>>(ui, "playersShipInfoTrList").Count);
+			Assert.NotNull(Game.Find<BattleCutSceneManager>());
+
+			// the rank: one of six, by the quotas met
+			var achieved = logic.IsQuotaArray.Count(q => q);
+			var rank = Game.Get<RectTransform>(result, "placeForRankTr");
+			Assert.Equal("rank" + achieved + "(Clone)", rank.GetChild(0).name);
+
+			// the ships: each fleet's HP as the battle left it
+			TapNext(result);
+			Next(result, "ShipIconShown");
+			var last = logic.ScriptBaseList.Last();
+			var player = Game.Get<BattleResultFleetInfoController>(result, "playerFleetInfoController");
+			Assert.Equal(last.PlayerBattleShipList.Sum(s => s.Hp) + "/" + last.PlayerBattleShipList.Sum(s => s.MaxHp), Game.Get<Text>(player, "hpText").text);
+
+			// the rewards of the result call: the area reward (steel) and the rank reward (money), and the items
+			// the call updated
+			TapNext(result);
+			Next(result, "RewardsShown");
+			Wait(60);
+			var area = Game.Get<RectTransform>(result, "rewardItemHolder1Tr");
+			var rankRewards = Game.Get<RectTransform>(result, "rewardItemHolder2Tr");
+			Assert.Equal(1, area.childCount);
+			Assert.Equal("×100", Game.Get<Text>(area.GetChild(0).GetComponent<BattleRewardItemController>(), "itemCountText").text);
+			Assert.Equal(1, rankRewards.childCount);
+			Assert.Equal("×500", Game.Get<Text>(rankRewards.GetChild(0).GetComponent<BattleRewardItemController>(), "itemCountText").text);
+			Assert.Equal(5100, ItemManager.Instance.GetItemModel(7, 1).Quantity);
+
+			// next: back to the stage list
+			TapNext(result);
+			Until<Marine.Menu.Stage.Area.AreaManager>("the area after the battle", 30f);
+		}
+	}
+}
