@@ -40,6 +40,8 @@ namespace GameServer
         {
             public Dictionary<string, string> Accounts { get; set; } = new Dictionary<string, string>();
             public Dictionary<string, string> Transfers { get; set; } = new Dictionary<string, string>();
+            // accounts whose tutorial has not ended
+            public HashSet<string> InTutorial { get; set; } = new HashSet<string>();
         }
 
         class Reply
@@ -67,6 +69,10 @@ namespace GameServer
 
         // One line per request when set.
         public Action<string> Log { get; set; }
+
+        // When set, a player entered from then on has not ended the tutorial (login's is_tutorial_end) until
+        // tutorial_end or debug_tutorial_end.
+        public bool NewPlayersInTutorial { get; set; }
 
         // Each readable request when set: the API's name and the request's JSON.
         public Action<string, string> Received { get; set; }
@@ -272,6 +278,7 @@ namespace GameServer
                         var uid = (100000001 + state.Accounts.Count).ToString();
                         var pwd = NewKey(16);
                         state.Accounts[uid] = pwd;
+                        if (NewPlayersInTutorial) state.InTutorial.Add(uid);
                         SaveState();
                         data["uid"] = uid;
                         data["pwd"] = pwd;
@@ -284,9 +291,14 @@ namespace GameServer
                         string pwd;
                         if (uid == null || !state.Accounts.TryGetValue(uid, out pwd) || pwd != Text(request, "pwd"))
                             return Error(ResultAccountNotFound, key, "account not found");
+                        data["is_tutorial_end"] = !state.InTutorial.Contains(uid);
                         OpenSession(data, uid);
                         break;
                     }
+                    case "tutorial_end":
+                    case "debug_tutorial_end":
+                        if (session != null && state.InTutorial.Remove(session.Uid)) SaveState();
+                        break;
                     case "home":
                         // the day's login bonus and the news shown at login come with the first access only
                         if (!(request["is_first_access"] is JsonValue first && first.TryGetValue(out int isFirst) && isFirst == 1))
@@ -301,6 +313,10 @@ namespace GameServer
                     case "gacha_ticket_play":
                         // a draw gives as many of the file's ships as the drawn package (in gacha.json) names
                         DrawnShips(data, request);
+                        break;
+                    case "present_get":
+                        // every present asked for is received
+                        if (request["present_ids"] is JsonArray ids) data["receive_count"] = ids.Count;
                         break;
                     case "user_transfer_info":
                         if (session == null) return Error(ResultCritical, key, "no session");

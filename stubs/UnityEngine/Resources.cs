@@ -68,9 +68,12 @@ namespace UnityEngine
 				{
 					var et = SerializationRules.ElementType(f.FieldType);
 					var t = et ?? f.FieldType;
-					if (!typeof(ScriptableObject).IsAssignableFrom(t) || t.IsAbstract || json[f.Name] == null) continue;
+					// a list of art that the data names (one entry an item) gives that many blank placeholders
+					bool art = et != null && IsArt(et) && json[f.Name] is Newtonsoft.Json.Linq.JArray;
+					if (!art && (!typeof(ScriptableObject).IsAssignableFrom(t) || t.IsAbstract || json[f.Name] == null)) continue;
 					if (et == null) { f.SetValue(so, ReadAsset(t, f.Name, (Newtonsoft.Json.Linq.JObject)json[f.Name])); continue; }
-					var items = json[f.Name].Select(j => j.Type == Newtonsoft.Json.Linq.JTokenType.Object ? ReadAsset(t, f.Name, (Newtonsoft.Json.Linq.JObject)j) : null).ToArray();
+					var items = json[f.Name].Select(j => art ? Placeholder(t, f.Name)
+						: j.Type == Newtonsoft.Json.Linq.JTokenType.Object ? ReadAsset(t, f.Name, (Newtonsoft.Json.Linq.JObject)j) : null).ToArray();
 					var array = Array.CreateInstance(t, items.Length);
 					for (int i = 0; i < items.Length; i++) array.SetValue(items[i], i);
 					f.SetValue(so, f.FieldType.IsArray ? array : Activator.CreateInstance(f.FieldType, array));

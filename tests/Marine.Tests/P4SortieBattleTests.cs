@@ -78,14 +78,46 @@ namespace Marine.Tests
 			return Game.Get<Marine.Menu.Stage.Area.AreaView>(presenter, "view");
 		}
 
-		/// <summary>The area's sortie button, the friend list's decide button: the sortie confirm.</summary>
-		static Marine.Menu.Sally.Confirm.SallyConfirmPresenter ToConfirm(Marine.Menu.Stage.Area.AreaPresenter area)
+		
+
+		/// <summary>The stage screen's sortie button, the friend list's decide button: the sortie confirm.</summary>
+		static Marine.Menu.Sally.Confirm.SallyConfirmPresenter ToConfirm(CommonButton sortie)
 		{
-			View(area).OkButton.Button().onClick.Invoke();
+			sortie.Button().onClick.Invoke();
 			var friend = Until<Marine.Menu.Sally.Friend.SallyFriendManager>("the friend list");
 			var friends = Game.Get<Marine.Menu.Sally.Friend.SallyFriendPresenter>(friend, "friendPresenter");
 			Game.Get<Marine.Menu.Sally.Friend.SallyFriendView>(friends, "view").DecideButton.Button().onClick.Invoke();
 			return Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the sortie confirm"), "fleetPresenter");
+		}
+
+		/// <summary>
+		/// The confirm's sortie button with the server's battle (`playApi`) made skippable,
+		/// then the battle UI's skip button: the result screen at its rank. Returns the play request.
+		/// </summary>
+		static JsonNode SkipToResult(Marine.Menu.Sally.Confirm.SallyConfirmPresenter confirm, string playApi, out BattleResultManager result)
+		{
+			var play = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", playApi + ".json")));
+			play["player"]["is_skip"] = true;
+			Game.Server.SetAnswer(playApi, play.ToJsonString());
+			List<JsonNode> plays;
+			try
+			{
+				plays = Requests(playApi, () =>
+				{
+					Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmView>(confirm, "view").SallyButton.Button().onClick.Invoke();
+					Game.RunUntil(() => Game.Find<Marine.Battle.UI.BattleUIManager>() != null, "the battle");
+				});
+			}
+			finally
+			{
+				Game.Server.SetAnswer(playApi, null);
+			}
+			Wait(60);
+			Game.Get<Button>(Game.Find<Marine.Battle.UI.BattleUIManager>(), "skipButton").onClick.Invoke();
+			Game.RunUntil(() => Game.Find<BattleResultManager>() != null, "the skipped battle's result", 30f);
+			result = Game.Find<BattleResultManager>();
+			Next(result, "RankShown");
+			return plays.Single();
 		}
 
 		/// <summary>
@@ -149,80 +181,80 @@ namespace Marine.Tests
 		}
 
 		[Fact]
-		public void ExploreTree()
+		public void ANewlyReleasedAreaShowsOnTheSeaMapAndTheWorldMapLeadsToAnotherSeasAreas()
 		{
-			var log = new List<string>();
-			Application.LogCallback h = (m, st, t) => { if (t != LogType.Log) log.Add(Current()?.SceneName + " " + t + ": " + m + "\n" + st); };
-			Game.StartToHome();
-			Application.logMessageReceived += h;
+			// the server reports an area released: the story button opens the sea map, which plays the release
+			var quest = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "quest.json")));
+			quest["released_info"]["state"] = (int)Marine.Menu.Stage.ReleasedType.Area;
+			Game.Setup();
+			Game.Server.SetAnswer("quest", quest.ToJsonString());
+			Marine.Menu.Stage.Sea.SeaManager seaScene;
 			try
 			{
-				ToSallyTop().ToTreeButton.onClick.Invoke();
-				EngineLoop.RunUntil(() => false, 300);
-				log.Add("tree: " + Current()?.SceneName);
-				var parts = Marine.Menu.Tree.TreeModel.Instance.SelectedCountryModel.SelectedPartsModel;
-				log.Add("parts " + parts.Id + " " + parts.State + " read " + parts.IsAlreadyRead + " scenario " + parts.HasScenario);
-				var footer = Game.Get<object>(Current(), "footerPresenter");
-				Game.Get<Marine.Menu.Tree.TreeFooterView>(footer, "view").NextButton.Button().onClick.Invoke();
-				EngineLoop.RunUntil(() => false, 300);
-				log.Add("tree next: " + Current()?.SceneName);
-				var stage = Game.Get<object>(Current(), "presenter");
-				Game.Get<Marine.Menu.Tree.TreeStageView>(stage, "view").OkButton.Button().onClick.Invoke();
-				var tfriend = Until<Marine.Menu.Sally.Friend.SallyFriendManager>("the tfriend list");
-				var tfriends = Game.Get<Marine.Menu.Sally.Friend.SallyFriendPresenter>(tfriend, "friendPresenter");
-				Game.Get<Marine.Menu.Sally.Friend.SallyFriendView>(tfriends, "view").DecideButton.Button().onClick.Invoke();
-				var tconfirm = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the sortie confirm"), "fleetPresenter");
-				var tresult = Battle(tconfirm);
-				TapNext(tresult); Next(tresult, "ShipIconShown");
-				TapNext(tresult); Next(tresult, "RewardsShown");
-				TapNext(tresult);
-				EngineLoop.RunUntil(() => false, 600);
-				log.Add("after tree: " + Current()?.SceneName);
-				return;
-				ToSallyTop().ToEventButton.onClick.Invoke();
-				EngineLoop.RunUntil(() => false, 300);
-				log.Add("event: " + Current()?.SceneName);
-				var buttons = UnityEngine.Object.FindObjectsOfType<Marine.Menu.Sally.EventSelectButton>();
-				log.Add("event buttons " + buttons.Length);
-				buttons[0].Button.onClick.Invoke();
-				EngineLoop.RunUntil(() => false, 300);
-				log.Add("daily: " + Current()?.SceneName);
-				var daily = Game.Get<object>(Current(), "stageSelectPresenter");
-				Game.Get<Marine.Menu.Daily.DailyStageSelectView>(daily, "view").OkButton.Button().onClick.Invoke();
-				var friend = Until<Marine.Menu.Sally.Friend.SallyFriendManager>("the friend list");
-				var friends = Game.Get<Marine.Menu.Sally.Friend.SallyFriendPresenter>(friend, "friendPresenter");
-				Game.Get<Marine.Menu.Sally.Friend.SallyFriendView>(friends, "view").DecideButton.Button().onClick.Invoke();
-				var confirm = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the sortie confirm"), "fleetPresenter");
-				var result = Battle(confirm);
-				TapNext(result); Next(result, "ShipIconShown");
-				TapNext(result); Next(result, "RewardsShown");
-				TapNext(result);
-				EngineLoop.RunUntil(() => false, 600);
-				log.Add("after daily: " + Current()?.SceneName);
+				ToSallyTop().ToStoryButton.onClick.Invoke();
+				seaScene = Until<Marine.Menu.Stage.Sea.SeaManager>("the sea map");
 			}
 			finally
 			{
-				Application.logMessageReceived -= h;
-				System.IO.File.WriteAllLines("/tmp/p4tree.txt", log.Take(30));
+				Game.Server.SetAnswer("quest", null);
 			}
+			var world = Marine.Menu.Stage.World.WorldModel.Instance;
+			Game.RunUntil(() => !world.ReleaseInfoModel.IsAreaReleased && !UIManager.IsForceBlock, "the release to play");
+			var sea = Game.Get<object>(seaScene, "seaPresenter");
+			var areas = Game.Get<List<Marine.Menu.Stage.Sea.SeaButton>>(sea, "seaButtons");
+			Assert.Equal(world.DecisionSeaModel.SelectedDifficultyModel.AreaModels.Length, areas.Count);
+			Assert.True(areas.Last().gameObject.activeSelf); // the released area, shown by the release
+
+			// the world map: a button a sea of the server's world; another sea, decided: its sea map, an area a button
+			// (cleared ones marked, the others with enemies about)
+			Game.Get<Marine.Menu.Stage.Sea.SeaView>(sea, "view").WorldMapButton.Button().onClick.Invoke();
+			var worldMap = Game.Get<object>(Until<Marine.Menu.Stage.World.WorldManager>("the world map"), "worldPresenter");
+			var seas = Game.Get<ScrollAssistant<Marine.Menu.Stage.World.WorldSeaButton>>(worldMap, "scroll").Items;
+			Assert.Equal(world.SeaModelList.Count, seas.Count);
+			var other = seas.First(b => b.SeaId != world.DecisionSeaId);
+			Game.Get<Marine.Menu.Stage.TransColorButton>(other, "transColorButton").Button.onClick.Invoke();
+			Assert.Equal(other.SeaId, world.SelectedSeaId);
+			Wait(40);
+			Game.Get<Marine.Menu.Stage.World.WorldView>(worldMap, "view").DecisionButton.onClick.Invoke();
+			sea = Game.Get<object>(Until<Marine.Menu.Stage.Sea.SeaManager>("the other sea's map"), "seaPresenter");
+			Assert.Equal(other.SeaId, world.DecisionSeaId);
+			var models = world.DecisionSeaModel.SelectedDifficultyModel.AreaModels;
+			areas = Game.Get<List<Marine.Menu.Stage.Sea.SeaButton>>(sea, "seaButtons");
+			Assert.Equal(models.Length, areas.Count);
+			for (var i = 0; i < areas.Count; i++)
+			{
+				var cleared = models[i].State != Marine.Menu.Stage.Area.AreaState.NotCleared;
+				Assert.Equal(cleared, Game.Get<Image>(Game.Get<object>(areas[i], "seaButtonActiveState"), "clearImage").gameObject.activeSelf);
+				Assert.Equal(!cleared, Game.Get<CanvasGroup>(areas[i], "enemyRing").gameObject.activeSelf);
+			}
+
+			// an area button: that area's stage list
+			var stages = Requests("quest_stage_list", () =>
+			{
+				Game.Get<Marine.Menu.Stage.TransColorButton>(areas[1], "transColorButton").Button.onClick.Invoke();
+				Until<Marine.Menu.Stage.Area.AreaManager>("the area");
+			});
+			Assert.Equal(models[1].QuestId, (int)stages.Single()["quest_id"]);
 		}
 
 		[Fact]
-		public void TheStoryButtonListsTheNewestAreasStagesWithTheirStateRewardsAndEnemies()
+		public void TheStoryButtonListsTheAreasStagesWithTheirStateRewardsAndEnemies()
 		{
 			List<JsonNode> stageRequests = null;
 			Marine.Menu.Stage.Area.AreaPresenter area = null;
 			stageRequests = Requests("quest_stage_list", () => area = ToArea());
 			var view = View(area);
 
-			// the newest sea (2) and its last area: Coral Reef, quest 4, not yet cleared
-			Assert.Equal(4, (int)stageRequests.Single()["quest_id"]);
-			Assert.Equal("Coral Reef", view.Title.text);
+			// the decided sea's last area (at first the newest sea's), not yet cleared
+			var model = Marine.Menu.Stage.World.WorldModel.Instance.DecisionSeaModel.SelectedDifficultyModel.AreaModels.Last();
+			Assert.Equal(model.QuestId, (int)stageRequests.Single()["quest_id"]);
+			Assert.Equal(model.AreaName, view.Title.text);
 			Assert.Equal("0%", view.Suppress.text);
 
 			// one button a stage; the first cleared, the others not
 			var buttons = Game.Get<ScrollAssistant<Marine.Menu.Stage.Area.AreaStageButton>>(area, "scroll").Items;
-			Assert.Equal(new[] { "4-1 Coastal Patrol", "4-2 Supply Line", "4-3 Harbor Raid" },
+			var a = model.AreaId;
+			Assert.Equal(new[] { a + "-1 Coastal Patrol", a + "-2 Supply Line", a + "-3 Harbor Raid" },
 				buttons.Select(b => Game.Get<Text>(Game.Get<object>(b, "view"), "stageName").text).ToArray());
 			var cleared = buttons.Select(b => Game.Get<Image>(Game.Get<object>(b, "areaButtonActiveState"), "clearImage").gameObject.activeSelf).ToArray();
 			Assert.Equal(new[] { true, false, false }, cleared);
@@ -230,7 +262,7 @@ namespace Marine.Tests
 			// an area not cleared opens on its last stage: its boss, enemies, fuel and rewards (area rewards in
 			// the row, the rank and first clear rewards apart)
 			var right = view.SallyRight;
-			Assert.Equal("4-3 Harbor Raid", Game.Get<Text>(right, "title").text);
+			Assert.Equal(a + "-3 Harbor Raid", Game.Get<Text>(right, "title").text);
 			Assert.True(Game.Get<GameObject>(right, "bossIcon").activeSelf);
 			Assert.Equal(3, Game.Get<Text>(right, "enemyShips").text.Split('\n').Length);
 			Assert.Equal("8", Game.Get<Text>(right, "needStamina").text);
@@ -240,7 +272,7 @@ namespace Marine.Tests
 
 			// tapping the first stage shows its data; the enemy button shows the enemy fleet in place of the rewards
 			buttons[0].Button.onClick.Invoke();
-			Assert.Equal("4-1 Coastal Patrol", Game.Get<Text>(right, "title").text);
+			Assert.Equal(a + "-1 Coastal Patrol", Game.Get<Text>(right, "title").text);
 			Assert.Equal(2, Game.Get<Text>(right, "enemyShips").text.Split('\n').Length);
 			Game.Get<Button>(right, "enemyButton").onClick.Invoke();
 			Assert.True(Game.Get<GameObject>(right, "enemyLayer").activeSelf);
@@ -251,6 +283,7 @@ namespace Marine.Tests
 		public void ASortieTakesTheChosenFriendFormationAndRationIntoTheBattle()
 		{
 			var area = ToArea();
+			var questId = Marine.Menu.Stage.World.WorldModel.Instance.DecisionSeaModel.SelectedDifficultyModel.SelectedAreaModel.QuestId;
 			View(area).OkButton.Button().onClick.Invoke();
 
 			// the friends of the server's list and an empty place; a first tap picks one, a second goes on
@@ -290,34 +323,15 @@ namespace Marine.Tests
 			rations[0].Button.onClick.Invoke();
 			confirm = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the confirm with a ration"), "fleetPresenter");
 
-			// the sortie asks the server for the battle with all of it; a skippable battle skips to its result
-			var play = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "battle_quest_play.json")));
-			play["player"]["is_skip"] = true;
-			Game.Server.SetAnswer("battle_quest_play", play.ToJsonString());
-			try
-			{
-				var plays = Requests("battle_quest_play", () =>
-				{
-					Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmView>(confirm, "view").SallyButton.Button().onClick.Invoke();
-					Game.RunUntil(() => Game.Find<Marine.Battle.UI.BattleUIManager>() != null, "the battle");
-				});
-				var sent = plays.Single();
-				Assert.Equal(4, (int)sent["quest_id"]);
-				Assert.Equal(3, (int)sent["stage_id"]);
-				Assert.Equal(GameModel.Instance.FleetModelList[0].Id, (int)sent["fleet_id"]);
-				Assert.Equal(second, (int)sent["formation_id"]);
-				Assert.Equal(new[] { ration }, sent["ration_ids"].AsArray().Select(n => (int)n).ToArray());
-				Assert.Equal(code, (string)sent["friend_code"]);
-			}
-			finally
-			{
-				Game.Server.SetAnswer("battle_quest_play", null);
-			}
-			Wait(60);
-			Game.Get<Button>(Game.Find<Marine.Battle.UI.BattleUIManager>(), "skipButton").onClick.Invoke();
-			Game.RunUntil(() => Game.Find<BattleResultManager>() != null, "the skipped battle's result", 30f);
-			var result = Game.Find<BattleResultManager>();
-			Next(result, "RankShown");
+			// the sortie asks the server for the battle with all of it (a skippable one: skipped to its result)
+			BattleResultManager result;
+			var sent = SkipToResult(confirm, "battle_quest_play", out result);
+			Assert.Equal(questId, (int)sent["quest_id"]);
+			Assert.Equal(3, (int)sent["stage_id"]);
+			Assert.Equal(GameModel.Instance.FleetModelList[0].Id, (int)sent["fleet_id"]);
+			Assert.Equal(second, (int)sent["formation_id"]);
+			Assert.Equal(new[] { ration }, sent["ration_ids"].AsArray().Select(n => (int)n).ToArray());
+			Assert.Equal(code, (string)sent["friend_code"]);
 			TapNext(result);
 			Next(result, "ShipIconShown");
 			TapNext(result);
@@ -379,7 +393,7 @@ namespace Marine.Tests
 				popupView.SallyButton.Button().onClick.Invoke();
 				Game.RunUntil(() => (report = Popup<Marine.Menu.CommonReportPopup>()) != null, "the sortie report");
 			});
-			Assert.Equal(4, (int)plays.Single()["quest_id"]);
+			Assert.Equal(Marine.Menu.Stage.World.WorldModel.Instance.DecisionSeaModel.SelectedDifficultyModel.SelectedAreaModel.QuestId, (int)plays.Single()["quest_id"]);
 			Assert.Equal(1, (int)plays.Single()["stage_id"]);
 			Assert.Equal(5, (int)plays.Single()["sally_count"]);
 
@@ -395,7 +409,7 @@ namespace Marine.Tests
 		[Fact]
 		public void TheBattlePlaysTheServersBattleAndTheResultShowsRankShipsAndRewards()
 		{
-			var confirm = ToConfirm(ToArea());
+			var confirm = ToConfirm(View(ToArea()).OkButton);
 			BattleResultManager result = null;
 			var results = Requests("battle_quest_result", () => result = Battle(confirm));
 
@@ -437,6 +451,98 @@ namespace Marine.Tests
 			// next: back to the stage list
 			TapNext(result);
 			Until<Marine.Menu.Stage.Area.AreaManager>("the area after the battle", 30f);
+		}
+
+		[Fact]
+		public void TheTreesNodeListsItsStagesAndItsBattleReturnsToThem()
+		{
+			ToSallyTop().ToTreeButton.onClick.Invoke();
+			var tree = Until<Marine.Menu.Tree.TreeManager>("the tree");
+			// the node of the server's tree that is open (cleared, its story read) leads to its stages
+			var node = Marine.Menu.Tree.TreeModel.Instance.SelectedCountryModel.SelectedPartsModel;
+			Assert.Equal(Marine.Menu.Tree.TreeState.Cleared, node.State);
+			Game.Get<Marine.Menu.Tree.TreeFooterView>(Game.Get<object>(tree, "footerPresenter"), "view").NextButton.Button().onClick.Invoke();
+			var stages = Game.Get<object>(Until<Marine.Menu.Tree.TreeStageManager>("the tree's stages"), "presenter");
+			Assert.Equal(3, Game.Get<ScrollAssistant<Marine.Menu.Tree.TreeStageButton>>(stages, "scroll").Items.Count);
+			var view = Game.Get<Marine.Menu.Tree.TreeStageView>(stages, "view");
+
+			// the battle of the node's stage, its result sent for the node
+			BattleResultManager result = null;
+			JsonNode sent = null;
+			var confirm = ToConfirm(view.OkButton);
+			var results = Requests("battle_tree_result", () => sent = SkipToResult(confirm, "battle_tree_play", out result));
+			Assert.Equal(node.Id, (int)sent["tree_id"]);
+			Assert.Equal(node.Id, (int)results.Single()["tree_id"]);
+			TapNext(result);
+			Next(result, "ShipIconShown");
+			TapNext(result);
+			Next(result, "RewardsShown");
+			TapNext(result);
+			Until<Marine.Menu.Tree.TreeStageManager>("the tree's stages after the battle", 30f);
+		}
+
+		[Fact]
+		public void TheDailyEventListsItsStagesAndItsBattleReturnsToThem()
+		{
+			ToSallyTop().ToEventButton.onClick.Invoke();
+			Until<Marine.Menu.Sally.EventSelectManager>("the events");
+			var events = UnityEngine.Object.FindObjectsOfType<Marine.Menu.Sally.EventSelectButton>();
+			Assert.Single(events); // the server's one event, a daily one
+			events[0].Button.onClick.Invoke();
+			var daily = Game.Get<object>(Until<Marine.Menu.Daily.DailyStageSelectManager>("the daily stages"), "stageSelectPresenter");
+			var buttons = Game.Get<ScrollAssistant<Marine.Menu.Daily.DailyStageButton>>(daily, "scroll").Items;
+			Assert.Equal(new[] { true, false, false }, buttons.Select(b => Game.Get<Image>(b, "clearImage").enabled).ToArray());
+			var view = Game.Get<Marine.Menu.Daily.DailyStageSelectView>(daily, "view");
+
+			BattleResultManager result;
+			var sent = SkipToResult(ToConfirm(view.OkButton), "battle_daily_play", out result);
+			Assert.Equal(Marine.Menu.Daily.DailyModelManager.Instance.DailyId, (int)sent["daily_id"]);
+			TapNext(result);
+			Next(result, "ShipIconShown");
+			TapNext(result);
+			Next(result, "RewardsShown");
+			TapNext(result);
+			Until<Marine.Menu.Daily.DailyStageSelectManager>("the daily stages after the battle", 30f);
+		}
+
+		[Fact]
+		public void TheCompetitionsBattleShowsTheContributionItEarned()
+		{
+			var events = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "event.json")));
+			events["event_list"][0]["type"] = 2; // a competition
+			Game.Setup();
+			Game.Server.SetAnswer("event", events.ToJsonString());
+			try
+			{
+				ToSallyTop().ToEventButton.onClick.Invoke();
+				Until<Marine.Menu.Sally.EventSelectManager>("the events");
+				UnityEngine.Object.FindObjectsOfType<Marine.Menu.Sally.EventSelectButton>()[0].Button.onClick.Invoke();
+			}
+			finally
+			{
+				Game.Server.SetAnswer("event", null);
+			}
+			// the top: the enemy's health left (3,200,000 of 5,000,000) and the contribution so far
+			var top = Game.Get<object>(Until<Marine.Menu.Competition.CompetitionTopManager>("the competition"), "topPresenter");
+			Assert.Equal(12000, Marine.Menu.Competition.CompetitionModelManager.Instance.Competition.ContributionPoint);
+			Game.Get<Marine.Menu.Competition.CompetitionTopView>(top, "view").OkButton.Button().onClick.Invoke();
+			var stages = Game.Get<object>(Until<Marine.Menu.Competition.CompetitionStageSelectManager>("the competition's stages"), "stageSelectPresenter");
+			var view = Game.Get<Marine.Menu.Competition.CompetitionStageSelectView>(stages, "view");
+
+			BattleResultManager result;
+			SkipToResult(ToConfirm(view.OkButton), "battle_competition_play", out result);
+			TapNext(result);
+			Next(result, "ShipIconShown");
+			TapNext(result);
+			Next(result, "OriginalResultShown");
+			// the competition's own result counts up to the points of the result call
+			Wait(150);
+			var detail = Game.Get<BattleCompetitionResultController>(result, "competitionResultController");
+			Assert.Equal("1200", Game.Get<Text>(detail, "battleEvaluationText").text);
+			Assert.Equal("600", Game.Get<Text>(detail, "specialBonusPointText").text);
+			Assert.Equal(1800, BattleModel.Instance.BattleResult.CompetitionGetContributionPoint);
+			TapNext(result);
+			Until<Marine.Menu.Competition.CompetitionTopManager>("the competition after the battle", 30f);
 		}
 	}
 }

@@ -230,6 +230,9 @@ namespace Marine.Menu.Fleet
 					// This is captured before the refresh below changes AfterCrew; a crewId of
 					// zero releases the crew, so the old crew ends up on no ship.
 					long newBeforeShipId = crewId == 0 ? 0 : AfterCrew.ShipId;
+					// The crew being placed moves to the ship the old crew was on, or to the
+					// current ship when the slot was empty.
+					long newAfterShipId = BeforeCrew == null ? CurrentShip.Id : BeforeCrew.ShipId;
 					
 					var data = x.ResponseData;
 					if (data.BeforeShip != null)
@@ -259,9 +262,6 @@ namespace Marine.Menu.Fleet
 						}
 					}
 					
-					// The crew being placed moves to the ship the old crew was on, or to the
-					// current ship when the slot was empty.
-					long newAfterShipId = BeforeCrew == null ? CurrentShip.Id : BeforeCrew.ShipId;
 					if (BeforeCrew != null)
 					{
 						BeforeCrew.ShipId = newBeforeShipId;
@@ -308,6 +308,9 @@ namespace Marine.Menu.Fleet
 					// This is captured before the refresh below changes AfterParts; a partsId of
 					// zero releases the parts, so the old parts end up on no ship.
 					long newBeforeShipId = partsId == 0 ? 0 : AfterParts.ShipId;
+					// The parts being placed move to the old parts' ship, or to the current ship
+					// when the slot was empty.
+					long newAfterShipId = BeforeParts == null ? CurrentShip.Id : BeforeParts.ShipId;
 					
 					var data = x.ResponseData;
 					if (data.BeforeShip != null)
@@ -336,9 +339,6 @@ namespace Marine.Menu.Fleet
 						}
 					}
 					
-					// The parts being placed move to the old parts' ship, or to the current ship
-					// when the slot was empty.
-					long newAfterShipId = BeforeParts == null ? CurrentShip.Id : BeforeParts.ShipId;
 					if (BeforeParts != null)
 					{
 						BeforeParts.ShipId = newBeforeShipId;
