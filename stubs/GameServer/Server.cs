@@ -1,6 +1,7 @@
 // Stand-in for the game's server: an HTTP server on 127.0.0.1 that answers each API of the client
 // from api/<apiname>.json (the response's data object), with the keys, sessions and accounts that
-// the client's protocol needs. No game rules.
+// the client's protocol needs, and the few answers that follow the request: accounts and transfers, the
+// tutorial's end, the home's first access, the ships a gacha draw gives, the presents received.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -44,7 +44,7 @@ namespace UnityEngine
 		}
 
 		// Runs one frame: pending scene loads, finished web requests and loads, Start, Update,
-		// coroutines, LateUpdate, end-of-frame coroutines, then the Destroy calls that are due.
+		// coroutines, LateUpdate, OnGUI, end-of-frame coroutines, then the Destroy calls that are due.
 		// Frames are paced to Application.targetFrameRate (60 when unset), as a device would.
 		public static void Tick()
 		{
@@ -68,6 +68,7 @@ namespace UnityEngine
 			Lifecycle.RunUpdates("Update");
 			Coroutines.Run(false);
 			Lifecycle.RunUpdates("LateUpdate");
+			GUI.Pass();
 			Coroutines.Run(true);
 			RunDestroys();
 		}

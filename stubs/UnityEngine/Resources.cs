@@ -1,5 +1,6 @@
 // Stand-in for the engine's Resources (UnityEngine): Load reads Resources/<path>.json beside the running
-// assembly into a new ScriptableObject of the asked type (the assets it holds as nested objects of the same
+// assembly into a new ScriptableObject of the asked type (of the class its data names in "m_Script" when the
+// asked type is abstract; the assets it holds as nested objects of the same
 // form, the other engine objects it refers to blank, as a scene's are), Resources/<path>.* into a TextAsset; art that is
 // not there comes back as a blank placeholder, a prefab (a GameObject or a component) as a blank prefab
 // filled as a scene fills its roots, anything else missing as null. Loaded assets are cached.
@@ -32,11 +33,13 @@ namespace UnityEngine
 		{
 			string file = Path.Combine(Root, path);
 			string name = Path.GetFileName(path);
-			if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract)
+			if (typeof(ScriptableObject).IsAssignableFrom(type))
 			{
 				if (!File.Exists(file + ".json")) return null;
-				string json = File.ReadAllText(file + ".json");
-				return ReadAsset(type, name, Newtonsoft.Json.Linq.JObject.Parse(json));
+				var json = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(file + ".json"));
+				// asked for by an abstract type, the asset is of the class its data names ("m_Script"), as an asset file names its script
+				if (type.IsAbstract) type = ScriptType(type, (string)json["m_Script"]);
+				return type == null ? null : ReadAsset(type, name, json);
 			}
 			if (type == typeof(TextAsset) || type == typeof(Object))
 			{
@@ -80,6 +83,12 @@ namespace UnityEngine
 				}
 				SceneManagement.SceneFiller.Fill(so);
 			});
+		}
+
+		static Type ScriptType(Type asked, string script)
+		{
+			var t = script == null ? null : AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(script)).FirstOrDefault(x => x != null);
+			return t != null && asked.IsAssignableFrom(t) && !t.IsAbstract ? t : null;
 		}
 
 		static string FindFile(string path)

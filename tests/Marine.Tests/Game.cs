@@ -134,7 +134,8 @@ namespace Marine.Tests
 
 		/// <summary>
 		/// What the player saw of the login bonus on the way home, in order: each reward popup as "&lt;popup
-		/// prefab&gt; x&lt;quantity&gt; day &lt;the day shown&gt;" and each page that asked for a tap as "tap &lt;page&gt;".
+		/// prefab&gt; x&lt;quantity&gt; day &lt;the day shown&gt;" and each page that asked for a tap as "tap &lt;page&gt;"
+		/// (the VIP page's followed by " x&lt;quantity&gt;" a reward it shows).
 		/// </summary>
 		public static readonly List<string> LoginBonusSeen = new List<string>();
 
@@ -160,11 +161,18 @@ namespace Marine.Tests
 				if (prompt == null || !prompt.activeInHierarchy) continue;
 				if (Time.frameCount - lastTap < 40) return null;
 				lastTap = Time.frameCount;
-				LoginBonusSeen.Add("tap " + page.GetType().Name);
+				LoginBonusSeen.Add("tap " + page.GetType().Name + Rewards(page));
 				Input.Tap(0);
 				return "screen";
 			}
 			return null;
+		}
+
+		// what the VIP page shows its rank to receive: " x<quantity>" an item icon shown
+		static string Rewards(Marine.Menu.LoginBonus.LoginBonusPresenterBase page)
+		{
+			if (!(page is Marine.Menu.LoginBonus.LoginBonusVIPPresenter)) return "";
+			return string.Concat(Get<Marine.Menu.ItemIcon[]>(Get<object>(page, "current"), "Items").Where(i => i.gameObject.activeSelf).Select(i => " x" + Get<UnityEngine.UI.Text>(i, "quantity").text));
 		}
 
 		// the reward's quantity and the day, read back from the digit images the popup placed
@@ -205,6 +213,62 @@ namespace Marine.Tests
 				if (f != null) return f;
 			}
 			throw new ArgumentException(target.GetType().Name + " has no field " + field);
+		}
+
+		// The battle's result screen. What the scene's animator controller and clips do (the stand-in has neither):
+		// a trigger starts the state of its name, and the state's clip sends its events (the rank shows its stars
+		// and rank, the rewards their items).
+
+		/// <summary>Runs the result screen's animation to its next step (the state the game marks when it ends).</summary>
+		public static void ResultTo(Marine.Battle.Result.BattleResultManager result, string progress)
+		{
+			var canvas = Get<Animator>(result, "canvasAnimator");
+			var clips = Get<Marine.Battle.Result.BattleResultAnimatorController>(result, "battleResultAnimatorController");
+			var events = new Dictionary<string, Action>
+			{
+				{ "ShowRank", ClipEvent(clips, "ShowStar") + ClipEvent(clips, "ShineStar") + ClipEvent(clips, "ShowRankParticle") },
+				{ "ShowRewards", ClipEvent(clips, "ShowItem") },
+			};
+			RunUntil(() => { PlayTriggers(canvas, events); return Get<object>(result, "battleResultProgress").ToString() == progress; }, "the result's " + progress);
+		}
+
+		/// <summary>The result screen's next button (it takes one tap in half a second).</summary>
+		public static void TapResultNext(Marine.Battle.Result.BattleResultManager result)
+		{
+			EngineLoop.RunUntil(() => false, 40);
+			Get<UnityEngine.UI.Button>(result, "nextButton").onClick.Invoke();
+		}
+
+		/// <summary>
+		/// The last OK of a result screen that ends on its own result (PvP, competition). The battle logic draws
+		/// unseeded random numbers, so a battle is sometimes lost: then the battle's manual shows first, which the
+		/// player closes.
+		/// </summary>
+		public static void LeaveResult(Marine.Battle.Result.BattleResultManager result)
+		{
+			var won = SingletonClass<Marine.Battle.BattleModel>.Instance.LogicProcessor.IsWon;
+			TapResultNext(result);
+			if (won) return;
+			RunUntil(() => OpenPopup<Marine.ManualPopup>() != null, "the battle's manual");
+			Get<UnityEngine.UI.Button>(OpenPopup<Marine.ManualPopup>(), "closeButton").onClick.Invoke();
+		}
+
+		static void PlayTriggers(Animator animator, Dictionary<string, Action> events)
+		{
+			var parameters = Get<Dictionary<string, object>>(animator, "parameters");
+			foreach (var trigger in parameters.Where(p => p.Value is bool b && b).Select(p => p.Key).ToList())
+			{
+				parameters.Remove(trigger);
+				animator.Play(trigger);
+				Action send;
+				if (events.TryGetValue(trigger, out send)) send();
+			}
+		}
+
+		/// <summary>An animation event: the clip calls the named method of the component.</summary>
+		static Action ClipEvent(Component target, string method)
+		{
+			return () => target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, null);
 		}
 	}
 }

@@ -290,20 +290,37 @@ namespace Marine.Tests
 		public void TheLoginBonusShowsTodaysMonthlyTotalEventAndVipRewardsOnTheWayHome()
 		{
 			Home();
-			// monthly: day 3's reward, then the total for 12 days of login; the event's first day; the VIP page
+			// monthly: day 3's reward, then the total for 12 days of login; the event's first day; the VIP page with
+			// what rank 1 receives
 			Assert.Equal(new[] {
 				"popupGetPrefab x10 day 3", "popupGetTotalPrefab x50 day 12", "tap LoginBonusMonthlyPresenter",
 				"popupGetPrefab x20 day 1", "tap LoginBonusEventPresenter",
-				"tap LoginBonusVIPPresenter" }, Game.LoginBonusSeen);
+				"tap LoginBonusVIPPresenter x5" }, Game.LoginBonusSeen);
 			var bonus = SingletonClass<Marine.Menu.LoginBonus.LoginBonusModelManager>.Instance;
 			Assert.Equal("Ration", bonus.NormalModel.NextItem.Name);
 			Assert.True(bonus.VIPModel.IsGet);
+		}
+
+		/// <summary>The server's present list: `total` presents in all, two a page, this page's described as given (the data file's presents).</summary>
+		static string PresentPage(int total, params string[] descriptions)
+		{
+			var data = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "present.json")));
+			var list = data["present_list"].AsArray();
+			data["present_list"] = new System.Text.Json.Nodes.JsonArray(descriptions.Select((d, i) => { var p = list[i].DeepClone(); p["description"] = d; return p; }).ToArray());
+			data["total_present_quantity"] = total;
+			data["page_quantity"] = 2;
+			return data.ToJsonString();
 		}
 
 		[Fact]
 		public void ThePresentBoxListsPresentsReceivesOneAndAllAndShowsTheHistory()
 		{
 			var home = Home();
+			var calls = new List<string>();
+			Game.Server.Received = (api, json) => { lock (calls) calls.Add(api + " " + json); };
+			Func<string, string[]> sent = api => { lock (calls) return calls.Where(c => c.StartsWith(api + " ")).ToArray(); };
+			// three presents, two a page
+			Game.Server.SetAnswer("present", PresentPage(3, "Launch gift", "Login reward"));
 			Tap(Game.Get<Button>(Game.Get<FooterPresenter>(home, "footer"), "presentButton"));
 			var box = Menu<Marine.Menu.PresentBox.PresentBoxManager>("the present box");
 			var presenter = Game.Get<Marine.Menu.PresentBox.PresentBoxPresenter>(box, "presentPresenter");
@@ -327,12 +344,39 @@ namespace Marine.Tests
 			Assert.Equal(buttons.Count, model.ReceiveCount);
 			CloseSimplePopup();
 
+			// the next page asks the server for page 2 and shows its present; back on page 1, which the server now
+			// says is empty, the receive-all button only warns
+			var shown = new Func<string[]>(() => buttons.Where(b => b.transform.parent.gameObject.activeSelf).Select(b => b.Model.PresentDescription).ToArray());
+			// (the box loads its page on opening and again after each receiving)
+			Game.RunUntil(() => sent("present").Length == 3 && !NetworkManager.IsLoading, "the page reloaded after receiving");
+			Assert.True(view.PageNextButton.gameObject.activeSelf);
+			Assert.False(view.PageBackButton.gameObject.activeSelf);
+			Game.Server.SetAnswer("present", PresentPage(3, "Event gift"));
+			Tap(view.PageNextButton);
+			Game.RunUntil(() => shown().SequenceEqual(new[] { "Event gift" }), "page 2");
+			Assert.Contains("\"page\":2", sent("present").Last());
+			Assert.False(view.PageNextButton.gameObject.activeSelf);
+			Game.Server.SetAnswer("present", PresentPage(0));
+			Tap(view.PageBackButton);
+			Game.RunUntil(() => shown().Length == 0, "page 1");
+			Assert.Contains("\"page\":1", sent("present").Last());
+			Assert.True(Game.Get<Text>(view, "emptyText").gameObject.activeSelf);
+			Assert.False(view.PageGetButton.Enable);
+			var received = sent("present_get").Length;
+			Tap(view.PageGetButton.Button());
+			Game.RunUntil(() => Game.OpenPopup<SimplePopupPresenter>() != null, "the warning");
+			Assert.Equal(VELBEVEX.Text.TextManager.Get(VELBEVEX.Text.PresentBox.GetButtonWarningText), Game.Get<SimplePopupView>(Game.OpenPopup<SimplePopupPresenter>(), "view").MainLabel.text);
+			CloseSimplePopup();
+			Assert.Equal(received, sent("present_get").Length);
+
 			// the history tab lists what was received
 			var tabs = Game.Get<List<TabManager.TabData>>(Game.Get<TabManager>(box, "tabManager"), "tabDataList");
 			Tap(tabs[1].tabButton.Button);
 			var history = Game.Get<ScrollAssistant<Marine.Menu.PresentBox.PresentBoxButtonPresenter>>(Game.Get<Marine.Menu.PresentBox.PresentBoxHistoryPresenter>(box, "historyPresenter"), "scroll").Items;
 			Game.RunUntil(() => history.Count == 1, "the history");
 			Assert.Equal("Maintenance compensation", model.HistoryList[0].PresentDescription);
+			Game.Server.Received = null;
+			Game.Server.SetAnswer("present", null);
 		}
 	}
 }

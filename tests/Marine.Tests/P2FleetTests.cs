@@ -337,14 +337,15 @@ namespace Marine.Tests
 				Assert.Contains("\"is_lock\":1", Sent("crew_lock_update").Single());
 				Close<Marine.Menu.Popup.DetailCrewPopupPresenter>(p => Game.Get<Marine.Menu.Popup.DetailCrewPopupView>(p, "view").CloseButton);
 
-				// the parts: by parts type, ascending; a part's details lock it
+				// the parts: by parts type, ascending, only torpedoes (parts category 2); a part's details lock it
 				Back();
 				top = At<Marine.Menu.Fleet.Top.FleetTopManager>(SceneNames.FleetTop);
 				Tap(Game.Get<Marine.Menu.Fleet.Top.FleetTopView>(Game.Get<object>(top, "topPresenter"), "view").PartsListButton);
 				var partsScene = At<Marine.Menu.Fleet.List.FleetPartsListManager>(SceneNames.FleetPartsList);
 				var partsList = Game.Get<Marine.Menu.Fleet.List.FleetPartsListPresenter>(partsScene, "partsListPresenter");
-				SortAndFilter<PartsListFilterPopupPresenter>(partsList, SortType.PartsType, SortingOrderType.Ascending);
-				var partsItems = Items<PartsIconMiddle>(partsList, 4);
+				SortAndFilter<PartsListFilterPopupPresenter>(partsList, SortType.PartsType, SortingOrderType.Ascending, FilterType.Type, 2);
+				var partsItems = Items<PartsIconMiddle>(partsList, 1);
+				Assert.Equal(new[] { "61cm Torpedo" }, partsItems.Select(NameOf));
 				Tap(ButtonOf(partsItems.Single(i => NameOf(i) == "61cm Torpedo")));
 				Game.RunUntil(() => Game.OpenPopup<Marine.Menu.Popup.DetailPartsPopupPresenter>() != null, "the part's details");
 				Tap(Game.Get<Marine.Menu.Popup.DetailPartsPopupView>(Game.OpenPopup<Marine.Menu.Popup.DetailPartsPopupPresenter>(), "view").LockButton);
@@ -490,7 +491,7 @@ namespace Marine.Tests
 				var crewDetail = At<Marine.Menu.Collection.CrewDetail.CollectionCrewDetailManager>(SceneNames.CollectionCrewDetail);
 				Assert.Equal(first, Game.Get<Text>(Game.Get<object>(Game.Get<object>(Game.Get<object>(crewDetail, "detailPresenter"), "currentPage"), "leftView"), "crewName").text);
 
-				// the stories: the opening comes first and is chosen, it can be played; chapter 2 (not read yet) can't
+				// the stories: the opening comes first and is chosen, it plays to its end; chapter 2 (not read yet) can't be played
 				Back();
 				At<Marine.Menu.Collection.CrewList.CollectionCrewListManager>(SceneNames.CollectionCrewList);
 				Back();
@@ -503,6 +504,9 @@ namespace Marine.Tests
 				var play = Game.Get<Marine.Menu.Collection.StoryList.CollectionStoryListView>(storyPresenter, "view").PlayButton;
 				Assert.Equal(0, Marine.Menu.Collection.CollectionModel.Instance.GetSelectStoryModel.Id);
 				Assert.True(play.Enable);
+				Tap(play.Button());
+				Assert.Equal(GameManager.ResourceServerAddress + "movie/opening.mp4", Game.Get<UnityEngine.Video.VideoPlayer>(Marine.MovieManager.Instance, "player").url);
+				Game.RunUntil(() => !Marine.BackButtonManager.isForceBlock, "the opening movie's end");
 				Tap(Game.Get<Button>(Game.Get<object>(stories[2], "view"), "button"));
 				Assert.Equal(2, Marine.Menu.Collection.CollectionModel.Instance.GetSelectStoryModel.Id);
 				Assert.False(play.Enable);

@@ -116,30 +116,8 @@ namespace Marine.Tests
 			Game.Get<Button>(Game.Find<Marine.Battle.UI.BattleUIManager>(), "skipButton").onClick.Invoke();
 			Game.RunUntil(() => Game.Find<BattleResultManager>() != null, "the skipped battle's result", 30f);
 			result = Game.Find<BattleResultManager>();
-			Next(result, "RankShown");
+			Game.ResultTo(result, "RankShown");
 			return plays.Single();
-		}
-
-		/// <summary>
-		/// What the scene's animator controller and clips do (the stand-in has neither): a trigger starts the
-		/// state of its name, and the state's clip sends its events (`events` by state name).
-		/// </summary>
-		static void PlayTriggers(Animator animator, Dictionary<string, Action> events)
-		{
-			var parameters = Game.Get<Dictionary<string, object>>(animator, "parameters");
-			foreach (var trigger in parameters.Where(p => p.Value is bool b && b).Select(p => p.Key).ToList())
-			{
-				parameters.Remove(trigger);
-				animator.Play(trigger);
-				Action send;
-				if (events.TryGetValue(trigger, out send)) send();
-			}
-		}
-
-		/// <summary>An animation event: the clip calls the named method of the component.</summary>
-		static Action Event(Component target, string method)
-		{
-			return () => target.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).Invoke(target, null);
 		}
 
 		/// <summary>
@@ -156,28 +134,8 @@ namespace Marine.Tests
 			speed.onClick.Invoke();
 			Game.RunUntil(() => Game.Find<BattleResultManager>() != null, "the battle's result", 90f);
 			var result = Game.Find<BattleResultManager>();
-			Next(result, "RankShown");
+			Game.ResultTo(result, "RankShown");
 			return result;
-		}
-
-		/// <summary>Runs the result screen's animation to its next step (the state the game marks when it ends).</summary>
-		static void Next(BattleResultManager result, string progress)
-		{
-			var canvas = Game.Get<Animator>(result, "canvasAnimator");
-			// the result's clips: the rank shows its stars and rank, the rewards their items
-			var clips = Game.Get<BattleResultAnimatorController>(result, "battleResultAnimatorController");
-			var events = new Dictionary<string, Action>
-			{
-				{ "ShowRank", Event(clips, "ShowStar") + Event(clips, "ShineStar") + Event(clips, "ShowRankParticle") },
-				{ "ShowRewards", Event(clips, "ShowItem") },
-			};
-			Game.RunUntil(() => { PlayTriggers(canvas, events); return Game.Get<object>(result, "battleResultProgress").ToString() == progress; }, "the result's " + progress);
-		}
-
-		static void TapNext(BattleResultManager result)
-		{
-			Wait(40); // the button takes one tap in half a second
-			Game.Get<Button>(result, "nextButton").onClick.Invoke();
 		}
 
 		[Fact]
@@ -332,11 +290,11 @@ namespace Marine.Tests
 			Assert.Equal(second, (int)sent["formation_id"]);
 			Assert.Equal(new[] { ration }, sent["ration_ids"].AsArray().Select(n => (int)n).ToArray());
 			Assert.Equal(code, (string)sent["friend_code"]);
-			TapNext(result);
-			Next(result, "ShipIconShown");
-			TapNext(result);
-			Next(result, "RewardsShown");
-			TapNext(result);
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "ShipIconShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "RewardsShown");
+			Game.TapResultNext(result);
 			Until<Marine.Menu.Stage.Area.AreaManager>("the area after the battle", 30f);
 		}
 
@@ -429,16 +387,16 @@ namespace Marine.Tests
 			Assert.Equal("rank" + achieved + "(Clone)", rank.GetChild(0).name);
 
 			// the ships: each fleet's HP as the battle left it
-			TapNext(result);
-			Next(result, "ShipIconShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "ShipIconShown");
 			var last = logic.ScriptBaseList.Last();
 			var player = Game.Get<BattleResultFleetInfoController>(result, "playerFleetInfoController");
 			Assert.Equal(last.PlayerBattleShipList.Sum(s => s.Hp) + "/" + last.PlayerBattleShipList.Sum(s => s.MaxHp), Game.Get<Text>(player, "hpText").text);
 
 			// the rewards of the result call: the area reward (steel) and the rank reward (money), and the items
 			// the call updated
-			TapNext(result);
-			Next(result, "RewardsShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "RewardsShown");
 			Wait(60);
 			var area = Game.Get<RectTransform>(result, "rewardItemHolder1Tr");
 			var rankRewards = Game.Get<RectTransform>(result, "rewardItemHolder2Tr");
@@ -449,7 +407,7 @@ namespace Marine.Tests
 			Assert.Equal(5100, ItemManager.Instance.GetItemModel(7, 1).Quantity);
 
 			// next: back to the stage list
-			TapNext(result);
+			Game.TapResultNext(result);
 			Until<Marine.Menu.Stage.Area.AreaManager>("the area after the battle", 30f);
 		}
 
@@ -473,11 +431,11 @@ namespace Marine.Tests
 			var results = Requests("battle_tree_result", () => sent = SkipToResult(confirm, "battle_tree_play", out result));
 			Assert.Equal(node.Id, (int)sent["tree_id"]);
 			Assert.Equal(node.Id, (int)results.Single()["tree_id"]);
-			TapNext(result);
-			Next(result, "ShipIconShown");
-			TapNext(result);
-			Next(result, "RewardsShown");
-			TapNext(result);
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "ShipIconShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "RewardsShown");
+			Game.TapResultNext(result);
 			Until<Marine.Menu.Tree.TreeStageManager>("the tree's stages after the battle", 30f);
 		}
 
@@ -497,11 +455,11 @@ namespace Marine.Tests
 			BattleResultManager result;
 			var sent = SkipToResult(ToConfirm(view.OkButton), "battle_daily_play", out result);
 			Assert.Equal(Marine.Menu.Daily.DailyModelManager.Instance.DailyId, (int)sent["daily_id"]);
-			TapNext(result);
-			Next(result, "ShipIconShown");
-			TapNext(result);
-			Next(result, "RewardsShown");
-			TapNext(result);
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "ShipIconShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "RewardsShown");
+			Game.TapResultNext(result);
 			Until<Marine.Menu.Daily.DailyStageSelectManager>("the daily stages after the battle", 30f);
 		}
 
@@ -531,17 +489,17 @@ namespace Marine.Tests
 
 			BattleResultManager result;
 			SkipToResult(ToConfirm(view.OkButton), "battle_competition_play", out result);
-			TapNext(result);
-			Next(result, "ShipIconShown");
-			TapNext(result);
-			Next(result, "OriginalResultShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "ShipIconShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "OriginalResultShown");
 			// the competition's own result counts up to the points of the result call
 			Wait(150);
 			var detail = Game.Get<BattleCompetitionResultController>(result, "competitionResultController");
 			Assert.Equal("1200", Game.Get<Text>(detail, "battleEvaluationText").text);
 			Assert.Equal("600", Game.Get<Text>(detail, "specialBonusPointText").text);
 			Assert.Equal(1800, BattleModel.Instance.BattleResult.CompetitionGetContributionPoint);
-			TapNext(result);
+			Game.LeaveResult(result);
 			Until<Marine.Menu.Competition.CompetitionTopManager>("the competition after the battle", 30f);
 		}
 	}

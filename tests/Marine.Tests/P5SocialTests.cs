@@ -286,17 +286,27 @@ namespace Marine.Tests
 			var view = Game.Get<Marine.Menu.PvP.Confirm.PvPConfirmView>(Game.Get<object>(confirm, "pvpConfirmPresenter"), "view");
 			Assert.True(view.OkButton.Enable);
 
-			// the formation of the fleet shown, and back to the confirmation
+			// the formation of the fleet shown: another one picked, the server told, and back to the confirmation
 			Tap(Game.Get<Button>(view.MyFleetInfo.ShipGroup.OrderBy(g => g.transform.localPosition.x).ElementAt(1).GetFormation(), "button"));
-			var formation = Scene<Marine.Menu.PvP.Formation.PvPFormationManager>();
-			Tap(Game.Get<Marine.Menu.Sally.Formation.FormationView>(Game.Get<object>(formation, "formationPresenter"), "view").OkButton);
+			var formation = Game.Get<object>(Scene<Marine.Menu.PvP.Formation.PvPFormationManager>(), "formationPresenter");
+			var fleet = SingletonClass<GameModel>.Instance.FleetModelList[SingletonClass<Marine.Menu.Sally.SallyModelManager>.Instance.CurrentFleetIndex];
+			var formations = SingletonClass<GameModel>.Instance.FormationModelList.Values.ToList();
+			var other = formations.FindIndex(f => f.MasterId != fleet.FormationId);
+			Tap(Game.Get<List<TabManager.TabData>>(Game.Get<TabManager>(formation, "tabManager"), "tabDataList")[other].tabButton.Button);
+			Tap(Game.Get<Marine.Menu.Sally.Formation.FormationView>(formation, "view").OkButton);
 			confirm = Scene<Marine.Menu.PvP.Confirm.PvPConfirmManager>();
-			Assert.Empty(Calls());
+			Assert.Equal(new[] { "fleet_formation_update" }, Calls());
+			Assert.Equal(formations[other].MasterId, fleet.FormationId);
 
 			// the battle: the opponent, the fleet and its formation go to the server, the result comes back
 			view = Game.Get<Marine.Menu.PvP.Confirm.PvPConfirmView>(Game.Get<object>(confirm, "pvpConfirmPresenter"), "view");
+			System.Text.Json.Nodes.JsonNode play = null;
+			Action<string, string> record = (api, json) => { if (api == "battle_pvp_play") play = System.Text.Json.Nodes.JsonNode.Parse(json); };
+			Game.Server.Received += record;
 			Tap(view.OkButton.Button());
 			Game.RunUntil(() => Game.Find<Marine.Battle.UI.BattleUIManager>() != null, "the battle");
+			Game.Server.Received -= record;
+			Assert.Equal(new[] { 1, fleet.Id, fleet.FormationId }, new[] { "enemy_id", "fleet_id", "formation_id" }.Select(k => (int)play[k]));
 			Assert.Equal(Marine.Battle.BattleModel.BattleType.PvP, SingletonClass<Marine.Battle.BattleModel>.Instance.CurrentBattleType);
 			Game.RunUntil(() => PvP.HasRewardList, "the battle's result");
 			Assert.Equal(new[] { "battle_pvp_play", "battle_pvp_result" }, Calls());
@@ -308,9 +318,17 @@ namespace Marine.Tests
 			Tap(Game.Get<Button>(ui, "skipButton"));
 			Game.RunUntil(() => Game.Find<Marine.Battle.Result.BattleResultManager>() != null, "the result screen");
 
-			// The result screen's steps wait for its animator to enter the states its triggers lead to, which the
-			// stand-in's animator (no state machine) never does; its last OK leaves through BattleModel's own call.
-			SingletonClass<Marine.Battle.BattleModel>.Instance.MoveToAppropriateScene();
+			// the result screen: the rank, the ships, then PvP's own result, the points of the result call counted up
+			var result = Game.Find<Marine.Battle.Result.BattleResultManager>();
+			Game.ResultTo(result, "RankShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "ShipIconShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "OriginalResultShown");
+			var points = Game.Get<Text>(Game.Get<Marine.Battle.Result.BattlePvpResultController>(result, "pvpResultController"), "bonusRankingPointText");
+			Game.RunUntil(() => points.text == "6", "the bonus points");
+			// its last OK: back to the PvP top (after a loss the battle's manual shows first, which the player closes)
+			Game.LeaveResult(result);
 			Scene<Marine.Menu.PvP.Top.PvPTopManager>();
 			Assert.Equal(new[] { "pvp" }, Calls());
 			// the reward reached by the battle's points, then the list of rewards is done with
@@ -362,19 +380,21 @@ namespace Marine.Tests
 		[Fact]
 		public void PvPTicketsRecoverOverTimeOnTheTop()
 		{
-			var top = PvPTop(Home());
+			// the pvp answer: one ticket used, full again in five seconds (a PvP ticket takes 1800 s, so it is the last
+			// one recovering)
+			var home = Home();
+			var pvp = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "pvp.json")));
+			pvp["player"]["stamina"][1]["current_value"] = 4;
+			pvp["player"]["stamina"][1]["complete_recovery_time"] = SingletonClass<TimeManager>.Instance.GetCurrentTime() + 5;
+			Game.Server.SetAnswer("pvp", pvp.ToJsonString());
+			Marine.Menu.PvP.Top.PvPTopManager top;
+			try { top = PvPTop(home); }
+			finally { Game.Server.SetAnswer("pvp", null); }
 			var fuel = Game.Get<Text>(TopView(top).StaminaView, "fuelCount");
-			var player = SingletonClass<GameModel>.Instance.PlayerModel;
-			var tickets = player.GetStaminaModel(StaminaType.Pvp);
-			// an answer of the server after a battle: one ticket used, full again in two seconds (a PvP ticket takes
-			// 1800 s, so it is the last one recovering)
-			var now = SingletonClass<TimeManager>.Instance.GetCurrentTime();
-			player.Update(JsonUtility.FromJson<VELBEVEX.Network.Common.StaminaData>(
-				"{\"id\":2,\"current_value\":4,\"max_value\":5,\"complete_recovery_time\":" + (now + 2) + "}"));
-			EngineLoop.Tick();
+			var tickets = SingletonClass<GameModel>.Instance.PlayerModel.GetStaminaModel(StaminaType.Pvp);
 			Assert.Equal(4, tickets.CurrentValue);
 			Assert.Equal("04 / 05", fuel.text);
-			Game.RunUntil(() => tickets.CurrentValue == 5, "the ticket to recover", 5);
+			Game.RunUntil(() => tickets.CurrentValue == 5, "the ticket to recover", 10);
 			EngineLoop.Tick();
 			Assert.Equal(string.Format("<color={0}>05</color> / 05", MenuConfig.HighColorCode), fuel.text);
 			Assert.True(tickets.IsMaxRecovery);

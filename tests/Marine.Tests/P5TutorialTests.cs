@@ -1,6 +1,7 @@
 // P5, the tutorial: a new player whose tutorial has not ended (the server stand-in enters new players so when
-// told) is led by TutorialManager: the tutorial's own APIs, home, the sortie confirmation, and its end. Its own
-// process: the class's one player is new.
+// told, as the host does) is led by TutorialManager through the script the game ships (Resources/Tutorial/
+// TutorialMaster, given to TutorialManager's prefab as the host's scene table does): the tutorial's own APIs,
+// home, the sortie, the battle, the fleet, the gacha, and its end. Each class its own process, its player new.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -13,10 +14,12 @@ using Xunit;
 
 namespace Marine.Tests
 {
-	/// <summary>What the tutorial's tests share: the server's log, the menu scene on show, the tutorial's script.</summary>
+	/// <summary>What the tutorial's tests share: the server's log, the menu scene on show, the player's taps.</summary>
 	public abstract class TutorialTestBase
 	{
 		protected readonly ConcurrentQueue<string> calls = new ConcurrentQueue<string>();
+		protected TutorialView view;
+		GameObject lastLit;
 
 		protected List<string> Calls()
 		{
@@ -32,45 +35,72 @@ namespace Marine.Tests
 			return list;
 		}
 
-		protected static T Scene<T>() where T : MenuSceneBase
-		{
-			Game.RunUntil(() => MenuManager.Instance != null && !MenuManager.Instance.IsChangeScene && MenuManager.PreviousMenu is T
-				&& MenuManager.PreviousMenu.gameObject.activeInHierarchy, typeof(T).Name);
-			return (T)MenuManager.PreviousMenu;
-		}
-
-		protected static EventData Event(TutorialType type, int eventId = 0, string name = null, string message = null)
-		{
-			return new EventData { type = type, eventId = eventId, eventName = name, message = message };
-		}
-
-		/// <summary>The tutorial's script, as its asset (TutorialMaster) holds it: a scenario a step.</summary>
-		protected static Scenario Step(ProgressType progress, params EventData[] events)
-		{
-			return new Scenario { progress = (int)progress, eventList = events };
-		}
-
-		/// <summary>Starts a new player whose tutorial has not ended, with the tutorial's script given; returns its view.</summary>
-		protected TutorialView StartNewPlayer(params Scenario[] script)
+		/// <summary>Starts a new player (the server enters new players in the tutorial, as at the host) to the first menu; at a
+		/// later step when the server's tutorial data says so (a player who left the tutorial there).</summary>
+		protected void StartNewPlayer(ProgressType progress = ProgressType.Start)
 		{
 			Game.Setup();
 			Game.Server.NewPlayersInTutorial = true;
+			if (progress != ProgressType.Start)
+			{
+				var data = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "tutorial.json")));
+				data["tutorial"]["progress"] = (int)progress;
+				Game.Server.SetAnswer("tutorial", data.ToJsonString());
+			}
 			Game.Server.Log = line => calls.Enqueue(line.Split(' ')[0]);
-			var tutorial = TutorialManager.Instance;
-			Game.Get<TutorialMaster>(tutorial, "master").TutorialList = script;
 			Game.StartToMenu();
-			return Game.Get<TutorialView>(Game.Get<TutorialPresenter>(tutorial, "tutorialPresenter"), "view");
+			view = Game.Get<TutorialView>(Game.Get<TutorialPresenter>(TutorialManager.Instance, "tutorialPresenter"), "view");
 		}
 
-		protected static void WaitForTap(TutorialView view, string message)
+		protected static T Scene<T>() where T : MenuSceneBase
 		{
-			Game.RunUntil(() => Game.Get<Text>(view, "messageText").text == message && Game.Get<GameObject>(view, "waitIcon").activeSelf, message);
+			Game.RunUntil(() => MenuManager.Instance != null && !MenuManager.Instance.IsChangeScene && MenuManager.PreviousMenu is T
+				&& MenuManager.PreviousMenu.gameObject.activeInHierarchy, typeof(T).Name, 30f);
+			return (T)MenuManager.PreviousMenu;
 		}
 
-		protected static void TapScreen(TutorialView view)
+		protected static ProgressType Progress { get { return SingletonClass<TutorialModel>.Instance.CurrentProgressType; } }
+
+		/// <summary>The tutorial waits for a tap on the screen (its wait icon shows): the player taps.</summary>
+		protected void TapScreen()
 		{
+			Game.RunUntil(() => Game.Get<GameObject>(view, "waitIcon").activeSelf && !TransitionManager.IsTransition, "the tutorial's wait for a tap");
 			Game.Get<Button>(view, "blockerButton").onClick.Invoke();
 			EngineLoop.Tick();
+		}
+
+		/// <summary>The tutorial lights the button of that name (above its blocker): the player taps it.</summary>
+		protected void TapLit(string name)
+		{
+			Func<GameObject> lit = () => Game.Get<GameObject>(view, "highLightedButton");
+			Game.RunUntil(() => lit() != null && lit() != lastLit && lit().GetComponent<Canvas>() != null && !TransitionManager.IsTransition, "the tutorial to light " + name);
+			Assert.Equal(name, lit().name);
+			lastLit = lit();
+			EngineLoop.RunUntil(() => false, 40);
+			lastLit.GetComponent<Button>().onClick.Invoke();
+		}
+
+		protected static void CloseManual()
+		{
+			Game.RunUntil(() => Game.OpenPopup<ManualPopup>() != null, "the manual");
+			EngineLoop.RunUntil(() => false, 40);
+			Game.Get<Button>(Game.OpenPopup<ManualPopup>(), "closeButton").onClick.Invoke();
+		}
+
+		/// <summary>The battle from the sortie button the tutorial lit, at triple speed, to the result's ship icons.</summary>
+		protected static void Battle()
+		{
+			Game.RunUntil(() => Game.Find<Marine.Battle.UI.BattleUIManager>() != null, "the battle", 30f);
+			EngineLoop.RunUntil(() => false, 30);
+			var speed = Game.Get<Button>(Game.Find<Marine.Battle.UI.BattleUIManager>(), "speedUpButton");
+			speed.onClick.Invoke();
+			speed.onClick.Invoke();
+			Game.RunUntil(() => Game.Find<Marine.Battle.Result.BattleResultManager>() != null, "the battle's result", 90f);
+			var result = Game.Find<Marine.Battle.Result.BattleResultManager>();
+			Game.ResultTo(result, "RankShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "ShipIconShown");
+			Game.TapResultNext(result);
 		}
 	}
 
@@ -78,40 +108,61 @@ namespace Marine.Tests
 	public class P5TutorialTests : TutorialTestBase
 	{
 		[Fact]
-		public void ANewPlayerIsLedFromHomeToTheSortieAndTheTutorialBattle()
+		public void ANewPlayerIsLedThroughHomeTheSortieTheBattleAndTheFleet()
 		{
-			// the script's steps: home shows a message, waits for a tap and goes to the sortie confirmation; there the
-			// sortie button is to be tapped
-			var view = StartNewPlayer(
-				Step(ProgressType.Home1, Event(TutorialType.Message, 0, null, "Welcome aboard, Admiral."), Event(TutorialType.Wait),
-					Event(TutorialType.ChangeScene, 0, "SallyConfirm"), Event(TutorialType.End)),
-				Step(ProgressType.SallyInfo1, Event(TutorialType.Message, 0, null, "Your fleet is ready."), Event(TutorialType.Wait),
-					Event(TutorialType.Button, (int)ButtonEventId.Normal, "sallyButton"), Event(TutorialType.End)));
-
-			// the new player's login says the tutorial has not ended: the tutorial's data, then home as the tutorial has it
+			// the new player's login says the tutorial has not ended: the tutorial's data, the opening, home as the
+			// tutorial has it
+			StartNewPlayer();
 			Scene<Marine.Menu.Home.HomeManager>();
 			Assert.False(GameManager.IsTutorialEnd);
 			Assert.Equal(new[] { "user_login", "tutorial", "tutorial_home" }, Calls().SkipWhile(c => c != "user_login"));
-			Assert.Equal(ProgressType.Home1, SingletonClass<TutorialModel>.Instance.CurrentProgressType);
-			WaitForTap(view, "Welcome aboard, Admiral.");
+			Assert.Equal(ProgressType.Home1, Progress);
 
-			// the player taps: the tutorial goes to the sortie confirmation, which loads the tutorial's sortie data
-			TapScreen(view);
-			var confirm = Scene<Marine.Menu.Sally.Confirm.SallyConfirmManager>();
+			// a tap: the sortie confirmation with the tutorial's sortie data; the lit sortie button, its manual, the battle
+			TapScreen();
+			Scene<Marine.Menu.Sally.Confirm.SallyConfirmManager>();
+			Assert.Equal(ProgressType.SallyInfo1, Progress);
+			TapLit("sallyButton");
+			CloseManual();
+			Battle();
+			Assert.Equal(ProgressType.BattlePlay1, Progress);
+
+			// the result's manual, then the lit next button: the second sortie and battle, then home
+			CloseManual();
+			TapLit("nextButton");
+			Scene<Marine.Menu.Sally.Confirm.SallyConfirmManager>();
+			TapLit("sallyButton");
+			Battle();
+			TapLit("nextButton");
+			Scene<Marine.Menu.Home.HomeManager>();
+			Assert.Equal(new[] { "tutorial_sally_info", "tutorial_battle_play", "tutorial_sally_info", "tutorial_battle_play", "tutorial_home" },
+				Calls().Where(c => c.StartsWith("tutorial_")));
+			Assert.Equal(ProgressType.Home2, Progress);
+
+			// the ship level-up's list and the lit back button home, then the sortie confirmation
+			TapScreen();
+			Scene<Marine.Menu.Enhance.Ship.ShipLevelUpManager>();
+			TapLit("backButton");
+			Scene<Marine.Menu.Home.HomeManager>();
+			TapScreen();
+			Scene<Marine.Menu.Sally.Confirm.SallyConfirmManager>();
+			Assert.Equal(ProgressType.SallyInfo3, Progress);
+			Assert.Equal(new[] { "tutorial_ship_levelup_list", "tutorial_home", "tutorial_sally_info" }, Calls().Where(c => c.StartsWith("tutorial_")));
+
+			// the fleet: edit, the recommended fleet, its OK and the fleet's OK (the tutorial applies it here, asking
+			// the server nothing), back to the sortie confirmation with the fleet recommended
+			TapLit("editButton");
+			Scene<Marine.Menu.Fleet.Edit.FleetEditManager>();
+			TapLit("autoFleetButton");
+			TapLit("okButton");
+			Scene<Marine.Menu.Fleet.Edit.FleetAutoFleetManager>();
+			TapLit("okButton");
+			Scene<Marine.Menu.Fleet.Edit.FleetEditManager>();
+			TapLit("backButton");
+			Scene<Marine.Menu.Sally.Confirm.SallyConfirmManager>();
+			Assert.Equal(ProgressType.SallyInfo4, Progress);
 			Assert.Equal(new[] { "tutorial_sally_info" }, Calls());
-			Assert.Equal(ProgressType.SallyInfo1, SingletonClass<TutorialModel>.Instance.CurrentProgressType);
-			WaitForTap(view, "Your fleet is ready.");
-			TapScreen(view);
-
-			// the sortie button lit for the player; tapped, the sortie's manual first, then the tutorial's battle
-			var sally = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmView>(Game.Get<object>(confirm, "fleetPresenter"), "view").SallyButton;
-			Game.RunUntil(() => sally.GetComponents<Canvas>().Length > 0, "the sortie button to be lit");
-			sally.Button().onClick.Invoke();
-			Game.RunUntil(() => Marine.PopupWindowManager.IsOpened, "the sortie's manual");
-			Marine.PopupWindowManager.CloseAll();
-			Game.RunUntil(() => Game.Find<Marine.Battle.BattleManager>() != null, "the tutorial's battle");
-			Assert.Equal(new[] { "tutorial_battle_play" }, Calls());
-			Assert.Equal(ProgressType.BattlePlay1, SingletonClass<TutorialModel>.Instance.CurrentProgressType);
+			Assert.Equal(new long[] { 1002, 1001 }, Marine.Menu.Fleet.FleetModelManager.Instance.CurrentFleet.ShipIds);
 			Assert.False(GameManager.IsTutorialEnd);
 		}
 	}
@@ -120,27 +171,38 @@ namespace Marine.Tests
 	public class P5TutorialEndTests : TutorialTestBase
 	{
 		[Fact]
-		public void ANewPlayersTutorialEndsAsItsScriptSays()
+		public void APlayerBackAtTheGachaStepDrawsAShipAndTheTutorialEnds()
 		{
-			// the script's steps: home's message and a tap to the sortie confirmation; there a message, a tap, the end
-			var view = StartNewPlayer(
-				Step(ProgressType.Home1, Event(TutorialType.Message, 0, null, "Welcome aboard, Admiral."), Event(TutorialType.Wait),
-					Event(TutorialType.ChangeScene, 0, "SallyConfirm"), Event(TutorialType.End)),
-				Step(ProgressType.SallyInfo1, Event(TutorialType.Message, 0, null, "That is all for now."), Event(TutorialType.Wait),
-					Event(TutorialType.TutorialEnd), Event(TutorialType.End)));
+			// the player left the tutorial after the third battle: the server's tutorial data says so (Home4), home
+			// shows the tutorial's step there
+			var requests = new ConcurrentQueue<string>();
+			StartNewPlayer(ProgressType.Home4);
+			Game.Server.Received = (api, json) => { if (api == "tutorial_end") requests.Enqueue(json); };
 			Scene<Marine.Menu.Home.HomeManager>();
-			WaitForTap(view, "Welcome aboard, Admiral.");
-			TapScreen(view);
-			Scene<Marine.Menu.Sally.Confirm.SallyConfirmManager>();
-			WaitForTap(view, "That is all for now.");
-			Calls();
+			Assert.Equal(ProgressType.Home4, Progress);
 
-			// the end: told to the server, the player's data read again, home as after the tutorial
-			TapScreen(view);
+			// a tap: the gacha with the tutorial's gacha; the lit draw button, the lit yes; the draw's animation skipped
+			TapScreen();
+			Scene<Marine.Menu.Gacha.GachaManager>();
+			TapLit("gachaButton");
+			TapLit("yesButton");
+			var anime = Scene<Marine.Menu.Enhance.Anime.AnimeGacha>();
+			EngineLoop.RunUntil(() => false, 40);
+			Game.Get<Button>(anime, "AllSkipButton").onClick.Invoke();
+			Scene<Marine.Menu.Gacha.GachaManager>();
+			Assert.Equal(ProgressType.GachaPlay, Progress);
+			Assert.Equal(new[] { "tutorial_home", "tutorial_gacha", "tutorial_gacha_play" }, Calls().Where(c => c.StartsWith("tutorial_")));
+
+			// the drawn ship's result closed: the tutorial's last step, a tap, its end told to the server with the drawn
+			// ship; the player's data read again, home as after the tutorial
+			Game.RunUntil(() => Game.OpenPopup<Marine.Menu.Gacha.GachaResult10PopupPresenter>() != null, "the draw's result");
+			EngineLoop.RunUntil(() => false, 40);
+			Game.Get<Marine.Menu.Gacha.GachaResult10PopupView>(Game.OpenPopup<Marine.Menu.Gacha.GachaResult10PopupPresenter>(), "view").CloseButton.onClick.Invoke();
+			TapScreen();
 			Game.RunUntil(() => GameManager.IsTutorialEnd, "the tutorial's end");
 			Scene<Marine.Menu.Home.HomeManager>();
 			Assert.Equal(new[] { "tutorial_end", "player", "home" }, Calls().Where(c => c != "home_login_bonus"));
-			Assert.True(Game.Get<TutorialPresenter>(TutorialManager.Instance, "tutorialPresenter").IsScenarioEnd);
+			Assert.Equal(new[] { 104 }, System.Text.Json.Nodes.JsonNode.Parse(requests.Single())["ship_ids"].AsArray().Select(n => (int)n));
 		}
 	}
 }

@@ -315,6 +315,47 @@ namespace Marine.Tests
             Assert.True(demo != null);
         }
 
+        // Job 4, the network demo: its OnGUI screen lists the game's commands; a command's button opens its
+        // request, Play sends it to the server stand-in and the answer is logged.
+        [Fact]
+        public void P7NetworkDemoSendsAListedCommandAndLogsTheAnswer()
+        {
+            Game.Setup();
+            var demo = LoadScene<VELBEVEX.Network.Example.Demo>("Demo");
+            EngineLoop.Tick();
+            var listed = SceneFile.Get<Type[]>(demo, "apiTypes");
+            Assert.Contains(typeof(Player), listed);
+            Assert.All(listed, t => Assert.True(t.IsSubclassOf(typeof(CommandBase)) && !t.IsAbstract));
+
+            var sent = new System.Collections.Generic.List<string>();
+            var logged = new System.Collections.Generic.List<string>();
+            Game.Server.Received = (api, json) => { lock (sent) sent.Add(api); };
+            Application.LogCallback log = (text, trace, type) => logged.Add(text);
+            Application.logMessageReceived += log;
+            try
+            {
+                // LogOut first (the client back on its settings' server, under the initial key), then the command.
+                foreach (var label in new[] { "LogOut", "Player" })
+                {
+                    GUI.Click(label);
+                    EngineLoop.Tick();
+                }
+                var command = Assert.IsType<Player>(SceneFile.Get<CommandBase>(demo, "currentCommand"));
+                Assert.Contains("\"api\"", SceneFile.Get<string>(demo, "requestJson"));
+                GUI.Click("Play");
+                Assert.True(EngineLoop.RunUntil(() => logged.Contains("Succeeded"), 300), "the answer was not logged");
+                lock (sent) Assert.Contains("player", sent);
+                Assert.NotNull(command.ResponseData);
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+                Game.Server.Received = null;
+            }
+            Assert.Equal("player", SceneFile.Get<string>(demo, "currentLogName"));
+            Assert.Contains("player", NetworkLog.LogIndexes);
+        }
+
         // Job 3: the weather test switches the weather kinds (label, rain and snow), the BGM loop test
         // plays a looped BGM and fades its volume, the underwater test shows the cut scene over the
         // sea (underwater mode on), and hiding it turns the mode off.
@@ -374,7 +415,7 @@ namespace Marine.Tests
         // Job 2: the ship model checker steps through its test models (category from the name,
         // wakes, flag and smoke on the markers, weapons fired from their markers, the submarine's
         // underwater switch); the camera work test moves both fleets of the chosen engage type and
-        // frames them side on.
+        // frames them side on; the cut-scene camera test plays the camera works of its ship in turn.
         [Fact]
         public void P7CheckersAndCameraTestsStepThroughTheirLists()
         {
@@ -511,6 +552,41 @@ namespace Marine.Tests
             // Its weather buttons switch the environment.
             SceneFile.Get<Button>(debugPanel, "rainyButton").onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => environment.CurrentWeather == Marine.Weather.WeatherKind.Rain, 30));
+
+            // The cut-scene camera test loads its ship (model 2, a battleship whose art has a turret and a torpedo
+            // mount) with the airplanes, lists the camera works of the ship's attacks and plays them all in turn.
+            var cutSceneTest = LoadScene<Marine.Battle.BattleCutSceneCameraTestManager>("BattleCutSceneCameraTest", LoadSceneMode.Single, root =>
+            {
+                EnvironmentSceneData(Marine.Environment.EnvironmentManager.Instance);
+                SceneFile.Set(root, "attackerModelId", 2);
+                SceneFile.Set(root, "cutSceneCameraAnimatorScriptableObject", Resources.Load<Marine.BattleCutSceneCameraAnimatorScriptableObject>("P7/BattleCutSceneCameraTest/BattleCutSceneCameraAnimator"));
+                SceneFile.Set(root, "shipImageIdExcel", Resources.Load<Marine.AssetBundle.Excel.ShipImageIdExcel>("P7/ShipModelViewer/ShipImageIdExcel"));
+                foreach (var ship in new[] { "attackerShipTr", "receiverShipTr", "centerDummyShipTr" })
+                    SceneFile.Get<Transform>(root, ship).GetComponent<LODGroup>().SetLODs(new LOD[2]);
+                var art = Model("bb_test", "TURRET01", "SUM01").gameObject.AddComponent<Marine.Battle.Model.BattleShipModelBB>();
+                SceneFile.Set(art, "nullObjectInfo", Resources.Load<NullObjectAssetInfo>("P7/ShipModelViewer/bb_test_null"));
+                foreach (var quality in new[] { "High", "Low" })
+                    SceneFile.Set(Resources.Load<Marine.Ship.ShipAssetInfo>("Ships/" + quality + "/Data/ShipAssetInfo_00002").MeshAssetInfo, "prefab", art.gameObject);
+            });
+            var cutScenes = SceneFile.Get<System.Collections.IList>(cutSceneTest, "cutSceneCameraWorkList");
+            Assert.True(EngineLoop.RunUntil(() => cutScenes.Count > 0, 120), "the cut-scene list stayed empty");
+            Assert.Equal(new[] { "CannonAttack 0", "CannonAttack 1", "DestroyShipTorpedoAttack 0", "AirplaneBombAttack 0" },
+                cutScenes.Cast<object>().Select(c => c.GetType().GetProperty("CutSceneType").GetValue(c) + " " + c.GetType().GetProperty("Index").GetValue(c)));
+            var played = new System.Collections.Generic.List<int>();
+            SceneFile.Get<Button>(cutSceneTest, "playAllCutsceneButton").onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() =>
+            {
+                if (SceneFile.Get<bool>(cutSceneTest, "isCutscenePlaying") && !played.Contains(SceneFile.Get<int>(cutSceneTest, "playingCutsceneIndex")))
+                    played.Add(SceneFile.Get<int>(cutSceneTest, "playingCutsceneIndex"));
+                return played.Count > 0 && !SceneFile.Get<bool>(cutSceneTest, "isAllCutscenePlaying");
+            }, 600), "the cut scenes did not all play");
+            Assert.Equal(new[] { 0, 1, 2, 3 }, played);
+            Assert.True(SceneFile.Get<RectTransform>(cutSceneTest, "uiGroupTr").gameObject.activeSelf);
+            // The last, the bombing, is wired to the ship being attacked (and the dummy in the middle).
+            var bombed = SceneFile.Get<Animator>(cutSceneTest, "cameraAnimator").GetComponent<Marine.Battle.CameraWork.BattleCutSceneCameraAnimatorController>().damagedByBombAction;
+            Assert.Equal(new Component[] { SceneFile.Get<Transform>(cutSceneTest, "receiverShipTr").GetComponentInChildren<Marine.Battle.Model.BattleShipModel>(),
+                SceneFile.Get<Transform>(cutSceneTest, "centerDummyShipTr").GetComponentInChildren<Marine.Battle.Model.BattleShipModel>() },
+                bombed.GetInvocationList().Select(d => (Component)d.Target));
         }
 
         // Job 1: the ship model viewer lists the models of its image-id table, loads a ship model,

@@ -1,6 +1,7 @@
-// Stand-in for the engine's immediate-mode GUI (UnityEngine): GUI, GUILayout, GUIStyle, GUISkin. There is
-// no screen to draw on or click, so every control draws nothing, a button is never pressed and a text
-// area gives back the text it was given.
+// Stand-in for the engine's immediate-mode GUI (UnityEngine): GUI, GUILayout, GUIStyle, GUISkin. The frame
+// loop calls OnGUI on every live script once a frame, after LateUpdate. There is no screen to draw on, so
+// every control draws nothing and a text area gives back the text it was given; a click is the stand-in-only
+// GUI.Click(label) (a host tap or a test): the first button with that label in the next OnGUI pass is pressed.
 using System;
 
 namespace UnityEngine
@@ -23,7 +24,26 @@ namespace UnityEngine
 	{
 		public static GUISkin skin { get; set; } = new GUISkin();
 
-		public static bool Button(Rect position, string text) { return false; }
+		static string s_Click;
+
+		// stand-in only: the button labelled so is pressed in the next OnGUI pass (a click not taken then is lost)
+		public static void Click(string label) { s_Click = label; }
+
+		internal static bool Pressed(string text)
+		{
+			if (s_Click == null || s_Click != text) return false;
+			s_Click = null;
+			return true;
+		}
+
+		// the frame's OnGUI pass (EngineLoop)
+		internal static void Pass()
+		{
+			Lifecycle.RunUpdates("OnGUI");
+			s_Click = null;
+		}
+
+		public static bool Button(Rect position, string text) { return Pressed(text); }
 	}
 
 	public static class GUILayout
@@ -31,7 +51,7 @@ namespace UnityEngine
 		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
 		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
 
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
+		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Pressed(text); }
 		public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { }
 		public static void Label(string text, params GUILayoutOption[] options) { }
 		public static string TextArea(string text, params GUILayoutOption[] options) { return text; }

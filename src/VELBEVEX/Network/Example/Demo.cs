@@ -1,5 +1,6 @@
 using VELBEVEX.Network;
 using System;
+using System.Linq;
 using UniRx;
 using UnityEngine;
 
@@ -32,6 +33,9 @@ namespace VELBEVEX.Network.Example
         // Use this for initialization
         void Start()
         {
+            // The command list: the concrete commands of the game's assembly that can be made with no arguments.
+            apiTypes = typeof(CommandBase).Assembly.GetTypes()
+                .Where(t => t.IsSubclassOf(typeof(CommandBase)) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null).ToArray();
         }
 
         void PlayCommand()
