@@ -50,7 +50,7 @@ namespace Host
 		// A popup is on screen when it is opened in a popup window; a popup that another object holds as its template
 		// (a scene-made child here, a prefab in the game's scenes) is not. GetComponents: a scene-made object that
 		// is asked for a component it lacks would give one.
-		static bool OnScreen(Component c)
+		public static bool OnScreen(Component c)
 		{
 			var popup = false;
 			for (var t = c.transform; t != null; t = t.parent)

@@ -57,14 +57,12 @@ namespace Marine.Tests
 			var version = Get<UnityEngine.UI.Text>(top, "versionText");
 			RunUntil(() => !string.IsNullOrEmpty(version.text), "the version text");
 			TitleVersion = version.text;
-			EngineLoop.RunUntil(() => false, 60);
-			Get<UnityEngine.UI.Button>(top, "nextButton").onClick.Invoke();
+			Tap(Get<UnityEngine.UI.Button>(top, "nextButton"));
 			Func<Marine.Menu.SimpleWebPopupPresenter> popup = () => Static<Marine.Menu.SimpleWebPopupPresenter>(typeof(Marine.Menu.SimpleWebPopupPresenter), "popup");
 			PolicyAsked = EngineLoop.RunUntil(() => popup() != null, 120);
 			if (PolicyAsked)
 			{
-				EngineLoop.RunUntil(() => false, 30);
-				Get<Marine.Menu.SimpleWebPopupView>(popup(), "view").OkButton.onClick.Invoke();
+				Tap(Get<Marine.Menu.SimpleWebPopupView>(popup(), "view").OkButton);
 			}
 			RunUntil(() => Find<Marine.Menu.MenuSceneBase>() != null, "the first menu scene");
 		}
@@ -120,6 +118,23 @@ namespace Marine.Tests
 		public static bool AcceptsInput()
 		{
 			return Marine.UIManager.IsForceApply || (!Marine.UIManager.IsForceBlock && !Marine.TransitionManager.IsTransition && !NetworkManager.IsLoading);
+		}
+
+		/// <summary>
+		/// A player's tap: after a frame has run, and once the object is active, interactable and on screen (as the
+		/// host sees it) with input accepted, a pointer click as `host/Program.cs` gives it; the test fails when the
+		/// object doesn't become so within a few seconds.
+		/// </summary>
+		public static void Tap(Component target)
+		{
+			EngineLoop.Tick();
+			Assert.True(target != null, "a tap on an object that is not there");
+			Func<string> why = () => !target.gameObject.activeInHierarchy ? "not active"
+				: target.GetComponents<UnityEngine.UI.Selectable>().Any(s => !s.IsInteractable()) ? "not interactable"
+				: !Host.Program.OnScreen(target) ? "not on screen" : !AcceptsInput() ? "input blocked" : null;
+			EngineLoop.RunUntil(() => why() == null, 300);
+			Assert.True(why() == null, "a tap on " + target.name + ": " + why());
+			UnityEngine.EventSystems.ExecuteEvents.Execute(target.gameObject, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
 		}
 
 		/// <summary>The popup of type T that is open in a popup window, or null.</summary>
