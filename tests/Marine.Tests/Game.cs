@@ -103,7 +103,7 @@ namespace Marine.Tests
 				if (news != null && Time.frameCount - lastTap >= 40)
 				{
 					lastTap = Time.frameCount;
-					Get<Marine.Menu.NewsPopupView>(news, "view").CloseButton.onClick.Invoke();
+					Tap(Get<Marine.Menu.NewsPopupView>(news, "view").CloseButton);
 					closed = true;
 				}
 				return closed && !Marine.PopupWindowManager.IsOpened;
@@ -167,7 +167,7 @@ namespace Marine.Tests
 				if (Time.frameCount - lastTap < 40) return null;
 				lastTap = Time.frameCount;
 				LoginBonusSeen.Add(Describe(popup));
-				Get<UnityEngine.UI.Button>(popup, "closeButton").onClick.Invoke();
+				Tap(Get<UnityEngine.UI.Button>(popup, "closeButton"));
 				return "popup";
 			}
 			foreach (var page in UnityEngine.Object.FindObjectsOfType<Marine.Menu.LoginBonus.LoginBonusPresenterBase>())

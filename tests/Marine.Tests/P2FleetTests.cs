@@ -65,14 +65,13 @@ namespace Marine.Tests
 
 		static readonly Dictionary<Button, float> tapped = new Dictionary<Button, float>();
 
-		/// <summary>A player's tap: the click, then a frame. The game's buttons drop a repeated tap within half a second, so a
+		/// <summary>A player's tap (Game.Tap), then a frame. The game's buttons drop a repeated tap within half a second, so a
 		/// second tap of a button waits for that.</summary>
 		static void Tap(Button button)
 		{
 			float last;
 			if (tapped.TryGetValue(button, out last)) EngineLoop.RunUntil(() => Time.realtimeSinceStartup - last > 0.55f, 60);
-			Assert.True(button.isActiveAndEnabled && button.interactable, button.name + " can't be tapped");
-			button.onClick.Invoke();
+			Game.Tap(button);
 			tapped[button] = Time.realtimeSinceStartup;
 			EngineLoop.Tick();
 		}
@@ -434,6 +433,31 @@ namespace Marine.Tests
 				Assert.False(GameModel.Instance.PartsModelList.ContainsKey(3004));
 				Assert.Equal(85, items.GetItemQuantity(ImportantItem.ResourceScrew));
 				Close<Marine.Menu.Fleet.Popup.SellResultPopupPresenter>(p => Game.Get<Button>(Game.Get<object>(p, "view"), "cancelButton"));
+			}
+			finally
+			{
+				End();
+			}
+		}
+
+		// Every menu of home's footer is left by the header's back button (the guild and the item box, which have no
+		// scene, are locked).
+		[Fact]
+		public void EachMenuOfTheFooterIsLeftByTheBackButton()
+		{
+			Begin();
+			try
+			{
+				foreach (var menu in new[] { "baseButton", "salvageButton", "fleetButton", "presentButton", "friendButton", "achievementButton", "shopButton", "subMenuButton" })
+				{
+					var footer = Game.Get<object>(MenuManager.PreviousMenu, "footer");
+					Assert.False(Game.Get<Button>(footer, "itemBoxButton").interactable || Game.Get<Marine.Menu.Home.FooterButtonView>(footer, "guildButton").NextButton.interactable);
+					var button = Game.Get<Component>(footer, menu);
+					Tap(button as Button ?? ((Marine.Menu.Home.FooterButtonView)button).NextButton);
+					Settle(() => !(MenuManager.PreviousMenu is Marine.Menu.Home.HomeManager), menu);
+					Back();
+					Settle(() => MenuManager.PreviousMenu is Marine.Menu.Home.HomeManager, "home from " + menu);
+				}
 			}
 			finally
 			{

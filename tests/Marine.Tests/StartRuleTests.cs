@@ -79,7 +79,7 @@ namespace Marine.Tests
 				Assert.Null(error);
 
 				// Closed, the error goes on to the caller.
-				view.OkButton.Button().onClick.Invoke();
+				Game.Tap(view.OkButton.Button());
 				Game.RunUntil(() => error != null, "the error to reach the caller");
 				Assert.False(ended);
 				Assert.Equal(ErrorLevel.Warning, error.ErrorLevel);
@@ -107,7 +107,7 @@ namespace Marine.Tests
 				Assert.Equal("broken", view.MainLabel.text);
 
 				// Closed, the call is dropped (the caller sees it end, without an error) and the game logs out.
-				view.OkButton.Button().onClick.Invoke();
+				Game.Tap(view.OkButton.Button());
 				Game.RunUntil(() => ended, "the call to be dropped");
 				Assert.Null(error);
 			}
@@ -129,7 +129,7 @@ namespace Marine.Tests
 			GameManager.Logout();
 			var select = Shown<SimpleYesNoPopupPresenter>("the account-not-found popup");
 			Assert.Equal("999999999", NetworkManager.SaveData.UserId);
-			Game.Get<SimpleYesNoPopupView>(select, "view").YesButton.onClick.Invoke();
+			Game.Tap(Game.Get<SimpleYesNoPopupView>(select, "view").YesButton);
 
 			// Yes resets the game: a new player is entered and logged in.
 			Game.RunUntil(() => Game.Find<TopManager>() != top, "the title after the reset");

@@ -157,7 +157,7 @@ namespace Marine.Tests
 
 		static void Tap(Button button)
 		{
-			button.onClick.Invoke();
+			Game.Tap(button);
 			EngineLoop.Tick();
 		}
 

@@ -59,7 +59,6 @@ namespace Marine.Menu.Home
 
         private void Start()
         {
-            BindFooterButton(guildButton, FooterButtonType.Guild);
             BindFooterButton(baseButton, FooterButtonType.Base);
             BindFooterButton(salvageButton, FooterButtonType.Salvage);
             BindFooterButton(fleetButton, FooterButtonType.Fleet);
@@ -72,7 +71,6 @@ namespace Marine.Menu.Home
             BindTopMenuButton(achievementButton, TopMenuType.Achievement);
             BindTopMenuButton(shopButton, TopMenuType.Shop);
             BindTopMenuButton(subMenuButton, TopMenuType.SubMenu);
-            BindTopMenuButton(itemBoxButton, TopMenuType.ItemBox);
 
             UpdateFooterButtons();
         }
@@ -140,12 +138,14 @@ namespace Marine.Menu.Home
         }
 
         /// <summary>
-        /// Guild and PvP stay locked until the contents lock releases them.
+        /// PvP stays locked until the contents lock releases it. The guild and the item box stay
+        /// locked (and unbound): the project holds no scene for either.
         /// </summary>
         private void UpdateFooterButtons()
         {
             var contentsLock = SingletonClass<GameModel>.Instance.PlayerModel.ContentsLock;
-            this.guildButton.SetData(FooterButtonType.Guild, !contentsLock.IsUnlockGuild);
+            this.guildButton.SetData(FooterButtonType.Guild, true);
+            this.itemBoxButton.interactable = false;
             this.baseButton.SetData(FooterButtonType.Base, false);
             this.salvageButton.SetData(FooterButtonType.Salvage, false);
             this.fleetButton.SetData(FooterButtonType.Fleet, false);
@@ -190,7 +190,6 @@ namespace Marine.Menu.Home
         {
             switch (type)
             {
-                case FooterButtonType.Guild:   ChangeScene("Guild"); break;
                 case FooterButtonType.Base:    ChangeScene(SceneNames.HomePort); break;
                 case FooterButtonType.Salvage: ChangeScene(SceneNames.Gacha); break;
                 case FooterButtonType.Fleet:   ChangeScene(SceneNames.FleetTop); break;
@@ -208,7 +207,6 @@ namespace Marine.Menu.Home
                 case TopMenuType.Achievement: ChangeScene(SceneNames.Achievement); break;
                 case TopMenuType.Shop:        ChangeScene(SceneNames.Shop); break;
                 case TopMenuType.SubMenu:     ChangeScene(SceneNames.SubMenu); break;
-                case TopMenuType.ItemBox:     ChangeScene(SceneNames.ItemBox); break;
             }
         }
 

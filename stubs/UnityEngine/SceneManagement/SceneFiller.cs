@@ -101,6 +101,47 @@ namespace UnityEngine.SceneManagement
 			return go;
 		}
 
+		// objects that a scene's data made (SceneManager.NewSceneObject) go under the object whose serialized field
+		// holds them (itself, in an array or list, or in a row of plain data), in the scene or in a prefab it refers
+		// to, as the scene's file places them; one that nothing holds stays a root of the scene
+		internal static void Place(List<GameObject> made, GameObject[] scene)
+		{
+			var holders = new Dictionary<GameObject, GameObject>();
+			var walked = new HashSet<GameObject>();
+			var queue = new Queue<GameObject>(scene);
+			var set = new HashSet<GameObject>(made);
+			while (queue.Count > 0)
+			{
+				var go = queue.Dequeue();
+				if (walked.Add(go)) foreach (var c in go.m_Components.ToArray()) Holds(c, 1, go, set, holders, walked, queue);
+			}
+			foreach (var go in made)
+				if (go && go.m_Transform.m_Parent == null && holders.TryGetValue(go, out var holder) && !holder.m_Transform.IsChildOf(go.m_Transform))
+					go.m_Transform.SetParent(holder.m_Transform, false);
+		}
+
+		static void Holds(object target, int depth, GameObject owner, HashSet<GameObject> made, Dictionary<GameObject, GameObject> holders, HashSet<GameObject> walked, Queue<GameObject> queue)
+		{
+			foreach (var f in SerializationRules.Fields(target.GetType()))
+			{
+				var v = f.GetValue(target);
+				foreach (var e in v is System.Collections.IList list ? list : new[] { v })
+				{
+					var go = e is Component c && c ? c.m_GameObject : e is GameObject g && g ? g : null;
+					if (go == null)
+					{
+						if (e != null && depth < MaxDepth && SerializationRules.IsPlainData(e.GetType())) Holds(e, depth + 1, owner, made, holders, walked, queue);
+						continue;
+					}
+					if (made.Contains(go) && !holders.ContainsKey(go) && !owner.m_Transform.IsChildOf(go.m_Transform)) holders[go] = owner;
+					// a prefab's objects may hold some too
+					var root = go.m_Transform;
+					while (root.m_Parent != null) root = root.m_Parent;
+					if (go.m_IsAsset && !walked.Contains(root.m_GameObject)) foreach (var p in root.m_GameObject.SelfAndDescendants(true)) queue.Enqueue(p);
+				}
+			}
+		}
+
 		static GameObject NewChild(string name, GameObject owner, bool asset)
 		{
 			if (owner == null || (asset && !owner.m_IsAsset)) return NewObject(name, true);

@@ -41,14 +41,19 @@ namespace UnityEngine.SceneManagement
 			s_Table[name] = objects ?? new Type[0][];
 		}
 
-		// stand-in only: an object of the active scene as its file would give it, with component T, filled
-		// as the scene's roots are (for the arrays of objects that the scene table hands its roots)
+		// stand-in only: an object of the scene being loaded as its file would give it, with component T, filled
+		// as the scene's roots are (for the arrays of objects that the scene table hands its roots); once the
+		// scene's sceneLoaded handlers have run, it goes under the object that holds it (SceneFiller.Place)
 		public static T NewSceneObject<T>(string name) where T : Component
 		{
 			var go = SceneFiller.NewObject(name, false);
+			if (s_Loading != null) { go.m_Transform.SetTreeScene(s_Loading.Handle, false); s_Made.Add(go); }
 			var c = go.GetComponent<T>();
 			return c;
 		}
+
+		static SceneData s_Loading;
+		static readonly List<GameObject> s_Made = new List<GameObject>();
 
 		internal static SceneData Find(int handle) { return s_Scenes.FirstOrDefault(s => s.Handle == handle); }
 		static string Short(string name) { int i = name.LastIndexOf('/'); name = i >= 0 ? name.Substring(i + 1) : name; return name.EndsWith(".unity") ? name.Substring(0, name.Length - 6) : name; }
@@ -90,7 +95,9 @@ namespace UnityEngine.SceneManagement
 				if (op != null && !op.allowSceneActivation) { s_Pending.Add(load); return; }
 				var scene = Load(name, mode);
 				op?.Complete();
-				sceneLoaded?.Invoke(scene, mode);
+				s_Loading = scene.Data;
+				try { sceneLoaded?.Invoke(scene, mode); }
+				finally { s_Loading = null; SceneFiller.Place(s_Made, GameObject.s_All.Where(g => g.m_SceneHandle == scene.Data.Handle).ToArray()); s_Made.Clear(); }
 			};
 			s_Pending.Add(load);
 		}
