@@ -38,7 +38,13 @@ namespace Marine.ShipModelViewer
 
 		public void Initialize()
 		{
-
+			// 選択した艦の座標アセットをResourcesからロードする.
+			System.Func<string, NullObjectAssetInfo> load = name => Resources.Load<NullObjectAssetInfo>("Ships/Null/" + name);
+			view.Button.OnClickAsObservable().Subscribe(_ => modelSelectWindow.Open(name => load(name) != null, name =>
+			{
+				SetNullObject(load(name));
+				onLoadSubject.OnNext(model.NullObjectAssetInfo);
+			}));
 		}
 
 		/// <summary>

@@ -39,7 +39,13 @@ namespace Marine.ShipModelViewer
 		/// </summary>
 		public void Initialize()
 		{
-			
+			// 選択した艦のメッシュ情報をResourcesからロードする.
+			System.Func<string, MeshAssetInfo> load = name => Resources.Load<MeshAssetInfo>(string.Format("Ships/High/Mesh/{0}/MeshAssetInfo", name));
+			view.Button.OnClickAsObservable().Subscribe(_ => modelSelectWindow.Open(name => load(name) != null, name =>
+			{
+				view.NameText.text = name;
+				onLoadModelSubject.OnNext(load(name));
+			}));
 		}
 	}
 }

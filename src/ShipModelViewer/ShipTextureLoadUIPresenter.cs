@@ -39,6 +39,13 @@ namespace Marine.ShipModelViewer
         /// </summary>
         public void Initialize()
         {
+            // 選択した艦のテクスチャ情報をResourcesからロードする.
+            System.Func<string, TextureAssetInfo> load = name => Resources.Load<TextureAssetInfo>(string.Format("Ships/High/Texture/{0}/TextureAssetInfo", name));
+            view.Button.OnClickAsObservable().Subscribe(_ => modelSelectWindow.Open(name => load(name) != null, name =>
+            {
+                view.NameText.text = name;
+                onLoadModelSubject.OnNext(load(name));
+            }));
         }
     }
 }
