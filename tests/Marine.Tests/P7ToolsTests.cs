@@ -197,6 +197,18 @@ namespace Marine.Tests
             Assert.Contains("player", NetworkLog.LogIndexes);
         }
 
+        // Job 4: the ship model simulator demo, once the game has started, shows ship 1's model; the change
+        // button brings ship 2's in.
+        [Fact]
+        public void P7ShipModelSimulatorDemoChangesTheShipShown()
+        {
+            var demo = LoadScene<Marine.ShipModelSimulatorDemo>("ShipModelSimulatorDemo");
+            var shown = Get<Transform>(Get<object>(demo, "simulator"), "shipTarget");
+            Game.RunUntil(() => shown.childCount == 1 && shown.GetChild(0).name == "ShipAssetInfo_00001(Clone)", "ship 1");
+            Game.Tap(Get<Button>(demo, "changeButton"));
+            Game.RunUntil(() => shown.childCount == 1 && shown.GetChild(0).name == "ShipAssetInfo_00002(Clone)", "ship 2");
+        }
+
         // Job 3: the weather test's panel switches the weather (label, rain, snow) and the time of day.
         [Fact]
         public void P7WeatherTestSwitchesTheWeather()
