@@ -76,11 +76,10 @@ namespace Marine.Tests
 			Game.RunUntil(() => Game.OpenPopup<SimplePopupPresenter>() == null, "the message to close");
 		}
 
-		/// <summary>A tap as the player makes it: once the game accepts input (no transition, unload or request under way).</summary>
-		static void Tap(Button button)
+		/// <summary>A tap as the player makes it (Game.Tap), then a frame.</summary>
+		static void Tap(Component button)
 		{
-			Game.RunUntil(Game.AcceptsInput, "the game to accept input");
-			button.onClick.Invoke();
+			Game.Tap(button);
 			EngineLoop.Tick();
 		}
 
@@ -129,6 +128,13 @@ namespace Marine.Tests
 			Game.RunUntil(() => facilities.Count > 0, "the home port's facilities");
 			Assert.Equal(portModel.FacilityModelList.Select(f => f.Id).OrderBy(i => i), facilities.Keys.OrderBy(i => i));
 
+			// the dock's information shows the ships' limits and its four production lines, two of them unlocked
+			var dock = (Marine.Menu.Home.Port.DockInfomationPopupView)InfoView(FacilityInfo<Marine.Menu.Home.Port.DockInfomationPopupPresenter>(port, Marine.Menu.Home.Port.FacilityModel.FacilityType.Dock));
+			Assert.Equal(new[] { "50", "100" }, new[] { dock.FleetLvLimitText.text, dock.FleetCountLimitText.text });
+			Assert.Equal(new[] { false, false, true, true }, dock.ShipProductionLockIcons.Select(i => i.enabled));
+			Tap(dock.CloseButton);
+			Game.RunUntil(() => !PopupWindowManager.IsOpened, "the dock's information to close");
+
 			// the header's town button for the first town opens that town
 			var towns = Game.Get<Dictionary<int, Marine.Menu.Home.Port.TownMoveButtonController>>(Game.Get<Marine.Menu.Home.Port.TownHeaderController>(port, "townHeaderController"), "townMoveButtonDict");
 			Tap(Game.Get<Button>(towns[1], "button"));
@@ -154,6 +160,8 @@ namespace Marine.Tests
 			Tap(Game.Get<Marine.Menu.Home.Port.FacilityButtonView>(facilities[ironworks.Id], "view").FacilityButton);
 			Game.RunUntil(() => Game.OpenPopup<Marine.Menu.Home.Port.ProductionInfomationPopupPresenter>() != null, "the ironworks' information");
 			var info = Game.OpenPopup<Marine.Menu.Home.Port.ProductionInfomationPopupPresenter>();
+			var production = (Marine.Menu.Home.Port.ProductionInfomationPopupView)InfoView(info);
+			Assert.Equal(new[] { ironworks.Production.ProductionQuantity + "/60s", ironworks.Production.MaxQuantity.ToString() }, new[] { production.ProductionValueText.text, production.MaterialMaxText.text });
 			Tap(Game.Get<Marine.Menu.Home.Port.FacilityInfomationPopupViewBase>(info, "viewBase").ExpansionButton);
 			var expansion = Menu<Marine.Menu.Home.Port.Expansion.ExpansionManager>("the expansion");
 			Tap(Game.Get<Marine.Menu.Home.Port.Expansion.ExpansionView>(expansion, "view").ExpansionButton);
@@ -206,7 +214,7 @@ namespace Marine.Tests
 			// the first sea: the fleet button picks a fleet (the first fleet can't go), which is sent on patrol
 			Tap(Game.Get<Marine.Menu.Home.Port.Expedition.ExpeditionButtonView>(buttons[0], "view").Button);
 			Assert.Equal(seas[0].ExpeditionId, model.SelectedAreaId);
-			footer.SelectFleetButton.Button().onClick.Invoke();
+			Tap(footer.SelectFleetButton.Button());
 			var fleets = Menu<Marine.Menu.Home.Port.Expedition.ExpeditionFleetManager>("the expedition's fleets");
 			Tap(Game.Get<Marine.Menu.Home.Port.Expedition.ExpeditionFleetView>(fleets, "view").ExpeditionButton);
 			Menu<Marine.Menu.Home.Port.Expedition.ExpeditionManager>("the expedition again");
