@@ -112,7 +112,7 @@ namespace Marine.Tests
 			return text;
 		}
 
-		static void Tap(Button button) { button.onClick.Invoke(); }
+		static void Tap(Component button) { Game.Tap(button); }
 
 		static T Field<T>(object target, params string[] path)
 		{
