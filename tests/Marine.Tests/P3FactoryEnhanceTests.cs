@@ -39,7 +39,7 @@ namespace Marine.Tests
 				if (from == SceneNames.Home)
 				{
 					var footer = Game.Get<FooterPresenter>(Game.Find<HomeManager>(), "footer");
-					Game.Get<FooterButtonView>(footer, "fleetButton").NextButton.onClick.Invoke();
+					Game.Tap(Game.Get<FooterButtonView>(footer, "fleetButton").NextButton);
 				}
 				else if (from == SceneNames.LoginBonus)
 				{
@@ -76,11 +76,11 @@ namespace Marine.Tests
 			return Popup<T>();
 		}
 
-		/// <summary>A tap on a list icon.</summary>
+		/// <summary>A tap on a list icon (Game.Tap).</summary>
 		static void Tap(IconMiddleBase icon)
 		{
 			var view = (IconMiddleBaseView)typeof(IconMiddleBase).GetProperty("BaseView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(icon);
-			view.Button.onClick.Invoke();
+			Game.Tap(view.Button);
 		}
 
 		/// <summary>A moment between taps (a button takes one tap in half a second).</summary>
@@ -101,12 +101,12 @@ namespace Marine.Tests
 		[Fact]
 		public void AShipIsBuiltFromABlueprintInADockAndReceivedWhenItsTimeHasPassed()
 		{
-			FleetTop().ToShipDockButton.Button.onClick.Invoke();
+			Game.Tap(FleetTop().ToShipDockButton.Button);
 			var docks = Game.Get<FactoryDockView>(Game.Get<FactoryDockShipPresenter>(Scene<FactoryDockShipManager>(SceneNames.FactoryDockShip), "presenter"), "view").Docks;
 			Assert.Equal(new[] { FactoryState.Empty, FactoryState.Locked, FactoryState.Locked, FactoryState.Locked }, docks.Select(d => d.State));
 
 			// the empty dock opens the ship blueprints: those the player holds enough of come first
-			docks[0].EmptyButton.onClick.Invoke();
+			Game.Tap(docks[0].EmptyButton);
 			var presenter = Game.Get<FactoryShipPresenter>(Scene<FactoryShipManager>(SceneNames.FactoryShip), "presenter");
 			var view = Game.Get<FactoryBaseView>(presenter, "view");
 			Assert.Equal(new[] { "Light Cruiser B", "Carrier E", "Heavy Cruiser C" }, Game.Get<List<ShipModel>>(presenter, "shipModelList").Select(s => s.Name));
@@ -114,17 +114,25 @@ namespace Marine.Tests
 			Assert.Equal("540", StatusText(view, 0));
 
 			// build: the confirm popup names the ship and its build time
-			view.FactoryButtons.OkButton.Button().onClick.Invoke();
+			Game.Tap(view.FactoryButtons.OkButton.Button());
 			var confirm = Game.Get<FactoryConfirmPopupView>(WaitPopup<FactoryConfirmPopupPresenter>("the confirm popup"), "view");
 			Assert.EndsWith("Light Cruiser B", confirm.TargetText.text);
 			Assert.Equal("01:00:00", confirm.FactoryTime.text);
-			confirm.OkButton.onClick.Invoke();
+			Game.Tap(confirm.OkButton);
 
 			// back at the docks, the first dock works on the ship and shows the time left
 			docks = Game.Get<FactoryDockView>(Game.Get<FactoryDockShipPresenter>(Scene<FactoryDockShipManager>(SceneNames.FactoryDockShip), "presenter"), "view").Docks;
 			Assert.Equal(1, Calls("factory_ship_start"));
 			Assert.Equal(FactoryState.Working, docks[0].State);
 			Assert.Equal("<size=\"32\">59</size>分", Game.Get<Text>(Game.Get<FactoryDockItemView>(docks[0], "view"), "time").text);
+
+			// finish now: the dock's popup counts down the time left, and its OK sends the quick build ticket
+			Game.Tap(docks[0].ReadyButton);
+			var ready = Game.Get<FactoryReadyPopupView>(WaitPopup<FactoryReadyPopupPresenter>("the finish-now popup"), "view");
+			Game.RunUntil(() => Game.Get<Text>(ready, "factoryTime").text.StartsWith("00:59:"), "the time left");
+			Game.Tap(ready.OkButton.Button());
+			Game.RunUntil(() => Calls("factory_ship_start") == 2 && Popup<FactoryReadyPopupPresenter>() == null, "the finish-now request");
+			Assert.Equal((int)Shortcut.Ticket, (int)LastRequest("factory_ship_start")["shortcut"]);
 
 			// an hour later (the server's clock) the dock's timer finds the ship done
 			var time = SingletonClass<TimeManager>.Instance;
@@ -134,20 +142,20 @@ namespace Marine.Tests
 			// receive: the new ship joins the player's ships and the result popup shows it
 			var ships = SingletonClass<GameModel>.Instance.ShipModelList;
 			Assert.False(ships.ContainsKey(1006));
-			docks[0].CompletedButton.onClick.Invoke();
+			Game.Tap(docks[0].CompletedButton);
 			var result = WaitPopup<FactoryResultPopupPresenter>("the result popup");
 			Assert.Equal("Light Cruiser B", ships[1006].Name);
 			Assert.Equal(FactoryState.Empty, SingletonClass<FactoryModelManager>.Instance.ShipDockList[0].State);
-			Game.Get<FactoryResultPopupView>(result, "view").CloseButton.onClick.Invoke();
+			Game.Tap(Game.Get<FactoryResultPopupView>(result, "view").CloseButton);
 			Game.RunUntil(() => docks[0].State == FactoryState.Empty, "the dock to empty");
 		}
 
 		[Fact]
 		public void ABlueprintHeldShortOfWhatItNeedsCannotBeBuiltAndSaysSo()
 		{
-			FleetTop().ToShipDockButton.Button.onClick.Invoke();
+			Game.Tap(FleetTop().ToShipDockButton.Button);
 			var docks = Game.Get<FactoryDockView>(Game.Get<FactoryDockShipPresenter>(Scene<FactoryDockShipManager>(SceneNames.FactoryDockShip), "presenter"), "view").Docks;
-			docks[0].EmptyButton.onClick.Invoke();
+			Game.Tap(docks[0].EmptyButton);
 			var presenter = Game.Get<FactoryShipPresenter>(Scene<FactoryShipManager>(SceneNames.FactoryShip), "presenter");
 			var view = Game.Get<FactoryBaseView>(presenter, "view");
 			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(presenter, "scroll");
@@ -158,11 +166,11 @@ namespace Marine.Tests
 			Assert.Equal(2, Game.Get<int>(presenter, "selected"));
 			Assert.False(view.FactoryButtons.OkButton.Enable);
 			var starts = Calls("factory_ship_start");
-			view.FactoryButtons.OkButton.Button().onClick.Invoke();
+			Game.Tap(view.FactoryButtons.OkButton.Button());
 			var popup = WaitPopup<SimplePopupPresenter>("the error popup");
 			Assert.Equal("Factory.ErrorText", Game.Get<SimplePopupView>(popup, "view").MainLabel.text);
 			Assert.Null(Popup<FactoryConfirmPopupPresenter>());
-			Game.Get<SimplePopupView>(popup, "view").OkButton.Button().onClick.Invoke();
+			Game.Tap(Game.Get<SimplePopupView>(popup, "view").OkButton.Button());
 			Game.RunUntil(() => Popup<SimplePopupPresenter>() == null, "the error popup to close");
 			Assert.Equal(starts, Calls("factory_ship_start"));
 		}
@@ -170,29 +178,29 @@ namespace Marine.Tests
 		[Fact]
 		public void PartsAreBuiltAtOnceWithAQuickBuildTicketAndReceived()
 		{
-			FleetTop().ToPartsDockButton.Button.onClick.Invoke();
+			Game.Tap(FleetTop().ToPartsDockButton.Button);
 			var docks = Game.Get<FactoryDockView>(Game.Get<FactoryDockPartsPresenter>(Scene<FactoryDockPartsManager>(SceneNames.FactoryDockParts), "presenter"), "view").Docks;
-			docks[0].EmptyButton.onClick.Invoke();
+			Game.Tap(docks[0].EmptyButton);
 			var presenter = Game.Get<FactoryPartsPresenter>(Scene<FactoryPartsManager>(SceneNames.FactoryParts), "presenter");
 			var view = Game.Get<FactoryBaseView>(presenter, "view");
 			Assert.Equal(new[] { "35.6cm Gun" }, Game.Get<List<PartsModel>>(presenter, "partsModelList").Select(p => p.Name));
 			Assert.True(view.FactoryButtons.ReadyButton.Enable);
 
 			// the instant build asks for a quick build ticket (three held, one needed) and sends the blueprint
-			view.FactoryButtons.ReadyButton.Button().onClick.Invoke();
+			Game.Tap(view.FactoryButtons.ReadyButton.Button());
 			var ready = Game.Get<FactoryReadyPopupView>(WaitPopup<FactoryReadyPopupPresenter>("the instant build popup"), "view");
 			Assert.True(ready.OkButton.Enable);
-			ready.OkButton.Button().onClick.Invoke();
+			Game.Tap(ready.OkButton.Button());
 			docks = Game.Get<FactoryDockView>(Game.Get<FactoryDockPartsPresenter>(Scene<FactoryDockPartsManager>(SceneNames.FactoryDockParts), "presenter"), "view").Docks;
 			var start = LastRequest("factory_parts_start");
 			Assert.Equal((int)Shortcut.Ticket, (int)start["shortcut"]);
 			Assert.Equal(1, (int)start["blueprint_id"]);
 			Assert.Equal(FactoryState.Complete, docks[0].State);
 
-			docks[0].CompletedButton.onClick.Invoke();
+			Game.Tap(docks[0].CompletedButton);
 			var result = WaitPopup<FactoryResultPopupPresenter>("the result popup");
 			Assert.Equal("35.6cm Gun", SingletonClass<GameModel>.Instance.PartsModelList[3005].Name);
-			Game.Get<FactoryResultPopupView>(result, "view").CloseButton.onClick.Invoke();
+			Game.Tap(Game.Get<FactoryResultPopupView>(result, "view").CloseButton);
 			Game.RunUntil(() => docks[0].State == FactoryState.Empty, "the dock to empty");
 		}
 
@@ -205,7 +213,7 @@ namespace Marine.Tests
 		[Fact]
 		public void AShipLevelsUpOnceThenInBulkShowingItsStatusBeforeAndAfter()
 		{
-			FleetTop().ShipLevelUp.button.onClick.Invoke();
+			Game.Tap(FleetTop().ShipLevelUp.button);
 			var presenter = Game.Get<ShipLevelUp>(Scene<ShipLevelUpManager>(SceneNames.EnhanceShipLevelUp), "presenter");
 			var view = presenter.View;
 			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(presenter, "scroll");
@@ -218,7 +226,7 @@ namespace Marine.Tests
 			Assert.Equal(1001, Game.Get<long>(presenter, "selectedId"));
 			Assert.StartsWith("12 → <color=\"#1E8C1E\">13</color>/" + ship.GetMaxLevel(), LevelUpStatus(view, "level"));
 			Assert.True(presenter.OkButton.Enable);
-			presenter.OkButton.Button().onClick.Invoke();
+			Game.Tap(presenter.OkButton.Button());
 			Game.RunUntil(() => ship.Level == 13, "the level-up");
 			Assert.Equal(1, (int)LastRequest("ship_levelup_play")["levelup_type"]);
 			Assert.StartsWith("13 → <color=\"#1E8C1E\">14</color>/" + ship.GetMaxLevel(), LevelUpStatus(view, "level"));
@@ -229,7 +237,7 @@ namespace Marine.Tests
 			Assert.Equal("52", LevelUpStatus(view, "hp"));
 			var previews = Calls("ship_levelup_bulk_info");
 			Pause();
-			presenter.OkButton.Button().onClick.Invoke();
+			Game.Tap(presenter.OkButton.Button());
 			Game.RunUntil(() => Calls("ship_levelup_bulk_info") == previews + 1, "the next bulk preview");
 			Assert.Equal(2, (int)LastRequest("ship_levelup_play")["levelup_type"]);
 			Assert.Equal(1001, (long)LastRequest("ship_levelup_play")["ship_id"]);
@@ -247,7 +255,7 @@ namespace Marine.Tests
 		[Fact]
 		public void AShipBreaksItsLimitWithAMaterialShipAndTheAnimationShowsTheResult()
 		{
-			FleetTop().ShipOverLimit.button.onClick.Invoke();
+			Game.Tap(FleetTop().ShipOverLimit.button);
 			var select = Game.Get<ShipSelectPresenter>(Scene<ShipSelectManager>(SceneNames.EnhanceShipSelect), "shipSelectPresenter");
 			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(select, "scroll");
 			var ships = Game.Get<ShipModel[]>(select, "shipModelList");
@@ -257,28 +265,28 @@ namespace Marine.Tests
 
 			// with no material the over-limit is refused with a warning
 			Assert.False(overLimit.OkButton.Enable);
-			overLimit.OkButton.Button().onClick.Invoke();
+			Game.Tap(overLimit.OkButton.Button());
 			var warning = WaitPopup<SimplePopupPresenter>("the warning popup");
 			Assert.Equal("Enhance.WarningMaterialNoSelect", Game.Get<SimplePopupView>(warning, "view").MainLabel.text);
-			Game.Get<SimplePopupView>(warning, "view").OkButton.Button().onClick.Invoke();
+			Game.Tap(Game.Get<SimplePopupView>(warning, "view").OkButton.Button());
 			Game.RunUntil(() => !PopupWindowManager.IsOpened, "the warning to close");
 			Pause();
 
 			// the material list offers the ship outside the fleets; picking it fills the material
-			overLimit.SelectButton.onClick.Invoke();
+			Game.Tap(overLimit.SelectButton);
 			var materials = Game.Get<EnhanceSelectMaterialShip>(Scene<EnhanceSelectMaterialShipManager>(SceneNames.EnhanceSelectMaterialShip), "presenter");
 			var materialScroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(materials, "scroll");
 			Game.RunUntil(() => materialScroll.Items.Count == 1, "the material list");
 			Assert.Equal(1005, Game.Get<ShipModel[]>(materials, "shipModelList")[0].Id);
 			Tap(materialScroll.Items[0]);
-			Game.Get<EnhanceSelectMaterialView>(materials, "view").OkButton.onClick.Invoke();
+			Game.Tap(Game.Get<EnhanceSelectMaterialView>(materials, "view").OkButton);
 			overLimit = Game.Get<ShipOverLimit>(Scene<ShipOverLimitManager>(SceneNames.EnhanceShipOverLimit), "presenter");
 			Assert.Equal(new long[] { 1005 }, EnhanceModel.Instance.MaterialList);
 			Assert.True(overLimit.OkButton.Enable);
 
-			overLimit.OkButton.Button().onClick.Invoke();
+			Game.Tap(overLimit.OkButton.Button());
 			var confirm = WaitPopup<OverLimitConfirmPresenter>("the over-limit confirm popup");
-			Game.Get<OverLimitConfirmView>(confirm, "view").OkButton.onClick.Invoke();
+			Game.Tap(Game.Get<OverLimitConfirmView>(confirm, "view").OkButton);
 			var anime = Scene<AnimeShipOverlimit>(SceneNames.AnimeShipOverlimit);
 			Assert.Equal(new[] { 1005 }, LastRequest("ship_overlimit_play")["material_ship_ids"].AsArray().Select(n => (int)n));
 			Assert.Equal(1, SingletonClass<GameModel>.Instance.ShipModelList[1001].Overlimit);
@@ -291,7 +299,7 @@ namespace Marine.Tests
 		[Fact]
 		public void AShipEvolvesAfterItsConfirmAndTheAwakeningAnimationShowsTheResult()
 		{
-			FleetTop().ShipEvolution.button.onClick.Invoke();
+			Game.Tap(FleetTop().ShipEvolution.button);
 			var select = Game.Get<ShipSelectPresenter>(Scene<ShipSelectManager>(SceneNames.EnhanceShipSelect), "shipSelectPresenter");
 			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(select, "scroll");
 			var ships = Game.Get<ShipModel[]>(select, "shipModelList");
@@ -303,9 +311,9 @@ namespace Marine.Tests
 			var evolution = Game.Get<ShipEvolution>(Scene<ShipEvolutionManager>(SceneNames.EnhanceShipEvolution), "presenter");
 			Assert.True(evolution.OkButton.Enable);
 
-			evolution.OkButton.Button().onClick.Invoke();
+			Game.Tap(evolution.OkButton.Button());
 			var confirm = WaitPopup<EvolutionConfirmPresenter>("the evolution confirm popup");
-			Game.Get<EvolutionConfirmView>(confirm, "view").OkButton.onClick.Invoke();
+			Game.Tap(Game.Get<EvolutionConfirmView>(confirm, "view").OkButton);
 			var anime = Scene<AnimeShipAwakening>(SceneNames.AnimeShipAwakening);
 			Assert.Equal(1001, (long)LastRequest("ship_evolution_play")["ship_id"]);
 			Assert.Equal(2, SingletonClass<GameModel>.Instance.ShipModelList[1001].Rarity);
@@ -319,7 +327,7 @@ namespace Marine.Tests
 		[Fact]
 		public void AShipShortOfLevelCannotEvolveAndIsWarned()
 		{
-			FleetTop().ShipEvolution.button.onClick.Invoke();
+			Game.Tap(FleetTop().ShipEvolution.button);
 			var select = Game.Get<ShipSelectPresenter>(Scene<ShipSelectManager>(SceneNames.EnhanceShipSelect), "shipSelectPresenter");
 			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(select, "scroll");
 			var ships = Game.Get<ShipModel[]>(select, "shipModelList");
@@ -328,11 +336,11 @@ namespace Marine.Tests
 			var evolution = Game.Get<ShipEvolution>(Scene<ShipEvolutionManager>(SceneNames.EnhanceShipEvolution), "presenter");
 			Assert.False(evolution.OkButton.Enable);
 			var plays = Calls("ship_evolution_play");
-			evolution.OkButton.Button().onClick.Invoke();
+			Game.Tap(evolution.OkButton.Button());
 			var warning = WaitPopup<SimplePopupPresenter>("the warning popup");
 			Assert.Equal("Enhance.WarningShortLevel", Game.Get<SimplePopupView>(warning, "view").MainLabel.text);
 			Assert.Null(Popup<EvolutionConfirmPresenter>());
-			Game.Get<SimplePopupView>(warning, "view").OkButton.Button().onClick.Invoke();
+			Game.Tap(Game.Get<SimplePopupView>(warning, "view").OkButton.Button());
 			Game.RunUntil(() => !PopupWindowManager.IsOpened, "the warning to close");
 			Assert.Equal(plays, Calls("ship_evolution_play"));
 		}
@@ -340,7 +348,7 @@ namespace Marine.Tests
 		[Fact]
 		public void AShipsSkillLevelsUpIsLearnedOnRetryAfterAFailureAndIsReleased()
 		{
-			FleetTop().ShipSkill.button.onClick.Invoke();
+			Game.Tap(FleetTop().ShipSkill.button);
 			var select = Game.Get<ShipSelectPresenter>(Scene<ShipSelectManager>(SceneNames.EnhanceShipSelect), "shipSelectPresenter");
 			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(select, "scroll");
 			var ships = Game.Get<ShipModel[]>(select, "shipModelList");
@@ -354,35 +362,35 @@ namespace Marine.Tests
 			// level up the first slot's skill
 			Assert.Equal(2, model.Skill[0].Level);
 			Assert.Null(model.Skill[1]);
-			presenter.OkButton.Button().onClick.Invoke();
+			Game.Tap(presenter.OkButton.Button());
 			var levelup = WaitPopup<SkillLevelupConfirmPresenter>("the level-up confirm popup");
-			Game.Get<SkillLevelupConfirmView>(levelup, "view").OkButton.onClick.Invoke();
+			Game.Tap(Game.Get<SkillLevelupConfirmView>(levelup, "view").OkButton);
 			Game.RunUntil(() => model.Skill[0].Level == 3, "the skill level-up");
 			Assert.Equal(3, ship.SkillList[0].Level);
 
 			// learn into the empty slot from the skill book: it fails, the retry (a retry ticket) learns it
 			Pause();
-			view.Skill[1].Button.onClick.Invoke();
-			presenter.OkButton.Button().onClick.Invoke();
+			Game.Tap(view.Skill[1].Button);
+			Game.Tap(presenter.OkButton.Button());
 			var mastery = WaitPopup<SkillMasteryConfirmPresenter>("the learn confirm popup");
-			Game.Get<SkillMasteryConfirmView>(mastery, "view").OkButton.onClick.Invoke();
+			Game.Tap(Game.Get<SkillMasteryConfirmView>(mastery, "view").OkButton);
 			var failed = WaitPopup<SkillMasteryFailedPopupPresenter>("the learn failed popup");
 			Assert.Equal(2, (int)LastRequest("ship_skill_learn_play")["slot_id"]);
 			Assert.Null(model.Skill[1]);
-			Game.Get<SkillMasteryFailedPopupView>(failed, "view").OkButton.onClick.Invoke();
+			Game.Tap(Game.Get<SkillMasteryFailedPopupView>(failed, "view").OkButton);
 			var learned = WaitPopup<SkillMasteryResultPresenter>("the learn result popup");
 			Assert.Equal((int)RetryCostType.Ticket, (int)LastRequest("ship_skill_learn_retry")["cost_type"]);
 			Assert.Equal(5001, model.Skill[1].Id);
 			Assert.Equal(5001, ship.SkillList[1].Id);
-			Game.Get<SkillMasteryResultView>(learned, "view").CloseButton.onClick.Invoke();
+			Game.Tap(Game.Get<SkillMasteryResultView>(learned, "view").CloseButton);
 			Game.RunUntil(() => Popup<SkillMasteryResultPresenter>() == null, "the result popup to close");
 
 			// release the first slot's skill
 			Pause();
-			view.Skill[0].Button.onClick.Invoke();
-			view.ReleaseButton.onClick.Invoke();
+			Game.Tap(view.Skill[0].Button);
+			Game.Tap(view.ReleaseButton);
 			var remove = WaitPopup<SkillRemoveConfirmPresenter>("the release confirm popup");
-			Game.Get<SkillRemoveConfirmView>(remove, "view").OkButton.onClick.Invoke();
+			Game.Tap(Game.Get<SkillRemoveConfirmView>(remove, "view").OkButton);
 			Game.RunUntil(() => model.Skill[0] == null, "the release");
 			Assert.Equal(1, (int)LastRequest("ship_skill_release")["slot_id"]);
 			Assert.Equal(0, ship.SkillList[0].Id);
