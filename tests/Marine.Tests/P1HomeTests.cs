@@ -371,6 +371,8 @@ namespace Marine.Tests
 			Assert.True(Game.Get<Text>(view, "emptyText").gameObject.activeSelf);
 			Assert.False(view.PageGetButton.Enable);
 			var received = sent("present_get").Length;
+			// (the button takes one tap in half a second)
+			EngineLoop.RunUntil(() => false, 35);
 			Tap(view.PageGetButton.Button());
 			Game.RunUntil(() => Game.OpenPopup<SimplePopupPresenter>() != null, "the warning");
 			Assert.Equal(VELBEVEX.Text.TextManager.Get(VELBEVEX.Text.PresentBox.GetButtonWarningText), Game.Get<SimplePopupView>(Game.OpenPopup<SimplePopupPresenter>(), "view").MainLabel.text);
