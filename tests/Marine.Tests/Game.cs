@@ -230,28 +230,16 @@ namespace Marine.Tests
 			throw new ArgumentException(target.GetType().Name + " has no field " + field);
 		}
 
-		// The battle's result screen. What the scene's animator controller and clips do (the stand-in has neither):
-		// a trigger starts the state of its name, and the state's clip sends its events (the rank shows its stars
-		// and rank, the rewards their items).
-
-		/// <summary>Runs the result screen's animation to its next step (the state the game marks when it ends).</summary>
+		/// <summary>Runs frames until the result screen has played its animation to the given step (the state the game marks when it ends).</summary>
 		public static void ResultTo(Marine.Battle.Result.BattleResultManager result, string progress)
 		{
-			var canvas = Get<Animator>(result, "canvasAnimator");
-			var clips = Get<Marine.Battle.Result.BattleResultAnimatorController>(result, "battleResultAnimatorController");
-			var events = new Dictionary<string, Action>
-			{
-				{ "ShowRank", ClipEvent(clips, "ShowStar") + ClipEvent(clips, "ShineStar") + ClipEvent(clips, "ShowRankParticle") },
-				{ "ShowRewards", ClipEvent(clips, "ShowItem") },
-			};
-			RunUntil(() => { PlayTriggers(canvas, events); return Get<object>(result, "battleResultProgress").ToString() == progress; }, "the result's " + progress);
+			RunUntil(() => Get<object>(result, "battleResultProgress").ToString() == progress, "the result's " + progress);
 		}
 
-		/// <summary>The result screen's next button (it takes one tap in half a second).</summary>
+		/// <summary>The result screen's next button, as the player taps it.</summary>
 		public static void TapResultNext(Marine.Battle.Result.BattleResultManager result)
 		{
-			EngineLoop.RunUntil(() => false, 40);
-			Get<UnityEngine.UI.Button>(result, "nextButton").onClick.Invoke();
+			Tap(Get<UnityEngine.UI.Button>(result, "nextButton"));
 		}
 
 		/// <summary>
@@ -265,25 +253,7 @@ namespace Marine.Tests
 			TapResultNext(result);
 			if (won) return;
 			RunUntil(() => OpenPopup<Marine.ManualPopup>() != null, "the battle's manual");
-			Get<UnityEngine.UI.Button>(OpenPopup<Marine.ManualPopup>(), "closeButton").onClick.Invoke();
-		}
-
-		static void PlayTriggers(Animator animator, Dictionary<string, Action> events)
-		{
-			var parameters = Get<Dictionary<string, object>>(animator, "parameters");
-			foreach (var trigger in parameters.Where(p => p.Value is bool b && b).Select(p => p.Key).ToList())
-			{
-				parameters.Remove(trigger);
-				animator.Play(trigger);
-				Action send;
-				if (events.TryGetValue(trigger, out send)) send();
-			}
-		}
-
-		/// <summary>An animation event: the clip calls the named method of the component.</summary>
-		static Action ClipEvent(Component target, string method)
-		{
-			return () => target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, null);
+			Tap(Get<UnityEngine.UI.Button>(OpenPopup<Marine.ManualPopup>(), "closeButton"));
 		}
 	}
 }

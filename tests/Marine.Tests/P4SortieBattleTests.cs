@@ -58,7 +58,7 @@ namespace Marine.Tests
 				Until<Marine.Menu.Home.HomeManager>("home");
 			}
 			var footer = Game.Get<Marine.Menu.Home.FooterPresenter>(Current(), "footer");
-			Game.Get<Button>(footer, "sallyButton").onClick.Invoke();
+			Game.Tap(Game.Get<Button>(footer, "sallyButton"));
 			var top = Until<Marine.Menu.Sally.SallyTopManager>("the sortie top");
 			var view = Game.Get<Marine.Menu.Sally.SallyTopView>(top, "view");
 			Game.RunUntil(() => view.ToStoryButton.interactable, "the sortie top's buttons");
@@ -68,7 +68,7 @@ namespace Marine.Tests
 		/// <summary>The sortie top's story button: the area of the newest sea, its stages listed.</summary>
 		static Marine.Menu.Stage.Area.AreaPresenter ToArea()
 		{
-			ToSallyTop().ToStoryButton.onClick.Invoke();
+			Game.Tap(ToSallyTop().ToStoryButton);
 			var area = Until<Marine.Menu.Stage.Area.AreaManager>("the area");
 			return Game.Get<Marine.Menu.Stage.Area.AreaPresenter>(area, "areaPresenter");
 		}
@@ -83,10 +83,10 @@ namespace Marine.Tests
 		/// <summary>The stage screen's sortie button, the friend list's decide button: the sortie confirm.</summary>
 		static Marine.Menu.Sally.Confirm.SallyConfirmPresenter ToConfirm(CommonButton sortie)
 		{
-			sortie.Button().onClick.Invoke();
+			Game.Tap(sortie.Button());
 			var friend = Until<Marine.Menu.Sally.Friend.SallyFriendManager>("the friend list");
 			var friends = Game.Get<Marine.Menu.Sally.Friend.SallyFriendPresenter>(friend, "friendPresenter");
-			Game.Get<Marine.Menu.Sally.Friend.SallyFriendView>(friends, "view").DecideButton.Button().onClick.Invoke();
+			Game.Tap(Game.Get<Marine.Menu.Sally.Friend.SallyFriendView>(friends, "view").DecideButton.Button());
 			return Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the sortie confirm"), "fleetPresenter");
 		}
 
@@ -104,7 +104,7 @@ namespace Marine.Tests
 			{
 				plays = Requests(playApi, () =>
 				{
-					Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmView>(confirm, "view").SallyButton.Button().onClick.Invoke();
+					Game.Tap(Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmView>(confirm, "view").SallyButton.Button());
 					Game.RunUntil(() => Game.Find<Marine.Battle.UI.BattleUIManager>() != null, "the battle");
 				});
 			}
@@ -113,7 +113,7 @@ namespace Marine.Tests
 				Game.Server.SetAnswer(playApi, null);
 			}
 			Wait(60);
-			Game.Get<Button>(Game.Find<Marine.Battle.UI.BattleUIManager>(), "skipButton").onClick.Invoke();
+			Game.Tap(Game.Get<Button>(Game.Find<Marine.Battle.UI.BattleUIManager>(), "skipButton"));
 			Game.RunUntil(() => Game.Find<BattleResultManager>() != null, "the skipped battle's result", 30f);
 			result = Game.Find<BattleResultManager>();
 			Game.ResultTo(result, "RankShown");
@@ -126,12 +126,12 @@ namespace Marine.Tests
 		/// </summary>
 		static BattleResultManager Battle(Marine.Menu.Sally.Confirm.SallyConfirmPresenter confirm)
 		{
-			Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmView>(confirm, "view").SallyButton.Button().onClick.Invoke();
+			Game.Tap(Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmView>(confirm, "view").SallyButton.Button());
 			Game.RunUntil(() => Game.Find<Marine.Battle.UI.BattleUIManager>() != null, "the battle");
 			Wait(30);
 			var speed = Game.Get<Button>(Game.Find<Marine.Battle.UI.BattleUIManager>(), "speedUpButton");
-			speed.onClick.Invoke();
-			speed.onClick.Invoke();
+			Game.Tap(speed);
+			Game.Tap(speed);
 			Game.RunUntil(() => Game.Find<BattleResultManager>() != null, "the battle's result", 90f);
 			var result = Game.Find<BattleResultManager>();
 			Game.ResultTo(result, "RankShown");
@@ -149,7 +149,7 @@ namespace Marine.Tests
 			Marine.Menu.Stage.Sea.SeaManager seaScene;
 			try
 			{
-				ToSallyTop().ToStoryButton.onClick.Invoke();
+				Game.Tap(ToSallyTop().ToStoryButton);
 				seaScene = Until<Marine.Menu.Stage.Sea.SeaManager>("the sea map");
 			}
 			finally
@@ -165,15 +165,15 @@ namespace Marine.Tests
 
 			// the world map: a button a sea of the server's world; another sea, decided: its sea map, an area a button
 			// (cleared ones marked, the others with enemies about)
-			Game.Get<Marine.Menu.Stage.Sea.SeaView>(sea, "view").WorldMapButton.Button().onClick.Invoke();
+			Game.Tap(Game.Get<Marine.Menu.Stage.Sea.SeaView>(sea, "view").WorldMapButton.Button());
 			var worldMap = Game.Get<object>(Until<Marine.Menu.Stage.World.WorldManager>("the world map"), "worldPresenter");
 			var seas = Game.Get<ScrollAssistant<Marine.Menu.Stage.World.WorldSeaButton>>(worldMap, "scroll").Items;
 			Assert.Equal(world.SeaModelList.Count, seas.Count);
 			var other = seas.First(b => b.SeaId != world.DecisionSeaId);
-			Game.Get<Marine.Menu.Stage.TransColorButton>(other, "transColorButton").Button.onClick.Invoke();
+			Game.Tap(Game.Get<Marine.Menu.Stage.TransColorButton>(other, "transColorButton").Button);
 			Assert.Equal(other.SeaId, world.SelectedSeaId);
 			Wait(40);
-			Game.Get<Marine.Menu.Stage.World.WorldView>(worldMap, "view").DecisionButton.onClick.Invoke();
+			Game.Tap(Game.Get<Marine.Menu.Stage.World.WorldView>(worldMap, "view").DecisionButton);
 			sea = Game.Get<object>(Until<Marine.Menu.Stage.Sea.SeaManager>("the other sea's map"), "seaPresenter");
 			Assert.Equal(other.SeaId, world.DecisionSeaId);
 			var models = world.DecisionSeaModel.SelectedDifficultyModel.AreaModels;
@@ -189,7 +189,7 @@ namespace Marine.Tests
 			// an area button: that area's stage list
 			var stages = Requests("quest_stage_list", () =>
 			{
-				Game.Get<Marine.Menu.Stage.TransColorButton>(areas[1], "transColorButton").Button.onClick.Invoke();
+				Game.Tap(Game.Get<Marine.Menu.Stage.TransColorButton>(areas[1], "transColorButton").Button);
 				Until<Marine.Menu.Stage.Area.AreaManager>("the area");
 			});
 			Assert.Equal(models[1].QuestId, (int)stages.Single()["quest_id"]);
@@ -229,10 +229,10 @@ namespace Marine.Tests
 			Assert.True(view.OkButton.Enable);
 
 			// tapping the first stage shows its data; the enemy button shows the enemy fleet in place of the rewards
-			buttons[0].Button.onClick.Invoke();
+			Game.Tap(buttons[0].Button);
 			Assert.Equal(a + "-1 Coastal Patrol", Game.Get<Text>(right, "title").text);
 			Assert.Equal(2, Game.Get<Text>(right, "enemyShips").text.Split('\n').Length);
-			Game.Get<Button>(right, "enemyButton").onClick.Invoke();
+			Game.Tap(Game.Get<Button>(right, "enemyButton"));
 			Assert.True(Game.Get<GameObject>(right, "enemyLayer").activeSelf);
 			Assert.False(Game.Get<GameObject>(right, "rewardLayer").activeSelf);
 		}
@@ -242,43 +242,45 @@ namespace Marine.Tests
 		{
 			var area = ToArea();
 			var questId = Marine.Menu.Stage.World.WorldModel.Instance.DecisionSeaModel.SelectedDifficultyModel.SelectedAreaModel.QuestId;
-			View(area).OkButton.Button().onClick.Invoke();
+			Game.Tap(View(area).OkButton.Button());
 
-			// the friends of the server's list and an empty place; a first tap picks one, a second goes on
+			// the friends of the server's list and an empty place, the first picked; a first tap on another picks it,
+			// a second goes on
 			var friendScene = Until<Marine.Menu.Sally.Friend.SallyFriendManager>("the friend list");
 			var friends = Game.Get<ScrollAssistant<Marine.Menu.Sally.Friend.FriendAccountButton>>(Game.Get<object>(friendScene, "friendPresenter"), "scroll").Items;
 			var listed = Marine.Menu.Sally.SallyModelManager.Instance.FriendList.Count;
-			Assert.True(listed > 0);
+			Assert.True(listed > 1);
 			Assert.Equal(listed + 1, friends.Count);
-			var code = friends[0].Code;
-			friends[0].Button.onClick.Invoke();
-			Assert.True(Game.Get<GameObject>(friends[0], "selectedFrame").activeSelf);
-			friends[0].Button.onClick.Invoke();
+			var code = friends[1].Code;
+			Game.Tap(friends[1].Button);
+			Assert.True(Game.Get<GameObject>(friends[1], "selectedFrame").activeSelf);
+			Assert.False(Game.Get<GameObject>(friends[0], "selectedFrame").activeSelf);
+			Game.Tap(friends[1].Button);
 			var confirm = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the sortie confirm"), "fleetPresenter");
 			Assert.Equal(code, BattleModel.Instance.SelectedFriendModel.FriendCode);
 
 			// the formation icon: the formation screen, its second tab, OK (the fleet's formation is changed on the
 			// server) and back
-			Game.Get<Button>(Game.Get<FormationIcon>(confirm, "formationIcon"), "button").onClick.Invoke();
+			Game.Tap(Game.Get<Button>(Game.Get<FormationIcon>(confirm, "formationIcon"), "button"));
 			var formationScene = Until<Marine.Menu.Sally.Formation.FormationManager>("the formation screen");
 			var formation = Game.Get<object>(formationScene, "formationPresenter");
 			var tabs = Game.Get<System.Collections.IList>(Game.Get<object>(formation, "tabManager"), "tabDataList");
 			var second = GameModel.Instance.FormationModelList.Values.ToList()[1].MasterId;
-			((TabManager.TabData)tabs[1]).tabButton.Button.onClick.Invoke();
+			Game.Tap(((TabManager.TabData)tabs[1]).tabButton.Button);
 			Wait(40);
 			var updates = Requests("fleet_formation_update", () =>
 			{
-				Game.Get<Marine.Menu.Sally.Formation.FormationView>(formation, "view").OkButton.onClick.Invoke();
+				Game.Tap(Game.Get<Marine.Menu.Sally.Formation.FormationView>(formation, "view").OkButton);
 				confirm = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the confirm again"), "fleetPresenter");
 			});
 			Assert.Equal(second, (int)updates.Single()["formation_id"]);
 
 			// the first ration slot: the ration list, its first ration, back
-			Game.Get<Marine.Menu.RationIconSmall[]>(confirm, "rationIcon")[0].Button.onClick.Invoke();
+			Game.Tap(Game.Get<Marine.Menu.RationIconSmall[]>(confirm, "rationIcon")[0].Button);
 			var rationScene = Until<Marine.Menu.Sally.Ration.RationManager>("the ration list");
 			var rations = Game.Get<ScrollAssistant<Marine.Menu.Sally.Ration.RationItemDetailButton>>(Game.Get<object>(rationScene, "rationPresenter"), "scroll").Items;
 			var ration = rations[0].RationId;
-			rations[0].Button.onClick.Invoke();
+			Game.Tap(rations[0].Button);
 			confirm = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the confirm with a ration"), "fleetPresenter");
 
 			// the sortie asks the server for the battle with all of it (a skippable one: skipped to its result)
@@ -310,13 +312,13 @@ namespace Marine.Tests
 				var view = View(ToArea());
 				Assert.False(view.OkButton.Enable);
 				Assert.Equal("005/100", Game.Get<Text>(view.StaminaView, "fuelCount").text);
-				view.OkButton.Button().onClick.Invoke();
+				Game.Tap(view.OkButton.Button());
 				// the player holds story fuel tickets: the popup offers them
 				Game.RunUntil(() => Popup<Marine.Menu.Popup.SelectStaminaTicketsPopupPresenter>() != null, "the fuel popup");
 				Wait(60);
 				Assert.IsType<Marine.Menu.Stage.Area.AreaManager>(Current());
 				var popup = Popup<Marine.Menu.Popup.SelectStaminaTicketsPopupPresenter>();
-				Game.Get<Marine.Menu.Popup.SelectStaminaTicketsPopupView>(popup, "view").CloseButton.onClick.Invoke();
+				Game.Tap(Game.Get<Marine.Menu.Popup.SelectStaminaTicketsPopupView>(popup, "view").CloseButton);
 				Game.RunUntil(() => Popup<Marine.Menu.Popup.SelectStaminaTicketsPopupPresenter>() == null, "the fuel popup to close");
 			}
 			finally
@@ -333,12 +335,12 @@ namespace Marine.Tests
 			var buttons = Game.Get<ScrollAssistant<Marine.Menu.Stage.Area.AreaStageButton>>(area, "scroll").Items;
 			// the last stage is not cleared yet: no consecutive sortie
 			Assert.False(view.ConsecutiveButton.Enable);
-			buttons[0].Button.onClick.Invoke();
+			Game.Tap(buttons[0].Button);
 			Assert.True(view.ConsecutiveButton.Enable);
 
 			// the popup offers as many sorties as the fuel allows, five at most (80 fuel, 6 a sortie)
 			Wait(40);
-			view.ConsecutiveButton.Button().onClick.Invoke();
+			Game.Tap(view.ConsecutiveButton.Button());
 			Game.RunUntil(() => Popup<Marine.Menu.Sally.Popup.ConsecutivePopupPresenter>() != null, "the consecutive sortie popup");
 			var popup = Popup<Marine.Menu.Sally.Popup.ConsecutivePopupPresenter>();
 			var popupView = Game.Get<Marine.Menu.Sally.Popup.ConsecutivePopupView>(popup, "view");
@@ -348,7 +350,7 @@ namespace Marine.Tests
 			Marine.Menu.CommonReportPopup report = null;
 			var plays = Requests("quest_continuous_play", () =>
 			{
-				popupView.SallyButton.Button().onClick.Invoke();
+				Game.Tap(popupView.SallyButton.Button());
 				Game.RunUntil(() => (report = Popup<Marine.Menu.CommonReportPopup>()) != null, "the sortie report");
 			});
 			Assert.Equal(Marine.Menu.Stage.World.WorldModel.Instance.DecisionSeaModel.SelectedDifficultyModel.SelectedAreaModel.QuestId, (int)plays.Single()["quest_id"]);
@@ -360,7 +362,7 @@ namespace Marine.Tests
 			Assert.Equal(62, GameModel.Instance.PlayerModel.GetStaminaModel(StaminaType.Story).CurrentValue);
 			Assert.Equal(2, Marine.Menu.Sally.SallyModelManager.Instance.ConsecutiveCount);
 			Wait(40);
-			Game.Get<Button>(report, "closeButton").onClick.Invoke();
+			Game.Tap(Game.Get<Button>(report, "closeButton"));
 			Game.RunUntil(() => Popup<Marine.Menu.CommonReportPopup>() == null, "the report to close");
 		}
 
@@ -414,12 +416,12 @@ namespace Marine.Tests
 		[Fact]
 		public void TheTreesNodeListsItsStagesAndItsBattleReturnsToThem()
 		{
-			ToSallyTop().ToTreeButton.onClick.Invoke();
+			Game.Tap(ToSallyTop().ToTreeButton);
 			var tree = Until<Marine.Menu.Tree.TreeManager>("the tree");
 			// the node of the server's tree that is open (cleared, its story read) leads to its stages
 			var node = Marine.Menu.Tree.TreeModel.Instance.SelectedCountryModel.SelectedPartsModel;
 			Assert.Equal(Marine.Menu.Tree.TreeState.Cleared, node.State);
-			Game.Get<Marine.Menu.Tree.TreeFooterView>(Game.Get<object>(tree, "footerPresenter"), "view").NextButton.Button().onClick.Invoke();
+			Game.Tap(Game.Get<Marine.Menu.Tree.TreeFooterView>(Game.Get<object>(tree, "footerPresenter"), "view").NextButton.Button());
 			var stages = Game.Get<object>(Until<Marine.Menu.Tree.TreeStageManager>("the tree's stages"), "presenter");
 			Assert.Equal(3, Game.Get<ScrollAssistant<Marine.Menu.Tree.TreeStageButton>>(stages, "scroll").Items.Count);
 			var view = Game.Get<Marine.Menu.Tree.TreeStageView>(stages, "view");
@@ -442,11 +444,11 @@ namespace Marine.Tests
 		[Fact]
 		public void TheDailyEventListsItsStagesAndItsBattleReturnsToThem()
 		{
-			ToSallyTop().ToEventButton.onClick.Invoke();
+			Game.Tap(ToSallyTop().ToEventButton);
 			Until<Marine.Menu.Sally.EventSelectManager>("the events");
 			var events = UnityEngine.Object.FindObjectsOfType<Marine.Menu.Sally.EventSelectButton>();
 			Assert.Single(events); // the server's one event, a daily one
-			events[0].Button.onClick.Invoke();
+			Game.Tap(events[0].Button);
 			var daily = Game.Get<object>(Until<Marine.Menu.Daily.DailyStageSelectManager>("the daily stages"), "stageSelectPresenter");
 			var buttons = Game.Get<ScrollAssistant<Marine.Menu.Daily.DailyStageButton>>(daily, "scroll").Items;
 			Assert.Equal(new[] { true, false, false }, buttons.Select(b => Game.Get<Image>(b, "clearImage").enabled).ToArray());
@@ -472,9 +474,9 @@ namespace Marine.Tests
 			Game.Server.SetAnswer("event", events.ToJsonString());
 			try
 			{
-				ToSallyTop().ToEventButton.onClick.Invoke();
+				Game.Tap(ToSallyTop().ToEventButton);
 				Until<Marine.Menu.Sally.EventSelectManager>("the events");
-				UnityEngine.Object.FindObjectsOfType<Marine.Menu.Sally.EventSelectButton>()[0].Button.onClick.Invoke();
+				Game.Tap(UnityEngine.Object.FindObjectsOfType<Marine.Menu.Sally.EventSelectButton>()[0].Button);
 			}
 			finally
 			{
@@ -483,7 +485,7 @@ namespace Marine.Tests
 			// the top: the enemy's health left (3,200,000 of 5,000,000) and the contribution so far
 			var top = Game.Get<object>(Until<Marine.Menu.Competition.CompetitionTopManager>("the competition"), "topPresenter");
 			Assert.Equal(12000, Marine.Menu.Competition.CompetitionModelManager.Instance.Competition.ContributionPoint);
-			Game.Get<Marine.Menu.Competition.CompetitionTopView>(top, "view").OkButton.Button().onClick.Invoke();
+			Game.Tap(Game.Get<Marine.Menu.Competition.CompetitionTopView>(top, "view").OkButton.Button());
 			var stages = Game.Get<object>(Until<Marine.Menu.Competition.CompetitionStageSelectManager>("the competition's stages"), "stageSelectPresenter");
 			var view = Game.Get<Marine.Menu.Competition.CompetitionStageSelectView>(stages, "view");
 

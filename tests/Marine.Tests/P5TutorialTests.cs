@@ -65,7 +65,7 @@ namespace Marine.Tests
 		protected void TapScreen()
 		{
 			Game.RunUntil(() => Game.Get<GameObject>(view, "waitIcon").activeSelf && !TransitionManager.IsTransition, "the tutorial's wait for a tap");
-			Game.Get<Button>(view, "blockerButton").onClick.Invoke();
+			Game.Tap(Game.Get<Button>(view, "blockerButton"));
 			EngineLoop.Tick();
 		}
 
@@ -77,14 +77,14 @@ namespace Marine.Tests
 			Assert.Equal(name, lit().name);
 			lastLit = lit();
 			EngineLoop.RunUntil(() => false, 40);
-			lastLit.GetComponent<Button>().onClick.Invoke();
+			Game.Tap(lastLit.GetComponent<Button>());
 		}
 
 		protected static void CloseManual()
 		{
 			Game.RunUntil(() => Game.OpenPopup<ManualPopup>() != null, "the manual");
 			EngineLoop.RunUntil(() => false, 40);
-			Game.Get<Button>(Game.OpenPopup<ManualPopup>(), "closeButton").onClick.Invoke();
+			Game.Tap(Game.Get<Button>(Game.OpenPopup<ManualPopup>(), "closeButton"));
 		}
 
 		/// <summary>The battle from the sortie button the tutorial lit, at triple speed, to the result's ship icons.</summary>
@@ -93,8 +93,8 @@ namespace Marine.Tests
 			Game.RunUntil(() => Game.Find<Marine.Battle.UI.BattleUIManager>() != null, "the battle", 30f);
 			EngineLoop.RunUntil(() => false, 30);
 			var speed = Game.Get<Button>(Game.Find<Marine.Battle.UI.BattleUIManager>(), "speedUpButton");
-			speed.onClick.Invoke();
-			speed.onClick.Invoke();
+			Game.Tap(speed);
+			Game.Tap(speed);
 			Game.RunUntil(() => Game.Find<Marine.Battle.Result.BattleResultManager>() != null, "the battle's result", 90f);
 			var result = Game.Find<Marine.Battle.Result.BattleResultManager>();
 			Game.ResultTo(result, "RankShown");
@@ -188,7 +188,7 @@ namespace Marine.Tests
 			TapLit("yesButton");
 			var anime = Scene<Marine.Menu.Enhance.Anime.AnimeGacha>();
 			EngineLoop.RunUntil(() => false, 40);
-			Game.Get<Button>(anime, "AllSkipButton").onClick.Invoke();
+			Game.Tap(Game.Get<Button>(anime, "AllSkipButton"));
 			Scene<Marine.Menu.Gacha.GachaManager>();
 			Assert.Equal(ProgressType.GachaPlay, Progress);
 			Assert.Equal(new[] { "tutorial_home", "tutorial_gacha", "tutorial_gacha_play" }, Calls().Where(c => c.StartsWith("tutorial_")));
@@ -197,7 +197,7 @@ namespace Marine.Tests
 			// ship; the player's data read again, home as after the tutorial
 			Game.RunUntil(() => Game.OpenPopup<Marine.Menu.Gacha.GachaResult10PopupPresenter>() != null, "the draw's result");
 			EngineLoop.RunUntil(() => false, 40);
-			Game.Get<Marine.Menu.Gacha.GachaResult10PopupView>(Game.OpenPopup<Marine.Menu.Gacha.GachaResult10PopupPresenter>(), "view").CloseButton.onClick.Invoke();
+			Game.Tap(Game.Get<Marine.Menu.Gacha.GachaResult10PopupView>(Game.OpenPopup<Marine.Menu.Gacha.GachaResult10PopupPresenter>(), "view").CloseButton);
 			TapScreen();
 			Game.RunUntil(() => GameManager.IsTutorialEnd, "the tutorial's end");
 			Scene<Marine.Menu.Home.HomeManager>();

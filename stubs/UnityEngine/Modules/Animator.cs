@@ -1,7 +1,11 @@
 // Stand-in for the engine's Animator (UnityEngine): keeps its parameters, speed, controller and the state
-// last played on each layer. There is no clip data, so every state has zero length: from the frame after
-// it starts, a running state reports a normalized time past its end.
+// last played on each layer. A state that its controller gives a clip plays over frames: a trigger that the
+// controller has leads to the state of its transition, the clip's events call the methods of that name on the
+// components of its object at their times, and its normalized time runs from 0 to 1 over the clip's length.
+// Any other state (and every state with no controller) has zero length: from the frame after it starts, it
+// reports a normalized time past its end.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -13,6 +17,9 @@ namespace UnityEngine
 			public int fullPathHash;
 			public int startFrame;
 			public float startTime;
+			public AnimationClip clip;
+			public float time;
+			public int nextEvent;
 		}
 
 		Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -61,7 +68,46 @@ namespace UnityEngine
 				fullPathHash = stateName != null ? StringToHash("Base Layer." + stateName) : hash,
 				startFrame = Time.frameCount,
 				startTime = normalizedTime,
+				clip = Clip(stateName),
 			};
+			// events before the time it starts from are not sent
+			var c = layers[layer].clip;
+			if (c != null) layers[layer].nextEvent = c.events.Count(e => e.time < normalizedTime * c.length);
+		}
+
+		AnimationClip Clip(string stateName)
+		{
+			AnimationClip clip = null;
+			if (runtimeAnimatorController != null && stateName != null) runtimeAnimatorController.states.TryGetValue(stateName, out clip);
+			return clip != null && clip.length > 0f ? clip : null;
+		}
+
+		// The animator's update: a set trigger that the controller has takes its transition, the states
+		// with clips go on by the frame's time and send the events they pass.
+		void Update()
+		{
+			if (runtimeAnimatorController == null) return;
+			var trigger = runtimeAnimatorController.triggers.Keys.FirstOrDefault(t => parameters.TryGetValue(t, out var v) && v is bool b && b);
+			if (trigger != null)
+			{
+				parameters.Remove(trigger);
+				Play(runtimeAnimatorController.triggers[trigger], 0, 0f);
+			}
+			foreach (var s in layers.Values.ToList())
+			{
+				if (s.clip == null) continue;
+				s.time += Time.deltaTime * speed;
+				float at = s.startTime * s.clip.length + s.time;
+				while (s.nextEvent < s.clip.events.Count && s.clip.events[s.nextEvent].time <= at)
+				{
+					var name = s.clip.events[s.nextEvent++].functionName;
+					foreach (var receiver in GetComponents<MonoBehaviour>())
+					{
+						var m = Lifecycle.FindMethod(receiver.GetType(), name, 0);
+						if (m != null) Lifecycle.Call(receiver, m, null);
+					}
+				}
+			}
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -75,7 +121,8 @@ namespace UnityEngine
 			// Zero length: the state is at its start time on the frame it began and past its end after
 			// that, unless the animator is held still (speed 0).
 			float t = s.startTime;
-			if (Time.frameCount > s.startFrame && speed != 0f) t = speed > 0f ? float.PositiveInfinity : float.NegativeInfinity;
+			if (s.clip != null) t += s.time / s.clip.length;
+			else if (Time.frameCount > s.startFrame && speed != 0f) t = speed > 0f ? float.PositiveInfinity : float.NegativeInfinity;
 			return new AnimatorStateInfo(s.hash, s.fullPathHash, t);
 		}
 	}
@@ -100,9 +147,25 @@ namespace UnityEngine
 		}
 	}
 
-	// An animator controller asset; the stand-in has none of its states, clips or behaviours.
+	// An animator controller asset, in its plainest form: the triggers it has, each leading (from any state) to
+	// a state of the base layer, and the states that have clips. It has no state machine behaviours.
 	public class RuntimeAnimatorController : Object
 	{
+		public Dictionary<string, string> triggers = new Dictionary<string, string>();
+		public Dictionary<string, AnimationClip> states = new Dictionary<string, AnimationClip>();
+	}
+
+	// A clip: its length in seconds and its events in order of time.
+	public class AnimationClip : Object
+	{
+		public float length;
+		public List<AnimationEvent> events = new List<AnimationEvent>();
+	}
+
+	public class AnimationEvent
+	{
+		public float time;
+		public string functionName;
 	}
 
 	public abstract class StateMachineBehaviour : ScriptableObject
