@@ -26,7 +26,13 @@ namespace UnityEngine
 		Dictionary<int, LayerState> layers = new Dictionary<int, LayerState>();
 
 		public float speed { get; set; } = 1f;
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		RuntimeAnimatorController controller;
+		// a controller set starts in its default state, when it has one
+		public RuntimeAnimatorController runtimeAnimatorController
+		{
+			get { return controller; }
+			set { controller = value; if (value != null && value.defaultState != null) Play(value.defaultState, 0, 0f); }
+		}
 		public bool isInitialized { get { return isActiveAndEnabled; } }
 
 		public static int StringToHash(string name)
@@ -147,10 +153,12 @@ namespace UnityEngine
 		}
 	}
 
-	// An animator controller asset, in its plainest form: the triggers it has, each leading (from any state) to
-	// a state of the base layer, and the states that have clips. It has no state machine behaviours.
+	// An animator controller asset, in its plainest form: the state it starts in, the triggers it has, each
+	// leading (from any state) to a state of the base layer, and the states that have clips. It has no state
+	// machine behaviours.
 	public class RuntimeAnimatorController : Object
 	{
+		public string defaultState;
 		public Dictionary<string, string> triggers = new Dictionary<string, string>();
 		public Dictionary<string, AnimationClip> states = new Dictionary<string, AnimationClip>();
 	}
