@@ -124,8 +124,8 @@ namespace UnityEngine
 				s = new LayerState { startFrame = Time.frameCount };
 				layers[layerIndex] = s;
 			}
-			// Zero length: the state is at its start time on the frame it began and past its end after
-			// that, unless the animator is held still (speed 0).
+			// A clip's state runs over its length. Zero length: the state is at its start time on the frame
+			// it began and past its end after that, unless the animator is held still (speed 0).
 			float t = s.startTime;
 			if (s.clip != null) t += s.time / s.clip.length;
 			else if (Time.frameCount > s.startFrame && speed != 0f) t = speed > 0f ? float.PositiveInfinity : float.NegativeInfinity;
