@@ -1,7 +1,7 @@
 // Stand-in for the engine's Resources (UnityEngine): Load reads Resources/<path>.json beside the running
 // assembly into a new ScriptableObject of the asked type (of the class its data names in "m_Script" when the
 // asked type is abstract; the assets it holds as nested objects of the same
-// form, the other engine objects it refers to blank, as a scene's are), Resources/<path>.* into a TextAsset; art that is
+// form, the other engine objects it refers to blank, as a scene's are; art its data names, nested too, blank), Resources/<path>.* into a TextAsset; art that is
 // not there comes back as a blank placeholder, a prefab (a GameObject or a component) as a blank prefab
 // filled as a scene fills its roots, anything else missing as null. Loaded assets are cached.
 using System;
@@ -81,8 +81,38 @@ namespace UnityEngine
 					for (int i = 0; i < items.Length; i++) array.SetValue(items[i], i);
 					f.SetValue(so, f.FieldType.IsArray ? array : Activator.CreateInstance(f.FieldType, array));
 				}
+				foreach (var f in SerializationRules.Fields(type))
+					if (SerializationRules.IsPlainData(SerializationRules.ElementType(f.FieldType) ?? f.FieldType)) f.SetValue(so, NestedArt(f.GetValue(so), f.FieldType, json[f.Name]));
 				SceneManagement.SceneFiller.Fill(so);
 			});
+		}
+
+		// inside the asset's plain data (a struct, a list of them), art that the data names (an item, a list of
+		// items) gives blank placeholders too
+		static object NestedArt(object value, Type type, Newtonsoft.Json.Linq.JToken json)
+		{
+			if (value == null || json == null) return value;
+			if (SerializationRules.ElementType(type) != null && json is Newtonsoft.Json.Linq.JArray items)
+			{
+				var list = (System.Collections.IList)value;
+				for (int i = 0; i < list.Count && i < items.Count; i++) list[i] = NestedArt(list[i], SerializationRules.ElementType(type), items[i]);
+			}
+			else if (SerializationRules.IsPlainData(type) && json is Newtonsoft.Json.Linq.JObject)
+				foreach (var f in SerializationRules.Fields(type))
+				{
+					var j = json[f.Name];
+					var et = SerializationRules.ElementType(f.FieldType);
+					if (j == null) continue;
+					if (IsArt(f.FieldType)) f.SetValue(value, Placeholder(f.FieldType, f.Name));
+					else if (et != null && IsArt(et) && j is Newtonsoft.Json.Linq.JArray)
+					{
+						var arts = Array.CreateInstance(et, j.Count());
+						for (int i = 0; i < arts.Length; i++) arts.SetValue(Placeholder(et, f.Name), i);
+						f.SetValue(value, f.FieldType.IsArray ? arts : Activator.CreateInstance(f.FieldType, arts));
+					}
+					else f.SetValue(value, NestedArt(f.GetValue(value), f.FieldType, j));
+				}
+			return value;
 		}
 
 		static Type ScriptType(Type asked, string script)

@@ -42,10 +42,17 @@ namespace Marine.Tests
 		/// <summary>Whether the start asked for the user policy.</summary>
 		public static bool PolicyAsked { get; private set; }
 
+		/// <summary>What the loading screen showed on the way to the menu: its download count and description (null
+		/// when the start did not pass it, as a player in the tutorial doesn't).</summary>
+		public static string LoadingCount { get; private set; }
+
+		public static string LoadingDescription { get; private set; }
+
 		/// <summary>
 		/// Starts the game as a player does, once a process: Boot, the title (a new player is entered), the start
-		/// button, the user policy accepted, then the menu, which opens on the first menu scene (the login bonus
-		/// when there is one today, else home).
+		/// button, the user policy accepted, the loading screen's next button once its downloads are done (past the
+		/// tutorial), then the menu, which opens on the first menu scene (the login bonus when there is one today,
+		/// else home).
 		/// </summary>
 		public static void StartToMenu()
 		{
@@ -63,6 +70,16 @@ namespace Marine.Tests
 			if (PolicyAsked)
 			{
 				Tap(Get<Marine.Menu.SimpleWebPopupView>(popup(), "view").OkButton);
+			}
+			RunUntil(() => Find<Marine.Menu.MenuSceneBase>() != null || Find<LoadingManager>() != null, "the loading screen or the first menu scene");
+			var loading = Find<LoadingManager>();
+			if (loading != null)
+			{
+				var view = Get<LoadingView>(Get<LoadingPresenter>(loading, "presenter"), "view");
+				RunUntil(() => view.NextButton.gameObject.activeInHierarchy, "the loading screen's downloads");
+				LoadingCount = Get<UnityEngine.UI.Text>(view, "downloadCountText").text;
+				LoadingDescription = view.Description.text;
+				Tap(view.NextButton);
 			}
 			RunUntil(() => Find<Marine.Menu.MenuSceneBase>() != null, "the first menu scene");
 		}

@@ -72,14 +72,14 @@ namespace Marine.Tests
 
 		static readonly Dictionary<Button, float> lastTaps = new Dictionary<Button, float>();
 
-		/// <summary>Taps the button; a button takes one tap each half second (OnClickAsObservableWithTime), so a second tap
-		/// of the same button waits as the player would.</summary>
+		/// <summary>Taps the button as a player does (Game.Tap); a button takes one tap each half second
+		/// (OnClickAsObservableWithTime), so a second tap of the same button waits as the player would.</summary>
 		static void Tap(Button button)
 		{
 			float last;
 			if (lastTaps.TryGetValue(button, out last)) EngineLoop.RunUntil(() => Time.time - last > 0.6f, 60);
 			lastTaps[button] = Time.time;
-			button.onClick.Invoke();
+			Game.Tap(button);
 			EngineLoop.Tick();
 		}
 
@@ -607,17 +607,11 @@ namespace Marine.Tests
 		public void SubMenuHelpShowsTheCategoriesAndTheirPages()
 		{
 			var menu = SubMenu(Home());
-			// the help asset's pages: two categories, the first with two entries
-			var help = Game.Get<Marine.Menu.SubMenu.HelpData>(SingletonMonoBehaviour<Marine.Menu.SubMenu.HelpManager>.Instance, "helpData");
-			help.CategoryList = new List<Marine.Menu.SubMenu.HelpData.Category> {
-				new Marine.Menu.SubMenu.HelpData.Category { Title = "Fleets", ContentsList = new List<Marine.Menu.SubMenu.HelpData.Contents> {
-					new Marine.Menu.SubMenu.HelpData.Contents { Title = "Forming", Text = "Six ships a fleet." },
-					new Marine.Menu.SubMenu.HelpData.Contents { Title = "Formations", Text = "Each has its strengths." } } },
-				new Marine.Menu.SubMenu.HelpData.Category { Title = "Exercises", ContentsList = new List<Marine.Menu.SubMenu.HelpData.Contents>() } };
+			// the help asset's pages (src/Resources/Help): three categories, the first with two entries
 			TapMenu(menu, Marine.Menu.SubMenu.ButtonType.Help);
 			var index = Popup<Marine.Menu.SubMenu.Popup.HelpIndexPopupPresenter>();
 			var buttons = index.GetComponentsInChildren<Marine.Menu.SubMenu.Popup.HelpIndexButton>().Where(b => b.gameObject.activeSelf).ToArray();
-			Assert.Equal(new[] { "Fleets", "Exercises" }, buttons.Select(b => Game.Get<Text>(b, "text").text));
+			Assert.Equal(new[] { "Fleets", "Sorties", "Exercises" }, buttons.Select(b => Game.Get<Text>(b, "text").text));
 
 			// the first category opens over the index with its entries in order
 			Tap(buttons[0].Button);
@@ -742,18 +736,10 @@ namespace Marine.Tests
 		}
 
 		// A story is watched again from the tree (home, sortie, tree, a node whose story has been read, its story
-		// button), with a story of the test's (Resources/Adventure/Data).
+		// button), the story that src/Resources ships (Adventure/Data, its faces blank art).
 		[Fact]
 		public void AdventurePlaysItsLinesCharactersAndCaptionsAndEnds()
 		{
-			// the story asset's art: each character's faces (a data file holds no sprites)
-			var story = Resources.Load<Marine.Menu.Adventure.AdventureData>("Adventure/Data/adventure_data_0001");
-			for (var i = 0; i < story.Characters.Count; i++)
-			{
-				var character = story.Characters[i];
-				character.faceList = new[] { Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero) };
-				story.Characters[i] = character;
-			}
 			Tap(Game.Get<Button>(Footer(Home()), "sallyButton"));
 			var sally = Game.Get<Marine.Menu.Sally.SallyTopView>(Scene<Marine.Menu.Sally.SallyTopManager>(), "view");
 			Game.RunUntil(() => sally.ToTreeButton.interactable, "the sortie top's buttons");

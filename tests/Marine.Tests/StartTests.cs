@@ -1,5 +1,5 @@
-// P0, the start: Boot's logos and warning, GameManager.Initialize, the title, login or entry, and the way
-// to the home menu.
+// P0, the start: Boot's logos and warning, GameManager.Initialize, the title, login or entry, the loading
+// screen, and the way to the home menu.
 using UnityEngine;
 using VELBEVEX.Network;
 using Xunit;
@@ -18,6 +18,9 @@ namespace Marine.Tests
 			Assert.True(NetworkManager.IsEntry);
 			Assert.True(Game.PolicyAsked);
 			Assert.Equal(GameManager.PolicyVersion, GameManager.UserSaveData.UserPolicyVersion);
+			// the loading screen counted the login's assets (BasicAssets) down, then its next button led on
+			Assert.Equal("4/4", Game.LoadingCount);
+			Assert.Equal("ダウンロードが完了しました", Game.LoadingDescription);
 			Assert.NotNull(SingletonClass<GameModel>.Instance.PlayerModel);
 		}
 	}
