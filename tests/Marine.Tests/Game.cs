@@ -72,16 +72,20 @@ namespace Marine.Tests
 				Tap(Get<Marine.Menu.SimpleWebPopupView>(popup(), "view").OkButton);
 			}
 			RunUntil(() => Find<Marine.Menu.MenuSceneBase>() != null || Find<LoadingManager>() != null, "the loading screen or the first menu scene");
-			var loading = Find<LoadingManager>();
-			if (loading != null)
-			{
-				var view = Get<LoadingView>(Get<LoadingPresenter>(loading, "presenter"), "view");
-				RunUntil(() => view.NextButton.gameObject.activeInHierarchy, "the loading screen's downloads");
-				LoadingCount = Get<UnityEngine.UI.Text>(view, "downloadCountText").text;
-				LoadingDescription = view.Description.text;
-				Tap(view.NextButton);
-			}
+			if (Find<LoadingManager>() != null) TapThroughLoading();
 			RunUntil(() => Find<Marine.Menu.MenuSceneBase>() != null, "the first menu scene");
+		}
+
+		/// <summary>The loading screen (the game shows it once the player's data is read, past the tutorial): once its
+		/// downloads are done, what it shows is noted and the player taps its next button.</summary>
+		public static void TapThroughLoading()
+		{
+			RunUntil(() => Find<LoadingManager>() != null, "the loading screen");
+			var view = Get<LoadingView>(Get<LoadingPresenter>(Find<LoadingManager>(), "presenter"), "view");
+			RunUntil(() => view.NextButton.gameObject.activeInHierarchy, "the loading screen's downloads");
+			LoadingCount = Get<UnityEngine.UI.Text>(view, "downloadCountText").text;
+			LoadingDescription = view.Description.text;
+			Tap(view.NextButton);
 		}
 
 		/// <summary>

@@ -778,7 +778,9 @@ namespace Marine.Tests
 			Assert.False(shown(1));
 			Assert.True(shown(0));
 
-			// the last tap ends the story, which goes back to the tree
+			// the last line waits for the tap that ends the story, which goes back to the tree
+			Settle(60);
+			Assert.True(MenuManager.PreviousMenu == scene && !Menus.IsChangeScene, "the story ended before its last tap");
 			TapScreen();
 			Scene<Marine.Menu.Tree.TreeManager>();
 		}

@@ -194,12 +194,13 @@ namespace Marine.Tests
 			Assert.Equal(new[] { "tutorial_home", "tutorial_gacha", "tutorial_gacha_play" }, Calls().Where(c => c.StartsWith("tutorial_")));
 
 			// the drawn ship's result closed: the tutorial's last step, a tap, its end told to the server with the drawn
-			// ship; the player's data read again, home as after the tutorial
+			// ship; the player's data read again, the loading screen, home as after the tutorial
 			Game.RunUntil(() => Game.OpenPopup<Marine.Menu.Gacha.GachaResult10PopupPresenter>() != null, "the draw's result");
 			EngineLoop.RunUntil(() => false, 40);
 			Game.Get<Marine.Menu.Gacha.GachaResult10PopupView>(Game.OpenPopup<Marine.Menu.Gacha.GachaResult10PopupPresenter>(), "view").CloseButton.onClick.Invoke();
 			TapScreen();
 			Game.RunUntil(() => GameManager.IsTutorialEnd, "the tutorial's end");
+			Game.TapThroughLoading();
 			Scene<Marine.Menu.Home.HomeManager>();
 			Assert.Equal(new[] { "tutorial_end", "player", "home" }, Calls().Where(c => c != "home_login_bonus"));
 			Assert.Equal(new[] { 104 }, System.Text.Json.Nodes.JsonNode.Parse(requests.Single())["ship_ids"].AsArray().Select(n => (int)n));
