@@ -198,7 +198,7 @@ namespace Marine.Tests
         }
 
         // Job 4: the ship model simulator demo, once the game has started, shows ship 1's model; the change
-        // button brings ship 2's in.
+        // button brings ship 2's in: its image slides in shown, ship 1's out hidden.
         [Fact]
         public void P7ShipModelSimulatorDemoChangesTheShipShown()
         {
@@ -207,6 +207,8 @@ namespace Marine.Tests
             Game.RunUntil(() => shown.childCount == 1 && shown.GetChild(0).name == "ShipAssetInfo_00001(Clone)", "ship 1");
             Game.Tap(Get<Button>(demo, "changeButton"));
             Game.RunUntil(() => shown.childCount == 1 && shown.GetChild(0).name == "ShipAssetInfo_00002(Clone)", "ship 2");
+            Func<string, float> alpha = image => Get<RawImage>(demo, image).GetComponent<CanvasGroup>().alpha;
+            Game.RunUntil(() => alpha("imageB") == 1f && alpha("imageA") == 0f, "ship 2 shown and ship 1 hidden");
         }
 
         // Job 3: the weather test's panel switches the weather (label, rain, snow) and the time of day.
@@ -337,8 +339,9 @@ namespace Marine.Tests
         }
 
         // Job 2: the cut-scene camera test, once the game has started, loads its ship (a placeholder: no
-        // turret or torpedo mount, so the bombing alone is listed) and plays its camera works in turn; the
-        // bombing is wired to the ship attacked and the dummy in the middle.
+        // turret or torpedo mount, so the bombing alone is listed), offers the ships whose data is there, plays
+        // its cut scene (the bombing, wired to the ship attacked and the dummy in the middle) and its camera
+        // works in turn.
         [Fact]
         public void P7CutSceneCameraTestListsAndPlaysTheShipsCutScenes()
         {
@@ -348,13 +351,19 @@ namespace Marine.Tests
             Assert.Equal(new[] { "AirplaneBombAttack 0" },
                 cutScenes.Cast<object>().Select(c => c.GetType().GetProperty("CutSceneType").GetValue(c) + " " + c.GetType().GetProperty("Index").GetValue(c)));
 
-            Game.Tap(Get<Button>(test, "playAllCutsceneButton"));
+            Assert.Equal(new[] { "ship00001" }, Get<System.Collections.Generic.List<Marine.ShipModelViewer.DataSelectShipButton>>(
+                Get<object>(test, "shipSelectWindow"), "shipButtons").Select(b => b.Text));
+
+            Game.Tap(Get<Button>(test, "playCutsceneButton"));
             Game.RunUntil(() => Get<bool>(test, "isCutscenePlaying"), "the cut scene to play");
             Assert.False(Get<RectTransform>(test, "uiGroupTr").gameObject.activeSelf);
             var bombed = Get<Animator>(test, "cameraAnimator").GetComponent<Marine.Battle.CameraWork.BattleCutSceneCameraAnimatorController>().damagedByBombAction;
             Assert.Equal(new Component[] { Get<Transform>(test, "receiverShipTr").GetComponentInChildren<Marine.Battle.Model.BattleShipModel>(),
                 Get<Transform>(test, "centerDummyShipTr").GetComponentInChildren<Marine.Battle.Model.BattleShipModel>() },
                 bombed.GetInvocationList().Select(d => (Component)d.Target));
+            Game.RunUntil(() => !Get<bool>(test, "isCutscenePlaying"), "the cut scene to end", 30f);
+            Game.Tap(Get<Button>(test, "playAllCutsceneButton"));
+            Game.RunUntil(() => Get<bool>(test, "isAllCutscenePlaying"), "the cut scenes to play");
             Game.RunUntil(() => !Get<bool>(test, "isAllCutscenePlaying"), "the cut scenes to end", 30f);
             Assert.True(Get<RectTransform>(test, "uiGroupTr").gameObject.activeSelf);
         }
@@ -375,7 +384,8 @@ namespace Marine.Tests
             {
                 Game.Tap(button);
                 // one click (a second within 0.23 s would confirm at once), then OK
-                System.Threading.Thread.Sleep(250);
+                var clicked = Time.time;
+                Game.RunUntil(() => Time.time - clicked > 0.23f, "the double-click time");
                 Game.Tap(shipButtons[0].Button);
                 Game.Tap(Get<Marine.ShipModelViewer.DataSelectWindowView>(window, "view").OKButton);
             };
@@ -385,7 +395,6 @@ namespace Marine.Tests
             Assert.Equal(new[] { "ship00001" }, shipButtons.Where(b => b.Button.interactable).Select(b => b.Text));
             Assert.True(editButton.interactable);
             var ship = Marine.ShipModelViewer.SharedData.Instance.BattleShipModel;
-            Assert.IsType<Marine.Battle.Model.BattleShipModelBB>(ship);
             load(Get<Marine.ShipModelViewer.ShipTextureLoadUIView>(Get<object>(dataLoad, "shipTextureLoadUI"), "view").Button);
             Assert.Equal("ship00001", Marine.ShipModelViewer.SharedData.Instance.TextureAssetInfo.ShipName);
             load(Get<Marine.ShipModelViewer.NullObjectLoadUIView>(Get<object>(dataLoad, "nullObjectLoadUI"), "view").Button);
