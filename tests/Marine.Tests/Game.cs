@@ -142,20 +142,26 @@ namespace Marine.Tests
 		}
 
 		/// <summary>
-		/// A player's tap: after a frame has run, and once the object is active, interactable and on screen (as the
-		/// host sees it) with input accepted, a pointer click as `host/Program.cs` gives it; the test fails when the
-		/// object doesn't become so within a few seconds.
+		/// A player's tap: after a frame has run, and once the object is active, its selectables enabled and interactable
+		/// (as `Button.Press` asks) and on screen (as the host sees it) with input accepted, a pointer click as
+		/// `host/Program.cs` gives it; the test fails when the object doesn't become so within a few seconds.
 		/// </summary>
 		public static void Tap(Component target)
+		{
+			WaitTappable(target);
+			UnityEngine.EventSystems.ExecuteEvents.Execute(target.gameObject, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
+		}
+
+		/// <summary>Runs frames until a player could tap the target (see Tap); the test fails when it doesn't become so.</summary>
+		public static void WaitTappable(Component target)
 		{
 			EngineLoop.Tick();
 			Assert.True(target != null, "a tap on an object that is not there");
 			Func<string> why = () => !target.gameObject.activeInHierarchy ? "not active"
-				: target.GetComponents<UnityEngine.UI.Selectable>().Any(s => !s.IsInteractable()) ? "not interactable"
+				: target.GetComponents<UnityEngine.UI.Selectable>().Any(s => !s.IsActive() || !s.IsInteractable()) ? "not enabled or not interactable"
 				: !Host.Program.OnScreen(target) ? "not on screen" : !AcceptsInput() ? "input blocked" : null;
 			EngineLoop.RunUntil(() => why() == null, 300);
 			Assert.True(why() == null, "a tap on " + target.name + ": " + why());
-			UnityEngine.EventSystems.ExecuteEvents.Execute(target.gameObject, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
 		}
 
 		/// <summary>The popup of type T that is open in a popup window, or null.</summary>

@@ -120,9 +120,10 @@ namespace Marine.Tests
 			Assert.Equal("01:00:00", confirm.FactoryTime.text);
 			Game.Tap(confirm.OkButton);
 
-			// back at the docks, the first dock works on the ship and shows the time left
+			// back at the docks, the scene shows its four docks; the first works on the ship and shows the time left
 			docks = Game.Get<FactoryDockView>(Game.Get<FactoryDockShipPresenter>(Scene<FactoryDockShipManager>(SceneNames.FactoryDockShip), "presenter"), "view").Docks;
 			Assert.Equal(1, Calls("factory_ship_start"));
+			Assert.Equal(4, UnityEngine.Object.FindObjectsOfType<FactoryDockItemPresenter>().Length);
 			Assert.Equal(FactoryState.Working, docks[0].State);
 			Assert.Equal("<size=\"32\">59</size>分", Game.Get<Text>(Game.Get<FactoryDockItemView>(docks[0], "view"), "time").text);
 

@@ -235,6 +235,8 @@ namespace Marine.Tests
 			Game.Tap(Game.Get<Button>(right, "enemyButton"));
 			Assert.True(Game.Get<GameObject>(right, "enemyLayer").activeSelf);
 			Assert.False(Game.Get<GameObject>(right, "rewardLayer").activeSelf);
+			Assert.DoesNotContain(Game.Get<Text>(right, "enemyShips").text.Split('\n'), string.IsNullOrWhiteSpace);
+			Assert.False(string.IsNullOrWhiteSpace(Game.Get<Text>(right, "enemyFormation").text));
 		}
 
 		[Fact]

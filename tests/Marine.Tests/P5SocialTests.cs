@@ -83,9 +83,10 @@ namespace Marine.Tests
 			EngineLoop.Tick();
 		}
 
-		/// <summary>A press held for `seconds`, then let go.</summary>
+		/// <summary>A press held for `seconds`, then let go, on a button a player could tap (Game.WaitTappable).</summary>
 		static void LongPress(Button button, float seconds = 0.7f)
 		{
+			Game.WaitTappable(button);
 			ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
 			var until = Time.time + seconds;
 			EngineLoop.RunUntil(() => Time.time >= until, 120);
