@@ -336,13 +336,13 @@ namespace Marine.Tests
 				Assert.Contains("\"is_lock\":1", Sent("crew_lock_update").Single());
 				Close<Marine.Menu.Popup.DetailCrewPopupPresenter>(p => Game.Get<Marine.Menu.Popup.DetailCrewPopupView>(p, "view").CloseButton);
 
-				// the parts: by parts type, ascending, only torpedoes (parts category 2); a part's details lock it
+				// the parts: by parts type, ascending, only torpedoes (parts category 4); a part's details lock it
 				Back();
 				top = At<Marine.Menu.Fleet.Top.FleetTopManager>(SceneNames.FleetTop);
 				Tap(Game.Get<Marine.Menu.Fleet.Top.FleetTopView>(Game.Get<object>(top, "topPresenter"), "view").PartsListButton);
 				var partsScene = At<Marine.Menu.Fleet.List.FleetPartsListManager>(SceneNames.FleetPartsList);
 				var partsList = Game.Get<Marine.Menu.Fleet.List.FleetPartsListPresenter>(partsScene, "partsListPresenter");
-				SortAndFilter<PartsListFilterPopupPresenter>(partsList, SortType.PartsType, SortingOrderType.Ascending, FilterType.Type, 2);
+				SortAndFilter<PartsListFilterPopupPresenter>(partsList, SortType.PartsType, SortingOrderType.Ascending, FilterType.Type, 4);
 				var partsItems = Items<PartsIconMiddle>(partsList, 1);
 				Assert.Equal(new[] { "61cm Torpedo" }, partsItems.Select(NameOf));
 				Tap(ButtonOf(partsItems.Single(i => NameOf(i) == "61cm Torpedo")));
@@ -515,7 +515,8 @@ namespace Marine.Tests
 				var crewDetail = At<Marine.Menu.Collection.CrewDetail.CollectionCrewDetailManager>(SceneNames.CollectionCrewDetail);
 				Assert.Equal(first, Game.Get<Text>(Game.Get<object>(Game.Get<object>(Game.Get<object>(crewDetail, "detailPresenter"), "currentPage"), "leftView"), "crewName").text);
 
-				// the stories: the opening comes first and is chosen, it plays to its end; chapter 2 (not read yet) can't be played
+				// the stories: the opening comes first and is chosen, it plays to its end, as chapter 1 (read) plays its movie; chapter 2
+				// (not read yet) can't be played
 				Back();
 				At<Marine.Menu.Collection.CrewList.CollectionCrewListManager>(SceneNames.CollectionCrewList);
 				Back();
@@ -531,6 +532,10 @@ namespace Marine.Tests
 				Tap(play.Button());
 				Assert.Equal(GameManager.ResourceServerAddress + "movie/opening.mp4", Game.Get<UnityEngine.Video.VideoPlayer>(Marine.MovieManager.Instance, "player").url);
 				Game.RunUntil(() => !Marine.BackButtonManager.isForceBlock, "the opening movie's end");
+				Tap(Game.Get<Button>(Game.Get<object>(stories[1], "view"), "button"));
+				Tap(play.Button());
+				Assert.Equal(GameManager.ResourceServerAddress + "movie/story_01.mp4", Game.Get<UnityEngine.Video.VideoPlayer>(Marine.MovieManager.Instance, "player").url);
+				Game.RunUntil(() => !Marine.BackButtonManager.isForceBlock, "chapter 1's movie's end");
 				Tap(Game.Get<Button>(Game.Get<object>(stories[2], "view"), "button"));
 				Assert.Equal(2, Marine.Menu.Collection.CollectionModel.Instance.GetSelectStoryModel.Id);
 				Assert.False(play.Enable);
