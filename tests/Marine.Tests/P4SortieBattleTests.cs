@@ -244,18 +244,18 @@ namespace Marine.Tests
 			var questId = Marine.Menu.Stage.World.WorldModel.Instance.DecisionSeaModel.SelectedDifficultyModel.SelectedAreaModel.QuestId;
 			Game.Tap(View(area).OkButton.Button());
 
-			// the friends of the server's list and an empty place, the first picked; a first tap on another picks it,
-			// a second goes on
+			// the friends of the server's list and an empty place, the first picked; a first tap on another (one not
+			// yet a friend) picks it, a second goes on
 			var friendScene = Until<Marine.Menu.Sally.Friend.SallyFriendManager>("the friend list");
 			var friends = Game.Get<ScrollAssistant<Marine.Menu.Sally.Friend.FriendAccountButton>>(Game.Get<object>(friendScene, "friendPresenter"), "scroll").Items;
 			var listed = Marine.Menu.Sally.SallyModelManager.Instance.FriendList.Count;
 			Assert.True(listed > 1);
 			Assert.Equal(listed + 1, friends.Count);
-			var code = friends[1].Code;
-			Game.Tap(friends[1].Button);
-			Assert.True(Game.Get<GameObject>(friends[1], "selectedFrame").activeSelf);
+			var code = friends[2].Code;
+			Game.Tap(friends[2].Button);
+			Assert.True(Game.Get<GameObject>(friends[2], "selectedFrame").activeSelf);
 			Assert.False(Game.Get<GameObject>(friends[0], "selectedFrame").activeSelf);
-			Game.Tap(friends[1].Button);
+			Game.Tap(friends[2].Button);
 			var confirm = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the sortie confirm"), "fleetPresenter");
 			Assert.Equal(code, BattleModel.Instance.SelectedFriendModel.FriendCode);
 
@@ -296,7 +296,21 @@ namespace Marine.Tests
 			Game.ResultTo(result, "ShipIconShown");
 			Game.TapResultNext(result);
 			Game.ResultTo(result, "RewardsShown");
-			Game.TapResultNext(result);
+			// the helper's detail (asked of the server) offers a friend request: sent, then the stage list
+			var details = Requests("friend_detail", () =>
+			{
+				Game.TapResultNext(result);
+				Game.RunUntil(() => Popup<DetailFriendPopupPresenter>() != null, "the helper's detail");
+			});
+			Assert.Equal(code, (string)details.Single()["code"]);
+			Assert.Single(Requests("friend_request", () =>
+			{
+				Game.Tap(Game.Get<DetailFriendPopupView>(Popup<DetailFriendPopupPresenter>(), "view").RequestButton);
+				Game.RunUntil(() => Popup<Marine.Menu.Popup.SimpleYesNoPopupPresenter>() != null, "the request's question");
+				Game.Tap(Game.Get<Marine.Menu.Popup.SimpleYesNoPopupView>(Popup<Marine.Menu.Popup.SimpleYesNoPopupPresenter>(), "view").YesButton);
+				Game.RunUntil(() => Popup<SimplePopupPresenter>() != null, "the request's message");
+			}));
+			Game.Tap(Game.Get<SimplePopupView>(Popup<SimplePopupPresenter>(), "view").OkButton.Button());
 			Until<Marine.Menu.Stage.Area.AreaManager>("the area after the battle", 30f);
 		}
 
