@@ -9,6 +9,7 @@ using Marine.Menu.Gacha;
 using Marine.Menu.Shop;
 using Marine.Menu.PurchasePass;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using VELBEVEX.Text;
 using Xunit;
@@ -101,6 +102,16 @@ namespace Marine.Tests
 		}
 
 		static void CloseTop() { Windows[Windows.Count - 1].Close(); }
+
+		/// <summary>A press held on the button until a popup opens over the others, then let go: that popup.</summary>
+		static T Hold<T>(Button button, string what) where T : PopupPresenterBase
+		{
+			var open = Windows.Count;
+			ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
+			Game.RunUntil(() => Windows.Count > open, what);
+			ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
+			return Top<T>();
+		}
 
 		/// <summary>Taps OK on the simple message on top and returns its title and message.</summary>
 		static string[] TapMessage(string what)
@@ -224,6 +235,13 @@ namespace Marine.Tests
 				Assert.Equal(10, GachaModel.Instance.GetShipList.Length);
 			});
 			Assert.Contains("\"package_id\":2", Request("gacha_rare_play"));
+			// a press held on the last ship's icon: its detail with its status and radar chart
+			var icon = Field<GachaResult10PopupView>(WaitTop<GachaResult10PopupPresenter>("the draw's result"), "view").Icon;
+			var detail = Field<Marine.Menu.Popup.DetailShipPopupView>(Hold<Marine.Menu.Popup.DetailShipPopupPresenter>(Field<Button>(icon, "view", "button"), "the ship's detail"), "view");
+			Assert.Equal(new[] { "30", "20", "40", "12", "40", "30", "20", "25", "15" }, Game.Get<Text[]>(detail, "status").Select(t => t.text));
+			Assert.NotNull(detail.GraphManager);
+			Tap(detail.CloseButton);
+			Game.RunUntil(() => Top<GachaResult10PopupPresenter>() != null, "the detail to close");
 			Assert.Equal(new[] { "10", "10 drawsおまけ受け取り", "1" }, CloseResults());
 			Assert.True(GameModel.Instance.ShipModelList.ContainsKey(1109));
 		}
