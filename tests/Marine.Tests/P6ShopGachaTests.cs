@@ -107,6 +107,7 @@ namespace Marine.Tests
 		static T Hold<T>(Button button, string what) where T : PopupPresenterBase
 		{
 			var open = Windows.Count;
+			Game.WaitTappable(button);
 			ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
 			Game.RunUntil(() => Windows.Count > open, what);
 			ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
