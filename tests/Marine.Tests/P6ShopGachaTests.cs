@@ -101,7 +101,12 @@ namespace Marine.Tests
 			return Top<T>();
 		}
 
-		static void CloseTop() { Windows[Windows.Count - 1].Close(); }
+		/// <summary>Taps the close (else OK) button of the popup on top.</summary>
+		static void CloseTop()
+		{
+			var buttons = Windows[Windows.Count - 1].GetComponentsInChildren<Button>().Where(b => b.IsActive() && Host.Program.OnScreen(b));
+			Tap(buttons.FirstOrDefault(b => b.name == "closeButton") ?? buttons.First(b => b.name == "okButton"));
+		}
 
 		/// <summary>A press held on the button until a popup opens over the others, then let go: that popup.</summary>
 		static T Hold<T>(Button button, string what) where T : PopupPresenterBase
