@@ -1,7 +1,7 @@
 // P5, the tutorial: a new player whose tutorial has not ended (the server stand-in enters new players so when
 // told, as the host does) is led by TutorialManager through the script the game ships (Resources/Tutorial/
 // TutorialMaster, given to TutorialManager's prefab as the host's scene table does): the tutorial's own APIs,
-// home, the sortie, the battle, the fleet, the gacha, and its end. Each class its own process, its player new.
+// home, the sortie, the battle, the fleet, the gacha, the home port's rebuild, and its end. Each class its own process, its player new.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -171,7 +171,7 @@ namespace Marine.Tests
 	public class P5TutorialEndTests : TutorialTestBase
 	{
 		[Fact]
-		public void APlayerBackAtTheGachaStepDrawsAShipAndTheTutorialEnds()
+		public void APlayerBackAtTheGachaStepDrawsAShipRebuildsTheHeadquartersAndTheTutorialEnds()
 		{
 			// the player left the tutorial after the third battle: the server's tutorial data says so (Home4), home
 			// shows the tutorial's step there
@@ -181,9 +181,13 @@ namespace Marine.Tests
 			Scene<Marine.Menu.Home.HomeManager>();
 			Assert.Equal(ProgressType.Home4, Progress);
 
-			// a tap: the gacha with the tutorial's gacha; the lit draw button, the lit yes; the draw's animation skipped
+			// a tap: the gacha with the tutorial's gacha, its ship's model shown as a ship's; the lit draw button, the lit
+			// yes; the draw's animation skipped
 			TapScreen();
 			Scene<Marine.Menu.Gacha.GachaManager>();
+			var simulator = Game.Find<Marine.Menu.ShipModelSimulator>();
+			Game.RunUntil(() => Game.Get<GameObject>(simulator, "currentModel") != null, "the salvage's ship model");
+			Assert.NotNull(Game.Get<GameObject>(simulator, "currentModel").GetComponent<Marine.Battle.Model.BattleShipModel>());
 			TapLit("gachaButton");
 			TapLit("yesButton");
 			var anime = Scene<Marine.Menu.Enhance.Anime.AnimeGacha>();
@@ -193,11 +197,35 @@ namespace Marine.Tests
 			Assert.Equal(ProgressType.GachaPlay, Progress);
 			Assert.Equal(new[] { "tutorial_home", "tutorial_gacha", "tutorial_gacha_play" }, Calls().Where(c => c.StartsWith("tutorial_")));
 
-			// the drawn ship's result closed: the tutorial's last step, a tap, its end told to the server with the drawn
-			// ship; the player's data read again, the loading screen, home as after the tutorial
+			// the drawn ship's result closed: the lit back button home, a tap: the home port with the tutorial's data
 			Game.RunUntil(() => Game.OpenPopup<Marine.Menu.Gacha.GachaResult10PopupPresenter>() != null, "the draw's result");
 			EngineLoop.RunUntil(() => false, 40);
 			Game.Tap(Game.Get<Marine.Menu.Gacha.GachaResult10PopupView>(Game.OpenPopup<Marine.Menu.Gacha.GachaResult10PopupPresenter>(), "view").CloseButton);
+			TapLit("backButton");
+			Scene<Marine.Menu.Home.HomeManager>();
+			Assert.Equal(ProgressType.Home5, Progress);
+			TapScreen();
+			Scene<Marine.Menu.Home.Port.HomePort.HomePortManager>();
+			Assert.Equal(ProgressType.Homeport, Progress);
+
+			// the lit headquarters, its popup's lit expand, the expansion's lit expand and the lit OK: the rebuild starts,
+			// back at the home port it is done; the lit headquarters completes it, its popup's lit close
+			TapLit("DockButton");
+			TapLit("expansionButton");
+			Scene<Marine.Menu.Home.Port.Expansion.ExpansionManager>();
+			TapLit("expansionButton");
+			TapLit("okButton");
+			Scene<Marine.Menu.Home.Port.HomePort.HomePortManager>();
+			Assert.Equal(ProgressType.HomeportRebuildStart, Progress);
+			TapLit("DockButton");
+			TapLit("closeButton");
+			Assert.Equal(ProgressType.HomeportRebuildCompleted, Progress);
+			Assert.Equal(3, Marine.Menu.Home.Port.HomePortModel.Instance.FindFacilityModel(1).Level);
+			Assert.Equal(new[] { "tutorial_home", "tutorial_homeport", "tutorial_homeport_rebuild_start", "tutorial_homeport_rebuild_completed" },
+				Calls().Where(c => c.StartsWith("tutorial_")));
+
+			// the tutorial's last step, a tap, its end told to the server with the drawn ship; the player's data read
+			// again, the loading screen, home as after the tutorial
 			TapScreen();
 			Game.RunUntil(() => GameManager.IsTutorialEnd, "the tutorial's end");
 			Game.TapThroughLoading();
