@@ -495,6 +495,7 @@ namespace Marine.Tests
 				Tap(ButtonOf(ships[0]));
 				var shipDetail = At<Marine.Menu.Collection.ShipDetail.CollectionShipDetailManager>(SceneNames.CollectionShipDetail);
 				var shipBook = Game.Get<object>(shipDetail, "bookPresenter");
+				Assert.False(Game.Get<Component>(shipBook, "enlarge").gameObject.activeSelf);
 				Func<string> shipName = () => Game.Get<Text>(Game.Get<object>(Game.Get<object>(shipBook, "currentPage"), "leftView"), "shipName").text;
 				Assert.Equal("Destroyer A", shipName());
 				Tap(Game.Get<Button>(Game.Get<object>(shipBook, "pageAnim"), "rightButton"));

@@ -138,6 +138,7 @@ namespace Marine.Tests
 			var time = SingletonClass<TimeManager>.Instance;
 			time.SetServerTime(time.GetCurrentTime() + 3600);
 			Game.RunUntil(() => docks[0].State == FactoryState.Complete, "the dock to complete", 3f);
+			Assert.False(Game.Get<Text>(Game.Get<FactoryDockItemView>(docks[0], "view"), "time").gameObject.activeInHierarchy);
 
 			// receive: the new ship joins the player's ships and the result popup shows it
 			var ships = SingletonClass<GameModel>.Instance.ShipModelList;

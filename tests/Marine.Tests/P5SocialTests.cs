@@ -348,6 +348,7 @@ namespace Marine.Tests
 			var ranking = Scene<Marine.Menu.PvP.Ranking.PvPRankingManager>();
 			Assert.Equal(new[] { "pvp_ranking_info" }, Calls());
 			var presenter = Game.Get<Marine.Menu.PvP.Ranking.PvPRankingPresenter>(ranking, "pvpRankingPresenter");
+			Assert.Equal(3, ranking.GetComponentsInChildren<TabButton>().Length);
 			var around = PvP.GetRankingInfoModel(2, Marine.Menu.PvP.PvPRankingInfoModel.DisplayType.AroundMe);
 			var rows = Game.Get<ScrollAssistant<RankingButton>>(presenter, "scroll").Items;
 			Game.RunUntil(() => rows.Count == around.RankingList.Length, "the ranking rows");
@@ -371,6 +372,7 @@ namespace Marine.Tests
 			Assert.Equal(new[] { "pvp_point_reward" }, Calls());
 			Assert.Equal(1250, PvP.GetPointRewardModel(2).RankingPoint);
 			var rewardTabs = Game.Get<List<TabButton>>(Game.Get<Marine.Menu.PvP.Reward.PvPRewardPresenter>(rewards, "pvpRewardPresenter"), "tabs");
+			Assert.Empty(Game.Get<TabManager>(Game.Get<Marine.Menu.PvP.Reward.PvPRewardPresenter>(rewards, "pvpRewardPresenter"), "tabManager").GetComponentsInChildren<TabButton>());
 			Tap(rewardTabs[1].Button);
 			Game.RunUntil(() => PvP.GetRankingRewardModel(2) != null, "the ranking rewards");
 			Assert.Equal(new[] { "pvp_ranking_reward" }, Calls());
@@ -421,6 +423,7 @@ namespace Marine.Tests
 			var achievements = Achievements(Home());
 			Assert.Equal(new[] { "achievement" }, Calls());
 			var list = Game.Get<Marine.Menu.Achievement.MissionPresenter>(achievements, "achievementPresenter");
+			Assert.Equal(3, achievements.GetComponentsInChildren<TabButton>().Length);
 			// the achievements, the one done first; a badge a list counts the done ones
 			var rows = MissionRows(list, 2);
 			Assert.Equal(new[] { 1, 2 }, rows.Select(r => r.MissionId));
@@ -752,6 +755,9 @@ namespace Marine.Tests
 			Assert.True(movie.gameObject.activeSelf);
 			Tap(movie.Button());
 			var scene = Scene<Marine.Menu.Adventure.AdventureManager>();
+			// the story has no back button, and back never returns into it
+			Assert.False(Game.Get<Button>(SingletonMonoBehaviour<MenuCommon>.Instance, "backButton").gameObject.activeSelf);
+			Assert.False(MenuManager.IsThroughScene(scene.SceneName));
 			var presenter = Game.Get<Marine.Menu.Adventure.AdventurePresenter>(scene, "presenter");
 			var view = Game.Get<Marine.Menu.Adventure.AdventureView>(presenter, "view");
 			var caption = Game.Get<Marine.Menu.Adventure.AdventureCaptionView>(Game.Get<Marine.Menu.Adventure.AdventureCaptionPresenter>(presenter, "caption"), "view").Text;

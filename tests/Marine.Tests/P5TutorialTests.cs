@@ -202,6 +202,7 @@ namespace Marine.Tests
 			Game.RunUntil(() => GameManager.IsTutorialEnd, "the tutorial's end");
 			Game.TapThroughLoading();
 			Scene<Marine.Menu.Home.HomeManager>();
+			Assert.False(Game.Get<Text>(view, "messageText").gameObject.activeInHierarchy || Game.Get<Button>(view, "blockerButton").gameObject.activeInHierarchy);
 			Assert.Equal(new[] { "tutorial_end", "player", "home" }, Calls().Where(c => c != "home_login_bonus"));
 			Assert.Equal(new[] { 104 }, System.Text.Json.Nodes.JsonNode.Parse(requests.Single())["ship_ids"].AsArray().Select(n => (int)n));
 		}

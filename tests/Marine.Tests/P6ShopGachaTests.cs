@@ -158,6 +158,7 @@ namespace Marine.Tests
 			var confirm = WaitTop<GachaConfirmPopup>("the draw's confirmation");
 			var asked = Game.Get<Text>(confirm, "askText").text;
 			var anime = Open<Marine.Menu.Enhance.Anime.AnimeGacha>(() => Tap(Game.Get<Button>(confirm, "yesButton")));
+			Assert.False(Game.Get<Button>(MenuCommon.Instance, "backButton").gameObject.activeSelf);
 			if (whileAnimating != null) whileAnimating(anime);
 			Open<GachaManager>(() => Tap(Game.Get<Button>(anime, "AllSkipButton")));
 			return asked;
