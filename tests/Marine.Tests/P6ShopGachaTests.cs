@@ -244,6 +244,8 @@ namespace Marine.Tests
 			Assert.Contains("\"package_id\":2", Request("gacha_rare_play"));
 			// a press held on the last ship's icon: its detail with its status and radar chart
 			var icon = Field<GachaResult10PopupView>(WaitTop<GachaResult10PopupPresenter>("the draw's result"), "view").Icon;
+			// ten icons shown, and no template beside them
+			Assert.Equal(10, Windows[Windows.Count - 1].GetComponentsInChildren<ShipIconMiniButton>().Count(b => b.gameObject.activeInHierarchy));
 			var detail = Field<Marine.Menu.Popup.DetailShipPopupView>(Hold<Marine.Menu.Popup.DetailShipPopupPresenter>(Field<Button>(icon, "view", "button"), "the ship's detail"), "view");
 			Assert.Equal(new[] { "30", "20", "40", "12", "40", "30", "20", "25", "15" }, Game.Get<Text[]>(detail, "status").Select(t => t.text));
 			Assert.NotNull(detail.GraphManager);
