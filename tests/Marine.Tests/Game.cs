@@ -152,6 +152,17 @@ namespace Marine.Tests
 			UnityEngine.EventSystems.ExecuteEvents.Execute(target.gameObject, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
 		}
 
+		/// <summary>A player's long press: pressed once the target could be tapped (see Tap), held while frames run until
+		/// `held` holds (the test fails when it doesn't), then let go.</summary>
+		public static void Press(Component target, Func<bool> held, string what)
+		{
+			WaitTappable(target);
+			UnityEngine.EventSystems.ExecuteEvents.Execute(target.gameObject, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
+			RunUntil(held, what);
+			UnityEngine.EventSystems.ExecuteEvents.Execute(target.gameObject, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler);
+			EngineLoop.Tick();
+		}
+
 		/// <summary>Runs frames until a player could tap the target (see Tap); the test fails when it doesn't become so.</summary>
 		public static void WaitTappable(Component target)
 		{

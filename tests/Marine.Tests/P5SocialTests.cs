@@ -35,7 +35,6 @@ namespace Marine.Tests
 			{
 				count = calls.Count;
 				EngineLoop.Tick();
-				System.Threading.Thread.Sleep(30);
 			}
 			var list = new List<string>();
 			string api;
@@ -80,17 +79,6 @@ namespace Marine.Tests
 			if (lastTaps.TryGetValue(button, out last)) EngineLoop.RunUntil(() => Time.time - last > 0.6f, 60);
 			lastTaps[button] = Time.time;
 			Game.Tap(button);
-			EngineLoop.Tick();
-		}
-
-		/// <summary>A press held for `seconds`, then let go, on a button a player could tap (Game.WaitTappable).</summary>
-		static void LongPress(Button button, float seconds = 0.7f)
-		{
-			Game.WaitTappable(button);
-			ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
-			var until = Time.time + seconds;
-			EngineLoop.RunUntil(() => Time.time >= until, 120);
-			ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
 			EngineLoop.Tick();
 		}
 
@@ -165,7 +153,7 @@ namespace Marine.Tests
 			Assert.Equal("Admiral Kato", Game.Get<Text>(rows[0], "userName").text);
 
 			// a long press on a friend shows the friend's detail
-			LongPress(Game.Get<Button>(rows[0], "button"));
+			Game.Press(Game.Get<Button>(rows[0], "button"), () => Game.OpenPopup<DetailFriendPopupPresenter>() != null, "the friend's detail");
 			var detail = Popup<DetailFriendPopupPresenter>();
 			Assert.Equal(new[] { "friend_detail" }, Calls());
 			Tap(Game.Get<DetailFriendPopupView>(detail, "view").CloseButton2);

@@ -28,7 +28,6 @@ namespace Marine.Tests
 			{
 				count = calls.Count;
 				EngineLoop.Tick();
-				System.Threading.Thread.Sleep(30);
 			}
 			var list = new List<string>();
 			string api;

@@ -108,14 +108,11 @@ namespace Marine.Tests
 			Tap(buttons.FirstOrDefault(b => b.name == "closeButton") ?? buttons.First(b => b.name == "okButton"));
 		}
 
-		/// <summary>A press held on the button until a popup opens over the others, then let go: that popup.</summary>
+		/// <summary>A long press on the button until a popup opens over the others: that popup.</summary>
 		static T Hold<T>(Button button, string what) where T : PopupPresenterBase
 		{
 			var open = Windows.Count;
-			Game.WaitTappable(button);
-			ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
-			Game.RunUntil(() => Windows.Count > open, what);
-			ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
+			Game.Press(button, () => Windows.Count > open, what);
 			return Top<T>();
 		}
 
