@@ -168,6 +168,31 @@ namespace Marine.Tests
 	}
 
 	[Collection("EngineLoop")]
+	public class P5TutorialSalvageTests : TutorialTestBase
+	{
+		[Fact]
+		public void APlayerBackAtTheSalvageSeesItsShipModelAndDraws()
+		{
+			// the player left the tutorial at the salvage: the gacha first, with no home before it, its ship's model a ship's
+			StartNewPlayer(ProgressType.Gacha);
+			Scene<Marine.Menu.Gacha.GachaManager>();
+			var simulator = Game.Find<Marine.Menu.ShipModelSimulator>();
+			Game.RunUntil(() => Game.Get<GameObject>(simulator, "currentModel") != null, "the salvage's ship model");
+			Assert.NotNull(Game.Get<GameObject>(simulator, "currentModel").GetComponent<Marine.Battle.Model.BattleShipModel>());
+
+			// the lit draw button, the lit yes, the draw's animation skipped: the drawn ship's result
+			TapLit("gachaButton");
+			TapLit("yesButton");
+			var anime = Scene<Marine.Menu.Enhance.Anime.AnimeGacha>();
+			EngineLoop.RunUntil(() => false, 40);
+			Game.Tap(Game.Get<Button>(anime, "AllSkipButton"));
+			Game.RunUntil(() => Game.OpenPopup<Marine.Menu.Gacha.GachaResult10PopupPresenter>() != null, "the draw's result");
+			Assert.Equal(ProgressType.GachaPlay, Progress);
+			Assert.Equal(new[] { "tutorial", "tutorial_gacha", "tutorial_gacha_play" }, Calls().Where(c => c.StartsWith("tutorial")));
+		}
+	}
+
+	[Collection("EngineLoop")]
 	public class P5TutorialEndTests : TutorialTestBase
 	{
 		[Fact]
