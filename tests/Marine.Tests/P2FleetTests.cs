@@ -501,6 +501,12 @@ namespace Marine.Tests
 				Tap(Game.Get<Button>(Game.Get<object>(shipBook, "pageAnim"), "rightButton"));
 				Game.RunUntil(() => shipName() == Marine.Menu.Collection.CollectionModel.Instance.GetShipModelInPage()[1].Name, "the next ship's page");
 				Assert.Equal(Marine.Menu.Collection.CollectionModel.Instance.GetShipModelInPage()[1].Name, Marine.Menu.Collection.CollectionModel.Instance.GetSelectShipModel().Name);
+				// its model button shows that ship's model, not the one left
+				var enlarge = Game.Get<Component>(shipBook, "enlarge");
+				Tap(Game.Get<Marine.Menu.Collection.ShipDetail.CollectionShipLeftPageView>(Game.Get<object>(shipBook, "currentPage"), "leftView").ModelButton);
+				Game.RunUntil(() => enlarge.gameObject.activeSelf, "the ship's model");
+				Assert.Equal(Marine.Ship.ShipAssetInfo.GetName(Marine.Menu.Collection.CollectionModel.Instance.GetSelectShipModel().ImageId) + "(Clone)",
+					Game.Get<GameObject>(Game.Get<object>(enlarge, "simulator"), "currentModel").name);
 
 				// the crew: the list, the first one's page
 				Back();

@@ -40,8 +40,8 @@ namespace Marine.Menu.Collection.ShipDetail
             currentPage.Init(initialShipModel, false);
             currentPage.SetShipModelButton(() => 
             {
-                // Captures the initial model, so the enlarge button keeps showing that ship until
-                // a swipe binds it again.
+                // Captures the initial model; each finished swipe binds the button to the ship its
+                // page then shows.
                 this.enlarge.Initialize(initialShipModel.ImageId);
             });
 
@@ -57,8 +57,11 @@ namespace Marine.Menu.Collection.ShipDetail
                 () =>
                 {
                     // At the midpoint the model has already moved on, so currentPage is reloaded
-                    // with the new selection and becomes the resting page again.
-                    currentPage.Init(CollectionModel.Instance.GetSelectShipModel(), selectIsMax);
+                    // with the new selection, its model button bound to it, and becomes the resting
+                    // page again.
+                    var selectShipModel = CollectionModel.Instance.GetSelectShipModel();
+                    currentPage.Init(selectShipModel, selectIsMax);
+                    currentPage.SetShipModelButton(() => this.enlarge.Initialize(selectShipModel.ImageId));
                     currentPage.InvokeTabButton(selectTabIndex);
                     currentPage.ShowGraph(true);
                     nextPage.ShowGraph(false);
