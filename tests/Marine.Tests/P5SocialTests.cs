@@ -596,6 +596,28 @@ namespace Marine.Tests
 		}
 
 		[Fact]
+		public void SubMenuLoginBonusWithTodaysBonusTakenShowsTheBonusesAndIsLeftByTheBackButton()
+		{
+			// today's bonus taken (at login): the server has none pending
+			var menu = SubMenu(Home());
+			Game.Server.SetAnswer("home_login_bonus", System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "home_login_bonus.json"))
+				.Replace("\"is_get_bonus\": true", "\"is_get_bonus\": false"));
+			// the browser (not the claim scene): the event's tab and page, then back to the sub menu
+			Marine.Menu.LoginBonus.LoginBonusMenuManager browser;
+			try
+			{
+				TapMenu(menu, Marine.Menu.SubMenu.ButtonType.LoginBonus);
+				browser = Scene<Marine.Menu.LoginBonus.LoginBonusMenuManager>();
+			}
+			finally { Game.Server.SetAnswer("home_login_bonus", null); }
+			var tabs = Game.Get<List<TabManager.TabData>>(Game.Get<TabManager>(browser, "tabManager"), "tabDataList");
+			Assert.Equal(browser.eventPresenter.gameObject, Assert.Single(tabs).page);
+			Assert.True(browser.eventPresenter.gameObject.activeInHierarchy);
+			Tap(Game.Get<Button>(SingletonMonoBehaviour<MenuCommon>.Instance, "backButton"));
+			Scene<Marine.Menu.SubMenu.SubMenuManager>();
+		}
+
+		[Fact]
 		public void SubMenuHelpShowsTheCategoriesAndTheirPages()
 		{
 			var menu = SubMenu(Home());
