@@ -171,7 +171,7 @@ namespace Marine.Tests
 	public class P5TutorialEndTests : TutorialTestBase
 	{
 		[Fact]
-		public void APlayerBackAtTheGachaStepDrawsAShipRebuildsTheHeadquartersAndTheTutorialEnds()
+		public void APlayerBackAtTheGachaStepDrawsAShipRebuildsTheDockAndTheTutorialEnds()
 		{
 			// the player left the tutorial after the third battle: the server's tutorial data says so (Home4), home
 			// shows the tutorial's step there
@@ -208,8 +208,8 @@ namespace Marine.Tests
 			Scene<Marine.Menu.Home.Port.HomePort.HomePortManager>();
 			Assert.Equal(ProgressType.Homeport, Progress);
 
-			// the lit headquarters, its popup's lit expand, the expansion's lit expand and the lit OK: the rebuild starts,
-			// back at the home port it is done; the lit headquarters completes it, its popup's lit close
+			// the lit dock, its popup's lit expand, the expansion's lit expand and the lit OK: the rebuild starts,
+			// back at the home port it is done; the lit dock completes it, its popup's lit close
 			TapLit("DockButton");
 			TapLit("expansionButton");
 			Scene<Marine.Menu.Home.Port.Expansion.ExpansionManager>();
