@@ -305,14 +305,16 @@ namespace Marine.Tests
 				Game.RunUntil(() => Popup<DetailFriendPopupPresenter>() != null, "the helper's detail");
 			});
 			Assert.Equal(code, (string)details.Single()["code"]);
-			// a press held on a helper's ship: its detail with its status and radar chart, closed back to the helper's
+			// a press held on a helper's ship: its detail (in a window of its own, not the copy that the flagship's icon
+			// holds) with its status and radar chart, closed back to the helper's
 			var ship = Game.Get<Transform[]>(Game.Get<DetailFriendPopupView>(Popup<DetailFriendPopupPresenter>(), "view"), "shipLayers")[0];
-			Game.Press(ship.GetComponentInChildren<Button>(), () => Popup<Marine.Menu.Popup.DetailShipPopupPresenter>() != null, "the ship's detail");
-			var shipDetail = Game.Get<Marine.Menu.Popup.DetailShipPopupView>(Popup<Marine.Menu.Popup.DetailShipPopupPresenter>(), "view");
-			Assert.Equal(new[] { "105", "95", "15", "85", "40", "50", "45", "15", "30" }, Game.Get<Text[]>(shipDetail, "status").Select(t => t.text));
-			Assert.True(shipDetail.GraphManager.gameObject.activeInHierarchy);
-			Game.Tap(shipDetail.CloseButton);
-			Game.RunUntil(() => Popup<Marine.Menu.Popup.DetailShipPopupPresenter>() == null, "the ship's detail to close");
+			Func<Marine.Menu.Popup.DetailShipPopupView> shipDetail = () => UnityEngine.Object.FindObjectsOfType<Marine.Menu.Popup.DetailShipPopupView>()
+				.FirstOrDefault(v => v.GetComponentInParent<PopupWindow>() != null && v.GetComponentInParent<DetailFriendPopupPresenter>() == null);
+			Game.Press(ship.GetComponentInChildren<Button>(), () => shipDetail() != null, "the ship's detail");
+			Assert.Equal(new[] { "110", "104", "21", "89", "41", "55", "49", "16", "32" }, Game.Get<Text[]>(shipDetail(), "status").Select(t => t.text));
+			Assert.True(shipDetail().GraphManager.gameObject.activeInHierarchy);
+			Game.Tap(shipDetail().CloseButton);
+			Game.RunUntil(() => shipDetail() == null, "the ship's detail to close");
 			Assert.Single(Requests("friend_request", () =>
 			{
 				Game.Tap(Game.Get<DetailFriendPopupView>(Popup<DetailFriendPopupPresenter>(), "view").RequestButton);

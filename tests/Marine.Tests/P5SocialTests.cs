@@ -360,6 +360,7 @@ namespace Marine.Tests
 			var rewards = Scene<Marine.Menu.PvP.Reward.PvPRewardManager>();
 			Assert.Equal(new[] { "pvp_point_reward" }, Calls());
 			Assert.Equal(1250, PvP.GetPointRewardModel(2).RankingPoint);
+			Assert.Equal(3, rewards.GetComponentsInChildren<PointRewardButton>().Length); // its rows, no row template
 			var rewardTabs = Game.Get<List<TabButton>>(Game.Get<Marine.Menu.PvP.Reward.PvPRewardPresenter>(rewards, "pvpRewardPresenter"), "tabs");
 			Assert.Empty(Game.Get<TabManager>(Game.Get<Marine.Menu.PvP.Reward.PvPRewardPresenter>(rewards, "pvpRewardPresenter"), "tabManager").GetComponentsInChildren<TabButton>());
 			Tap(rewardTabs[1].Button);

@@ -246,6 +246,7 @@ namespace Marine.Tests
 			var detail = Field<Marine.Menu.Popup.DetailShipPopupView>(Hold<Marine.Menu.Popup.DetailShipPopupPresenter>(Field<Button>(icon, "view", "button"), "the ship's detail"), "view");
 			Assert.Equal(new[] { "30", "20", "40", "12", "40", "30", "20", "25", "15" }, Game.Get<Text[]>(detail, "status").Select(t => t.text));
 			Assert.NotNull(detail.GraphManager);
+			Assert.Empty(detail.Tab.GetComponentsInChildren<TabButton>()); // no tab template
 			Tap(detail.CloseButton);
 			Game.RunUntil(() => Top<GachaResult10PopupPresenter>() != null, "the detail to close");
 			Assert.Equal(new[] { "10", "10 drawsおまけ受け取り", "1" }, CloseResults());
