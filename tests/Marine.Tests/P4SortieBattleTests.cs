@@ -305,6 +305,16 @@ namespace Marine.Tests
 				Game.RunUntil(() => Popup<DetailFriendPopupPresenter>() != null, "the helper's detail");
 			});
 			Assert.Equal(code, (string)details.Single()["code"]);
+			// a press held on a helper's ship: its detail (in a window of its own, not the copy that the flagship's icon
+			// holds) with its status and radar chart, closed back to the helper's
+			var ship = Game.Get<Transform[]>(Game.Get<DetailFriendPopupView>(Popup<DetailFriendPopupPresenter>(), "view"), "shipLayers")[0];
+			Func<Marine.Menu.Popup.DetailShipPopupView> shipDetail = () => UnityEngine.Object.FindObjectsOfType<Marine.Menu.Popup.DetailShipPopupView>()
+				.FirstOrDefault(v => v.GetComponentInParent<PopupWindow>() != null && v.GetComponentInParent<DetailFriendPopupPresenter>() == null);
+			Game.Press(ship.GetComponentInChildren<Button>(), () => shipDetail() != null, "the ship's detail");
+			Assert.Equal(new[] { "110", "104", "21", "89", "41", "55", "49", "16", "32" }, Game.Get<Text[]>(shipDetail(), "status").Select(t => t.text));
+			Assert.True(shipDetail().GraphManager.gameObject.activeInHierarchy);
+			Game.Tap(shipDetail().CloseButton);
+			Game.RunUntil(() => shipDetail() == null, "the ship's detail to close");
 			Assert.Single(Requests("friend_request", () =>
 			{
 				Game.Tap(Game.Get<DetailFriendPopupView>(Popup<DetailFriendPopupPresenter>(), "view").RequestButton);
