@@ -80,6 +80,20 @@ namespace Marine.Tests
 			Game.Tap(lastLit.GetComponent<Button>());
 		}
 
+		/// <summary>The salvage: its ship's model shown as a ship's, the lit draw button, the lit yes, the draw's animation
+		/// skipped.</summary>
+		protected void DrawTheSalvage()
+		{
+			var simulator = Game.Find<Marine.Menu.ShipModelSimulator>();
+			Game.RunUntil(() => Game.Get<GameObject>(simulator, "currentModel") != null, "the salvage's ship model");
+			Assert.NotNull(Game.Get<GameObject>(simulator, "currentModel").GetComponent<Marine.Battle.Model.BattleShipModel>());
+			TapLit("gachaButton");
+			TapLit("yesButton");
+			var anime = Scene<Marine.Menu.Enhance.Anime.AnimeGacha>();
+			EngineLoop.RunUntil(() => false, 40);
+			Game.Tap(Game.Get<Button>(anime, "AllSkipButton"));
+		}
+
 		protected static void CloseManual()
 		{
 			Game.RunUntil(() => Game.OpenPopup<ManualPopup>() != null, "the manual");
@@ -173,19 +187,10 @@ namespace Marine.Tests
 		[Fact]
 		public void APlayerBackAtTheSalvageSeesItsShipModelAndDraws()
 		{
-			// the player left the tutorial at the salvage: the gacha first, with no home before it, its ship's model a ship's
+			// the player left the tutorial at the salvage: the gacha first, with no home before it; the draw, its result
 			StartNewPlayer(ProgressType.Gacha);
 			Scene<Marine.Menu.Gacha.GachaManager>();
-			var simulator = Game.Find<Marine.Menu.ShipModelSimulator>();
-			Game.RunUntil(() => Game.Get<GameObject>(simulator, "currentModel") != null, "the salvage's ship model");
-			Assert.NotNull(Game.Get<GameObject>(simulator, "currentModel").GetComponent<Marine.Battle.Model.BattleShipModel>());
-
-			// the lit draw button, the lit yes, the draw's animation skipped: the drawn ship's result
-			TapLit("gachaButton");
-			TapLit("yesButton");
-			var anime = Scene<Marine.Menu.Enhance.Anime.AnimeGacha>();
-			EngineLoop.RunUntil(() => false, 40);
-			Game.Tap(Game.Get<Button>(anime, "AllSkipButton"));
+			DrawTheSalvage();
 			Game.RunUntil(() => Game.OpenPopup<Marine.Menu.Gacha.GachaResult10PopupPresenter>() != null, "the draw's result");
 			Assert.Equal(ProgressType.GachaPlay, Progress);
 			Assert.Equal(new[] { "tutorial", "tutorial_gacha", "tutorial_gacha_play" }, Calls().Where(c => c.StartsWith("tutorial")));
@@ -206,18 +211,10 @@ namespace Marine.Tests
 			Scene<Marine.Menu.Home.HomeManager>();
 			Assert.Equal(ProgressType.Home4, Progress);
 
-			// a tap: the gacha with the tutorial's gacha, its ship's model shown as a ship's; the lit draw button, the lit
-			// yes; the draw's animation skipped
+			// a tap: the gacha with the tutorial's gacha, its draw
 			TapScreen();
 			Scene<Marine.Menu.Gacha.GachaManager>();
-			var simulator = Game.Find<Marine.Menu.ShipModelSimulator>();
-			Game.RunUntil(() => Game.Get<GameObject>(simulator, "currentModel") != null, "the salvage's ship model");
-			Assert.NotNull(Game.Get<GameObject>(simulator, "currentModel").GetComponent<Marine.Battle.Model.BattleShipModel>());
-			TapLit("gachaButton");
-			TapLit("yesButton");
-			var anime = Scene<Marine.Menu.Enhance.Anime.AnimeGacha>();
-			EngineLoop.RunUntil(() => false, 40);
-			Game.Tap(Game.Get<Button>(anime, "AllSkipButton"));
+			DrawTheSalvage();
 			Scene<Marine.Menu.Gacha.GachaManager>();
 			Assert.Equal(ProgressType.GachaPlay, Progress);
 			Assert.Equal(new[] { "tutorial_home", "tutorial_gacha", "tutorial_gacha_play" }, Calls().Where(c => c.StartsWith("tutorial_")));
