@@ -167,7 +167,7 @@ namespace Marine.Tutorial {
                 {
                     canvasGroup.alpha=(bDisp?1:0);
                     blockerGroup.alpha=(bDisp?1:0);
-                    if(!bDisp)
+                    if(!isDisp)
                     {
                         blockerGroup.gameObject.SetActive(false);
                         canvasGroup.gameObject.SetActive(false);

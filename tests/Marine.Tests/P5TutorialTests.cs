@@ -163,6 +163,13 @@ namespace Marine.Tests
 			Assert.Equal(ProgressType.SallyInfo3, Progress);
 			Assert.Equal(new[] { "tutorial_ship_levelup_list", "tutorial_home", "tutorial_sally_info" }, Calls().Where(c => c.StartsWith("tutorial_")));
 
+			// its message, shown once home's fade-out and its own fade-in have ended
+			var message = Game.Get<Text>(view, "messageText");
+			Game.RunUntil(() => message.text == "Tap Edit to form your fleet.", "the tutorial's fleet message");
+			EngineLoop.RunUntil(() => false, 30);
+			Assert.True(message.gameObject.activeInHierarchy);
+			Assert.All(new[] { "canvasGroup", "characterAndTextGroup" }, g => Assert.Equal(1f, Game.Get<CanvasGroup>(view, g).alpha));
+
 			// the fleet: edit, the recommended fleet, its OK and the fleet's OK (the tutorial applies it here, asking
 			// the server nothing), back to the sortie confirmation with the fleet recommended
 			TapLit("editButton");
