@@ -305,8 +305,8 @@ namespace Marine.Tests
 				Game.RunUntil(() => Popup<DetailFriendPopupPresenter>() != null, "the helper's detail");
 			});
 			Assert.Equal(code, (string)details.Single()["code"]);
-			// a press held on a helper's ship: its detail (in a window of its own, not the copy that the flagship's icon
-			// holds) with its status and radar chart, closed back to the helper's
+			// a press held on a helper's ship: its detail (in a window of its own) with its status and radar chart, closed
+			// back to the helper's
 			var ship = Game.Get<Transform[]>(Game.Get<DetailFriendPopupView>(Popup<DetailFriendPopupPresenter>(), "view"), "shipLayers")[0];
 			Func<Marine.Menu.Popup.DetailShipPopupView> shipDetail = () => UnityEngine.Object.FindObjectsOfType<Marine.Menu.Popup.DetailShipPopupView>()
 				.FirstOrDefault(v => v.GetComponentInParent<PopupWindow>() != null && v.GetComponentInParent<DetailFriendPopupPresenter>() == null);

@@ -156,15 +156,6 @@ namespace Marine.Tests
 			Game.Press(Game.Get<Button>(rows[0], "button"), () => Game.OpenPopup<DetailFriendPopupPresenter>() != null, "the friend's detail");
 			var detail = Popup<DetailFriendPopupPresenter>();
 			Assert.Equal(new[] { "friend_detail" }, Calls());
-			// a long press on one of the friend's ships shows its detail (its nine status values), closed back to the friend's
-			Func<Marine.Menu.Popup.DetailShipPopupView> ship = () => UnityEngine.Object.FindObjectsOfType<Marine.Menu.Popup.DetailShipPopupView>()
-				.FirstOrDefault(v => v.GetComponentInParent<Marine.PopupWindow>() != null && v.GetComponentInParent<DetailFriendPopupPresenter>() == null);
-			Game.Press(Game.Get<Transform[]>(Game.Get<DetailFriendPopupView>(detail, "view"), "shipLayers")[0].GetComponentInChildren<Button>(), () => ship() != null, "the ship's detail");
-			Assert.Equal(new[] { "friend_ship_detail" }, Calls());
-			Assert.Equal(9, Game.Get<Text[]>(ship(), "status").Count(t => t.text != ""));
-			Tap(ship().CloseButton);
-			Game.RunUntil(() => ship() == null, "the ship's detail to close");
-			Assert.NotNull(OpenPopup<DetailFriendPopupPresenter>());
 			Tap(Game.Get<DetailFriendPopupView>(detail, "view").CloseButton2);
 			Game.RunUntil(() => detail == null, "the detail to close");
 
