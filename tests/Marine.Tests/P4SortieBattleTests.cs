@@ -312,6 +312,16 @@ namespace Marine.Tests
 				.FirstOrDefault(v => v.GetComponentInParent<PopupWindow>() != null && v.GetComponentInParent<DetailFriendPopupPresenter>() == null);
 			Game.Press(ship.GetComponentInChildren<Button>(), () => shipDetail() != null, "the ship's detail");
 			Assert.Equal(new[] { "110", "104", "21", "89", "41", "55", "49", "16", "32" }, Game.Get<Text[]>(shipDetail(), "status").Select(t => t.text));
+			// its parameter popup: the ship's own values (as the server gave them) in its first row, the detail's (their
+			// sum with the crew's and parts') in its last, closed back to the detail
+			Game.Tap(shipDetail().ParamInfoButton);
+			Func<Marine.Menu.Popup.DetailParamerterPopupView> param = () => Popup<Marine.Menu.Popup.DetailParamerterPopupView>();
+			Game.RunUntil(() => param() != null, "the parameter popup");
+			Func<int, IEnumerable<string>> row = i => Game.Get<Text[]>(Game.Get<BasicParametersView>(param().Parameters[i], "view"), "parameters").Select(t => t.text);
+			Assert.Equal(new[] { "105", "95", "15", "85", "40", "50", "45", "15", "30" }, row(0));
+			Assert.Equal(Game.Get<Text[]>(shipDetail(), "status").Select(t => t.text), row(3));
+			Game.Tap(param().CloseButton);
+			Game.RunUntil(() => param() == null, "the parameter popup to close");
 			Assert.True(shipDetail().GraphManager.gameObject.activeInHierarchy);
 			Game.Tap(shipDetail().CloseButton);
 			Game.RunUntil(() => shipDetail() == null, "the ship's detail to close");
