@@ -313,6 +313,14 @@ namespace Marine.Tests
 			Game.Press(ship.GetComponentInChildren<Button>(), () => shipDetail() != null, "the ship's detail");
 			Assert.Equal(new[] { "110", "104", "21", "89", "41", "55", "49", "16", "32" }, Game.Get<Text[]>(shipDetail(), "status").Select(t => t.text));
 			Assert.True(shipDetail().GraphManager.gameObject.activeInHierarchy);
+			// its skills by name (the flagship's, its own two, one empty, its crew's, its parts'), closed back to its detail
+			Game.Tap(shipDetail().SkillDetailButton);
+			Func<Marine.Menu.Popup.DetailShipSkillPopupView> skills = () => Popup<Marine.Menu.Popup.DetailShipSkillPopupView>();
+			Game.RunUntil(() => skills() != null, "the ship's skills");
+			Assert.Equal(new[] { "Skill 14", "Main Battery Barrage", "Common.SkillNone", "Navigation", "Skill 3041" },
+				skills().GetComponentsInChildren<Marine.Menu.DetailSkillButtonView>().Select(v => Game.Get<Text>(v, "skillNameAndType").text.Split("</color> ")[1]));
+			Game.Tap(skills().CloseButton);
+			Game.RunUntil(() => skills() == null && shipDetail() != null, "the skills to close back to the ship's detail");
 			Game.Tap(shipDetail().CloseButton);
 			Game.RunUntil(() => shipDetail() == null, "the ship's detail to close");
 			Assert.Single(Requests("friend_request", () =>
