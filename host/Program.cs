@@ -3,7 +3,7 @@
 // first argument) and runs frames at a device's pace, printing the game's log. A player's tap is a line on
 // standard input naming the object tapped (scene objects are named after the fields that hold them, e.g.
 // `nextButton`): the newest such object gets a pointer click, else an OnGUI button with that label is clicked;
-// `screen` taps the screen itself. Popups count as on screen only when opened in a popup window.
+// `screen` taps the screen itself, `hold NAME` presses the object long. Popups count as on screen only when opened in a popup window.
 //   dotnet run --project host [-- <Scene>]
 using System;
 using System.Collections.Concurrent;
@@ -65,7 +65,18 @@ namespace Host
 		{
 			// `screen`: a tap on the screen itself (the mouse button down for a frame), e.g. the login bonus's "touch the screen"
 			if (name == "screen") { Console.WriteLine("tap the screen"); Input.Tap(0); return; }
+			// `hold NAME`: a long press (down, frames for 0.8 s, up), e.g. on a ship's icon for its detail
+			var hold = name.StartsWith("hold ");
+			if (hold) name = name.Substring(5);
 			var target = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Selectable>().LastOrDefault(s => s.gameObject.name == name && s.IsActive() && OnScreen(s));
+			if (hold && target != null)
+			{
+				Console.WriteLine("hold " + name);
+				ExecuteEvents.Execute(target.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
+				for (var i = 0; i < 48; i++) EngineLoop.Tick();
+				ExecuteEvents.Execute(target.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
+				return;
+			}
 			Console.WriteLine(target != null ? "tap " + name : "no UI object named " + name + ": OnGUI click");
 			if (target != null) ExecuteEvents.Execute(target.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
 			else GUI.Click(name);
