@@ -222,9 +222,17 @@ namespace Marine.Tests
 			var ships = Game.Get<ShipModel[]>(presenter, "shipModelList");
 			Game.RunUntil(() => scroll.Items.Count == ships.Length, "the ship list");
 
-			// pick Destroyer A (level 12): the status shows it now and after one level
+			// a press held on Destroyer A: its detail shows its status (with its crew's and parts'), its close goes back
 			var ship = SingletonClass<GameModel>.Instance.ShipModelList[1001];
-			Tap(scroll.Items[Array.FindIndex(ships, s => s.Id == 1001)]);
+			var icon = scroll.Items[Array.FindIndex(ships, s => s.Id == 1001)];
+			Game.Press(Game.Get<IconMiddleBaseView>(icon, "view").Button, () => Game.OpenPopup<Marine.Menu.Popup.DetailShipPopupView>() != null, "the ship's detail");
+			var detail = Game.OpenPopup<Marine.Menu.Popup.DetailShipPopupView>();
+			Assert.Equal(ship.SumStatus.ToArray().Select(v => v.ToString()), Game.Get<Text[]>(detail, "status").Select(t => t.text));
+			Game.Tap(detail.CloseButton);
+			Game.RunUntil(() => Game.OpenPopup<Marine.Menu.Popup.DetailShipPopupView>() == null, "the detail to close");
+
+			// pick Destroyer A (level 12): the status shows it now and after one level
+			Tap(icon);
 			Assert.Equal(1001, Game.Get<long>(presenter, "selectedId"));
 			Assert.StartsWith("12 → <color=\"#1E8C1E\">13</color>/" + ship.GetMaxLevel(), LevelUpStatus(view, "level"));
 			Assert.True(presenter.OkButton.Enable);
