@@ -275,6 +275,22 @@ namespace Marine.Tests
 			var view = Game.Get<Marine.Menu.PvP.Confirm.PvPConfirmView>(Game.Get<object>(confirm, "pvpConfirmPresenter"), "view");
 			Assert.True(view.OkButton.Enable);
 
+			// a press held on the flagship of the fleet shown: its detail with its status, its skills by name (the flagship's,
+			// its own, one empty, its crew's, its parts'), closed back to the detail, then to the confirmation
+			var shown = view.MyFleetInfo.ShipGroup.OrderBy(g => g.transform.localPosition.x).ElementAt(1);
+			Game.Press(Game.Get<Button>(Game.Get<object>(Game.Get<object>(shown, "middleShip"), "view"), "button"),
+				() => OpenPopup<Marine.Menu.Popup.DetailShipPopupPresenter>() != null, "the ship's detail");
+			var detail = Game.Get<Marine.Menu.Popup.DetailShipPopupView>(OpenPopup<Marine.Menu.Popup.DetailShipPopupPresenter>(), "view");
+			Assert.Equal(new[] { "47", "41", "58", "28", "53", "47", "36", "38", "29" }, Game.Get<Text[]>(detail, "status").Select(t => t.text));
+			Tap(detail.SkillDetailButton);
+			var skills = Popup<Marine.Menu.Popup.DetailShipSkillPopupPresenter>();
+			Assert.Equal(new[] { "Vanguard", "Torpedo Salvo", "Common.SkillNone", "Command", "Skill 3011" },
+				skills.GetComponentsInChildren<DetailSkillButtonView>().Select(v => Game.Get<Text>(v, "skillNameAndType").text.Split("</color> ")[1]));
+			Tap(Game.Get<Marine.Menu.Popup.DetailShipSkillPopupView>(skills, "view").CloseButton);
+			Game.RunUntil(() => skills == null && OpenPopup<Marine.Menu.Popup.DetailShipPopupPresenter>() != null, "the skills to close back to the detail");
+			Tap(detail.CloseButton);
+			Game.RunUntil(() => detail == null, "the ship's detail to close");
+
 			// the formation of the fleet shown: another one picked, the server told, and back to the confirmation
 			Tap(Game.Get<Button>(view.MyFleetInfo.ShipGroup.OrderBy(g => g.transform.localPosition.x).ElementAt(1).GetFormation(), "button"));
 			var formation = Game.Get<object>(Scene<Marine.Menu.PvP.Formation.PvPFormationManager>(), "formationPresenter");
