@@ -292,7 +292,7 @@ namespace Marine.Tests
 			Game.RunUntil(() => detail == null, "the ship's detail to close");
 
 			// the formation of the fleet shown: another one picked, the server told, and back to the confirmation
-			Tap(Game.Get<Button>(view.MyFleetInfo.ShipGroup.OrderBy(g => g.transform.localPosition.x).ElementAt(1).GetFormation(), "button"));
+			Tap(Game.Get<Button>(shown.GetFormation(), "button"));
 			var formation = Game.Get<object>(Scene<Marine.Menu.PvP.Formation.PvPFormationManager>(), "formationPresenter");
 			var fleet = SingletonClass<GameModel>.Instance.FleetModelList[SingletonClass<Marine.Menu.Sally.SallyModelManager>.Instance.CurrentFleetIndex];
 			var formations = SingletonClass<GameModel>.Instance.FormationModelList.Values.ToList();
