@@ -260,6 +260,26 @@ namespace Marine.Tests
 			Game.Tap(friends[2].Button);
 			var confirm = Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmPresenter>(Until<Marine.Menu.Sally.Confirm.SallyConfirmManager>("the sortie confirm"), "fleetPresenter");
 			Assert.Equal(code, BattleModel.Instance.SelectedFriendModel.FriendCode);
+			// a press held on a ship of the fleet: its detail's skills (the flagship's, its own, its crew's, its parts') by name
+			// and its crew's and parts' rows, closed back to the detail, and again when opened a second time
+			var own = confirm.GetComponentsInChildren<ShipIconMiddle>().First(i => Host.Program.OnScreen(i));
+			Func<Marine.Menu.Popup.DetailShipPopupView> ownDetail = () => Popup<Marine.Menu.Popup.DetailShipPopupView>();
+			Func<Marine.Menu.Popup.DetailShipSkillPopupView> ownSkills = () => Popup<Marine.Menu.Popup.DetailShipSkillPopupView>();
+			Game.Press(own.GetComponentInChildren<Button>(), () => ownDetail() != null, "the own ship's detail");
+			for (int i = 0; i < 2; i++)
+			{
+				Wait(40); // (a button takes one tap in half a second)
+				Game.Tap(ownDetail().SkillDetailButton);
+				Game.RunUntil(() => ownSkills() != null, "the own ship's skills");
+				Assert.Equal(new[] { "Skill 14", "Main Battery Barrage", "Common.SkillNone", "Navigation", "Skill 3031" },
+					ownSkills().GetComponentsInChildren<Marine.Menu.DetailSkillButtonView>().Select(v => Game.Get<Text>(v, "skillNameAndType").text.Split("</color> ")[1]));
+				Assert.Equal(new[] { "Navigator Sato", "Radar Mk.I" },
+					ownSkills().GetComponentsInChildren<Marine.Menu.Popup.ShipDetailCrewPartsSkillItem>().Select(r => Game.Get<Text>(r, "iconName").text));
+				Game.Tap(ownSkills().CloseButton);
+				Game.RunUntil(() => ownSkills() == null && ownDetail() != null, "the own ship's skills to close back to its detail");
+			}
+			Game.Tap(ownDetail().CloseButton);
+			Game.RunUntil(() => ownDetail() == null, "the own ship's detail to close");
 
 			// the formation icon: the formation screen, its second tab, OK (the fleet's formation is changed on the
 			// server) and back
