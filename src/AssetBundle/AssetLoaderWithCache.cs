@@ -65,9 +65,8 @@ namespace Marine.AssetBundle
 					{
 						// 更新されたデータをコールバックに返す
 						observer.OnNext(info);
-						// This joins a load already in flight. A failed load leaves its subject
-						// here in the error state, so later calls get that error at once until
-						// ClearCache.
+						// This joins a load already in flight. A failed load removes its subject,
+						// so a later call starts a new load.
 						observer.OnCompleted();
 					}, (exception) =>
 					{
@@ -112,6 +111,11 @@ namespace Marine.AssetBundle
 					}, (exception) =>
 					{
 						// 例外発生の通知にハンドリング
+						Subject<T> current;
+						if (this.subjectDict.TryGetValue(assetBundleName, out current) && current == subject)
+						{
+							this.subjectDict.Remove(assetBundleName);
+						}
 						subject.OnError(exception);
 					});
 				}
