@@ -113,9 +113,8 @@ namespace Marine
 			SkillResource result = null;
 			if (!this.skillDictionary.TryGetValue(id, out result))
 			{
-				// Missing ids resolve to skill 1001; if 1001 itself is absent this recursion never
-				// ends.
-				result = this.GetSkill(1001);
+				// Missing ids resolve to skill 1001; if 1001 itself is absent the result is null.
+				this.skillDictionary.TryGetValue(1001, out result);
 			}
 			return result;
 		}
