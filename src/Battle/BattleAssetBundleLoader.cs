@@ -37,6 +37,11 @@ namespace Marine.Battle
 
         public void LoadPrefabsFromAssetBundle(List<BattleLogicShipData> playerShipList, List<BattleLogicShipData> enemyShipList, System.Action onAllModelLoaded)
         {
+            planeModelCurrentIndex = 0;
+            shipModelCurrentIndex = 0;
+            isAllShipModelsLoaded = false;
+            isAllAirplaneModelsLoaded = false;
+
             shipPrefabsDictionary = new Dictionary<int, IList<GameObject>>();
             shipAssetInfoDictionary = new Dictionary<int, IList<ShipAssetInfo>>();
             airplaneAirPrefabsDictionary = new Dictionary<int, IList<GameObject>>();
@@ -239,7 +244,7 @@ namespace Marine.Battle
 
         /// <summary>
         /// Resets the counters and flags before loading, so this overload can be called again; the
-        /// list overload does not reset them.
+        /// list overload resets them as well.
         /// </summary>
         public void LoadPrefabsFromAssetBundle(int[] shipModelIdArray, int[] airplaneModelIdArray, System.Action onAllModelLoaded)
         {
