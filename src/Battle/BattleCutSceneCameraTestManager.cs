@@ -695,6 +695,12 @@ namespace Marine.Battle
             {
                 receiverShipModel.SetMainCamera(this.mainCamera);
             }
+            if (focusShipModel == null)
+            {
+                this.isCutscenePlaying = false;
+                this.uiGroupTr.gameObject.SetActive(true);
+                return;
+            }
             //視点を再度Attackerに固定
             EnvironmentManager.Instance.SetFocus(focusShipModel.transform);
 
