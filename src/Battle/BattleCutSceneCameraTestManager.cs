@@ -188,6 +188,11 @@ namespace Marine.Battle
         bool isRefEffectBase = false;
 
         /// <summary>
+        /// ダミーエフェクトの親の初期位置（補正はこの位置からかける）
+        /// </summary>
+        Vector3[] effectBaseOrgPosArray;
+
+        /// <summary>
         /// cameraStartPosOnBattleShipを操作しているときに、常にX座標を戻せば、
         /// 指定モーションに対応したカットシーンが表示されるが、
         /// 特定のカットシーンのみ位置補正を行わないといけないものがある
@@ -216,6 +221,7 @@ namespace Marine.Battle
             // Setup waits for the GameManager, because the buttons and loads below depend on its
             // managers.
             GameManager.Instance.InitializedEvent += OnInitialized;
+            effectBaseOrgPosArray = effectBaseTrArray.Select(x => x.localPosition).ToArray();
         }
 
         void OnInitialized()
@@ -801,6 +807,10 @@ namespace Marine.Battle
                         // events do not carry into the next cutscene.
                         baseTr.gameObject.Children().Destroy();
                     }
+                    for (int i = 0; i < this.effectBaseTrArray.Length; ++i)
+                    {
+                        this.effectBaseTrArray[i].localPosition = this.effectBaseOrgPosArray[i];
+                    }
                     focusShipModel.DoIdle();
                     SetUnderWaterMode(false);
 
@@ -894,12 +904,12 @@ namespace Marine.Battle
 
                     if (isRefEffectBase)
                     {
-                        foreach (var baseTr in this.effectBaseTrArray)
+                        for (int i = 0; i < this.effectBaseTrArray.Length; ++i)
                         {
-                            // This applies the same offset as the camera so the effects stay
-                            // aligned with the shifted camera. It applies only to cutscenes that
-                            // set IsRefEffectBase.
-                            baseTr.localPosition = baseTr.localPosition + cameraStartPosOnBattleShip + new Vector3(isRefPosAttacker ? -40 : 40, 0, 0);
+                            // This applies the same offset as the camera, from each base's
+                            // starting position, so the effects stay aligned with the shifted
+                            // camera. It applies only to cutscenes that set IsRefEffectBase.
+                            this.effectBaseTrArray[i].localPosition = this.effectBaseOrgPosArray[i] + cameraStartPosOnBattleShip + new Vector3(isRefPosAttacker ? -40 : 40, 0, 0);
                         }
                     }
                 }

@@ -49,6 +49,7 @@ namespace Marine.Battle {
 		private Vector3 cameraStartPosOnBattleShip = Vector3.zero;
 		private bool isRefPosAttacker = true;
 		private bool isRefEffectBase = false;
+		private Vector3[] effectBaseOrgPosArray;
 		private string[ ] ignoreRefPosCutArray;
 		private bool isRefPosIgnore = false;
 		private bool isShowAttackerModel = true;
@@ -60,6 +61,7 @@ namespace Marine.Battle {
 		private void Start() {
 
 			cameraWorkBasePos = cameraWorkBase.transform.position;
+			effectBaseOrgPosArray = effectBaseTrArray.Select( x => x.localPosition ).ToArray();
 
 			var cameraWorkBaseTr = cameraWorkBase.transform;
 			// While the camera rig is active it drifts along +Z at 0.6 units per second (2 × 0.3),
@@ -494,10 +496,10 @@ namespace Marine.Battle {
 				this.mainCameraTr.localPosition += cameraStartPosOnBattleShip + new Vector3( ( this.isRefPosAttacker ) ? -40 : 40, 0, 0 );
 
 				if(this.isRefEffectBase) {
-					foreach(var eb in effectBaseTrArray ) {
-						// Effect bases have no animator resetting them, so this offset adds up
-						// frame after frame while it is active.
-						eb.localPosition += cameraStartPosOnBattleShip + new Vector3( ( this.isRefPosAttacker ) ? -40 : 40, 0, 0 );
+					for ( int i = 0; i < effectBaseTrArray.Length; ++ i ) {
+						// Effect bases have no animator resetting them, so the offset is applied
+						// to their starting position each frame.
+						effectBaseTrArray[ i ].localPosition = effectBaseOrgPosArray[ i ] + cameraStartPosOnBattleShip + new Vector3( ( this.isRefPosAttacker ) ? -40 : 40, 0, 0 );
 					}
 				}
 			}
@@ -522,6 +524,7 @@ namespace Marine.Battle {
 			BattleUIManager.Instance.ClearCutsceneOtherInfo();
 
 			for ( int i = 0; i < effectBaseTrArray.Length; ++ i ) {
+				effectBaseTrArray[ i ].localPosition = effectBaseOrgPosArray[ i ];
 				var gObj = effectBaseTrArray[ i ].gameObject;
 				gObj.Children().Destroy( false, false );
 			}
