@@ -777,7 +777,7 @@ namespace Marine.Battle
                 });
             }
             // エンカウントフェーズをスキップする
-            else if (battleCameraController.BattlePhase == BattlePhase.Encount)
+            else if (isEncountSkipped == false && battleCameraController.BattlePhase == BattlePhase.Encount)
             {
                 isEncountSkipped = true;
                 SingletonMonoBehaviour<Marine.Battle.UI.BattleUIManager>.Instance.DoFadeOut(0.5f, () =>
