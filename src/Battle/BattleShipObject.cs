@@ -310,7 +310,9 @@ namespace Marine.Battle
             // Only direct children whose name ends in "(Clone)" are removed. Every model, trail,
             // smoke, flag and submarine mark made by this class is instantiated and parented here,
             // so each gets that suffix and is cleared on Recreate.
-            gameObject.Children().Where(x => x.name.EndsWith("(Clone)")).Destroy();
+            // They are detached at once, so the new model's node search cannot find them before
+            // the deferred Destroy takes effect.
+            gameObject.Children().Where(x => x.name.EndsWith("(Clone)")).Destroy(detachParent: true);
         }
 
         public void DiveIntoWaterIfSubmarine(bool isCutScene = false)
