@@ -135,8 +135,9 @@ namespace Marine.Battle
                 }
             }
 
-            // currentIndexOfRequiredData is never reset here, so a second call starts from the old
-            // index and can skip entries in the new list.
+            // currentIndexOfRequiredData is reset here, so a second call starts from the first
+            // entry of the new list.
+            this.currentIndexOfRequiredData = 0;
             this.loadedVoiceDataDict.Clear();
             this.LoadVoiceData();
         }
@@ -164,6 +165,7 @@ namespace Marine.Battle
                 }
             }
 
+            this.currentIndexOfRequiredData = 0;
             this.loadedVoiceDataDict.Clear();
             this.LoadVoiceData();
         }
