@@ -211,7 +211,7 @@ public class BattleLogicCrewSkillManager
                     }
                     else
                     {
-                        return null;
+                        continue;
                     }
 
                     VELBEVEX.LHDebug.Log(string.Format("★{0}がカウンター！{1}", actorShip.Name, crewSkillMaster.Name));
