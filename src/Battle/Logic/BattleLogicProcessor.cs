@@ -580,19 +580,19 @@ namespace Marine.Battle.Logic
 							if (shipCounterData.SDActionType == BattleSDActionType.AntiAirCounter)
 							{
 								var script = scriptBaseList.Last();
+								int alreadyCrashedCount = script.AirplaneCrashCount;
 								script.AirplaneCrashCount += shipCounterData.CounterEffectValue;
 
 								// 撃破処理がかぶってしまった場合は飛行機の数を超えない様に調整
-								if (script.AirplaneCrashCount > actorShip.AirplaneQuantity)
+								if (script.AirplaneCrashCount > actorShip.AirplaneQuantity + alreadyCrashedCount)
 								{
-									script.AirplaneCrashCount = actorShip.AirplaneQuantity;
+									script.AirplaneCrashCount = actorShip.AirplaneQuantity + alreadyCrashedCount;
 								}
 
 								script.CounterShipSkillId = shipCounterData.MasterId;
-								// The whole capped total is subtracted here, although the first
-								// crash count was already subtracted above, so it comes off the
-								// aircraft count twice.
-								actorShip.DecreaseAirplaneCount(script.AirplaneCrashCount);
+								// Only the part added by the counter is subtracted here, since the
+								// first crash count was already subtracted above.
+								actorShip.DecreaseAirplaneCount(script.AirplaneCrashCount - alreadyCrashedCount);
 							}
 						}
 						else
@@ -636,7 +636,9 @@ namespace Marine.Battle.Logic
 			int logicValue = 0;
 			
 			// 攻撃時に命中と回避を計算
-			BattleLogicShipData.AttackInfoStruct attackInfo = actorShip.GetAttackPower(targetShip, engageTypeRate, airSuperityRate, 0);
+			// The rates passed in are those of the first attacker's side, so the counter-attacker
+			// takes them mirrored around 1000, as GetFleetEngageTypeRate mirrors them for the enemy.
+			BattleLogicShipData.AttackInfoStruct attackInfo = actorShip.GetAttackPower(targetShip, 2000 - engageTypeRate, 2000 - airSuperityRate, 0);
 
 			// 狙撃時命中補正
 			int fieldHitrateDown = 0;
