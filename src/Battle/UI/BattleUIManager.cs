@@ -1015,7 +1015,7 @@ namespace Marine.Battle.UI
             // and the arrow spacing stays constant as the bar grows.
             var nowArrowUV = now / 40f;
 
-            var gearPos = new Vector2(guageSize * (situation - 0.5f), gearTr.position.y);
+            var gearPos = new Vector2(guageSize * (situation - 0.5f), gearTr.localPosition.y);
             var particleDefaultPos = new Vector2(gearPos.x, 0f);
 
             // Bails out before any tween is built when the width is unchanged, so repeated equal
