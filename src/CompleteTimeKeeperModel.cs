@@ -65,7 +65,10 @@ namespace Marine
         /// </summary>
         public CompleteTimeKeeperModel()
         {
-
+            this.TownList = new List<TownCompleteTimeKeeper>();
+            this.ExpeditionList = new List<ExpeditionCompleteTimeKeeper>();
+            this.FactoryShipList = new List<FactoryCompleteTimeKeeper>();
+            this.FactoryPartsList = new List<FactoryCompleteTimeKeeper>();
         }
 
         /// <summary>
