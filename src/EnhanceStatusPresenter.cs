@@ -49,12 +49,12 @@ namespace Marine
 				public void SetStars(int num, bool isPlus = false)
 				{
 					if (view.Stars == null) { return; }
-					var images = view.Stars.GetComponentsInChildren<Image>();
+					var images = view.Stars.GetComponentsInChildren<Image>(true);
 					for (int i = 0; i < images.Length; ++i)
 					{
 						images[i].gameObject.SetActive(i < num);
 					}
-					var text = view.Stars.GetComponentInChildren<Text>();
+					var text = view.Stars.GetComponentInChildren<Text>(true);
 					if (text != null)
 					{
 						text.gameObject.SetActive(isPlus);
