@@ -23,9 +23,12 @@ namespace Marine.Environment.CameraManagement
 			SingletonMonoBehaviour<EnvironmentCameraManager>.Instance.OnReenable += CheckQualitySettings;
             CheckQualitySettings();
 			didStart = true;
-			// If CheckQualitySettings disabled the component, this call still subscribes.
+			// If CheckQualitySettings disabled the component, this call is skipped.
 			// Disabling inside Start does not run OnDisable, because OnEnable had returned early.
-			OnEnable();
+			if(enabled)
+			{
+				OnEnable();
+			}
 		}
 
 		protected virtual void OnEnable()
@@ -60,6 +63,16 @@ namespace Marine.Environment.CameraManagement
             {
                 RemoveCamera(camera);
             }
+		}
+
+		private void OnDestroy()
+		{
+			// The manager may be destroyed first, with its scene; then there is nothing to remove.
+			var manager = SingletonMonoBehaviour<EnvironmentCameraManager>.Instance;
+			if(didStart && manager != null)
+			{
+				manager.OnReenable -= CheckQualitySettings;
+			}
 		}
 
 		protected virtual void AddCamera(EnvironmentCamera cam)
