@@ -263,7 +263,7 @@ namespace Marine
                 // listed do not keep pointing here.
                 foreach (ShipModel ship in ShipList)
                 {
-                    ship.ResetFleetInfo();
+                    if (ship != null) ship.ResetFleetInfo();
                 }
             }
 
@@ -368,7 +368,7 @@ namespace Marine
 						{
 							// Clears fleet info ship by ship before reassigning. This relies on
 							// ShipList indices matching ShipIds.
-							if (ShipIds[i] != 0) ShipList[i].SetFleetInfo(null);
+							if (ShipIds[i] != 0 && ShipList[i] != null) ShipList[i].SetFleetInfo(null);
 						}
 
 						// 艦隊情報の更新。
@@ -431,12 +431,10 @@ namespace Marine
                             // ローカル側に残る余地の削除。
                             for (int i = 0; i < beforeShipIds.Length; ++i)
                             {
-                                // An empty response skips clearing entirely. Zero ids and ships
-                                // still in the fleet are left alone.
-                                if (resShipList.Length > 0 && !resShipList.Any(id => id == beforeShipIds[i]) && beforeShipIds[i] != 0)
+                                // An empty response skips clearing entirely. Zero ids, ships
+                                // still in the fleet and ids missing from the ship list are left alone.
+                                if (resShipList.Length > 0 && !resShipList.Any(id => id == beforeShipIds[i]) && beforeShipIds[i] != 0 && SingletonClass<GameModel>.Instance.ShipModelList.ContainsKey(beforeShipIds[i]))
                                 {
-                                    // The indexer throws if a previous ship id is no longer in the
-                                    // ship list.
                                     SingletonClass<GameModel>.Instance.ShipModelList[beforeShipIds[i]].FleetId = 0;
                                 }
                             }
