@@ -75,9 +75,9 @@ namespace Marine
 		}
 
 		/// <summary>
-		/// Server mode retries the whole request on any transport error, with no delay or limit. A
-		/// failure inside SetData shows a critical error instead, and completedEvent is never
-		/// called.
+		/// Server mode retries the whole request after an error: a warning popup was already closed
+		/// by the player, and an error of level Others shows one whose close retries. A failure
+		/// inside SetData shows a critical error instead, and completedEvent is never called.
 		/// </summary>
 		public void LoadData(ConnectCompletedDelegate completedEvent)
 		{
@@ -93,7 +93,11 @@ namespace Marine
 					}
 					completedEvent();
 				}, delegate(Exception ex) {
-					this.LoadData(completedEvent);
+					if (((VELBEVEX.Network.NetworkException)ex).ErrorLevel != VELBEVEX.Network.ErrorLevel.Others) {
+						this.LoadData(completedEvent);
+					} else {
+						PopupWindowManager.NetworkError(ex.Message, () => this.LoadData(completedEvent));
+					}
 				});
 			} else {
 				this.SetDummyData();
