@@ -91,8 +91,7 @@ namespace Marine
 			// 読み込む画像の分だけ読み込む
 			foreach (string name in SingletonClass<LoadingModel>.Instance.LoadingAssetNames) 
 			{
-				AssetLoader.DownloadAsObservable (name).Subscribe ((p) => { 
-				}, ()=>{
+				System.Action onLoaded = ()=>{
 					// Example: with 4 assets, each completion raises the target by 0.25.
 					targetProgress = (++loadedCount) * oneLoadRate;
 					// ダウンロード数を取得
@@ -104,7 +103,12 @@ namespace Marine
 						targetProgress = 1f;
 						onCompleted();
 					}
-				}).AddTo (this);
+				};
+				AssetLoader.DownloadAsObservable (name).Subscribe ((p) => { 
+				}, (e)=>{
+					Debug.LogException (e);
+					onLoaded();
+				}, onLoaded).AddTo (this);
 			}
 		}
 
