@@ -168,19 +168,19 @@ namespace Marine.Menu.Achievement {
 			.Subscribe(num => {
 				tabManager.SetBadge(0, num > 0);
 				tabManager.SetBadgeNum(0, num);
-			});
+			}).AddTo(this);
 
 			SingletonClass<AchievementModel>.Instance.TaskClearNum
 			.Subscribe(num => {
 				tabManager.SetBadge(1, num > 0);
 				tabManager.SetBadgeNum(1, num);
-			});
+			}).AddTo(this);
 
 			SingletonClass<AchievementModel>.Instance.SpecialTaskClearNum
 			.Subscribe(num => {
 				tabManager.SetBadge(2, num > 0);
 				tabManager.SetBadgeNum(2, num);
-			});
+			}).AddTo(this);
 		}
 	}
 }
