@@ -8,6 +8,8 @@ namespace Marine.Menu.Achievement
         [SerializeField]
         private MissionContentsView view = null;
 
+        private System.IDisposable clickSubscription = null;
+
         public int MissionId { get; private set; }
 
         public void Init(MissionModel model, System.Action selectCallback)
@@ -16,7 +18,12 @@ namespace Marine.Menu.Achievement
 
             this.view.SetData(model);
 
-            this.view.Button.OnClickAsObservableWithTime(0.5f)
+            if (this.clickSubscription != null)
+            {
+                this.clickSubscription.Dispose();
+            }
+
+            this.clickSubscription = this.view.Button.OnClickAsObservableWithTime(0.5f)
                 .Subscribe(_ =>
                 {
                     selectCallback.Invoke();
