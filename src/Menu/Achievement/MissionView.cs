@@ -73,6 +73,11 @@ namespace Marine.Menu.Achievement
 
 		public void SetDefault()
 		{
+			if (timeDispose != null)
+			{
+				timeDispose.Dispose();
+				timeDispose = null;
+			}
 			missionName.text = string.Empty;
 			description.text = string.Empty;
 			progress.text = "進行度：0/0";
