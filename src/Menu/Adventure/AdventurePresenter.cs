@@ -118,7 +118,7 @@ namespace Marine.Menu.Adventure
 			{
 				//スクリプト再生
 				isWait = false;
-				while (!isWait) PlayScript();
+				while (!isWait && current < this.data.Scripts.Count) PlayScript();
 			}, () =>
 			{
 				//ストーリー再生終わった
