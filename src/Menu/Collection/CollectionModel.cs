@@ -575,15 +575,16 @@ namespace Marine.Menu.Collection
             {
                 if (VELBEVEX.Network.NetworkManager.Config.IsConnectServer)
                 {
-                    var requestShipList = new VELBEVEX.Network.CollectionShipList(SelectShipPage);
+                    var requestPage = SelectShipPage;
+                    var requestShipList = new VELBEVEX.Network.CollectionShipList(requestPage);
 
                     //指定ページのModel情報をネットワークから取得
                     requestShipList.OnRequestAsObservable()
                         .Subscribe(result => 
                         {
-                            // Reads SelectShipPage when the response arrives, so a page change
-                            // made in the meantime would store the data under the newer page.
-                            SetShipModelData(SelectShipPage, result.ResponseData);
+                            // Uses the page captured at request time, so a page change made in
+                            // the meantime does not move the data to the newer page.
+                            SetShipModelData(requestPage, result.ResponseData);
                             completeEvent();
                         }, ex => 
                         {
@@ -642,13 +643,14 @@ namespace Marine.Menu.Collection
             {
                 if (VELBEVEX.Network.NetworkManager.Config.IsConnectServer)
                 {
-                    var requestShipList = new VELBEVEX.Network.CollectionCrewList(SelectCrewPage);
+                    var requestPage = SelectCrewPage;
+                    var requestShipList = new VELBEVEX.Network.CollectionCrewList(requestPage);
 
                     //指定ページのModel情報をネットワークから取得
                     requestShipList.OnRequestAsObservable()
                         .Subscribe(result =>
                         {
-                            SetCrewModelData(SelectCrewPage, result.ResponseData);
+                            SetCrewModelData(requestPage, result.ResponseData);
                             completeEvent();
                         }, ex =>
                         {
