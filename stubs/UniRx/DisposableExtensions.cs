@@ -1,5 +1,5 @@
 // Stand-in for UniRx's DisposableExtensions.AddTo: ties a disposable to an engine object, which
-// disposes it when the object is destroyed (at once when it already is).
+// disposes it when the object is destroyed (at once when it already is), or adds it to a CompositeDisposable.
 using System;
 using UniRx.Triggers;
 using UnityEngine;
@@ -27,6 +27,12 @@ namespace UniRx
                 return disposable;
             }
             return AddTo(disposable, gameObjectComponent.gameObject);
+        }
+
+        public static T AddTo<T>(this T disposable, CompositeDisposable container) where T : IDisposable
+        {
+            container.Add(disposable);
+            return disposable;
         }
     }
 }

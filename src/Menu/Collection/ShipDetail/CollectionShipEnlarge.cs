@@ -41,6 +41,7 @@ namespace Marine.Menu.Collection.ShipDetail
 		private Tweener inAnim;
 		private Tweener outAnim;
 		private bool isOpening;
+		private readonly CompositeDisposable buttonSubscriptions = new CompositeDisposable();
 
 		public void Initialize(int imageId)
 		{
@@ -71,13 +72,13 @@ namespace Marine.Menu.Collection.ShipDetail
 				// 演出中に読み込み完了したらこの場で演出破棄
 				if (this.outAnim != null)
 				{
-					// If a fade-out is still running when the load finishes, it is completed at
-					// once, so its OnComplete runs now. The state it leaves is then replaced by
-					// the fade-in above.
-					this.outAnim.Kill(true);
+					// If a fade-out is still running when the load finishes, it is stopped without
+					// completing, so its OnComplete never runs and the fade-in above keeps the panel shown.
+					this.outAnim.Kill(false);
 				}
 			});
 
+			this.buttonSubscriptions.Clear();
 			// 戻るボタンを押したらフェードアウトして戻ったあとにActive落とす
 			this.backButton.OnClickAsObservableWithTime().Subscribe(c =>
 			{
@@ -94,19 +95,19 @@ namespace Marine.Menu.Collection.ShipDetail
 						this.canvas.interactable = false;
 					})
 					.SetEase(Ease.Linear);
-			});
+			}).AddTo(this.buttonSubscriptions);
 
 			// 自転ボタンを押したら自転再開
 			this.autoRotateButton.OnClickAsObservableWithTime().Subscribe(_ =>
 			{
 				this.simulator.Rerotate();
-			});
+			}).AddTo(this.buttonSubscriptions);
 
 			// カメラ角度変更ボタンを押したらカメラを回す
 			this.changeCameraButton.OnClickAsObservableWithTime().Subscribe(_ =>
 			{
 				this.simulator.ChangeCamera();
-			});
+			}).AddTo(this.buttonSubscriptions);
 		}
 	}
 }
