@@ -73,7 +73,7 @@ namespace Marine.Menu.Competition {
                         onSuccess.Invoke();
                     },
                     ex => {
-                        onError.Invoke((NetworkException)ex);
+                        onError?.Invoke((NetworkException)ex);
                     });
             }
         }
@@ -163,7 +163,7 @@ namespace Marine.Menu.Competition {
                         // result code decides what happens.
                         if (ne.ErrorLevel != ErrorLevel.Others)
                         {
-                            onError.Invoke((NetworkException)ex);
+                            onError?.Invoke((NetworkException)ex);
                         }
                         else {
                             switch ((NetworkResultCode)ne.ErrorId)
@@ -181,7 +181,7 @@ namespace Marine.Menu.Competition {
                                 case NetworkResultCode.CompetitionBossDefeate:
                                     PopupWindowManager.NetworkError(ne.Message, () =>
                                     {
-                                        onError.Invoke((NetworkException)ex);
+                                        onError?.Invoke((NetworkException)ex);
                                     });
                                     break;
                                 // それ以外のエラー
