@@ -211,7 +211,7 @@ namespace Marine.Menu.Enhance.Anime
 			}
 
 			//判定アニメ開始
-			this.DelayTime(materialAnimeStartTimes[materialCount - 1] + judgeDelayTime).Subscribe(
+			this.DelayTime(materialAnimeStartTimes[Mathf.Min(materialCount, materialAnimeStartTimes.Length) - 1] + judgeDelayTime).Subscribe(
 				(_) =>
 				{
 					// The judge and the gauge start after the last material's start time plus
@@ -221,7 +221,7 @@ namespace Marine.Menu.Enhance.Anime
 				});
 			//ループアニメの開始
 			float loopTime = isSucceeded ? loopSuccessDelayTime : loopFailedDelayTime;
-			this.DelayTime(materialAnimeStartTimes[materialCount - 1] + loopTime).Subscribe(
+			this.DelayTime(materialAnimeStartTimes[Mathf.Min(materialCount, materialAnimeStartTimes.Length) - 1] + loopTime).Subscribe(
 				(_) =>
 				{
 					mainAnime.SetTrigger(loopTriggerName);
