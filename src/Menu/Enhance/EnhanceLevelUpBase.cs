@@ -348,7 +348,7 @@ namespace Marine.Menu.Enhance
 		/// </summary>
 		public void OnSelectTarget()
 		{
-			if (view.FullLevelUpToggle.isOn)
+			if (view.FullLevelUpToggle.isOn && GetTargetLevel() != GetTargetMaxLevel())
 			{
 				DoLoadBulk();
 			}
