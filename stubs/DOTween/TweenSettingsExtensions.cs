@@ -1,5 +1,5 @@
 // Stand-in for DOTween's settings extensions (DG.Tweening.TweenSettingsExtensions): the chained settings of
-// tweens (ease, delay, loops, relative, update kind, callbacks) and the building of sequences.
+// tweens (ease, delay, loops, relative, update kind, target, callbacks) and the building of sequences.
 using UnityEngine;
 
 namespace DG.Tweening
@@ -43,6 +43,13 @@ namespace DG.Tweening
 		public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate) where T : Tween
 		{
 			t.isIndependentUpdate = isIndependentUpdate;
+			return t;
+		}
+
+		/// <summary>Sets the object that DOKill and DOTween.Kill find the tween by.</summary>
+		public static T SetTarget<T>(this T t, object target) where T : Tween
+		{
+			t.target = target;
 			return t;
 		}
 

@@ -95,6 +95,8 @@ namespace Marine.Menu.Enhance
                 GameObject overlimitCountImage = overlimitCountImages[i];
 
                 Image image = overlimitCountImage.GetComponent<Image>();
+                image.DOKill();
+                image.color = new Color(image.color.r, image.color.g, image.color.b, 1f);
                 // Indices below the current limit are hidden, those gained by this upgrade blink,
                 // and the rest stay shown.
                 if (i < model.OverLimit)
@@ -105,9 +107,9 @@ namespace Marine.Menu.Enhance
                 {
                     overlimitCountImage.SetActive(true);
 
-                    // Each call starts new infinite tweens on the same images and never kills the
-                    // earlier ones.
+                    // Each call restarts the infinite tweens; earlier ones are killed through the image target.
                     var sequence = DOTween.Sequence();
+                    sequence.SetTarget(image);
                     sequence.Append(image.DOFade(0, 1.0f));
                     sequence.Append(image.DOFade(1, 1.0f));
                     sequence.SetLoops(-1);
