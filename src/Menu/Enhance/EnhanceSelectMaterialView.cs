@@ -72,10 +72,10 @@ namespace Marine.Menu.Enhance
 
 			var nextOverlimit = 0;
 			// Moves one step per frame until the gap is no larger than one step, then the
-			// completion handler snaps to the target, so the gauge never passes it. If add is 0
-			// and the gauge is off target, the loop never ends.
+			// completion handler snaps to the target, so the gauge never passes it. If add is 0,
+			// the gauge snaps to the target at once.
 			gaugeAnimeDispose = Observable.EveryUpdate()
-				.TakeWhile(x => Math.Abs(target - currGauge) > add)
+				.TakeWhile(x => add > 0 && Math.Abs(target - currGauge) > add)
 				.Subscribe(_ =>
 				{
 					currGauge += (currGauge < target ? add : -add);
