@@ -84,6 +84,11 @@ namespace Marine.Menu.Enhance
 					}
 					else
 					{
+						if (model.LearnSkillList.Length == 0)
+						{
+							PopupWindowManager.Warning(TextManager.Get(VELBEVEX.Text.Enhance.NotHaveSkillBook));
+							return;
+						}
 						var num = model.LearnSkillList[selectedBook].NeedScrew;
 						list.Add(ItemManager.CreateImportantItem(ImportantItem.ResourceScrew, num));
 					}
