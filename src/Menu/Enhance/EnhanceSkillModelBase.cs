@@ -277,12 +277,12 @@ namespace Marine.Menu.Enhance
 			IsSucceeded = data.IsSucceeded;
 			NeedRetryIngot = data.NeedRetryIngot;
 			NeedRetryTicket = data.NeedRetryTicket;
-			// Tickets are preferred: a single held ticket is enough to pick the ticket route, even
-			// if fewer than NeedRetryTicket are held.
+			// Tickets are preferred: the ticket route is picked only when at least NeedRetryTicket
+			// are held.
 			if (!IsSucceeded)
 			{
 				int num = SingletonClass<ItemManager>.Instance.GetItemModel(ImportantItem.TicketRetry).Quantity;
-				if (num > 0)
+				if (num >= NeedRetryTicket)
 				{
 					NeedRetryItem = ItemManager.CreateImportantItem(ImportantItem.TicketRetry, NeedRetryTicket);
 					CostType = RetryCostType.Ticket;
@@ -311,15 +311,15 @@ namespace Marine.Menu.Enhance
 
 
 		/// <summary>
-		/// Counts as short only when no tickets are held and ingots are below the ingot cost; with
-		/// any tickets it never reports short. NeedRetryItem is set only on failure, so calling
-		/// this after a success with zero tickets dereferences null.
+		/// Counts as short only when fewer tickets than NeedRetryTicket are held and ingots are below
+		/// the ingot cost; with enough tickets it never reports short. NeedRetryItem is set only on
+		/// failure, so calling this after a success with too few tickets dereferences null.
 		/// </summary>
 		public bool CheckShortRetryItem()
 		{
 			bool isShort = false;	//	足りているのをデフォルトとする
 			int ticketNum = SingletonClass<ItemManager>.Instance.GetItemModel(ImportantItem.TicketRetry).Quantity;
-			if (ticketNum == 0)
+			if (ticketNum < NeedRetryTicket)
 			{
 				ItemModel itemModel = SingletonClass<ItemManager>.Instance.GetItemModel(ImportantItem.IngotTotal);
 				isShort = itemModel.Quantity < NeedRetryItem.Quantity;
