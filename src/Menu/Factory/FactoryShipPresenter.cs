@@ -121,8 +121,8 @@ namespace Marine.Menu.Factory
         MaxRarityParam param = blueprintModel.ShipMaster.MaxRarityParam;
         view.Status.SetText(0, param.MaxCapability.ToString());
         view.Status.SetText(1, !shipModel.FlagshipSkill.IsEmpty ? shipModel.FlagshipSkill.Name : "-");
-        // Counts empty skill slots in the max-rarity parameters and shows that count in slot 2.
-        int i = param.SkillList.Count(x => x.IsEmpty);
+        // Counts non-empty skills in the max-rarity parameters and shows that count in slot 2.
+        int i = param.SkillList.Count(x => !x.IsEmpty);
         view.Status.SetText(2, i.ToString());
         view.SetFactoryTime(blueprintModel.CompleteSeconds);
       }
