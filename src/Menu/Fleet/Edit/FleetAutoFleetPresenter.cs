@@ -39,7 +39,7 @@ namespace Marine.Menu.Fleet.Edit
 
         /// <summary>
         /// Stays null when the manager has no before fleet; the graph and capability steps below
-        /// read it unguarded, so that case must be handled before them.
+        /// check for that case before reading it.
         /// </summary>
         private FleetModel beforeModel;
         private FleetModel afterModel;
@@ -72,7 +72,8 @@ namespace Marine.Menu.Fleet.Edit
             CreateSkill();
 
             // グラフ設定
-            int num = Mathf.Max(beforeModel.SumStatus.GetGraphMax(), afterModel.SumStatus.GetGraphMax());
+            int beforeMax = beforeModel != null ? beforeModel.SumStatus.GetGraphMax() : 0;
+            int num = Mathf.Max(beforeMax, afterModel.SumStatus.GetGraphMax());
 
             // Guards the graph scale against zero when both fleets have no stats, so the graph
             // maximum is at least 1.
@@ -83,11 +84,14 @@ namespace Marine.Menu.Fleet.Edit
 
             // Both graphs share one maximum so their shapes compare on the same scale; e.g. maxima
             // 40 and 55 give both a scale of 55.
-            beforeGraph.SetData(beforeModel.SumStatus, num);
+            if (beforeModel != null)
+            {
+                beforeGraph.SetData(beforeModel.SumStatus, num);
+            }
             afterGraph.SetData(afterModel.SumStatus, num);
 
             // Positive when the proposal is stronger; e.g. 1200 after and 1050 before gives +150.
-            int diff = afterModel.TotalCapability - beforeModel.TotalCapability;
+            int diff = beforeModel != null ? afterModel.TotalCapability - beforeModel.TotalCapability : 0;
             view.SetFleetCapability(afterModel.TotalCapability, diff);
             // The first ship is treated as the flagship, so the recommended fleet needs at least
             // one ship in its list.
@@ -225,7 +229,7 @@ namespace Marine.Menu.Fleet.Edit
             afterGraph.SetSize(110, 110);
 
             // BG画像を消す
-            beforeGraph.ShowBg(false);
+            afterGraph.ShowBg(false);
         }
 
         /// <summary>

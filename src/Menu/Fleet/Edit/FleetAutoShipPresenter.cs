@@ -227,7 +227,7 @@ namespace Marine.Menu.Fleet.Edit
             afterGraph.SetColor(GraphManager.ColorStyle.Orange);
 
             // BG画像を消す
-            beforeGraph.ShowBg(false);
+            afterGraph.ShowBg(false);
         }
 
         /// <summary>
