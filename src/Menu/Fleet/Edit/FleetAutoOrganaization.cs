@@ -112,9 +112,9 @@ namespace Marine.Menu.Fleet.Edit
                     continue;
                 }
 
-                // Strictly less than the limit: a ship that would bring the total exactly to the
-                // limit is skipped.
-                if (costSum + ship.Cost < SingletonClass<GameModel>.Instance.PlayerModel.ContentsLimit.FleetCost)
+                // Up to and including the limit: a ship that would bring the total exactly to the
+                // limit is accepted.
+                if (costSum + ship.Cost <= SingletonClass<GameModel>.Instance.PlayerModel.ContentsLimit.FleetCost)
                 {
                     costSum += ship.Cost;
                     fleetList.Add(ship.Id);
