@@ -51,8 +51,8 @@ namespace Marine.Menu.Fleet.Edit
 
         private ShipIconMiniButton ship;
         /// <summary>
-        /// Stays null when there is no before ship; the parameter panel handles that, but the graph
-        /// and capability steps read it unguarded.
+        /// Stays null when there is no before ship; the parameter panel, graph and capability steps
+        /// handle that.
         /// </summary>
         private ShipModel beforeModel;
         private ShipModel afterModel;
@@ -93,7 +93,8 @@ namespace Marine.Menu.Fleet.Edit
             SetData(afterModel);
 
             // グラフ設定
-            int num = Mathf.Max(beforeModel.SumStatus.GetGraphMax(), afterModel.SumStatus.GetGraphMax());
+            StatusModel beforeStatus = noBeforeShip ? new StatusModel() : beforeModel.SumStatus;
+            int num = Mathf.Max(beforeStatus.GetGraphMax(), afterModel.SumStatus.GetGraphMax());
 
             // Keeps the graph scale at least 1 when both ships have no stats.
             if (num == 0)
@@ -101,10 +102,10 @@ namespace Marine.Menu.Fleet.Edit
                 num = 1;
             }
 
-            beforeGraph.SetData(beforeModel.SumStatus, num);
+            beforeGraph.SetData(beforeStatus, num);
             afterGraph.SetData(afterModel.SumStatus, num);
 
-            int diff = afterModel.TotalCapability - beforeModel.TotalCapability;
+            int diff = afterModel.TotalCapability - (noBeforeShip ? 0 : beforeModel.TotalCapability);
             view.SetFleetCapability(afterModel.TotalCapability, diff);
         }
 
