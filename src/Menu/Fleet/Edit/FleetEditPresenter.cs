@@ -209,7 +209,7 @@ namespace Marine.Menu.Fleet.Edit
 					// Slots at or beyond ShipSlotCount are locked and ignore taps.
 					if(index >= fleetModel.ShipSlotCount) return;
 
-					bool isSetBefore = fleetModel.ShipIds != null && index < fleetModel.ShipIds.Length;
+					bool isSetBefore = fleetModel.ShipIds != null && index < fleetModel.ShipIds.Length && fleetModel.ShipIds[index] != 0;
 					if(isSetBefore) {
 						SingletonClass<FleetModelManager>.Instance.BeforeShip = fleetModel.ShipList[index];
 						// CurrentShipSlot is one-based for a filled slot, and 0 marks an empty

@@ -108,7 +108,7 @@ namespace Marine.Menu.Sally.Formation
 
 					// Taps on locked slots beyond ShipSlotCount do nothing.
 					if( k < fleet.ShipSlotCount ) {
-						bool isChangeShip = (fleet.ShipIds != null && k < fleet.ShipIds.Length);
+						bool isChangeShip = (fleet.ShipIds != null && k < fleet.ShipIds.Length && fleet.ShipIds[k] != 0);
 						if( isChangeShip ) {
 							SingletonClass<FleetModelManager>.Instance.BeforeShip = fleet.ShipList[k];
 							// The slot number passed on is 1-based, and 0 marks an empty slot
