@@ -70,8 +70,8 @@ namespace Marine.Menu.Fleet.Edit {
 		}
 
 		/// <summary>
-		/// Re-focuses the list on the current ship. ships is the list read in OnAwake, so indexes
-		/// line up with the scroll only while the filter and sort are unchanged since then.
+		/// Re-focuses the list on the current ship. ships is the list last loaded into the scroll by
+		/// CreateItem, so indexes line up with the scroll.
 		/// </summary>
 		public void OnInitialize () {
 			shipModel = FleetModelManager.Instance.CurrentShip;
@@ -195,6 +195,7 @@ namespace Marine.Menu.Fleet.Edit {
 				isIgnoreSort = false;
 			}
 
+			ships = shipList;
 			sortedNum = shipList.Length;
 
 			// SetData must run after this, or it would show a null ship while the list has items.
