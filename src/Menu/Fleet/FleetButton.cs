@@ -57,6 +57,10 @@ namespace Marine.Menu.Fleet
             {
                 SetTextEffect(true, VELBEVEX.Text.TextManager.Get(VELBEVEX.Text.Fleet.IsCostOver));
             }
+            else
+            {
+                SetTextEffect(false);
+            }
             // GetName is used as a format string with the fleet id filling {0}.
             this.view.FleetName.text = string.Format(model.GetName, model.Id);
             this.view.SetPower(model.TotalCapability);
