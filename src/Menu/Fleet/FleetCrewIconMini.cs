@@ -54,6 +54,7 @@ namespace Marine.Menu.Fleet
 					Image image = this.skillIcons[i];
 					if (i < model.SkillModels.Length && model.SkillModels[i] != null)
 					{
+						image.transform.parent.gameObject.SetActive(true);
 						// The icon loads asynchronously, so the sprite is assigned later. Each
 						// callback holds its own image because the local is declared inside the
 						// loop.
@@ -65,7 +66,7 @@ namespace Marine.Menu.Fleet
 					else
 					{
 						// The icon's parent slot is hidden when the model has fewer skills than
-						// there are icons, or a null entry. This method never shows a slot again.
+						// there are icons, or a null entry. It is shown again once a skill fills it.
 						image.transform.parent.gameObject.SetActive(false);
 					}
 				}
