@@ -52,6 +52,7 @@ namespace Marine.Menu.Fleet
 					Image image = this.skillIcons[i];
 					if (i < model.SkillModels.Length && model.SkillModels[i] != null)
 					{
+						image.transform.parent.gameObject.SetActive(true);
 						// The icon loads asynchronously. The captured image is per iteration, so
 						// each sprite lands on its own slot.
 						model.SkillModels[i].LoadIcon(base.gameObject, delegate(Sprite sp)
@@ -61,8 +62,8 @@ namespace Marine.Menu.Fleet
 					}
 					else
 					{
-						// The slot is hidden for missing or null skills. Nothing in this class
-						// re-enables it.
+						// The slot is hidden for missing or null skills. It is shown again when a
+						// later model has a skill for it.
 						image.transform.parent.gameObject.SetActive(false);
 					}
 				}
