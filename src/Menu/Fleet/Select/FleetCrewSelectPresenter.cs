@@ -222,11 +222,10 @@ namespace Marine.Menu.Fleet.Select
         {
             FleetListPresenterBase<CrewModel>.SelectStateType selectStateType = FleetListPresenterBase<CrewModel>.SelectStateType.None;
 
-            // The current crew returns only IsSelecting, with no other checks.
+            // The current crew is not also flagged InSameShip, but still gets the expedition check.
             if (SingletonClass<FleetModelManager>.Instance.BeforeCrew != null && model.Id == SingletonClass<FleetModelManager>.Instance.BeforeCrew.Id)
             {
                 selectStateType |= FleetListPresenterBase<CrewModel>.SelectStateType.IsSelecting;
-                return selectStateType;
             }
 
             CrewModel[] crews = SingletonClass<FleetModelManager>.Instance.CurrentShip.CrewList;
@@ -248,7 +247,7 @@ namespace Marine.Menu.Fleet.Select
             // ShipId 0 means unassigned, so there is no ship or expedition to check.
             if (model.ShipId != 0)
             {
-                if (model.ShipId == SingletonClass<FleetModelManager>.Instance.CurrentShip.Id)
+                if (model.ShipId == SingletonClass<FleetModelManager>.Instance.CurrentShip.Id && !selectStateType.HasFlag(FleetListPresenterBase<CrewModel>.SelectStateType.IsSelecting))
                 {
                     selectStateType |= FleetListPresenterBase<CrewModel>.SelectStateType.InSameShip;
                 }

@@ -222,15 +222,14 @@ namespace Marine.Menu.Fleet.Select
             if (FleetModelManager.Instance.BeforeParts != null && model.Id == FleetModelManager.Instance.BeforeParts.Id)
             {
                 state |= SelectStateType.IsSelecting;
-                // The part already in the slot returns only IsSelecting, skipping the ship and
-                // expedition checks.
-                return state;
+                // The part already in the slot is not also flagged InSameShip, but still gets the
+                // expedition check.
             }
 
             //装備の装備状態
             if (model.ShipId != 0)
             {
-                if (model.ShipId == FleetModelManager.Instance.CurrentShip.Id)
+                if (model.ShipId == FleetModelManager.Instance.CurrentShip.Id && !state.HasFlag(SelectStateType.IsSelecting))
                 {
                     state |= SelectStateType.InSameShip;
                 }
