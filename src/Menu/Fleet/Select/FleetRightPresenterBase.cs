@@ -71,8 +71,8 @@ namespace Marine.Menu.Fleet.Select
             beforeGraph.SetColor(GraphManager.ColorStyle.Green);
             afterGraph = Instantiate(graphPrefab, view.GraphBase, false);
             afterGraph.SetColor(GraphManager.ColorStyle.Orange);
-            // Only the after graph draws a background, so the before graph overlays it.
-            beforeGraph.ShowBg(false);
+            // Only the before graph, drawn behind, keeps a background, so the after graph overlays it.
+            afterGraph.ShowBg(false);
         }
         /// <summary>
         /// Removes the graph objects made in CreateGraph; OnDestroy calls this too.
