@@ -11,7 +11,7 @@ namespace Marine.Menu.Gacha
 		/// Placeholder ship for offline test results, shown as new.
 		/// </summary>
 		public GachaShipModel()
-			: base(new ShipMasterModel())
+			: this(new ShipMasterModel())
 		{
 			// コンストラクタ
 			this.IsNew = true;
@@ -22,33 +22,42 @@ namespace Marine.Menu.Gacha
 		/// class; all copy the new flag the same way.
 		/// </summary>
 		public GachaShipModel(VELBEVEX.Network.GachaRarePlay.ResponseBody.BasicData.GetShipMasterData data)
-			: base(new ShipMasterModel(data))
+			: this(new ShipMasterModel(data))
 		{
 			this.IsNew = data.IsNew;
 		}
 
 		public GachaShipModel(VELBEVEX.Network.GachaEventPlay.ResponseBody.BasicData.GetShipMasterData data)
-			: base(new ShipMasterModel(data))
+			: this(new ShipMasterModel(data))
 		{
 			this.IsNew = data.IsNew;
 		}
 
 		public GachaShipModel(VELBEVEX.Network.GachaTicketPlay.ResponseBody.BasicData.GetShipMasterData data)
-			: base(new ShipMasterModel(data))
+			: this(new ShipMasterModel(data))
 		{
 			this.IsNew = data.IsNew;
 		}
 
 		public GachaShipModel(VELBEVEX.Network.GachaPointPlay.ResponseBody.BasicData.GetShipMasterData data)
-			: base(new ShipMasterModel(data))
+			: this(new ShipMasterModel(data))
 		{
 			this.IsNew = data.IsNew;
 		}
 
         public GachaShipModel(VELBEVEX.Network.TutorialGachaPlay.ResponseBody.BasicData.GetShipMasterData data)
-            : base(new ShipMasterModel(data))
+            : this(new ShipMasterModel(data))
         {
             this.IsNew = data.IsNew;
+        }
+
+        /// <summary>
+        /// The ship and Master share the one master model built by the public constructors.
+        /// </summary>
+        private GachaShipModel(ShipMasterModel master)
+            : base(master)
+        {
+            this.Master = master;
         }
 
 
