@@ -246,7 +246,7 @@ namespace Marine.Menu.Guild
 
 		/// <summary>
 		/// Each Load* follows one pattern. With no server connection it completes at once and
-		/// changes nothing. On failure onError is never called, and only ErrorLevel.Others errors
+		/// changes nothing. On failure onError is called, and only ErrorLevel.Others errors
 		/// show a popup. Any exception other than NetworkException would throw in the cast.
 		/// </summary>
 		public void LoadInfo(ConnectCompletedDelegate onCompleted, Action onError)
@@ -266,6 +266,10 @@ namespace Marine.Menu.Guild
 				if (networkException.ErrorLevel == ErrorLevel.Others)
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
+				}
+				if (onError != null)
+				{
+					onError.Invoke();
 				}
 			});
 		}
@@ -290,6 +294,10 @@ namespace Marine.Menu.Guild
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
 				}
+				if (onError != null)
+				{
+					onError.Invoke();
+				}
 			});
 		}
 
@@ -311,6 +319,10 @@ namespace Marine.Menu.Guild
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
 				}
+				if (onError != null)
+				{
+					onError.Invoke();
+				}
 			});
 		}
 
@@ -330,6 +342,10 @@ namespace Marine.Menu.Guild
 				if (networkException.ErrorLevel == ErrorLevel.Others)
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
+				}
+				if (onError != null)
+				{
+					onError.Invoke();
 				}
 			});
 		}
@@ -356,6 +372,10 @@ namespace Marine.Menu.Guild
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
 				}
+				if (onError != null)
+				{
+					onError.Invoke();
+				}
 			});
 		}
 
@@ -376,6 +396,10 @@ namespace Marine.Menu.Guild
 				if (networkException.ErrorLevel == ErrorLevel.Others)
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
+				}
+				if (onError != null)
+				{
+					onError.Invoke();
 				}
 			});
 		}
@@ -400,6 +424,10 @@ namespace Marine.Menu.Guild
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
 				}
+				if (onError != null)
+				{
+					onError.Invoke();
+				}
 			});
 		}
 
@@ -410,10 +438,10 @@ namespace Marine.Menu.Guild
 				onCompleted.Invoke();
 				return;
 			}
-			// The model's icon ids stay as they were after success. SetIconData is not called
-			// here.
+			// The model's icon ids are updated through SetIconData after success.
 			new VELBEVEX.Network.GuildIconUpdate(frameId, symbolId).OnRequestAsObservable<VELBEVEX.Network.GuildIconUpdate>().Subscribe(delegate(VELBEVEX.Network.GuildIconUpdate c)
 			{
+				this.SetIconData(frameId, symbolId);
 				onCompleted.Invoke();
 			}, delegate(Exception ex)
 			{
@@ -421,6 +449,10 @@ namespace Marine.Menu.Guild
 				if (networkException.ErrorLevel == ErrorLevel.Others)
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
+				}
+				if (onError != null)
+				{
+					onError.Invoke();
 				}
 			});
 		}
@@ -441,6 +473,10 @@ namespace Marine.Menu.Guild
 				if (networkException.ErrorLevel == ErrorLevel.Others)
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
+				}
+				if (onError != null)
+				{
+					onError.Invoke();
 				}
 			});
 		}
@@ -467,6 +503,10 @@ namespace Marine.Menu.Guild
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
 				}
+				if (onError != null)
+				{
+					onError.Invoke();
+				}
 			});
 		}
 
@@ -488,6 +528,10 @@ namespace Marine.Menu.Guild
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
 				}
+				if (onError != null)
+				{
+					onError.Invoke();
+				}
 			});
 		}
 
@@ -508,6 +552,10 @@ namespace Marine.Menu.Guild
 				if (networkException.ErrorLevel == ErrorLevel.Others)
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
+				}
+				if (onError != null)
+				{
+					onError.Invoke();
 				}
 			});
 		}
