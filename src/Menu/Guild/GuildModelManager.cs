@@ -78,6 +78,10 @@ namespace Marine.Menu.Guild
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
 				}
+				if (onError != null)
+				{
+					onError.Invoke();
+				}
 			});
 		}
 
@@ -99,6 +103,10 @@ namespace Marine.Menu.Guild
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
 				}
+				if (onError != null)
+				{
+					onError.Invoke();
+				}
 			});
 		}
 
@@ -119,6 +127,10 @@ namespace Marine.Menu.Guild
 				if (networkException.ErrorLevel == ErrorLevel.Others)
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
+				}
+				if (onError != null)
+				{
+					onError.Invoke();
 				}
 			});
 		}
@@ -143,6 +155,10 @@ namespace Marine.Menu.Guild
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
 				}
+				if (onError != null)
+				{
+					onError.Invoke();
+				}
 			});
 		}
 
@@ -166,6 +182,10 @@ namespace Marine.Menu.Guild
 				if (networkException.ErrorLevel == ErrorLevel.Others)
 				{
 					PopupWindowManager.NetworkError(networkException.Message, null);
+				}
+				if (onError != null)
+				{
+					onError.Invoke();
 				}
 			});
 		}
