@@ -76,10 +76,10 @@ namespace Marine.Menu.Home.Port.Expansion
                     contentReleaseGroup.alpha = 0.0f;
                     timeShortenNameText.text = releaseContent.Name;
                     timeShortenAfterValueText.text = TimeSpan.FromSeconds(releaseContent.AfterPoint).ToString();
-                    // span is after minus current, so a shorter time gives a negative span; 600 to
-                    // 480 s gives -120 s, and TimeSpan text then starts with its own minus sign
-                    // after the literal "-".
-                    var span = releaseContent.AfterPoint - releaseContent.CurrentPoint;
+                    // span is current minus after, so a shorter time gives a positive span; 600 to
+                    // 480 s gives 120 s, and TimeSpan text then follows the literal "-" without a
+                    // sign of its own.
+                    var span = releaseContent.CurrentPoint - releaseContent.AfterPoint;
                     diffValueText.text = string.Format("(-{0})", TimeSpan.FromSeconds(span).ToString());
                     break;
                 case FacilityModel.ReleaseContentType.Unlock:
