@@ -37,6 +37,10 @@ namespace Marine.Menu.Home.Port.Expedition
             // The array is captured by the item callbacks, so clicks index into this snapshot even
             // if the fleet list changes later.
             var existFleetList = GameModel.Instance.FleetModelList.Where(l => l.IsExistShip).ToArray();
+            if (selectedFleetIndex >= existFleetList.Length)
+            {
+                selectedFleetIndex = 0;
+            }
             scroll.Load(existFleetList.Length, (item, index) =>
             {
                 var model = existFleetList[index];
