@@ -64,7 +64,7 @@ namespace Marine.Menu.Home.Port.Expedition
         public void Release()
         {
             ExpeditionGroupModelDict = null;
-            ExpeditionAreaMapDict = null;
+            ExpeditionAreaMapDict = new Dictionary<int, ExpeditionAreaImageData>();
             SelectedGroupId = 0;
             SelectedAreaId = 0;
         }
