@@ -77,9 +77,9 @@ namespace Marine.Menu.Home.Port
             view.FacilityLvText.text = $"{model.Level}";
 
             // 施設共通：こだわり機能
-            if (model.IsMaxLv())
+            if (model.IsMaxLv() && view.ExpansionButton)
             {
-                // Assumes ExpansionButton is set here, unlike in Open, which checks it first.
+                // ExpansionButton is optional here, as in Open, which checks it first.
                 var button = view.ExpansionButton.GetComponent<CommonButton>();
                 if (button != null)
                 {
