@@ -489,9 +489,9 @@ namespace Marine.Menu.Home.Port
             // for those facilities unless it was set earlier.
             var item = new ItemModel( data.Production );
             Production.Initialize( item, data.Production );
-            // This registers the facility with Id as the key, while the collect callback passes
-            // TownId. Both calls use the same method.
-            SingletonClass<GameModel>.Instance.CompleteTimeKeeper.UpdateTownProcution( Id, this );
+            // This registers the facility with TownId as the key, as the collect callback does.
+            // Both calls use the same method.
+            SingletonClass<GameModel>.Instance.CompleteTimeKeeper.UpdateTownProcution( TownId, this );
         }
 
         public void Setup( int townId, VELBEVEX.Network.TutorialHomeport.ResponseBody.BasicData.FacilityData data )
