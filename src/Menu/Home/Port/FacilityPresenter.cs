@@ -90,13 +90,13 @@ namespace Marine.Menu.Home.Port
             }
 
             // 生成した施設一覧
-            FacilityButtonPresenter[] sortedFacilityList = facilityList.Select(x => x.Value).OrderBy(x => x.transform.position.y).ToArray<FacilityButtonPresenter>();
+            FacilityButtonPresenter[] sortedFacilityList = facilityList.Select(x => x.Value).OrderByDescending(x => x.transform.position.y).ToArray<FacilityButtonPresenter>();
 
             // 大きいposition.yのGameObjectから順に原点から近い順でソートしていく    
             for (var i = 0; i < sortedFacilityList.Length; i++)
             {
-                // Sibling order sets draw order: lower y comes first and is drawn first, so higher
-                // facilities draw over lower ones.
+                // Sibling order sets draw order: higher y comes first and is drawn first, so lower
+                // facilities draw over higher ones.
                 sortedFacilityList[i].transform.SetSiblingIndex(i);
             }
 
