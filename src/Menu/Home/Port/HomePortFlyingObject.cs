@@ -76,6 +76,10 @@ namespace Marine.Menu.Home.Port
         {
             // Stores the seconds elapsed since the last play as the first delay of the next
             // instance, for example 3 seconds after playing gives 3, with a floor of 1.
+            if (startTime == 0)
+            {
+                return;
+            }
             nextTime = SingletonClass<TimeManager>.Instance.GetCurrentTime() - startTime;
             if (nextTime < 1)
             {
