@@ -48,8 +48,8 @@ namespace Marine.Menu
         }
 
         /// <summary>
-        /// messageNo is not reset here, so a shorter new array can be indexed out of range; the
-        /// index starts at 0 only on first use or after ResetMessageNo.
+        /// messageNo is kept here and restarts at 0 when it is past the end of the new array; the
+        /// index also starts at 0 on first use or after ResetMessageNo.
         /// </summary>
         public void SetTextEffect(bool b, string[] str, TextEffectType type = TextEffectType.Positive)
         {
@@ -57,7 +57,11 @@ namespace Marine.Menu
             effectType = type;
             if (b)
             {
-                BaseView.SetTextEffect(b, message[messageNo], effectType);
+                if (messageNo >= message.Length)
+                {
+                    messageNo = 0;
+                }
+                BaseView.SetTextEffect(b, message.Length > 0 ? message[messageNo] : null, effectType);
             }
             else
             {
