@@ -68,6 +68,10 @@ namespace Marine.Menu
 
         private ListFilterData temporaryData = new ListFilterData();
 
+        private System.Action okAction;
+
+        private System.Action closeAction;
+
         private const int MaxRarity = 6;
 
         /// <summary>
@@ -76,10 +80,7 @@ namespace Marine.Menu
         /// </summary>
         public void Init(ListFilterData openData, ListFilterData initData, System.Action okEvent, System.Action closeEvent)
         {
-            data.filters = openData.filters;
-            data.sortTypeMain = openData.sortTypeMain;
-            data.sortOrder = openData.sortOrder;
-            data.sortTypeSub = SortType.ID;
+            SetOpenData(openData, okEvent, closeEvent);
 
 
             view.OkButton.OnClickAsObservableWithTime().Subscribe(_ =>
@@ -89,10 +90,10 @@ namespace Marine.Menu
                 var sort = this.data.sortTypeMain;
                 this.data.SetData(this.temporaryData);
                 this.data.sortTypeSub = sort;
-                okEvent.Invoke();
+                okAction.Invoke();
             });
 
-            view.CloseButton.OnClickAsObservableWithTime().Subscribe(_ => closeEvent.Invoke());
+            view.CloseButton.OnClickAsObservableWithTime().Subscribe(_ => closeAction.Invoke());
 
             view.ResetButton.OnClickAsObservableWithTime().Subscribe(_ => ResetSettings(initData));
 
@@ -193,9 +194,19 @@ namespace Marine.Menu
                 });
             }
 
-            // Starts from the open data. Because ResetSettings stores the reference it is given,
-            // temporaryData and data become the same object until StartPopup copies them.
-            ResetSettings(data);
+            // Starts from the open data.
+            temporaryData.SetData(data);
+            UpdateDisp();
+        }
+
+        private void SetOpenData(ListFilterData openData, System.Action okEvent, System.Action closeEvent)
+        {
+            data.filters = openData.filters;
+            data.sortTypeMain = openData.sortTypeMain;
+            data.sortOrder = openData.sortOrder;
+            data.sortTypeSub = SortType.ID;
+            okAction = okEvent;
+            closeAction = closeEvent;
         }
 
         public void StartPopup()
@@ -332,18 +343,24 @@ namespace Marine.Menu
             {
                 popup.gameObject.SetActive(false);
             });
-            // Only a fresh instance is initialized; a reused popup keeps the subscriptions and
-            // callbacks from its first Show.
+            System.Action okEvent = () =>
+            {
+                window.Close();
+                onCompleted(popup.data);
+            };
+            System.Action closeEvent = () =>
+            {
+                window.Close();
+            };
+            // Only a fresh instance is initialized; a reused popup keeps the subscriptions from
+            // its first Show and takes the new open data and callbacks.
             if (!instantiate)
             {
-                popup.Init(openData, initData, () =>
-                    {
-                        window.Close();
-                        onCompleted(popup.data);
-                    }, () =>
-                    {
-                        window.Close();
-                    });
+                popup.Init(openData, initData, okEvent, closeEvent);
+            }
+            else
+            {
+                popup.SetOpenData(openData, okEvent, closeEvent);
             }
 
             popup.StartPopup();
