@@ -22,7 +22,7 @@ namespace Marine.Menu.LoginBonus
 		}
 		/// <summary>
 		/// This overload never builds a ship, crew or parts model, so those fields stay null for
-		/// such types and GetItemName would throw on them.
+		/// such types and GetItemName falls back to the item's own Name.
 		/// </summary>
 		public LoginBonusItemModel(VELBEVEX.Network.Common.ItemData data) : base(data)
 		{
@@ -156,16 +156,16 @@ namespace Marine.Menu.LoginBonus
 		}
 		public bool IsItem { get; private set; }
 		/// <summary>
-		/// Ship, crew and parts rewards take their name from the sub-model, so the matching field
-		/// must have been built; other types use the item's own Name.
+		/// Ship, crew and parts rewards take their name from the sub-model when the matching field
+		/// has been built; otherwise, and for other types, the item's own Name is used.
 		/// </summary>
 		public string GetItemName()
 		{
 			switch ((ItemType)Type)
 			{
-				case ItemType.Ship	:	return ship.Name;
-				case ItemType.Crew	:	return crew.Name;
-				case ItemType.Parts	:	return parts.Name;
+				case ItemType.Ship	:	return ship != null ? ship.Name : Name;
+				case ItemType.Crew	:	return crew != null ? crew.Name : Name;
+				case ItemType.Parts	:	return parts != null ? parts.Name : Name;
 			}
 
 			return Name;
