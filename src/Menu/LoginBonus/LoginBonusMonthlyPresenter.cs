@@ -27,7 +27,7 @@ namespace Marine.Menu.LoginBonus
 
 		/// <summary>
 		/// Stages run in declaration order, but skipped rewards jump ahead, e.g. no reward today
-		/// goes straight from Stamp to GetTogalBonus.
+		/// goes straight from Stamp to StampTotalBonus.
 		/// </summary>
 		private enum Stage
 		{
@@ -153,9 +153,9 @@ namespace Marine.Menu.LoginBonus
 					}
 					else
 					{
-						// Jumps to GetTogalBonus, which reads TotalLoginBonus.Item with no null
-						// check.
-						UpdateStage(Stage.GetTogalBonus);
+						// Jumps to StampTotalBonus, which checks whether a cumulative reward was
+						// earned.
+						UpdateStage(Stage.StampTotalBonus);
 					}
 					break;
 				case Stage.GetBonus:
