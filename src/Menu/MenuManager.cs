@@ -113,7 +113,7 @@ namespace Marine.Menu
 		#region scene
 		public void ChangeScene(string sceneName, Action<MenuSceneBase> completedEvent = null, SceneLoadErrorDelegate errorEvent = null, bool isReturned = false, TransitionType transitionType = TransitionType.Loading)
 		{
-			if (this.isChangeScene)
+			if (this.isChangeScene || (null != currentMenu && currentMenu.SceneName == sceneName))
 			{
 				return;
 			}
