@@ -56,8 +56,8 @@ namespace Marine.Menu
 			view.SetDisablePanel (false);
 			view.ResetFilterData ();
 			SetFocus (false);
-			// Runs after the model branch and clears the empty flag even for a null model.
-			SetEmpty(false);
+			// Runs after the model branch and keeps the empty flag for a null model.
+			SetEmpty(model == null);
 			// With a null model no detail handler is attached.
 			SetDetailButton (model, detailButtonMode);
 		}
