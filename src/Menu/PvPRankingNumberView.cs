@@ -37,6 +37,7 @@ namespace Marine.Menu
                 if (number < 4)//1位2位3位
                 {
                     numbers[0].gameObject.SetActive(true);
+                    numbers[1].gameObject.SetActive(false);
                     switch (number)
                     {
                         case 1:
@@ -69,6 +70,8 @@ namespace Marine.Menu
             }
             else
             {
+                numbers[0].gameObject.SetActive(false);
+                numbers[1].gameObject.SetActive(false);
                 if (number > 0)
                 {
                     numberText.text = number.ToString();
