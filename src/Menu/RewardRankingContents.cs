@@ -22,6 +22,8 @@ namespace Marine.Menu
 
 		private int currentPageId = 1;
 
+		private bool isMoving;
+
 		public override void Create(int no)
 		{
 			for (int i = 0; i < 3; i++) {
@@ -55,9 +57,9 @@ namespace Marine.Menu
 				, new Vector3(currentPosX, Swipe.MovableLayer.localPosition.y, 0),
         		0.3f
         	).OnComplete(() => {
-					// Nothing here blocks taps while the slide runs; only the half-second click
-					// throttle spaces swipes apart.
+					// Taps are ignored from the press until the slide ends.
 					OnMove(isLeft, isNextReport);
+					isMoving = false;
 				}
         	);
 		}
@@ -100,6 +102,10 @@ namespace Marine.Menu
 				.Subscribe(x => {
 					// Going right shows the next grade on the rightmost page, and that page is
 					// reloaded before the slide.
+					if (isMoving) {
+						return;
+					}
+					isMoving = true;
 					rankId++;
 					var pages = this.pages.OrderBy(t => t.transform.localPosition.x).ToArray();
 					pages[2].SetRank(rankId);
@@ -119,6 +125,10 @@ namespace Marine.Menu
 				.Subscribe(x => {
 					// Going left shows the previous grade on the leftmost page, and that page is
 					// reloaded before the slide.
+					if (isMoving) {
+						return;
+					}
+					isMoving = true;
 					rankId--;
 					var pages = this.pages.OrderBy(t => t.transform.localPosition.x).ToArray();
 					pages[0].SetRank(rankId);
