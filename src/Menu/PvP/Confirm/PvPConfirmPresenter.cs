@@ -115,8 +115,10 @@ namespace Marine.Menu.PvP.Confirm
 						// The chosen fleet index is committed before it is used to look up fleet
 						// and formation ids.
 						SingletonClass<SallyModelManager>.Instance.FleetIndex = SingletonClass<SallyModelManager>.Instance.CurrentFleetIndex;
-						SingletonClass<BattleModel>.Instance.SetSelectedFleetId(SingletonClass<GameModel>.Instance.FleetModelList[SingletonClass<SallyModelManager>.Instance.FleetIndex].Id);
-						SingletonClass<BattleModel>.Instance.SetSelectedFormationId(SingletonClass<GameModel>.Instance.FleetModelList[SingletonClass<SallyModelManager>.Instance.FleetIndex].FormationId);
+						var sallyFleet = SingletonClass<GameModel>.Instance.FleetModelList
+							.Where(model => model.ReleaseLevel == 0).ToList()[SingletonClass<SallyModelManager>.Instance.FleetIndex];
+						SingletonClass<BattleModel>.Instance.SetSelectedFleetId(sallyFleet.Id);
+						SingletonClass<BattleModel>.Instance.SetSelectedFormationId(sallyFleet.FormationId);
 
 						// Empty slots (id 0) are dropped, so the sent array holds only filled
 						// rations and may be empty.

@@ -238,10 +238,12 @@ namespace Marine.Menu.Sally.Confirm
 
 			this.CheckCondition(() =>
 			{
+				var sallyFleet = SingletonClass<GameModel>.Instance.FleetModelList
+					.Where(model => model.ReleaseLevel == 0).ToList()[SingletonClass<SallyModelManager>.Instance.FleetIndex];
 				SingletonClass<BattleModel>.Instance.SetSelectedFleetId(
-					SingletonClass<GameModel>.Instance.FleetModelList[SingletonClass<SallyModelManager>.Instance.FleetIndex].Id);
+					sallyFleet.Id);
 				SingletonClass<BattleModel>.Instance.SetSelectedFormationId(
-					SingletonClass<GameModel>.Instance.FleetModelList[SingletonClass<SallyModelManager>.Instance.FleetIndex].FormationId);
+					sallyFleet.FormationId);
 				SingletonClass<BattleModel>.Instance.SetSelectedRationIdArray(
 					SingletonClass<SallyModelManager>.Instance.RationIds.Select(rationId => rationId.Value)
 						.Where(id => id != 0).ToArray());
