@@ -216,7 +216,7 @@ namespace Marine.Menu.Sally
 			{
 				var pos = Mathf.Abs(scrollPos - swipeWidth * i);
 
-				var toAlpha = MathfUtils.Map(pos, 0f, swipeWidth, 0f, 1f);
+				var toAlpha = MathfUtils.Map(pos, 0f, swipeWidth, 1f, 0f);
 				var toScale = MathfUtils.Map(pos, 0f, swipeWidth, 1f, minScale);
 
 				eventButtons[i].View.SetAlpha(toAlpha);
@@ -317,6 +317,7 @@ namespace Marine.Menu.Sally
 			{
 				isLoading = false;
 				CreateEventButton();
+				Adsorb(false, false, true);
 			}, () =>
 			{
 				isLoading = false;
