@@ -285,9 +285,9 @@ namespace Marine.Menu.Stage.Area
             var stageList = this.currentAreaModel.StageList.Values.ToArray();
             int focusTargetIndex;
 
-            // The last stage is focused only when its Id is at least the number of stages, and the
+            // The last stage is focused only when its Id is at most the number of stages, and the
             // index is that Id minus 1. Any other case falls back to the area state.
-            if (WorldModel.Instance.HasLastStage && stageList.Length <= WorldModel.Instance.LastStageId)
+            if (WorldModel.Instance.HasLastStage && WorldModel.Instance.LastStageId <= stageList.Length)
             {
                 // 最後に出撃したステージにフォーカス
                 focusTargetIndex = WorldModel.Instance.LastStageId - 1;
