@@ -60,7 +60,7 @@ namespace Marine.Menu.Stage.World
             // from the start.
             state = SeaState.NotCleared;
             UpdateClearState();
-            releaseAnime.Play("Open");
+            releaseAnime.Play("Open", 0, 0.0f);
         }
     }
 }
