@@ -279,7 +279,11 @@ namespace Marine.Menu.Stage.World
                     }
 
                 }, // ネットワーク通信が失敗した場合の処理を定義
-                ex => { return; });
+                ex =>
+                {
+                    // A failed request falls back to the home screen, so the caller still goes on.
+                    completedEvent("Home");
+                });
         }
 
         /// <summary>
@@ -300,8 +304,9 @@ namespace Marine.Menu.Stage.World
                     Quest.ResponseBody.BasicData.WorldData worldData = result.ResponseData.World;
                     UpdateWorldData(worldData);
                     ClearLastStage();
-                    // The sea opened is selectedSeaId, which UpdateWorldData may have changed, not
-                    // targetSeaId.
+                    // The sea opened is targetSeaId, which also becomes the selected and decided sea.
+                    selectedSeaId = targetSeaId;
+                    decisionSeaId = selectedSeaId;
                     LoadSelectedSea(selectedSeaId, worldData, completedEvent, targetDifficulty);
 
                 }, // ネットワーク通信が失敗した場合の処理を定義
