@@ -136,11 +136,11 @@ namespace Marine.Menu.Tree
                     cachedCameraPos[this.selectedCountryModel.Id] = treeCameraVector3;
                     //スクロールバー位置設定
                     verticalScrollBar.size = scrollRangeRect.height / (cameraMovableRect.height + scrollRangeRect.height);
-                    // A zero-height movable range divides by zero here; the value becomes NaN or
-                    // infinite when the tree fits the view.
-                    verticalScrollBar.value = (treeCameraVector3.y - cameraMovableRect.y) / cameraMovableRect.height;
+                    // A zero-height movable range leaves the value at zero when the tree fits the
+                    // view.
+                    verticalScrollBar.value = 0f < cameraMovableRect.height ? (treeCameraVector3.y - cameraMovableRect.y) / cameraMovableRect.height : 0f;
                     horizontalScrollBar.size = scrollRangeRect.width / (cameraMovableRect.width + scrollRangeRect.width);
-                    horizontalScrollBar.value = (treeCameraVector3.x - cameraMovableRect.x) / cameraMovableRect.width;
+                    horizontalScrollBar.value = 0f < cameraMovableRect.width ? (treeCameraVector3.x - cameraMovableRect.x) / cameraMovableRect.width : 0f;
                 });
 
             //ハンドルエリア内ならハンドルタッチ判定を開始
