@@ -36,9 +36,9 @@ namespace Marine.Menu.Vip
                 this.presenter.OnInitialize();
                 loadCompletedEvent();
             }, delegate (NetworkException ex) {
-                // Only ErrorLevel.Others errors show a popup before errorEvent. Other levels call
-                // errorEvent at once.
-                if (ex.ErrorLevel != ErrorLevel.Others)
+                // Only ErrorLevel.Others errors show a popup before errorEvent. Other levels, and a
+                // null exception, call errorEvent at once.
+                if (ex == null || ex.ErrorLevel != ErrorLevel.Others)
                 {
                     errorEvent();
                 }
@@ -94,8 +94,8 @@ namespace Marine.Menu.Vip
                 this.loginBonusInfo = new LoginBonus.LoginBonusVIPModel(response.ResponseData.VipLoginBonusList);
                 completeEvent();
             }, delegate (Exception ex) {
-                // A failure that is not a NetworkException gives errorEvent null, and the handler
-                // in VipManager then fails on ex.ErrorLevel.
+                // A failure that is not a NetworkException gives errorEvent null, which the handler
+                // in VipManager passes on to its error callback at once.
                 errorEvent(ex as NetworkException);
             });
         }
