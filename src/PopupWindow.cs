@@ -19,6 +19,7 @@ namespace Marine
         bool isInitialized = false;
 
         private GameObject includedObject;
+        private IDisposable alphaCopySubscription;
 
         private void Awake()
         {
@@ -111,7 +112,11 @@ namespace Marine
                 g = presenter.Canvas.gameObject.AddComponent<CanvasGroup>();
             }
             g.alpha = 0f;
-            this.UpdateAsObservable()
+            if (alphaCopySubscription != null)
+            {
+                alphaCopySubscription.Dispose();
+            }
+            alphaCopySubscription = this.UpdateAsObservable()
                 .Where(x => g != null && canvasGroup != null)
                 .Subscribe(_ =>
                 {
