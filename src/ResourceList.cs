@@ -48,11 +48,12 @@ namespace Marine
 						ItemModel resource = resources[i];
 						data.icon.sprite = resource.Icon;
 						data.num.text = resource.Quantity.ToString();
+						data.icon.gameObject.SetActive(true);
+						data.num.gameObject.SetActive(true);
 					}
 					else
 					{
-						// Hidden slots are never shown again, so a later call with more resources
-						// leaves them hidden.
+						// Hidden slots are shown again by a later call with more resources.
 						data.icon.gameObject.SetActive(false);
 						data.num.gameObject.SetActive(false);
 					}
@@ -70,6 +71,8 @@ namespace Marine
 						ItemModel resource2 = resource;
 						data.icon.sprite = resource2.Icon;
 						data.num.text = resource2.Quantity.ToString();
+						data.icon.gameObject.SetActive(true);
+						data.num.gameObject.SetActive(true);
 					}
 					else
 					{
