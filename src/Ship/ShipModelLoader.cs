@@ -105,7 +105,7 @@ namespace Marine.Ship
                     .Subscribe(
                         assetInfo =>
                         {
-                            loadedShipAssetInfo.Add(path, assetInfo);
+                            loadedShipAssetInfo[path] = assetInfo;
 
                             loadCompletedEvent(assetInfo);
                         },
