@@ -78,6 +78,10 @@ namespace Marine
 				/// パーツ詳細
 				/// </summary>
 				[SerializeField] private DetailPartsPopupPresenter partsDetailPopup = null;
+				/// <summary>
+				/// 詳細ボタン押下購読
+				/// </summary>
+				private readonly SerialDisposable detailSubscription = new SerialDisposable();
 
 				/// <summary>
 				/// データのセット
@@ -117,10 +121,10 @@ namespace Marine
 					SetSkillIcons(model.SkillModels);
 
 					//詳細ボタン押下処理の追加
-					detailButton.OnClickAsObservableWithTime().Subscribe(_ =>
+					detailSubscription.Disposable = detailButton.OnClickAsObservableWithTime().Subscribe(_ =>
 					{
-						// Each SetData call adds another click subscription, so reusing this item
-						// for another model opens more than one detail popup per press.
+						// Each SetData call replaces the previous click subscription, so reusing
+						// this item opens only the popup for the current model.
 						DetailCrewPopupPresenter.Show(crewDetailPopup, model);
 					});
 				}
@@ -158,9 +162,9 @@ namespace Marine
 					SetSkillIcons(model.SkillModels);
 
 					//詳細ボタン押下処理の追加
-					detailButton.OnClickAsObservableWithTime().Subscribe(_ =>
+					detailSubscription.Disposable = detailButton.OnClickAsObservableWithTime().Subscribe(_ =>
 					{
-						// As with crew, reuse stacks subscriptions on the detail button.
+						// As with crew, reuse replaces the subscription on the detail button.
 						DetailPartsPopupPresenter.Show(partsDetailPopup, model);
 					});
 				}
