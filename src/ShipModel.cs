@@ -904,7 +904,7 @@ namespace Marine
 						RefreshPartsAssign(afterPartsIds);
 
 						//解任対象
-						var targetCrewIds = shipData.CrewIds.Where(id => id != 0).ToArray();
+						var targetCrewIds = (shipData.CrewIds ?? new long[0]).Where(id => id != 0).ToArray();
 
 						//解任処理
 						for( int i = 0; i < beforeCrewIds.Length; i++ )										//更新前の配置を回す
@@ -916,7 +916,7 @@ namespace Marine
 						}
 
 						//解任対象
-						var targetPartsIds = shipData.PartsIds.Where(id => id != 0).ToArray();
+						var targetPartsIds = (shipData.PartsIds ?? new long[0]).Where(id => id != 0).ToArray();
 
 						for( int i = 0; i < beforePartsIds.Length; i++ )
 						{
