@@ -404,6 +404,9 @@ namespace ShipModelChecker{
 				prefabTr = Instantiate(cannonMicroPrefabTr);
 				break;
 			}
+			if(prefabTr == null){
+				return;
+			}
 			prefabTr.position = targetNull.position;
 			prefabTr.rotation = targetNull.rotation;
 		}
