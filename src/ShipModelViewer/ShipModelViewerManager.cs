@@ -142,13 +142,19 @@ namespace Marine.ShipModelViewer
             //ヌルオブジェクトがロードされた時の処理
             dataLoadUI.OnLoadNullObjectAsObservable().Where((asset) => asset != null).Subscribe((asset) =>
             {
+                var shipModel = SharedData.Instance.BattleShipModel;
+                if (shipModel == null)
+                {
+                    return;
+                }
+                var count = Mathf.Min(asset.NullDataArray.Length, shipModel.NullObjectInfo.NullDataArray.Length);
                 //安全のためにクローンにして代入する
-                for (int i = 0; i < asset.NullDataArray.Length; i++)
+                for (int i = 0; i < count; i++)
                 {
                     // Elements are copied into the model's existing array, one per loaded entry.
-                    // The model's array must be at least as long as the loaded one, and a mesh
-                    // must already be loaded.
-                    SharedData.Instance.BattleShipModel.NullObjectInfo.NullDataArray[i] = asset.NullDataArray[i].Clone();
+                    // Entries beyond the model's array length are skipped, and nothing is copied
+                    // until a mesh has been loaded.
+                    shipModel.NullObjectInfo.NullDataArray[i] = asset.NullDataArray[i].Clone();
                 }
             });
             //エディット開始
