@@ -236,14 +236,15 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
                         }
 
                         // Records the position from before the move: lastNullObjectLocalPosition
-                        // is set only when an arrow drag starts, so for drops and typed positions
-                        // it holds whatever the last drag left behind.
+                        // is set when a marker is selected, when an arrow drag starts, and after
+                        // each recorded move or undo.
                         undo.Push(new NullObjectEventData
                         {
                             Event = type,
                             Index = nullObjectButton.HighlightIndex,
                             LocalPosition = lastNullObjectLocalPosition
                         });
+                        lastNullObjectLocalPosition = nullObjectCursor.GetLocalPosition(nullObjectButton.HighlightIndex);
 
                         // UI
                         undoUI.SetText(type);
@@ -276,6 +277,8 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
                         FocusNullObject(data.Index, false);
                         nullObjectCursor.SetLocalPosition(data.Index, data.LocalPosition);
                         nullObjectControllUI.SetLocalPosition(data.LocalPosition);
+                        SaveToTemporary(data.Index, data.LocalPosition, nullObjectCursor.GetEulerAngles(data.Index));
+                        lastNullObjectLocalPosition = data.LocalPosition;
                         break;
                     case NullObjectEvent.Rotate:
                         FocusNullObject(data.Index, false);
@@ -523,6 +526,7 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
             nullObjectControllUI.SetLocalPosition(nullObjectCursor.GetLocalPosition(nullIndex));
             nullObjectControllUI.OnSelectNullObject();
             nullObjectCursor.FocusNullObject(nullIndex);
+            lastNullObjectLocalPosition = nullObjectCursor.GetLocalPosition(nullIndex);
         }
 
         private void ChangeView(ViewType viewType)
@@ -546,6 +550,7 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
             if (isHit)
             {
                 nullObjectCursor.PlaceNullObject(nullIndex, nullTypeButton.CurrentType, hitInfo.point, eulerAngles);
+                SaveToTemporary(nullIndex, nullObjectCursor.GetLocalPosition(nullIndex), nullObjectCursor.GetEulerAngles(nullIndex));
             }
 
             SingletonMonoBehaviour<ShipModelViewerManager>.Instance.SetColliderActive(false);
