@@ -35,7 +35,7 @@ namespace Marine.Tools
 			{
 				// Every material name must be a key; otherwise the indexer throws
 				// KeyNotFoundException and renderers not yet reached keep their originals.
-				var materials = copyTargetRenderer.materials
+				var materials = copyTargetRenderer.sharedMaterials
 				                                  .Select((m, i) => new {Material = m, Index = i})
 				                                  .Select(baseMaterial => replacement[ baseMaterial.Material.name ])
 				                                  .ToArray();
