@@ -138,6 +138,7 @@ namespace Marine
 			}
 			this.ObserveEveryValueChanged(_ => AssetLoader.IsLoading || NetworkManager.IsLoading)
 				.DistinctUntilChanged()
+				.Skip(1)
 				.Subscribe(isLoading =>
 				{
 					if (isLoading)
