@@ -26,6 +26,8 @@ namespace Marine.Tutorial {
         private bool isDisp;
         private GameObject highLightedButton;
         private bool arrowEnable;
+        private IDisposable arrowDelayDisposable;
+        private IDisposable dispFadeDisposable;
         [Serializable]public struct Character{
             public GameObject   obj;
             public RenderTexture    rt;
@@ -108,7 +110,8 @@ namespace Marine.Tutorial {
             // The arrow is placed only after arrowDelay, at 1.5 units from the target along the
             // angle. For angle 0 the offset is (0, 1.5, 0), straight above; for angle 90 it is
             // about (-1.5, 0, 0), to the left. The arrow is rotated by the same angle.
-            this.DelayTime(arrowDelay).Subscribe(_=>{
+            if(arrowDelayDisposable != null) arrowDelayDisposable.Dispose();
+            arrowDelayDisposable = this.DelayTime(arrowDelay).Subscribe(_=>{
                 SetActiveArrow(true);
                 float angleRad= Mathf.Deg2Rad * (angle);
                 float posZ = 1.5f;
@@ -126,6 +129,8 @@ namespace Marine.Tutorial {
         }
         public void UnSetHighLightButton()
         {
+            if(arrowDelayDisposable != null) arrowDelayDisposable.Dispose();
+            arrowDelayDisposable = null;
             SetActiveArrow(false);
             if(highLightedButton == null) return;
             // The raycaster is removed before the Canvas it depends on. This also removes a Canvas
@@ -160,7 +165,8 @@ namespace Marine.Tutorial {
             if(bDisp==isDisp) return;
             isDisp=bDisp;
             blockerGroup.blocksRaycasts=bDisp;
-            this.CountupAsObservable(0.2f).Subscribe(rate => {
+            if(dispFadeDisposable != null) dispFadeDisposable.Dispose();
+            dispFadeDisposable = this.CountupAsObservable(0.2f).Subscribe(rate => {
                     canvasGroup.alpha=bDisp?(rate):(1-rate);
                     blockerGroup.alpha=bDisp?(rate):(1-rate);
                 }, () =>
