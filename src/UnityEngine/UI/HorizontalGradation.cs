@@ -82,12 +82,12 @@ namespace UnityEngine.UI
         void ModifySliceVertices(VertexHelper vh)
         {
             UIVertex vertex = new UIVertex();
-            // Vertex 0 is taken as the left edge, and vertex 27 as the right edge. The mesh must
-            // have at least 28 vertices.
+            // Vertex 0 is taken as the left edge, and vertex 27 as the right edge. A mesh with
+            // fewer vertices (a single quad) uses its last vertex as the right edge.
             vh.PopulateUIVertex(ref vertex, 0);
             float left = vertex.position.x;
 
-            vh.PopulateUIVertex(ref vertex, 27);
+            vh.PopulateUIVertex(ref vertex, Mathf.Min(27, vh.currentVertCount - 1));
 
             float right = vertex.position.x;
             float width = right - left;        //コンポーネントサイズ内部のサイズ
