@@ -84,12 +84,12 @@ namespace UnityEngine.UI
         void ModifySliceVertices(VertexHelper vh)
         {
             UIVertex vertex = new UIVertex();
-            // Vertex 0 is taken as the bottom edge, and vertex 9 as the top edge. The mesh must
-            // have at least 10 vertices.
+            // Vertex 0 is taken as the bottom edge, and vertex 9 as the top edge. A sprite without
+            // a border yields a single quad, whose top edge is vertex 1.
             vh.PopulateUIVertex(ref vertex, 0);
             float bottom = vertex.position.y;
 
-            vh.PopulateUIVertex(ref vertex, 9);
+            vh.PopulateUIVertex(ref vertex, vh.currentVertCount >= 10 ? 9 : 1);
 
             float top = vertex.position.y;
             float height = top - bottom;
