@@ -96,9 +96,13 @@ namespace VELBEVEX.AssetBundle
             }
             else
             {
-                // No callback runs on this path; completedEvent is called only when a scene is
-                // unloaded.
+                // Only the bundle is unloaded on this path; the callback still runs afterwards.
                 UnloadMain(assetBundleName);
+
+                if (null != completedEvent)
+                {
+                    completedEvent();
+                }
             }
         }
 

@@ -80,6 +80,10 @@ namespace VELBEVEX.AssetBundle
                             }
                         });
             }
+            else if (null != completedEvent)
+            {
+                completedEvent();
+            }
         }
 
         public override void Download(string assetBundleName, Action completedEvent, Action<AssetBundleException> errorEvent = null, RetryHandlingDelegate retryHandlingEvent = null)
