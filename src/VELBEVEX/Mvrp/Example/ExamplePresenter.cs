@@ -20,7 +20,7 @@ namespace VELBEVEX.Mvrp.Example
             ExampleModel.Instance.HpReadctiveProperty.Subscribe(x =>
             {
                 view.HpTextField.text = x.ToString();
-            });
+            }).AddTo(this);
 
             // Non-numeric text makes int.Parse throw. The error is logged and this stream ends, so
             // later edits are no longer read.
