@@ -206,5 +206,37 @@ namespace Marine.Tests
 			Assert.Empty(lost.defeatEnemySlots);
 			Assert.False(SingletonClass<BattleModel>.Instance.LogicProcessor.IsMvpPlayer);
 		}
+
+		[Fact]
+		public void ACounterAttackTakesTheEngagementRateOfTheCounteringSide()
+		{
+			var payload = Payload();
+			AlwaysHit(payload);
+			ReceiveCritical(payload, 0);
+			payload["field"]["engage_type"]["attack_rate"] = 1200; // the player's side at 1200, so the enemy's at 800
+			foreach (var ship in Ships(payload, "player").Concat(Ships(payload, "enemy"))) ship["total_hp"] = 100000; // nobody sinks or is damaged
+			var skills = payload["master"]["attack_skill_master_list"].AsArray();
+			var counter = JsonNode.Parse(skills.First(m => (int)m["master_id"] == 1011).ToJsonString());
+			counter["master_id"] = 1051;
+			counter["timing"] = 4;      // when attacked
+			counter["target_type"] = 2; // the attacker
+			counter["min_trigger_rate"] = 1000;
+			counter["max_trigger_rate"] = 1000;
+			skills.Add(counter);
+			var enemy = Ship(payload, "enemy", 1);
+			enemy["attack_skill_list"] = JsonNode.Parse("[{\"master_id\": 1051, \"level\": 1}]");
+			Play(payload);
+
+			var counters = Script().Where(s => s.SDActionType == BattleSDActionType.AttackCounter).ToArray();
+			Assert.NotEmpty(counters);
+			foreach (var s in counters)
+			{
+				Assert.False(s.IsPlayerAction);
+				Assert.Equal(1, s.ActorId);
+				var power = Math.Max((int)enemy["total_firepower"], (int)enemy["total_torpedo"]) * 800 / 1000;
+				var expected = Math.Max(1, power - (int)Ship(payload, "player", s.TargetId)["total_defence"] / 2) * Rate;
+				Assert.InRange(s.Damage, expected - Rate / 2, expected + Rate / 2);
+			}
+		}
 	}
 }
