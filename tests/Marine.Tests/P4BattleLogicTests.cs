@@ -238,5 +238,37 @@ namespace Marine.Tests
 				Assert.InRange(s.Damage, expected - Rate / 2, expected + Rate / 2);
 			}
 		}
+
+		[Fact]
+		public void ACarrierLosesJustThePlanesShotDownAlsoByAnAntiAirCounter()
+		{
+			var payload = Payload();
+			AlwaysHit(payload);
+			foreach (var ship in Ships(payload, "player").Concat(Ships(payload, "enemy"))) ship["total_hp"] = 100000; // nobody sinks
+			var carrier = Ship(payload, "player", 3);
+			carrier["category"] = 2;
+			carrier["base_airplane_quantity"] = 20;
+			var skills = payload["master"]["attack_skill_master_list"].AsArray();
+			var counter = JsonNode.Parse(skills.First(m => (int)m["master_id"] == 1011).ToJsonString());
+			counter["master_id"] = 1051;
+			counter["timing"] = 4;       // when attacked
+			counter["target_type"] = 10; // the attacker's planes
+			counter["effect_value"] = 2; // two more shot down
+			counter["min_trigger_rate"] = 1000;
+			counter["max_trigger_rate"] = 1000;
+			skills.Add(counter);
+			foreach (var ship in Ships(payload, "enemy")) ship["attack_skill_list"] = JsonNode.Parse("[{\"master_id\": 1051, \"level\": 1}]");
+			Play(payload);
+
+			var strikes = Script().Where(s => s.SDActionType == BattleSDActionType.Attack && s.IsPlayerAction && s.ActorId == 3).ToArray();
+			Assert.Contains(strikes, s => s.CounterShipSkillId == 1051);
+			// each strike shows the planes its ship had less those shot down, and the next one starts from there
+			var planes = 20;
+			foreach (var s in strikes)
+			{
+				Assert.Equal(planes, s.ActorShip.AirplaneQuantity);
+				planes = Math.Max(0, planes - s.AirplaneCrashCount);
+			}
+		}
 	}
 }
