@@ -90,6 +90,31 @@ namespace Marine.Tests
 		}
 
 		[Fact]
+		public void AnErrorOfLevelOthersOnThePlayersDataIsShownAndTheLoadIsTriedAgainWhenClosed()
+		{
+			Game.StartToTitle();
+			var calls = 0;
+			var loaded = false;
+			Marine.SimplePopupView view;
+			using (Answering(300001, "not now", () => calls++))
+			{
+				GameModel.Instance.LoadData(() => loaded = true);
+
+				// Shown to the player, and not sent again while the popup is open.
+				view = Game.Get<Marine.SimplePopupView>(Shown<Marine.SimplePopupPresenter>("the error popup"), "view");
+				Assert.Equal("not now", view.MainLabel.text);
+				EngineLoop.RunUntil(() => false, 30);
+				Assert.Equal(1, calls);
+				Assert.False(loaded);
+			}
+
+			// Closed, the load is tried again (now answered by the game's server) and completes.
+			Game.Tap(view.OkButton.Button());
+			Game.RunUntil(() => loaded, "the player's data");
+			Assert.Equal(1, calls);
+		}
+
+		[Fact]
 		public void ACriticalErrorIsShownThenTheGameLogsOutToTheTitle()
 		{
 			var top = Game.StartToTitle();
