@@ -178,6 +178,23 @@ namespace Marine.Tests
 		}
 
 		[Fact]
+		public void AShipBlueprintShowsHowManySkillsItsShipHasAtItsHighestRarity()
+		{
+			Game.Tap(FleetTop().ToShipDockButton.Button);
+			var docks = Game.Get<FactoryDockView>(Game.Get<FactoryDockShipPresenter>(Scene<FactoryDockShipManager>(SceneNames.FactoryDockShip), "presenter"), "view").Docks;
+			Game.Tap(docks[0].EmptyButton);
+			var presenter = Game.Get<FactoryShipPresenter>(Scene<FactoryShipManager>(SceneNames.FactoryShip), "presenter");
+			var view = Game.Get<FactoryBaseView>(presenter, "view");
+			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(presenter, "scroll");
+			Game.RunUntil(() => scroll.Items.Count == 3, "the blueprint list");
+
+			// Carrier E has one skill at its highest rarity and no empty slot
+			Tap(scroll.Items[1]);
+			Assert.Equal("Carrier E", Game.Get<List<ShipModel>>(presenter, "shipModelList")[1].Name);
+			Assert.Equal("1", StatusText(view, 2));
+		}
+
+		[Fact]
 		public void PartsAreBuiltAtOnceWithAQuickBuildTicketAndReceived()
 		{
 			Game.Tap(FleetTop().ToPartsDockButton.Button);
