@@ -635,6 +635,29 @@ namespace Marine.Tests
 		}
 
 		[Fact]
+		public void SubMenuLoginBonusWithNoMonthlyRewardTodayShowsNoTotalRewardAndGoesHome()
+		{
+			// a bonus pending, but today's monthly stamp gives nothing and no login days are counted toward a total
+			var menu = SubMenu(Home());
+			var data = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "home_login_bonus.json")));
+			data["login_bonus"]["normal_login_bonus"]["get_info"]["bonus_item"]["id"] = 0;
+			data["login_bonus"]["normal_login_bonus"]["total_login_bonus"]["total_login_days"] = 0;
+			Game.Server.SetAnswer("home_login_bonus", data.ToJsonString());
+			var seen = Game.LoginBonusSeen.Count;
+			try
+			{
+				TapMenu(menu, Marine.Menu.SubMenu.ButtonType.LoginBonus);
+				Game.RunUntil(() => MenuManager.PreviousMenu is Marine.Menu.LoginBonus.LoginBonusManager, "the login bonus");
+				// the monthly page stamps nothing and offers no total reward: it asks for a tap, then the other pages follow
+				Game.RunUntil(() => { Game.TapThroughLoginBonus(); return MenuManager.PreviousMenu is HomeManager; }, "the home menu", 60f);
+			}
+			finally { Game.Server.SetAnswer("home_login_bonus", null); }
+			Assert.Equal(new[] { "tap LoginBonusMonthlyPresenter", "popupGetPrefab x20 day 1", "tap LoginBonusEventPresenter", "tap LoginBonusVIPPresenter x5" },
+				Game.LoginBonusSeen.Skip(seen));
+			Scene<HomeManager>();
+		}
+
+		[Fact]
 		public void SubMenuHelpShowsTheCategoriesAndTheirPages()
 		{
 			var menu = SubMenu(Home());
