@@ -478,6 +478,27 @@ namespace Marine.Tests
 		}
 
 		[Fact]
+		public void AfterASortieOfAnEarlierStageTheStageListComesBackOnThatStage()
+		{
+			var area = ToArea();
+			var a = Marine.Menu.Stage.World.WorldModel.Instance.DecisionSeaModel.SelectedDifficultyModel.SelectedAreaModel.AreaId;
+			// the area opens on its last stage; the player picks the first and sorties
+			Game.Tap(Game.Get<ScrollAssistant<Marine.Menu.Stage.Area.AreaStageButton>>(area, "scroll").Items[0].Button);
+			BattleResultManager result;
+			var sent = SkipToResult(ToConfirm(View(area).OkButton), "battle_quest_play", out result);
+			Assert.Equal(1, (int)sent["stage_id"]);
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "ShipIconShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "RewardsShown");
+			Game.TapResultNext(result);
+
+			// back on the stage list, the stage of that sortie is the one shown
+			area = Game.Get<Marine.Menu.Stage.Area.AreaPresenter>(Until<Marine.Menu.Stage.Area.AreaManager>("the area after the battle", 30f), "areaPresenter");
+			Assert.Equal(a + "-1 Coastal Patrol", Game.Get<Text>(View(area).SallyRight, "title").text);
+		}
+
+		[Fact]
 		public void TheTreesNodeListsItsStagesAndItsBattleReturnsToThem()
 		{
 			Game.Tap(ToSallyTop().ToTreeButton);
