@@ -551,6 +551,16 @@ namespace Marine.Tests
 		}
 
 		[Fact]
+		public void TheEventListShowsTheEventInTheMiddleInFull()
+		{
+			Game.Tap(ToSallyTop().ToEventButton);
+			Until<Marine.Menu.Sally.EventSelectManager>("the events");
+			var view = UnityEngine.Object.FindObjectsOfType<Marine.Menu.Sally.EventSelectButton>().Single().View;
+			Assert.Equal(1f, Game.Get<CanvasGroup>(view, "panelCanvasGroup").alpha);
+			Assert.Equal(1f, Game.Get<CanvasGroup>(view, "optionCanvasGroup").alpha);
+		}
+
+		[Fact]
 		public void TheCompetitionsBattleShowsTheContributionItEarned()
 		{
 			var events = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "event.json")));
