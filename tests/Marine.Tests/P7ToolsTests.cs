@@ -370,7 +370,8 @@ namespace Marine.Tests
 
         // Job 1: the ship model viewer lists the models of its table, loads the ship whose mesh data is
         // there (its mesh, textures and null points), opens the null-point editor over the ship in the
-        // day-time sea; a new null point placed and moved there is saved back to the ship's data.
+        // day-time sea; a new null point placed and moved there is saved back to the ship's data, and a move
+        // taken back by the undo is not saved.
         [Fact]
         public void P7ShipModelViewerLoadsAShipAndEditsAndSavesItsNullPoints()
         {
@@ -431,6 +432,26 @@ namespace Marine.Tests
             EngineLoop.Tick();
             Assert.True(edit == null);
             Assert.False(env.gameObject.activeSelf);
+
+            // the editor again: slot 5 gets a new point, its X typed into the focused field moves it twice, the undo
+            // takes the second move back, and the point is saved where the first move left it
+            Game.Tap(editButton);
+            edit = SceneManager.GetActiveScene().GetRootGameObjects().Single(go => go.name == "NullPointEdit(Clone)")
+                .GetComponents<Marine.ShipModelViewer.ShipNullPointEdit.NullPointEditPresenter>().Single();
+            EngineLoop.Tick();
+            buttons = Get<Marine.ShipModelViewer.ShipNullPointEdit.NullObjectButtonCoreView>(Get<object>(edit, "nullObjectButton"), "view").NullObjectButtonArray;
+            Game.Tap(buttons[4].Button);
+            var placed = Get<Marine.ShipModelViewer.ShipNullPointEdit.NullObjectCursorCorePresenter>(edit, "nullObjectCursor").GetLocalPosition(4);
+            position = Get<Marine.ShipModelViewer.ShipNullPointEdit.PositionUIView>(
+                Get<Marine.ShipModelViewer.ShipNullPointEdit.NullObjectControllUIView>(Get<object>(edit, "nullObjectControllUI"), "view").PositionUIPresenter, "view");
+            Game.Tap(position.FieldX);
+            position.FieldX.text = (placed.x + 1.5f).ToString();
+            position.FieldX.text = (placed.x + 3f).ToString();
+            Game.Tap(Get<Button>(Get<object>(edit, "undoUI"), "undoButton"));
+            Game.Tap(Get<Marine.ShipModelViewer.ShipNullPointEdit.NullPointEditView>(edit, "view").SaveButton);
+            parking = ship.NullObjectInfo.NullDataArray[0];
+            Assert.True(parking.IsExist[4]);
+            Assert.Equal(placed + new Vector3(1.5f, 0, 0), parking.LocalPositionArray[4]);
         }
     }
 }
