@@ -19,7 +19,7 @@ using Xunit;
 namespace Marine.Tests
 {
 	[Collection("EngineLoop")]
-	public class P3FactoryEnhanceTests
+	public class FactoryEnhanceTests
 	{
 		// the requests the server stand-in received: the API and the request's JSON
 		static readonly List<KeyValuePair<string, string>> calls = new List<KeyValuePair<string, string>>();

@@ -12,7 +12,7 @@ using Xunit;
 namespace Marine.Tests
 {
 	[Collection("EngineLoop")]
-	public class P1HomeTests
+	public class HomeTests
 	{
 		/// <summary>The menu scene on show once no scene change is under way.</summary>
 		static T Menu<T>(string what) where T : MenuSceneBase

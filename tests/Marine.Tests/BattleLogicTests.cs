@@ -17,7 +17,7 @@ using Xunit;
 namespace Marine.Tests
 {
 	[Collection("EngineLoop")]
-	public class P4BattleLogicTests
+	public class BattleLogicTests
 	{
 		const int Rate = 100; // BattleDefine.BATTLE_DAMAGE_RATE: HP and damage are kept a hundredfold
 

@@ -16,11 +16,11 @@ using Xunit;
 namespace Marine.Tests
 {
 	[Collection("EngineLoop")]
-	public class P5SocialTests
+	public class SocialTests
 	{
 		readonly ConcurrentQueue<string> calls = new ConcurrentQueue<string>();
 
-		public P5SocialTests()
+		public SocialTests()
 		{
 			Game.Setup();
 			Game.Server.Log = line => calls.Enqueue(line.Split(' ')[0]);

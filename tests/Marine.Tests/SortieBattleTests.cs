@@ -16,7 +16,7 @@ using Xunit;
 namespace Marine.Tests
 {
 	[Collection("EngineLoop")]
-	public class P4SortieBattleTests
+	public class SortieBattleTests
 	{
 		static MenuSceneBase Current() { return MenuManager.PreviousMenu; }
 

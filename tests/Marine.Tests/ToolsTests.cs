@@ -12,7 +12,7 @@ using Xunit;
 namespace Marine.Tests
 {
     [Collection("EngineLoop")]
-    public class P7ToolsTests
+    public class ToolsTests
     {
         /// <summary>Starts the scene by its name as the host does and returns its root T once it is there.</summary>
         static T LoadScene<T>(string name) where T : Component

@@ -17,11 +17,11 @@ using Xunit;
 namespace Marine.Tests
 {
 	[Collection("EngineLoop")]
-	public class P6ShopGachaTests : IDisposable
+	public class ShopGachaTests : IDisposable
 	{
 		readonly List<KeyValuePair<string, string>> calls = new List<KeyValuePair<string, string>>();
 
-		public P6ShopGachaTests()
+		public ShopGachaTests()
 		{
 			Game.StartToHome();
 			BackHome();

@@ -119,7 +119,7 @@ namespace Marine.Tests
 	}
 
 	[Collection("EngineLoop")]
-	public class P5TutorialTests : TutorialTestBase
+	public class TutorialTests : TutorialTestBase
 	{
 		[Fact]
 		public void ANewPlayerIsLedThroughHomeTheSortieTheBattleAndTheFleet()
@@ -189,7 +189,7 @@ namespace Marine.Tests
 	}
 
 	[Collection("EngineLoop")]
-	public class P5TutorialSalvageTests : TutorialTestBase
+	public class TutorialSalvageTests : TutorialTestBase
 	{
 		[Fact]
 		public void APlayerBackAtTheSalvageSeesItsShipModelAndDraws()
@@ -205,7 +205,7 @@ namespace Marine.Tests
 	}
 
 	[Collection("EngineLoop")]
-	public class P5TutorialEndTests : TutorialTestBase
+	public class TutorialEndTests : TutorialTestBase
 	{
 		[Fact]
 		public void APlayerBackAtTheGachaStepDrawsAShipRebuildsTheDockAndTheTutorialEnds()

@@ -14,7 +14,7 @@ using Xunit;
 namespace Marine.Tests
 {
 	[Collection("EngineLoop")]
-	public class P2FleetTests
+	public class FleetTests
 	{
 		readonly List<string> calls = new List<string>();
 
