@@ -1,4 +1,4 @@
-// P4, the battle logic's rules: the game's own BattleModel plays the server's battle payload
+// The battle logic's rules: the game's own BattleModel plays the server's battle payload
 // (stubs/GameServer/api/battle_quest_play.json, parsed by the play command as the answer is) in
 // BattleLogicProcessor, with Random seeded; each test changes in the payload what one rule rests on
 // and checks the script that the battle scene plays and the result that goes to the server.

@@ -1,4 +1,4 @@
-// P3, factory and enhance: each job goes from home through the footer's fleet button to the fleet top, then
+// Factory and enhance: each job goes from home through the footer's fleet button to the fleet top, then
 // through the buttons the player taps, with the server stand-in answering.
 using System;
 using System.Collections.Generic;

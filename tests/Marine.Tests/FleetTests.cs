@@ -1,4 +1,4 @@
-// P2, fleet and collection: each job goes from home through the footer's fleet button (or the sub menu's
+// Fleet and collection: each job goes from home through the footer's fleet button (or the sub menu's
 // collection), taps through the scenes' buttons and list items, lets the server stand-in answer, and checks
 // what the game's models and views computed. Each test starts at home with the player's data loaded afresh
 // (GameModel.LoadData, as the game reloads it after an error), so the tests don't depend on their order.

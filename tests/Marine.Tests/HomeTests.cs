@@ -1,4 +1,4 @@
-// P1: home, home port (town, expedition, employment, expansion), login bonus, present box.
+// Home, home port (town, expedition, employment, expansion), login bonus, present box.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// P6, the gacha, shop, purchase pass and VIP: each test starts at home, goes where the player goes through the
+// The gacha, shop, purchase pass and VIP: each test starts at home, goes where the player goes through the
 // game's own buttons, lets the server stand-in answer, taps through the popups and checks what the game computed.
 // Purchases for money go through the billing stand-in, which answers unpaid; no test here sets another answer.
 using System;

@@ -1,4 +1,4 @@
-// P5, social: PvP, friends, guild, achievements, the user profile, the sub menu and the adventure (story scenes).
+// Social: PvP, friends, guild, achievements, the user profile, the sub menu and the adventure (story scenes).
 // Each test starts at home (Game.StartToHome, or back home from where an earlier test left the game), goes
 // through the game's own buttons with the server stand-in answering, and checks what the game's code computed
 // and which APIs it called.

@@ -1,4 +1,4 @@
-// P4: sortie and battle. From home the player taps the sortie button, picks a stage (the story's area, the
+// Sortie and battle. From home the player taps the sortie button, picks a stage (the story's area, the
 // tree, the daily and competition stages), a friend's support, the fleet's formation and rations, confirms,
 // and the battle scene plays the server's battle through the game's battle logic, UI and cut scenes, then
 // the result screen shows the rank, ship states and rewards and the game goes back to the stage list.

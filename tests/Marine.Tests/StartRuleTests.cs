@@ -1,4 +1,4 @@
-// P0, the start: the rules the title's jobs rest on: the encrypted save data, the network's retries and
+// The start: the rules the title's jobs rest on: the encrypted save data, the network's retries and
 // error levels (with the game's handlers and popups), the singletons and the transition curtain.
 using System;
 using System.Collections.Generic;

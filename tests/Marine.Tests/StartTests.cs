@@ -1,4 +1,4 @@
-// P0, the start: Boot's logos and warning, GameManager.Initialize, the title, login or entry, the loading
+// The start: Boot's logos and warning, GameManager.Initialize, the title, login or entry, the loading
 // screen, and the way to the home menu.
 using UnityEngine;
 using VELBEVEX.Network;

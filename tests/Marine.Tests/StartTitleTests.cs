@@ -1,4 +1,4 @@
-// P0, the start: what the player does on the title (TopManager) besides starting: the account transfer
+// The start: what the player does on the title (TopManager) besides starting: the account transfer
 // (transfer top, id and password, confirm, result) and the support menu with its web pages and mail.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// P7, the tools: each job starts its tool scene by name as the host does (Game.Setup, SceneManager.LoadScene), with
+// The tools: each job starts its tool scene by name as the host does (Game.Setup, SceneManager.LoadScene), with
 // the scene data of host/Scenes.cs and the assets of src/Resources, taps as a player taps (Game.Tap) and checks
 // what the tool's code computed.
 using System;
@@ -45,7 +45,7 @@ namespace Marine.Tests
         // straight band or three runs with a jog, the outline as a frame with U once round it, and the
         // gradations colour the corners of each quad.
         [Fact]
-        public void P7CustomUiGraphicsBuildTheirMeshes()
+        public void CustomUiGraphicsBuildTheirMeshes()
         {
             var canvas = new GameObject("Canvas").AddComponent<Canvas>();
 
@@ -129,7 +129,7 @@ namespace Marine.Tests
         // Job 4: the MVRP example's view follows its model (the up button adds 10, an edited value is
         // taken over); the asset-bundle demo loads the example scene additively and unloads it.
         [Fact]
-        public void P7AssetBundleDemoLoadsAndUnloadsTheMvrpExampleWhoseViewFollowsItsModel()
+        public void AssetBundleDemoLoadsAndUnloadsTheMvrpExampleWhoseViewFollowsItsModel()
         {
             var demo = LoadScene<VELBEVEX.AssetBundle.Demo.ExampleDemo>("ExampleDemo");
             Game.Tap(Get<Button>(demo, "loadButton"));
@@ -159,7 +159,7 @@ namespace Marine.Tests
         // Job 4, the network demo: its OnGUI screen lists the game's commands; a command's button opens its
         // request, Play sends it to the server stand-in and the answer is logged.
         [Fact]
-        public void P7NetworkDemoSendsAListedCommandAndLogsTheAnswer()
+        public void NetworkDemoSendsAListedCommandAndLogsTheAnswer()
         {
             Game.Setup();
             var demo = LoadScene<VELBEVEX.Network.Example.Demo>("Demo");
@@ -200,7 +200,7 @@ namespace Marine.Tests
         // Job 4: the ship model simulator demo, once the game has started, shows ship 1's model; the change
         // button brings ship 2's in: its image slides in shown, ship 1's out hidden.
         [Fact]
-        public void P7ShipModelSimulatorDemoChangesTheShipShown()
+        public void ShipModelSimulatorDemoChangesTheShipShown()
         {
             var demo = LoadScene<Marine.ShipModelSimulatorDemo>("ShipModelSimulatorDemo");
             var shown = Get<Transform>(Get<object>(demo, "simulator"), "shipTarget");
@@ -213,7 +213,7 @@ namespace Marine.Tests
 
         // Job 3: the weather test's panel switches the weather (label, rain, snow) and the time of day.
         [Fact]
-        public void P7WeatherTestSwitchesTheWeather()
+        public void WeatherTestSwitchesTheWeather()
         {
             var panel = LoadScene<Marine.Battle.BattleDebugManager>("WeatherTest");
             var label = Get<Marine.Weather.WeatherView>(Get<Marine.Weather.WeatherPresenter>(Weather(), "weatherPresenter"), "view").WeatherText;
@@ -230,7 +230,7 @@ namespace Marine.Tests
 
         // Job 3: the BGM loop test plays its BGM looped and fades it in; the volume button halves it.
         [Fact]
-        public void P7BgmLoopTestPlaysAndFadesItsBgm()
+        public void BgmLoopTestPlaysAndFadesItsBgm()
         {
             var test = LoadScene<Marine.BgmLoopTest.BgmLoopTestManager>("BgmLoopTest");
             Game.Tap(Get<Button[]>(test, "buttonArray")[0]);
@@ -247,7 +247,7 @@ namespace Marine.Tests
         // Job 3: the underwater test, once the game has started, shows the underwater cut scene over the
         // sea (underwater mode: no weather) with its overlay at the main camera.
         [Fact]
-        public void P7UnderwaterTestShowsTheCutScene()
+        public void UnderwaterTestShowsTheCutScene()
         {
             LoadScene<Marine.UnderwaterTestManager>("UnderwaterTest");
             Game.RunUntil(() => Marine.UnderwaterCutScene.UnderwaterCutSceneManager.Instance.gameObject.activeSelf, "the underwater cut scene");
@@ -262,7 +262,7 @@ namespace Marine.Tests
         // the markers the model lacks listed), moves the ship, and the submarine's underwater switch
         // hides the sea; the list wraps round.
         [Fact]
-        public void P7ShipModelCheckerStepsThroughItsModels()
+        public void ShipModelCheckerStepsThroughItsModels()
         {
             var checker = LoadScene<ShipModelChecker.Ship3DModelCheckSceneManager>("Ship3DModelCheckScene");
             var holder = Get<Transform>(checker, "shipModelHolderTr");
@@ -291,7 +291,7 @@ namespace Marine.Tests
         // Job 2: the camera work test moves both fleets of its engage type (the battle's first: the enemy
         // at 140,0,35 heading 270) and frames them side on from 20 above their middle.
         [Fact]
-        public void P7CameraWorkTestFollowsBothFleets()
+        public void CameraWorkTestFollowsBothFleets()
         {
             var test = LoadScene<Marine.TestCameraWork.TestCameraWorkManager>("TestCameraWork");
             var player = Get<Transform>(test, "playerShipsTr");
@@ -311,7 +311,7 @@ namespace Marine.Tests
         // battle's parameter and places the camera from the camera table; its panel steps through the
         // engage types and formations.
         [Fact]
-        public void P7BattleCameraCheckerLaysOutTheFleetsAndPlacesTheCamera()
+        public void BattleCameraCheckerLaysOutTheFleetsAndPlacesTheCamera()
         {
             var checker = LoadScene<BattleCameraChecker.BattleCameraCheckerManager>("BattleCameraChecker");
             var situation = Get<Text>(checker, "situationText");
@@ -343,7 +343,7 @@ namespace Marine.Tests
         // its cut scene (the bombing, wired to the ship attacked and the dummy in the middle) and its camera
         // works in turn.
         [Fact]
-        public void P7CutSceneCameraTestListsAndPlaysTheShipsCutScenes()
+        public void CutSceneCameraTestListsAndPlaysTheShipsCutScenes()
         {
             var test = LoadScene<Marine.Battle.BattleCutSceneCameraTestManager>("BattleCutSceneCameraTest");
             var cutScenes = Get<System.Collections.IList>(test, "cutSceneCameraWorkList");
@@ -373,7 +373,7 @@ namespace Marine.Tests
         // day-time sea; a new null point placed and moved there is saved back to the ship's data, and a move
         // taken back by the undo is not saved.
         [Fact]
-        public void P7ShipModelViewerLoadsAShipAndEditsAndSavesItsNullPoints()
+        public void ShipModelViewerLoadsAShipAndEditsAndSavesItsNullPoints()
         {
             var viewer = LoadScene<Marine.ShipModelViewer.ShipModelViewerManager>("ShipModelViewer");
             var window = Get<Marine.ShipModelViewer.DataSelectWindowPresenter>(viewer, "modelSelectWindow");

@@ -1,4 +1,4 @@
-// P5, the tutorial: a new player whose tutorial has not ended (the server stand-in enters new players so when
+// The tutorial: a new player whose tutorial has not ended (the server stand-in enters new players so when
 // told, as the host does) is led by TutorialManager through the script the game ships (Resources/Tutorial/
 // TutorialMaster, given to TutorialManager's prefab as the host's scene table does): the tutorial's own APIs,
 // home, the sortie, the battle, the fleet, the gacha, the home port's rebuild, and its end. Each class its own
