@@ -322,27 +322,27 @@ namespace Marine.Menu.Fleet.Sell
 		/// </summary>
 		public void CheckCondition(Action onOk)
 		{
-			bool flag1 = SingletonClass<FleetModelManager>.Instance.SellCrewList.Values.Any(crew =>
+			bool targetCrewExists = SingletonClass<FleetModelManager>.Instance.SellCrewList.Values.Any(crew =>
 				crew.Value != null);
 
-			if (!flag1)
+			if (!targetCrewExists)
 			{
 				PopupWindowManager.Error(TextManager.Get(VELBEVEX.Text.Fleet.NoOneSelected), null);
 				return;
 			}
 
-			bool flag2 = SingletonClass<FleetModelManager>.Instance.SellCrewList.Values.Any(crew =>
+			bool isAnyCrewBelonging = SingletonClass<FleetModelManager>.Instance.SellCrewList.Values.Any(crew =>
 				crew.Value != null &&
 				Check(crew.Value).HasFlag(SelectStateType.IsBelonging));
 
-			bool flag3 = SingletonClass<FleetModelManager>.Instance.SellCrewList.Values.Any(crew =>
+			bool isAnyCrewLocked = SingletonClass<FleetModelManager>.Instance.SellCrewList.Values.Any(crew =>
 				crew.Value != null &&
 				Check(crew.Value).HasFlag(SelectStateType.IsLocked));
 
 			SelectStateType state = SelectStateType.None;
 
-			if (flag2) state |= SelectStateType.IsBelonging;
-			if (flag3) state |= SelectStateType.IsLocked;
+			if (isAnyCrewBelonging) state |= SelectStateType.IsBelonging;
+			if (isAnyCrewLocked) state |= SelectStateType.IsLocked;
 
 			string[] messages = GetCriticalState(state);
 

@@ -325,11 +325,11 @@ namespace Marine.Menu.Fleet.Sell
 
         public void CheckCondition(Action onOk)
         {
-            var isNotOneSelect = SingletonClass<FleetModelManager>.Instance.SellPartsList.Values.Any(
+            var targetPartsExists = SingletonClass<FleetModelManager>.Instance.SellPartsList.Values.Any(
                 parts => parts.Value != null);
 
             // With nothing selected an error is shown and onOk is never called.
-            if (!isNotOneSelect)
+            if (!targetPartsExists)
             {
                 PopupWindowManager.Error(TextManager.Get(VELBEVEX.Text.Fleet.NoOneSelected), null);
                 return;
