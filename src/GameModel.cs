@@ -148,17 +148,17 @@ namespace Marine
 			// Fleets are kept in server order. GetFleetModelFromID assumes fleet N sits at index
 			// N-1.
 			for (int m = 0; m < data.FleetList.Length; m++) {
-				VELBEVEX.Network.Player.ResponseBody.BasicData.FleetData data2 = data.FleetList[m];
-				this.FleetModelList.Add(new FleetModel(data2));
+				VELBEVEX.Network.Player.ResponseBody.BasicData.FleetData fleetData = data.FleetList[m];
+				this.FleetModelList.Add(new FleetModel(fleetData));
 			}
 			// This runs after the fleets are built so each expedition can find its fleet. An entry
 			// whose FleetId matches no fleet is ignored.
 			for (int n = 0; n < data.CompleteTimeInfo.ExpeditionFleetList.Length; n++) {
 				VELBEVEX.Network.Common.CompleteTimeInfoData.ExpeditionFleetData expeditionFleetData = data.CompleteTimeInfo.ExpeditionFleetList[n];
-				foreach (FleetModel current in from x in this.FleetModelList
+				foreach (FleetModel fleetModel in from x in this.FleetModelList
 				where x.Id == expeditionFleetData.FleetId
 				select x) {
-					current.Expedition.SetExpeitionData(expeditionFleetData.Id, expeditionFleetData.CompleteTime);
+					fleetModel.Expedition.SetExpeitionData(expeditionFleetData.Id, expeditionFleetData.CompleteTime);
 				}
 			}
 			ItemManager.Instance.SetPrimaryMaterialData(data.PrimaryMaterialList);
@@ -192,8 +192,8 @@ namespace Marine
 				this.ShipModelList[shipData.Id] = new ShipModel(shipData, true);
 			}
 			for (int m = 0; m < data.FleetList.Length; m++) {
-				VELBEVEX.Network.Tutorial.ResponseBody.BasicData.FleetData data2 = data.FleetList[m];
-				this.FleetModelList.Add(new FleetModel(data2));
+				VELBEVEX.Network.Tutorial.ResponseBody.BasicData.FleetData fleetData = data.FleetList[m];
+				this.FleetModelList.Add(new FleetModel(fleetData));
 			}
 			ItemManager.Instance.SetPrimaryMaterialData(data.PrimaryMaterialList);
 		}
@@ -365,17 +365,17 @@ namespace Marine
 		{
 			// Crew and parts on the ship are detached by setting ShipId to 0 before the ship is
 			// removed. They are kept, not deleted.
-			IEnumerable<CrewModel> enumerable = from crew in this.CrewModelList.Values
+			IEnumerable<CrewModel> shipCrews = from crew in this.CrewModelList.Values
 			where crew.ShipId == id
 			select crew;
-			foreach (CrewModel current in enumerable) {
-				current.ShipId = 0L;
+			foreach (CrewModel crewModel in shipCrews) {
+				crewModel.ShipId = 0L;
 			}
-			IEnumerable<PartsModel> enumerable2 = from parts in this.PartsModelList.Values
+			IEnumerable<PartsModel> shipParts = from parts in this.PartsModelList.Values
 			where parts.ShipId == id
 			select parts;
-			foreach (PartsModel current2 in enumerable2) {
-				current2.ShipId = 0L;
+			foreach (PartsModel partsModel in shipParts) {
+				partsModel.ShipId = 0L;
 			}
 			this.ShipModelList.Remove(id);
 		}

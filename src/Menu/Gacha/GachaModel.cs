@@ -155,9 +155,9 @@ namespace Marine.Menu.Gacha
             // First throws if gachaId is not in GachaList, so the list must be loaded and still
             // hold this lottery when the result arrives.
             GachaList.First(x => x.Id == gachaId).UpdatePackage(data.UpdatePackage);
-            foreach (var data1 in data.AddShipList)
+            foreach (var shipData in data.AddShipList)
             {
-                SingletonClass<GameModel>.Instance.AddShip(data1);
+                SingletonClass<GameModel>.Instance.AddShip(shipData);
             }
 
             GetShipList = data.GetShipMasterList.Select(x => new GachaShipModel(x)).ToArray();
@@ -175,9 +175,9 @@ namespace Marine.Menu.Gacha
             SetIngotQuantity(data.Player.ChargeIngot, data.Player.FreeIngot);
             SingletonClass<ItemManager>.Instance.SetData(data.Player.GachaTicketList);
             GachaList.First(x => x.Id == gachaId).UpdatePackage(data.UpdatePackage);
-            foreach (var data1 in data.AddShipList)
+            foreach (var shipData in data.AddShipList)
             {
-                SingletonClass<GameModel>.Instance.AddShip(data1);
+                SingletonClass<GameModel>.Instance.AddShip(shipData);
             }
 
             GetShipList = data.GetShipMasterList.Select(x => new GachaShipModel(x)).ToArray();
@@ -196,9 +196,9 @@ namespace Marine.Menu.Gacha
             PreSelectedGachaId = gachaId;
             SingletonClass<ItemManager>.Instance.RegistItemQuantity(ImportantItem.CurrencyFriend, data.Player.FriendPoint);
             GachaList.First(x => x.Id == gachaId).UpdatePackage(data.UpdatePackage);
-            foreach (var data1 in data.AddShipList)
+            foreach (var shipData in data.AddShipList)
             {
-                SingletonClass<GameModel>.Instance.AddShip(data1);
+                SingletonClass<GameModel>.Instance.AddShip(shipData);
             }
 
             GetShipList = data.GetShipMasterList.Select(x => new GachaShipModel(x)).ToArray();
@@ -216,9 +216,9 @@ namespace Marine.Menu.Gacha
             PreSelectedGachaId = gachaId;
             SingletonClass<ItemManager>.Instance.SetData(data.Player.GachaTicketList);
             GachaList.First(x => x.Id == gachaId).UpdatePackage(data.UpdatePackage);
-            foreach (var data1 in data.AddShipList)
+            foreach (var shipData in data.AddShipList)
             {
-                SingletonClass<GameModel>.Instance.AddShip(data1);
+                SingletonClass<GameModel>.Instance.AddShip(shipData);
             }
 
             GetShipList = data.GetShipMasterList.Select(x => new GachaShipModel(x)).ToArray();

@@ -94,9 +94,9 @@ namespace Marine.Menu.UserProfile
         /// </summary>
         public void SetData(ProfileIconInfo.ResponseBody.BasicData data)
         {
-            ProfileIconInfo.ResponseBody.BasicData.PlayerData data2 = data.Player;
-            this.Ingot = new ReactiveProperty<int>(data2.Ingot);
-            this.IconId = data2.IconId;
+            ProfileIconInfo.ResponseBody.BasicData.PlayerData playerData = data.Player;
+            this.Ingot = new ReactiveProperty<int>(playerData.Ingot);
+            this.IconId = playerData.IconId;
             this.IconList = new UserIconModel.IconData[data.IconList.Length];
             for (int i = 0; i < this.IconList.Length; i++)
             {

@@ -132,26 +132,26 @@ namespace Marine.Menu.UserProfile
 
         public void SetData(VELBEVEX.Network.Profile.ResponseBody.BasicData data)
         {
-            VELBEVEX.Network.Profile.ResponseBody.BasicData.PlayerData data2 = data.Player;
+            VELBEVEX.Network.Profile.ResponseBody.BasicData.PlayerData playerData = data.Player;
             this.Code = SingletonClass<GameModel>.Instance.PlayerModel.Code;
-            this.Name = data2.Name;
-            this.IconId = data2.IconId;
-            this.Grade = data2.Grade;
-            this.Level = data2.Level;
-            this.CurrentExp = data2.CurrentExp;
-            this.MaxExp = data2.MaxExp;
-            this.Description = data2.Description;
-            UserProfileModel.PvpInfoData data3;
-            data3 = new UserProfileModel.PvpInfoData();
-            data3.RankName = data2.PvpInfo.RankName;
-            data3.Ranking = data2.PvpInfo.Ranking;
-            data3.MaxConsecutiveWinCount = data2.PvpInfo.MaxConsecutiveWinCount;
-            this.PvpInfo = data3;
-            UserProfileModel.GuildInfoData data4;
-            data4 = new UserProfileModel.GuildInfoData();
-            data4.Id = data2.GuildInfo.Id;
-            data4.Name = data2.GuildInfo.Name;
-            this.GuildInfo = data4;
+            this.Name = playerData.Name;
+            this.IconId = playerData.IconId;
+            this.Grade = playerData.Grade;
+            this.Level = playerData.Level;
+            this.CurrentExp = playerData.CurrentExp;
+            this.MaxExp = playerData.MaxExp;
+            this.Description = playerData.Description;
+            UserProfileModel.PvpInfoData pvpInfo;
+            pvpInfo = new UserProfileModel.PvpInfoData();
+            pvpInfo.RankName = playerData.PvpInfo.RankName;
+            pvpInfo.Ranking = playerData.PvpInfo.Ranking;
+            pvpInfo.MaxConsecutiveWinCount = playerData.PvpInfo.MaxConsecutiveWinCount;
+            this.PvpInfo = pvpInfo;
+            UserProfileModel.GuildInfoData guildInfo;
+            guildInfo = new UserProfileModel.GuildInfoData();
+            guildInfo.Id = playerData.GuildInfo.Id;
+            guildInfo.Name = playerData.GuildInfo.Name;
+            this.GuildInfo = guildInfo;
             // Runs last so the grade art matches the grade that was just stored.
             this.gradeResource = SingletonMonoBehaviour<GameManager>.Instance.BasicAssets.GetGrade(this.Grade);
         }

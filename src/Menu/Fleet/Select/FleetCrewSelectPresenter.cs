@@ -235,10 +235,10 @@ namespace Marine.Menu.Fleet.Select
                 ? crews.Where(crew => crew != null && crew.Id != SingletonClass<FleetModelManager>.Instance.BeforeCrew.Id).Select(s => s.UniqueId)
                 : crews.Where(c => c != null && c.Id != 0).Select(s => s.UniqueId));
 
-            foreach (int item2 in uniqueIdList)
+            foreach (int uniqueId in uniqueIdList)
             {
                 // A crew already on this ship is never flagged SameType.
-                if ((model.UniqueId == item2) && (SingletonClass<FleetModelManager>.Instance.CurrentShip.Id != model.ShipId))
+                if ((model.UniqueId == uniqueId) && (SingletonClass<FleetModelManager>.Instance.CurrentShip.Id != model.ShipId))
                 {
                     selectStateType |= FleetListPresenterBase<CrewModel>.SelectStateType.SameType;
                 }
