@@ -66,7 +66,7 @@ namespace Marine.Menu.Home.Port
 
             // The home port button is always first. If id 100 is absent, FirstOrDefault yields the
             // default entry.
-            var homeport = releasedTownList.FirstOrDefault(x => x.TownId == 100);
+            var homeport = releasedTownList.FirstOrDefault(x => x.TownId == HomePortModel.TownId);
 
             var homePortButton = Instantiate(
                     buttonPrefab,
@@ -79,10 +79,10 @@ namespace Marine.Menu.Home.Port
             var buttonTr = homePortButton.GetComponent<RectTransform>();
             townMoveButtonTrList.Add(buttonTr);
             // Keyed by 100 directly; a town id repeated in the list would make Add throw.
-            townMoveButtonDict.Add(100, homePortButton);
+            townMoveButtonDict.Add(HomePortModel.TownId, homePortButton);
 
 
-            foreach (var releasedTown in releasedTownList.Where(x => x.TownId != 100))
+            foreach (var releasedTown in releasedTownList.Where(x => x.TownId != HomePortModel.TownId))
             {
                 var button = Instantiate(
                     buttonPrefab,

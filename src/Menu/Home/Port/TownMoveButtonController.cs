@@ -31,7 +31,7 @@ namespace Marine.Menu.Home.Port
         {
             this.townId = townId;
 
-            if (townId == 100)
+            if (townId == HomePortModel.TownId)
             {
                 buttonImage.sprite = homeportSprite;
             }

@@ -25,7 +25,7 @@ namespace Marine.Menu.Home.Port.Employment
         {
             foreach (var country in SingletonClass<EmploymentModel>.Instance.ReleasedTownIds)
             {
-                if (country == 100)
+                if (country == HomePortModel.TownId)
                 {
                     continue;
                 }

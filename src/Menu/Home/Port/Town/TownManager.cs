@@ -86,9 +86,9 @@ namespace Marine.Menu.Home.Port.Town
                         {
                             // Id 100 is the home port: choosing it leaves this scene instead of
                             // reloading a town.
-                            if (townId == 100)
+                            if (townId == HomePortModel.TownId)
                             {
-                                SingletonClass<TownModel>.Instance.TownId = 100;
+                                SingletonClass<TownModel>.Instance.TownId = HomePortModel.TownId;
                                 MenuManager.Instance.ChangeScene("HomePort", null, null, false,
                                     TransitionType.Loading);
                             }
