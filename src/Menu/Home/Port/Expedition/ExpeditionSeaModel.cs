@@ -69,7 +69,7 @@ namespace Marine.Menu.Home.Port.Expedition
         public int RemainCount
         {
             // A consecutive run has five legs; a single run always reports one remaining.
-            get { return IsConsecutive ? 5 - CompletedCount : 1; }
+            get { return IsConsecutive ? ExpeditionModel.ConsecutiveCount - CompletedCount : 1; }
         }
 
 		/// <summary>
@@ -96,7 +96,7 @@ namespace Marine.Menu.Home.Port.Expedition
 						// Integer division: with ExpeditionSeconds 600 and 1500 seconds left, rate
 						// is 1500 / 600 + 1 = 3, so CompletedCount becomes 2.
 						var rate = ((remainSeconds / ExpeditionSeconds) + 1);
-						CompletedCount = 5 - rate;
+						CompletedCount = ExpeditionModel.ConsecutiveCount - rate;
 					}
 				}
 			}
