@@ -121,7 +121,7 @@ namespace Marine.Menu
                     // Rarity buttons are created highest first, so button j maps to bit 6 - j.
                     // With MaxRarity 6, button 0 is bit 6.
                     if (i == FilterType.Rarity.GetHashCode())
-                        num = (6 - num) + 1;
+                        num = (MaxRarity - num) + 1;
                     b.SetObserver(() =>
                     {
                         if (b.Forcus)
@@ -274,7 +274,7 @@ namespace Marine.Menu
                     var b = temp.buttons[j];
                     var num = j + 1;
                     if (i == FilterType.Rarity.GetHashCode())
-                        num = (6 - num) + 1;
+                        num = (MaxRarity - num) + 1;
                     b.SetFocus(IsOnBit(temporaryData.filters[i], num));
                 }
             }
