@@ -57,7 +57,7 @@ namespace Marine
 				var time = SingletonClass<GameModel>.Instance.PlayerModel.GetStaminaModel(StaminaType.Story).RemainingTime.Value;
 				LocalNotificationModel model = new LocalNotificationModel(CompleteType.Stamina, 0, GetMessage(CompleteType.Stamina), time);
 				notificationList.Add(model);
-				VELBEVEX.LHDebug.LogWarning("重油　" + string.Format("{0}:{1:D2}", (long)time / 60, (long)time % 60));
+				VELBEVEX.LHDebug.LogWarning("重油　" + string.Format("{0}:{1:D2}", time / 60, time % 60));
 			}
 
 			// 遠征
@@ -74,7 +74,7 @@ namespace Marine
 					string message = GetMessage(CompleteType.Expedition);
 					LocalNotificationModel model = new LocalNotificationModel(CompleteType.Expedition, data.FleetId, message, remainingTime);
 					notificationList.Add(model);
-					VELBEVEX.LHDebug.LogWarning("遠征　" + string.Format("{0}:{1:D2}", (long)remainingTime / 60, (long)remainingTime % 60));
+					VELBEVEX.LHDebug.LogWarning("遠征　" + string.Format("{0}:{1:D2}", remainingTime / 60, remainingTime % 60));
 				}
 			}
 
@@ -92,7 +92,7 @@ namespace Marine
 						long remainingTime = Convert.ToInt64(SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(rebuildFacility.CompleteTime).TotalSeconds);
 						LocalNotificationModel model = new LocalNotificationModel(CompleteType.TownRebuild, rebuildFacility.Id, GetMessage(CompleteType.TownRebuild), remainingTime);
 						notificationList.Add(model);
-						VELBEVEX.LHDebug.LogWarning("施設拡張　" + string.Format("{0}:{1:D2}", (long)remainingTime / 60, (long)remainingTime % 60));
+						VELBEVEX.LHDebug.LogWarning("施設拡張　" + string.Format("{0}:{1:D2}", remainingTime / 60, remainingTime % 60));
 					}
 				}
 			}
@@ -106,7 +106,7 @@ namespace Marine
 					long remainingTime = Convert.ToInt64(SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(data.CompleteTime).TotalSeconds);
 					LocalNotificationModel model = new LocalNotificationModel(CompleteType.FactoryShip, data.Id, GetMessage(CompleteType.FactoryShip), remainingTime);
 					notificationList.Add(model);
-					VELBEVEX.LHDebug.LogWarning("艦艇建造　" + string.Format("{0}:{1:D2}", (long)remainingTime / 60, (long)remainingTime % 60));
+					VELBEVEX.LHDebug.LogWarning("艦艇建造　" + string.Format("{0}:{1:D2}", remainingTime / 60, remainingTime % 60));
 				}
 			}
 			// パーツ生産
@@ -118,7 +118,7 @@ namespace Marine
 					long remainingTime = Convert.ToInt64(SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(data.CompleteTime).TotalSeconds);
 					LocalNotificationModel model = new LocalNotificationModel(CompleteType.FactoryParts, data.Id, GetMessage(CompleteType.FactoryParts), remainingTime);
 					notificationList.Add(model);
-					VELBEVEX.LHDebug.LogWarning("パーツ生産　" + string.Format("{0}:{1:D2}", (long)remainingTime / 60, (long)remainingTime % 60));
+					VELBEVEX.LHDebug.LogWarning("パーツ生産　" + string.Format("{0}:{1:D2}", remainingTime / 60, remainingTime % 60));
 				}
 			}
 			// 施設(資源回収)
@@ -143,7 +143,7 @@ namespace Marine
 				long remainingTime = Convert.ToInt64(SingletonClass<Marine.TimeManager>.Instance.GetTimeToTargetTime(productionFacility.CompleteTime).TotalSeconds);
 				LocalNotificationModel model = new LocalNotificationModel(CompleteType.Facility, productionFacility.Id, GetMessage(CompleteType.Facility), remainingTime);
 				notificationList.Add(model);
-				VELBEVEX.LHDebug.LogWarning("資源回収　" + string.Format("{0}:{1:D2}", (long)remainingTime / 60, (long)remainingTime % 60));
+				VELBEVEX.LHDebug.LogWarning("資源回収　" + string.Format("{0}:{1:D2}", remainingTime / 60, remainingTime % 60));
 			}
 
 			// ここから実登録処理。

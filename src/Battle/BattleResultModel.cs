@@ -155,12 +155,12 @@ namespace Marine.Battle
     {
         private int rewardType;
         public BattleResultRewardModel(VELBEVEX.Network.BattleQuestResult.ResponseBody.BasicData.ResultData.RewardData data)
-            : base((ItemData)data)
+            : base(data)
         {
             rewardType = data.RewardType;
         }
         public BattleResultRewardModel(VELBEVEX.Network.BattleTreeResult.ResponseBody.BasicData.ResultData.RewardData data)
-            : base((ItemData)data)
+            : base(data)
         {
             rewardType = data.RewardType;
         }

@@ -32,7 +32,7 @@ namespace Marine.Menu
 		{
 			// Each call replaces the held instance; an earlier one is not destroyed and Get
 			// returns only the newest.
-			item = (T)Instantiate(prefab);
+			item = Instantiate(prefab);
 			item.transform.SetParent(view.Layer, false);
 			return item;
 		}

@@ -32,7 +32,7 @@ namespace Marine.Tutorial
 				{
 					// Created lazily from the TutorialManager resource and kept across scene loads
 					// until Release is called.
-					instance = Instantiate(Resources.Load<TutorialManager>("TutorialManager")) as TutorialManager;
+					instance = Instantiate(Resources.Load<TutorialManager>("TutorialManager"));
 					DontDestroyOnLoad(instance);
 				}
 				return instance;

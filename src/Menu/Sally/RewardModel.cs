@@ -14,14 +14,14 @@ namespace Marine.Menu.Sally {
         /// The same mapping is used for both the quest and the tree stage payloads; only the reward
         /// type is added to the item data.
         /// </summary>
-        public RewardModel(VELBEVEX.Network.QuestStageList.ResponseBody.BasicData.StageData.RewardData data) :base((ItemData)data) {
+        public RewardModel(VELBEVEX.Network.QuestStageList.ResponseBody.BasicData.StageData.RewardData data) :base(data) {
             RewardType = (RewardType)data.RewardType;
         }
 
         /// <summary>
         /// ツリー用のコンストラクタ
         /// </summary>
-        public RewardModel(VELBEVEX.Network.TreeStageList.ResponseBody.BasicData.StageData.RewardData data) : base((ItemData)data) {
+        public RewardModel(VELBEVEX.Network.TreeStageList.ResponseBody.BasicData.StageData.RewardData data) : base(data) {
             RewardType = (RewardType)data.RewardType;
         }
 

@@ -240,7 +240,7 @@ namespace Marine.Menu.Enhance.Ship
 			}
 			else
 			{
-				((IconMiddleBase)button).SetTextEffect(false,(string)null,IconMiddleBase.TextEffectType.Positive);
+				button.SetTextEffect(false,(string)null,IconMiddleBase.TextEffectType.Positive);
 				button.SetDisablePanel(false);
 			}
 		}	

@@ -36,7 +36,7 @@ namespace Marine.Menu.Fleet.List
 				// icons.
 				item.Init(model, IconMiddleBase.DetailButtonMode.LongPress);
 				item.SetFilterData(data);
-				(item as CrewIconMiddle).SetDetailButton(model, IconMiddleBase.DetailButtonMode.Press);
+				item.SetDetailButton(model, IconMiddleBase.DetailButtonMode.Press);
 			
 			});
 						

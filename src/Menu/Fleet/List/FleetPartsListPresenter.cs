@@ -34,7 +34,7 @@ namespace Marine.Menu.Fleet.List
 				// parts icons.
 				item.Init(model, IconMiddleBase.DetailButtonMode.LongPress);
 				item.SetFilterData(data);
-				(item as PartsIconMiddle).SetDetailButton(model, IconMiddleBase.DetailButtonMode.Press);				
+				item.SetDetailButton(model, IconMiddleBase.DetailButtonMode.Press);				
 				
 			});
 			

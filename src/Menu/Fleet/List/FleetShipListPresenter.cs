@@ -32,7 +32,7 @@ namespace Marine.Menu.Fleet.List
 				var model = shipList[index];	
 				item.Init(model, IconMiddleBase.DetailButtonMode.LongPress);
 				item.SetFilterData(data);
-				(item as ShipIconMiddle).SetDetailButton(model, IconMiddleBase.DetailButtonMode.Press);
+				item.SetDetailButton(model, IconMiddleBase.DetailButtonMode.Press);
 				
 			});
 						

@@ -89,7 +89,7 @@ namespace Marine.Menu.Fleet.Popup
 				CommonSelectButton btn = view.PolicyButtons[i];
 				// A copy of i is captured so each button keeps its own index.
 				int select = i;
-				(btn as CommonSelectButton).SetObserver(() =>
+				btn.SetObserver(() =>
 				{
 					data.policy = Edit.FleetAutoOrganaization.IntToPosicy(select);
 					UpdateDisp();
@@ -124,7 +124,7 @@ namespace Marine.Menu.Fleet.Popup
 				// Same bit layout as nations: button 0 maps to bit 1.
 				var bit = 1 << (i + 1);
 				var btn = otherButtons[i];
-				(btn as CommonSelectButton).SetObserver(() =>
+				btn.SetObserver(() =>
 				{
 					if((data.other & bit) != 0) SubBit(ref data.other, bit);
 					else AddBit(ref data.other, bit);

@@ -51,7 +51,7 @@ namespace Marine.Menu.Fleet.Popup
 			scroll.Init(view.ScrollRect, prefab, true);
 			scroll.Add(items.Length);
 			for (int i = 0; i < models.Length; i++) {
-				items[i] = scroll.Items[i] as T;				
+				items[i] = scroll.Items[i];				
 			}
 			return items;
 		}

@@ -50,7 +50,7 @@ namespace Marine.Menu.Fleet.Select
                         PopupWindowManager.OpenSelect(str, dst, () =>
                         {
                             int fleetId = FleetModelManager.Instance.CurrentFleet.Id;
-                            int slotNo = (int) FleetModelManager.Instance.CurrentShipSlot;
+                            int slotNo = FleetModelManager.Instance.CurrentShipSlot;
                             // A ship id of 0 asks the server to leave this slot empty.
                             long shipID = 0;
                             FleetModelManager.Instance.FleetUpdate(fleetId, slotNo, shipID,
@@ -71,7 +71,7 @@ namespace Marine.Menu.Fleet.Select
                     else
                     {
                         int fleetId = FleetModelManager.Instance.CurrentFleet.Id;
-                        int slotNo = (int) FleetModelManager.Instance.CurrentShipSlot;
+                        int slotNo = FleetModelManager.Instance.CurrentShipSlot;
                         long shipID = FleetModelManager.Instance.AfterShip.Id;
                         FleetModelManager.Instance.FleetUpdate(fleetId, slotNo, shipID,
                             () =>

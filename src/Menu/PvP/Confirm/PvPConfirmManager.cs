@@ -40,7 +40,7 @@ namespace Marine.Menu.PvP.Confirm
 
 		protected override void OnChangeHeader()
 		{
-			SingletonMonoBehaviour<MenuCommon>.Instance.Header.ChangeTitle(VELBEVEX.Text.TextManager.Get((System.Enum)VELBEVEX.Text.HeaderTitle.BattleConfirm), false);
+			SingletonMonoBehaviour<MenuCommon>.Instance.Header.ChangeTitle(VELBEVEX.Text.TextManager.Get(VELBEVEX.Text.HeaderTitle.BattleConfirm), false);
 		}
 	}
 }

@@ -29,7 +29,7 @@ namespace Marine.Menu.Home.Port.Expedition
             // tickets each over 3 runs needs 6.
             var isEnoughTicket = ticketItem == null ? false : ticketItem.Quantity >= (ticket.Quantity * expeditionSeaModel.RemainCount);
 
-            var popup = (UseChargeItemPopupPresenter)Instantiate(originUseChargePopup);
+            var popup = Instantiate(originUseChargePopup);
 
             var window = PopupWindowManager.Open(popup, () => { Destroy(popup.gameObject); });
 
@@ -95,7 +95,7 @@ namespace Marine.Menu.Home.Port.Expedition
 
         public void OpenLackVipLv(int requiredVipLv)
         {
-            var popup = (LackVipPopupPresenter)Instantiate(originLackvipLvPopup);
+            var popup = Instantiate(originLackvipLvPopup);
 
             var window = PopupWindowManager.Open(popup, () => { Destroy(popup.gameObject); });
 
