@@ -380,8 +380,7 @@ namespace Marine.Menu.Enhance.Anime
 			// アイコン変更
 			SetShipData(single.mainShipIcon, GachaModel.Instance.GetShipList[0]);
 
-			// WaitAsObservable is not limited with Take, so the jingle is queued each time it
-			// emits.
+			// WaitAsObservable ends at its first emission, so the jingle is queued once.
 			anime.WaitAsObservable("End", 0)
 				.Subscribe(_ =>
 				{
@@ -501,8 +500,8 @@ namespace Marine.Menu.Enhance.Anime
                 });
             });
 
-            // This wait also has no Take, so every "End" entry while it is subscribed queues a
-            // jingle for ship current - 1.
+            // WaitAsObservable ends at the first "End" entry, so this queues one jingle for ship
+            // current - 1.
             anime.WaitAsObservable("End", 0).Subscribe(_ =>
             {
                 int nowGetShipIndex = current - 1;
