@@ -68,9 +68,8 @@ namespace Marine
 					// Only the first slot shows the single resource; all others are hidden.
 					if (i < 1)
 					{
-						ItemModel resource2 = resource;
-						data.icon.sprite = resource2.Icon;
-						data.num.text = resource2.Quantity.ToString();
+						data.icon.sprite = resource.Icon;
+						data.num.text = resource.Quantity.ToString();
 						data.icon.gameObject.SetActive(true);
 						data.num.gameObject.SetActive(true);
 					}
