@@ -620,7 +620,7 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
             var data = model.TemporaryData.NullDataArray.FirstOrDefault(d => d.Type == nullTypeButton.CurrentType);
             // Ten slots are scanned for every type. This matches the largest count of 10 in the
             // NullObjectType table, so every type's IsExist array must hold at least 10 entries.
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < NullObjectData.MaxNullCount; i++)
             {
                 if (data.IsExist[i])
                 {
