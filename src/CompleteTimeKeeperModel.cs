@@ -391,7 +391,7 @@ namespace Marine
         {
             // State is set before the time, and both come from the same model, so IsCompleted sees
             // them together.
-            this.State = (FacilityModel.FacilityState)data.State;
+            this.State = data.State;
             this.UpdateCompleteTime(data.Rebuild.CompleteTime);
         }
     }

@@ -717,7 +717,7 @@ namespace Marine.Battle
                 {
                     // baseIndex comes from the animation event and indexes effectBaseTrArray
                     // directly.
-                    var omateEffect = Instantiate(effect, this.effectBaseTrArray[baseIndex]) as Transform;
+                    var omateEffect = Instantiate(effect, this.effectBaseTrArray[baseIndex]);
                     omateEffect.localPosition = Vector3.zero;
                 }
             };
@@ -946,14 +946,14 @@ namespace Marine.Battle
             seq.AppendCallback(() =>
             {
                 //被弾ヒット
-                var omateEffect = Instantiate(this.effectPrefabs.BombParticlePrefab, airplaneTr, false) as Transform;
+                var omateEffect = Instantiate(this.effectPrefabs.BombParticlePrefab, airplaneTr, false);
                 omateEffect.localPosition = Vector3.zero;
             });
             seq.AppendInterval(1f);
             seq.AppendCallback(() =>
             {
                 //撃墜
-                var omateEffect = Instantiate(this.effectPrefabs.AirplaneCrashParticlePrefab, airplaneTr, false) as Transform;
+                var omateEffect = Instantiate(this.effectPrefabs.AirplaneCrashParticlePrefab, airplaneTr, false);
                 omateEffect.localPosition = Vector3.zero;
             });
             seq.Play();

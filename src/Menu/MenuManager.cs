@@ -53,7 +53,7 @@ namespace Marine.Menu
 		/// The live render texture takes priority. After SaveRenderTexture it is null, so the saved
 		/// copy is used.
 		/// </summary>
-		public Texture BoardTexture { get { return ((Texture)this.boardRenderTexture) ?? (Texture)boardTexture2d; } }
+		public Texture BoardTexture { get { return ((Texture)this.boardRenderTexture) ?? boardTexture2d; } }
 		public bool IsChangeScene { get { return this.isChangeScene; } }
 
 		private void Start()

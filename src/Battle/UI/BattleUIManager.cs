@@ -2184,7 +2184,7 @@ namespace Marine.Battle.UI
 
             // バトルログの１件分を追加
             BattleLogController battleLog =
-                Instantiate(battleLogPrefab, battleLogContent, false) as BattleLogController;
+                Instantiate(battleLogPrefab, battleLogContent, false);
             battleLog.Setup(battleLogString);
 
             // １フレーム遅延させてから、一番下にスクロールさせる

@@ -300,7 +300,7 @@ namespace Marine.Menu.Achievement
         /// </summary>
         private void LinkHomePort()
         {
-            var openPageNum = (int)selectModel.LinkId;
+            var openPageNum = selectModel.LinkId;
             switch (openPageNum)
             {
                 case 1:
@@ -348,7 +348,7 @@ namespace Marine.Menu.Achievement
         /// </summary>
         private void LinkEnhance()
         {
-            var openPageNum = (int)selectModel.LinkId;
+            var openPageNum = selectModel.LinkId;
             switch (openPageNum)
             {
                 case 1:

@@ -143,7 +143,7 @@ namespace Marine.Menu.Fleet.Edit
         /// </summary>
         private void CreateShip()
         {
-            ship = Instantiate(shipIconPrefab, view.ShipBase, false) as ShipIconMiniButton;
+            ship = Instantiate(shipIconPrefab, view.ShipBase, false);
             ship.Create();
         }
 
