@@ -163,6 +163,11 @@ namespace Marine.Tests
 			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(presenter, "scroll");
 			Game.RunUntil(() => scroll.Items.Count == 3, "the blueprint list");
 
+			// Carrier E has one skill at its highest rarity and no empty slot
+			Tap(scroll.Items[1]);
+			Assert.Equal("Carrier E", Game.Get<List<ShipModel>>(presenter, "shipModelList")[1].Name);
+			Assert.Equal("1", StatusText(view, 2));
+
 			// blueprint 3 (Heavy Cruiser C) needs three, the player holds one
 			Tap(scroll.Items[2]);
 			Assert.Equal(2, Game.Get<int>(presenter, "selected"));
@@ -175,23 +180,6 @@ namespace Marine.Tests
 			Game.Tap(Game.Get<SimplePopupView>(popup, "view").OkButton.Button());
 			Game.RunUntil(() => Popup<SimplePopupPresenter>() == null, "the error popup to close");
 			Assert.Equal(starts, Calls("factory_ship_start"));
-		}
-
-		[Fact]
-		public void AShipBlueprintShowsHowManySkillsItsShipHasAtItsHighestRarity()
-		{
-			Game.Tap(FleetTop().ToShipDockButton.Button);
-			var docks = Game.Get<FactoryDockView>(Game.Get<FactoryDockShipPresenter>(Scene<FactoryDockShipManager>(SceneNames.FactoryDockShip), "presenter"), "view").Docks;
-			Game.Tap(docks[0].EmptyButton);
-			var presenter = Game.Get<FactoryShipPresenter>(Scene<FactoryShipManager>(SceneNames.FactoryShip), "presenter");
-			var view = Game.Get<FactoryBaseView>(presenter, "view");
-			var scroll = Game.Get<ScrollAssistant<ShipIconMiddle>>(presenter, "scroll");
-			Game.RunUntil(() => scroll.Items.Count == 3, "the blueprint list");
-
-			// Carrier E has one skill at its highest rarity and no empty slot
-			Tap(scroll.Items[1]);
-			Assert.Equal("Carrier E", Game.Get<List<ShipModel>>(presenter, "shipModelList")[1].Name);
-			Assert.Equal("1", StatusText(view, 2));
 		}
 
 		[Fact]

@@ -533,6 +533,9 @@ namespace Marine.Tests
 			Until<Marine.Menu.Sally.EventSelectManager>("the events");
 			var events = UnityEngine.Object.FindObjectsOfType<Marine.Menu.Sally.EventSelectButton>();
 			Assert.Single(events); // the server's one event, a daily one
+			// the event in the middle shows in full
+			Assert.Equal(1f, Game.Get<CanvasGroup>(events[0].View, "panelCanvasGroup").alpha);
+			Assert.Equal(1f, Game.Get<CanvasGroup>(events[0].View, "optionCanvasGroup").alpha);
 			Game.Tap(events[0].Button);
 			var daily = Game.Get<object>(Until<Marine.Menu.Daily.DailyStageSelectManager>("the daily stages"), "stageSelectPresenter");
 			var buttons = Game.Get<ScrollAssistant<Marine.Menu.Daily.DailyStageButton>>(daily, "scroll").Items;
@@ -548,16 +551,6 @@ namespace Marine.Tests
 			Game.ResultTo(result, "RewardsShown");
 			Game.TapResultNext(result);
 			Until<Marine.Menu.Daily.DailyStageSelectManager>("the daily stages after the battle", 30f);
-		}
-
-		[Fact]
-		public void TheEventListShowsTheEventInTheMiddleInFull()
-		{
-			Game.Tap(ToSallyTop().ToEventButton);
-			Until<Marine.Menu.Sally.EventSelectManager>("the events");
-			var view = UnityEngine.Object.FindObjectsOfType<Marine.Menu.Sally.EventSelectButton>().Single().View;
-			Assert.Equal(1f, Game.Get<CanvasGroup>(view, "panelCanvasGroup").alpha);
-			Assert.Equal(1f, Game.Get<CanvasGroup>(view, "optionCanvasGroup").alpha);
 		}
 
 		[Fact]
