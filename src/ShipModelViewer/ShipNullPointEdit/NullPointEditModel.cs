@@ -7,6 +7,8 @@ namespace Marine.ShipModelViewer.ShipNullPointEdit
     {
         /// <summary>
         /// 編集データ
+        /// Working copy of the ship's null object info; edits land here and reach SharedData only
+        /// when Save runs.
         /// </summary>
         public NullObjectTempraryAssetInfo TemporaryData { get; set; }
     }
