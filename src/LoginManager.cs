@@ -30,8 +30,8 @@ namespace Marine
         /// </summary>
         public void Start(ConnectCompletedDelegate completedEvent)
         {
-            // If the request fails, it is sent again at once, with no delay and no retry limit, so
-            // completedEvent fires only after a success.
+            // A failed request is sent again once its error popup is closed, so completedEvent
+            // fires only after a success.
             var mes = new GateOpen();
             mes.OnRequestAsObservable().Subscribe(x =>
             {
@@ -48,9 +48,16 @@ namespace Marine
                 LHDebug.Log("[GateOpen] Completed.");
             }, ex =>
             {
-                // Every error restarts the whole gate open, including errors that will never
-                // succeed, so this loop can run forever.
-                Start(completedEvent);
+                // An error of level Others shows a popup whose close restarts the gate open; the
+                // network layer has already shown any other level.
+                if (((NetworkException)ex).ErrorLevel != ErrorLevel.Others)
+                {
+                    Start(completedEvent);
+                }
+                else
+                {
+                    PopupWindowManager.NetworkError(ex.Message, () => Start(completedEvent));
+                }
             });
         }
 
@@ -72,7 +79,14 @@ namespace Marine
             }, ex =>
             {
                 // 失敗したらリトライ
-                Entry(completedEvent);
+                if (((NetworkException)ex).ErrorLevel != ErrorLevel.Others)
+                {
+                    Entry(completedEvent);
+                }
+                else
+                {
+                    PopupWindowManager.NetworkError(ex.Message, () => Entry(completedEvent));
+                }
             });
         }
 
@@ -84,7 +98,7 @@ namespace Marine
         public void Login(ConnectCompletedDelegate completedEvent)
         {
             var mes = new UserLogin();
-            // Login is also retried without limit when it fails.
+            // Login is also retried when it fails, in the same way.
             mes.OnRequestAsObservable().Subscribe(x =>
             {
                 // IsLogin and the tutorial and policy flags are set before completedEvent runs, so
@@ -101,7 +115,14 @@ namespace Marine
                 LHDebug.Log("[UserLogin] Completed.");
             }, ex =>
             {
-                Login(completedEvent);
+                if (((NetworkException)ex).ErrorLevel != ErrorLevel.Others)
+                {
+                    Login(completedEvent);
+                }
+                else
+                {
+                    PopupWindowManager.NetworkError(ex.Message, () => Login(completedEvent));
+                }
             });
         }
 

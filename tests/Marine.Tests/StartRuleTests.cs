@@ -115,6 +115,31 @@ namespace Marine.Tests
 		}
 
 		[Fact]
+		public void AnErrorOfLevelOthersOnTheGateOpenIsShownAndTheGateIsOpenedAgainWhenClosed()
+		{
+			Game.StartToTitle();
+			var calls = 0;
+			var opened = false;
+			Marine.SimplePopupView view;
+			using (Answering(300001, "gate shut", () => calls++))
+			{
+				SingletonClass<LoginManager>.Instance.Start(() => opened = true);
+
+				// Shown to the player, and not sent again while the popup is open.
+				view = Game.Get<Marine.SimplePopupView>(Shown<Marine.SimplePopupPresenter>("the error popup"), "view");
+				Assert.Equal("gate shut", view.MainLabel.text);
+				EngineLoop.RunUntil(() => false, 30);
+				Assert.Equal(1, calls);
+				Assert.False(opened);
+			}
+
+			// Closed, the gate open is sent again (now to the game's server) and completes.
+			Game.Tap(view.OkButton.Button());
+			Game.RunUntil(() => opened, "the gate open");
+			Assert.Equal(1, calls);
+		}
+
+		[Fact]
 		public void ACriticalErrorIsShownThenTheGameLogsOutToTheTitle()
 		{
 			var top = Game.StartToTitle();
@@ -228,7 +253,7 @@ namespace Marine.Tests
 
 		// Points the game's calls at a server of the test that answers each with the result code `result` and
 		// the message, in the protocol under the game's current shared key; disposed, the game's server again.
-		static IDisposable Answering(int result, string message, Action onCall)
+		internal static IDisposable Answering(int result, string message, Action onCall)
 		{
 			var key = Game.Get<NetworkActivity>(NetworkManager.Instance, "activity").SharedKey;
 			var listener = new HttpListener();
