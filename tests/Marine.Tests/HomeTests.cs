@@ -114,6 +114,20 @@ namespace Marine.Tests
 			// the footer's home port button opens the home port
 			Tap(Game.Get<FooterButtonView>(footer, "baseButton").NextButton);
 			Menu<Marine.Menu.Home.Port.HomePort.HomePortManager>("the home port");
+
+			// the back button asks for home again; an error of level Others is shown, and home is asked again once closed
+			var calls = 0;
+			using (StartRuleTests.Answering(300001, "home shut", () => calls++))
+			{
+				Tap(Game.Get<Button>(MenuCommon.Instance, "backButton"));
+				Game.RunUntil(() => Game.OpenPopup<SimplePopupPresenter>() != null, "the error popup");
+				Assert.Equal("home shut", Game.Get<SimplePopupView>(Game.OpenPopup<SimplePopupPresenter>(), "view").MainLabel.text);
+				EngineLoop.RunUntil(() => false, 30);
+				Assert.Equal(1, calls);
+			}
+			CloseSimplePopup();
+			Menu<HomeManager>("home after the error");
+			Assert.Equal(1, calls);
 			Home();
 		}
 

@@ -112,9 +112,16 @@ namespace Marine.Menu.Home
 							}
 						}, (ex) =>
 						{
-							// On any error the request is simply sent again, with no limit and no
-							// delay, so a server that keeps failing keeps this retrying.
-							this.Load(completedEvent);
+							// An error of level Others shows a popup whose close sends the request
+							// again; the network layer has already shown any other level.
+							if (((NetworkException)ex).ErrorLevel != ErrorLevel.Others)
+							{
+								this.Load(completedEvent);
+							}
+							else
+							{
+								PopupWindowManager.NetworkError(ex.Message, () => this.Load(completedEvent));
+							}
 						});
 				}
 				else
