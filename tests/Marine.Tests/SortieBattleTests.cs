@@ -527,6 +527,37 @@ namespace Marine.Tests
 		}
 
 		[Fact]
+		public void AnErrorOfLevelOthersOnTheStagesAfterATreeBattleIsShownAndTheTreeIsLoadedWhenClosed()
+		{
+			Game.Tap(ToSallyTop().ToTreeButton);
+			var tree = Until<Marine.Menu.Tree.TreeManager>("the tree");
+			Game.Tap(Game.Get<Marine.Menu.Tree.TreeFooterView>(Game.Get<object>(tree, "footerPresenter"), "view").NextButton.Button());
+			var stages = Game.Get<object>(Until<Marine.Menu.Tree.TreeStageManager>("the tree's stages"), "presenter");
+			BattleResultManager result;
+			SkipToResult(ToConfirm(Game.Get<Marine.Menu.Tree.TreeStageView>(stages, "view").OkButton), "battle_tree_play", out result);
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "ShipIconShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "RewardsShown");
+
+			// the stage list after the battle is refused (level Others): shown, and not asked again while the popup is open
+			var calls = 0;
+			using (StartRuleTests.Answering(300001, "stages shut", () => calls++))
+			{
+				Game.TapResultNext(result);
+				Game.RunUntil(() => Game.OpenPopup<Marine.SimplePopupPresenter>() != null, "the error popup");
+				Wait(30);
+				Assert.Equal(1, calls);
+			}
+			// closed, the tree is loaded again and shown
+			var view = Game.Get<Marine.SimplePopupView>(Game.OpenPopup<Marine.SimplePopupPresenter>(), "view");
+			Assert.Equal("stages shut", view.MainLabel.text);
+			Game.Tap(view.OkButton.Button());
+			Until<Marine.Menu.Tree.TreeManager>("the tree after the error", 30f);
+			Assert.Equal(1, calls);
+		}
+
+		[Fact]
 		public void TheDailyEventListsItsStagesAndItsBattleReturnsToThem()
 		{
 			Game.Tap(ToSallyTop().ToEventButton);

@@ -96,8 +96,8 @@ namespace Marine.Menu.Tree
         }
 
         /// <summary>
-        /// Errors not marked Others go to onError and are dropped silently when it is null; Others
-        /// shows a popup with no retry.
+        /// Errors go to onError; when it is null, Others shows a popup with no retry and the other
+        /// levels are dropped silently.
         /// </summary>
         public void LoadStageList(Action onCompleted, Action<NetworkException> onError = null)
         {
@@ -125,7 +125,7 @@ namespace Marine.Menu.Tree
             }, (Exception ex) =>
             {
                 NetworkException networkException = (NetworkException)ex;
-                if (networkException.ErrorLevel != ErrorLevel.Others)
+                if (networkException.ErrorLevel != ErrorLevel.Others || onError != null)
                 {
                     if (onError != null)
                     {
