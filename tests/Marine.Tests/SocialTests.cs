@@ -763,7 +763,8 @@ namespace Marine.Tests
 			Assert.Equal(1002, joined);
 			Assert.Equal(new[] { "guild_search_top", "guild_info", "guild_request" }, Calls());
 
-			// the player's guild: members with their roles, the roll rewards; a member made sub-master, then master
+			// the player's guild: members with their roles, the roll rewards; a member made sub-master (refused by the server
+			// first: told to the player and to the caller, the role kept), then master
 			Load(done => guilds.LoadIndex(1001, () => done(), null), "the player's guild");
 			var guild = guilds.Guild;
 			Assert.Equal(2, guild.MaxSubmasterCount);
@@ -771,6 +772,10 @@ namespace Marine.Tests
 				guild.MemberList.Select(m => m.Position));
 			Assert.Equal(3, guild.RollList.Length);
 			var member = guild.MemberList.First(m => m.Position == Marine.Menu.Guild.GuildMemberPosition.Normal);
+			using (StartRuleTests.Answering(300001, "not now", () => { }))
+				Load(done => member.LoadMembershipUpdate(Marine.Menu.Guild.GuildMemberPosition.SubMaster, null, () => done()), "the refused change to be reported");
+			Assert.Equal("not now", CloseMessage());
+			Assert.Equal(Marine.Menu.Guild.GuildMemberPosition.Normal, member.Position);
 			Load(done => member.LoadMembershipUpdate(Marine.Menu.Guild.GuildMemberPosition.SubMaster, () => done(), null), "the new sub-master");
 			Assert.Equal(Marine.Menu.Guild.GuildMemberPosition.SubMaster, member.Position);
 			var master = guild.Master;

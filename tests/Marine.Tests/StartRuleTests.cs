@@ -228,7 +228,7 @@ namespace Marine.Tests
 
 		// Points the game's calls at a server of the test that answers each with the result code `result` and
 		// the message, in the protocol under the game's current shared key; disposed, the game's server again.
-		static IDisposable Answering(int result, string message, Action onCall)
+		internal static IDisposable Answering(int result, string message, Action onCall)
 		{
 			var key = Game.Get<NetworkActivity>(NetworkManager.Instance, "activity").SharedKey;
 			var listener = new HttpListener();

@@ -58,11 +58,14 @@ namespace Marine.Menu.Guild
 
 							if (networkException.ErrorLevel == ErrorLevel.Others)
 							{
-								// On error the local position is left unchanged and onCompleted is
-								// never called, so the caller gets no signal that the change
-								// failed.
+								// On error the local position is left unchanged and onError tells
+								// the caller that the change failed.
 								PopupWindowManager.NetworkError(networkException.Message, null);
 
+							}
+							if (onError != null)
+							{
+								onError();
 							}
 						});
 			}
