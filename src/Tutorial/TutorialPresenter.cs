@@ -447,7 +447,20 @@ namespace Marine.Tutorial
 				AdjustManager.Instance.TrackTutorialEndEvent();
 				// TutorialManagerにイベント送信
 				this.TutorialEndEvent();
-			}, ex => Debug.LogError("TODO:エラーイベントの実装"));
+			}, ex =>
+			{
+				// The progress was raised above, so it goes back before the end is tried again: after
+				// a popup for an Others-level error, at once for any other level (already shown).
+				SingletonClass<TutorialModel>.Instance.Back();
+				if (ex.ErrorLevel == VELBEVEX.Network.ErrorLevel.Others)
+				{
+					PopupWindowManager.NetworkError(ex.Message, () => OnTutorialEnd());
+				}
+				else
+				{
+					OnTutorialEnd();
+				}
+			});
 		}
 
 		/// <summary>

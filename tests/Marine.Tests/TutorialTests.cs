@@ -253,10 +253,20 @@ namespace Marine.Tests
 			Assert.Equal(new[] { "tutorial_home", "tutorial_homeport", "tutorial_homeport_rebuild_start", "tutorial_homeport_rebuild_completed" },
 				Calls().Where(c => c.StartsWith("tutorial_")));
 
-			// the tutorial's last step, a tap, its end told to the server with the drawn ship; the player's data read
+			// the tutorial's last step, a tap, its end told to the server with the drawn ship (refused at first with an
+			// error of its own: the player is told, and the message closed sends it again); the player's data read
 			// again, the loading screen, home as after the tutorial
-			TapScreen();
+			using (StartRuleTests.Answering(300001, "not now", () => { }))
+			{
+				TapScreen();
+				Game.RunUntil(() => Game.OpenPopup<Marine.SimplePopupPresenter>() != null, "the end's error");
+			}
+			var refused = Game.Get<Marine.SimplePopupView>(Game.OpenPopup<Marine.SimplePopupPresenter>(), "view");
+			Assert.Equal("not now", refused.MainLabel.text);
+			Assert.False(GameManager.IsTutorialEnd);
+			Game.Tap(refused.OkButton.Button());
 			Game.RunUntil(() => GameManager.IsTutorialEnd, "the tutorial's end");
+			Assert.Equal(ProgressType.HomeportRebuildCompleted + 1, Progress);
 			Game.TapThroughLoading();
 			Scene<Marine.Menu.Home.HomeManager>();
 			Assert.False(Game.Get<Text>(view, "messageText").gameObject.activeInHierarchy || Game.Get<Button>(view, "blockerButton").gameObject.activeInHierarchy);
