@@ -379,12 +379,20 @@ namespace Marine.Tests
 			CloseSimplePopup();
 			Assert.Equal(received, sent("present_get").Length);
 
-			// the history tab lists what was received
+			// the history tab lists what was received: three entries, fifty a page (not the presents' two), so one page
+			var historyData = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "present_history.json")));
+			var entry = historyData["history_list"][0];
+			historyData["history_list"] = new System.Text.Json.Nodes.JsonArray(entry.DeepClone(), entry.DeepClone(), entry.DeepClone());
+			historyData["total_history_quantity"] = 3;
+			Game.Server.SetAnswer("present_history", historyData.ToJsonString());
 			var tabs = Game.Get<List<TabManager.TabData>>(Game.Get<TabManager>(box, "tabManager"), "tabDataList");
 			Tap(tabs[1].tabButton.Button);
-			var history = Game.Get<ScrollAssistant<Marine.Menu.PresentBox.PresentBoxButtonPresenter>>(Game.Get<Marine.Menu.PresentBox.PresentBoxHistoryPresenter>(box, "historyPresenter"), "scroll").Items;
-			Game.RunUntil(() => history.Count == 1, "the history");
+			var historyPresenter = Game.Get<Marine.Menu.PresentBox.PresentBoxHistoryPresenter>(box, "historyPresenter");
+			var history = Game.Get<ScrollAssistant<Marine.Menu.PresentBox.PresentBoxButtonPresenter>>(historyPresenter, "scroll").Items;
+			Game.RunUntil(() => history.Count == 3, "the history");
 			Assert.Equal("Maintenance compensation", model.HistoryList[0].PresentDescription);
+			Assert.False(Game.Get<Marine.Menu.PresentBox.PresentBoxHistoryView>(historyPresenter, "view").PageNextButton.gameObject.activeSelf);
+			Game.Server.SetAnswer("present_history", null);
 			Game.Server.Received = null;
 			Game.Server.SetAnswer("present", null);
 		}

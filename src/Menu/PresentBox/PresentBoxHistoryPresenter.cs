@@ -57,12 +57,11 @@ namespace Marine.Menu.PresentBox
 			// プレゼント情報を受け取る
 			presentBoxModel = model;
 
-			// The page size is copied from PresentPageQuantity, which history loading never sets,
-			// so it holds whatever the last gift list load left there.
+			// The page size is the history's own, which each history load sets.
 			LoadPageHistory(() => 
 			{
 				// 取得した情報をもとに表示する
-				PageItemMax = model.PresentPageQuantity;
+				PageItemMax = model.HistoryPageQuantity;
 				CreatePresentList();
 
 				// completedEvent is called with no null check, so the caller must pass one.
@@ -176,7 +175,7 @@ namespace Marine.Menu.PresentBox
 			{
 				// PageItemMax and historyList must be set before UpdateDisp, which divides by
 				// PageItemMax.
-				PageItemMax = presentBoxModel.PresentPageQuantity;
+				PageItemMax = presentBoxModel.HistoryPageQuantity;
 				historyList = presentBoxModel.HistoryList;
 				UpdateDisp();
 
