@@ -396,5 +396,44 @@ namespace Marine.Tests
 			Game.Server.Received = null;
 			Game.Server.SetAnswer("present", null);
 		}
+
+		[Fact]
+		public void ThePresentBoxAfterTheHistoryPagesByThePresentsLeft()
+		{
+			var home = Home();
+			var calls = new List<string>();
+			Game.Server.Received = (api, json) => { lock (calls) calls.Add(api + " " + json); };
+			// three presents, two a page: page 2 holds one
+			Game.Server.SetAnswer("present", PresentPage(3, "Launch gift", "Login reward"));
+			Tap(Game.Get<Button>(Game.Get<FooterPresenter>(home, "footer"), "presentButton"));
+			var box = Menu<Marine.Menu.PresentBox.PresentBoxManager>("the present box");
+			var presenter = Game.Get<Marine.Menu.PresentBox.PresentBoxPresenter>(box, "presentPresenter");
+			var buttons = Game.Get<ScrollAssistant<Marine.Menu.PresentBox.PresentBoxButtonPresenter>>(presenter, "scroll").Items;
+			Game.RunUntil(() => buttons.Count == 2, "the presents");
+			var view = Game.Get<Marine.Menu.PresentBox.PresentBoxView>(presenter, "view");
+			Game.Server.SetAnswer("present", PresentPage(3, "Event gift"));
+			Tap(view.PageNextButton);
+			Game.RunUntil(() => !buttons[1].transform.parent.gameObject.activeSelf && buttons[0].Model.PresentDescription == "Event gift", "page 2");
+
+			// the history, nine received, then back to the presents, where page 2's present is received: one page of two is left
+			var history = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "present_history.json")));
+			history["total_history_quantity"] = 9;
+			Game.Server.SetAnswer("present_history", history.ToJsonString());
+			var tabs = Game.Get<List<TabManager.TabData>>(Game.Get<TabManager>(box, "tabManager"), "tabDataList");
+			Tap(tabs[1].tabButton.Button);
+			var historyRows = Game.Get<ScrollAssistant<Marine.Menu.PresentBox.PresentBoxButtonPresenter>>(Game.Get<Marine.Menu.PresentBox.PresentBoxHistoryPresenter>(box, "historyPresenter"), "scroll").Items;
+			Game.RunUntil(() => historyRows.Count == 1, "the history");
+			Game.Server.SetAnswer("present_history", null);
+			Tap(tabs[0].tabButton.Button);
+			EngineLoop.RunUntil(() => false, 35);
+			Game.Server.SetAnswer("present", PresentPage(2, "Launch gift", "Login reward"));
+			Tap(buttons[0].Button);
+			Game.RunUntil(() => Game.OpenPopup<SimplePopupPresenter>() != null, "the received present");
+			CloseSimplePopup();
+			Game.RunUntil(() => { lock (calls) return calls.Count(c => c.StartsWith("present ")) == 3; } , "the page reloaded after receiving");
+			lock (calls) Assert.Contains("\"page\":1", calls.Last(c => c.StartsWith("present ")));
+			Game.Server.Received = null;
+			Game.Server.SetAnswer("present", null);
+		}
 	}
 }

@@ -148,7 +148,7 @@ namespace Marine.Menu.PresentBox
 		private void UpdateDisp()
 		{
 			// ヒストリー情報
-			int numAll = presentBoxModel.TotalPresentQuantity;
+			int numAll = presentBoxModel.TotalHistoryQuantity;
 			// 最大ページ数を決め
 			pageMax = (numAll -1) / PageItemMax + 1;
 			// もしズレてたら修正する

@@ -143,8 +143,8 @@ namespace Marine.Menu.PresentBox
 		public void SetHistory(VELBEVEX.Network.PresentHistory.ResponseBody.BasicData data)
 		{
 			// プレゼントリストに引数の情報を紐づける
-			TotalPresentQuantity = data.TotalHistoryQuantity;
-			LimitPresentQuantity = data.LimitHistoryQuantity;
+			TotalHistoryQuantity = data.TotalHistoryQuantity;
+			LimitHistoryQuantity = data.LimitHistoryQuantity;
 			HistoryPageQuantity = data.PageQuantity;
 			int prNum = data.HistoryList.Length;
 			HistoryList = new PresentHistoryModel[prNum];
