@@ -146,6 +146,9 @@ namespace Marine.Tests
             Game.Tap(view.HpUpButton);
             Assert.Equal(start + 10, model.HpReadctiveProperty.Value);
             Assert.Equal((start + 10).ToString(), view.HpTextField.text);
+            // an edit ended with words changes nothing, and the next number still reaches the model
+            view.HpTextField.text = "abc";
+            view.HpTextField.onEndEdit.Invoke("abc");
             view.HpTextField.text = "25";
             view.HpTextField.onEndEdit.Invoke("25");
             Game.Tap(view.HpUpButton);

@@ -22,9 +22,8 @@ namespace VELBEVEX.Mvrp.Example
                 view.HpTextField.text = x.ToString();
             }).AddTo(this);
 
-            // Non-numeric text makes int.Parse throw. The error is logged and this stream ends, so
-            // later edits are no longer read.
-            view.HpTextField.OnEndEditAsObservable().Select(int.Parse).Subscribe(x =>
+            // Non-numeric text is skipped, so the stream stays open and later edits are still read.
+            view.HpTextField.OnEndEditAsObservable().Where(text => int.TryParse(text, out _)).Select(int.Parse).Subscribe(x =>
             {
                 ExampleModel.Instance.HpReadctiveProperty.Value = x;
             }, ex =>
