@@ -101,9 +101,8 @@ namespace Marine.Battle
                 lowPolyAirModelObservable.Subscribe(lowPrefab =>
                 {
                     airPrefabList.Add(lowPrefab);
-                    // Add throws if this model index is already a key, so the index array must
-                    // hold no duplicates.
-                    airplaneAirPrefabsDictionary.Add(modelIndex, airPrefabList);
+                    // Set, not added, so a retry after a failed ground load replaces this entry.
+                    airplaneAirPrefabsDictionary[modelIndex] = airPrefabList;
 
                     List<GameObject> groundPrefabList = new List<GameObject>();
                     highPolyGroundModelObservable.Subscribe(groundHighPrefab =>
@@ -113,9 +112,8 @@ namespace Marine.Battle
                         {
                             groundPrefabList.Add(groundLowPrefab);
                             airplaneGroundPrefabsDictionary.Add(modelIndex, groundPrefabList);
-                            // Only the last model sets the done flag. If any load errors, the
-                            // error is logged and the chain stops, so the flag is never set and
-                            // the completion callback never fires.
+                            // Only the last model sets the done flag. A load error shows the
+                            // asset load error popup, whose close retries this model.
                             if (planeModelCurrentIndex < planeModelIndexArray.Length - 1)
                             {
                                 planeModelCurrentIndex++;
@@ -128,18 +126,22 @@ namespace Marine.Battle
                         }, ex =>
                         {
                             VELBEVEX.LHDebug.Log(ex.Message);
+                            PopupWindowManager.AssetLoadError(ex.Message, () => LoadAirPlaneModel());
                         });
                     }, ex =>
                     {
                         VELBEVEX.LHDebug.Log(ex.Message);
+                        PopupWindowManager.AssetLoadError(ex.Message, () => LoadAirPlaneModel());
                     });
                 }, ex =>
                 {
                     VELBEVEX.LHDebug.Log(ex.Message);
+                    PopupWindowManager.AssetLoadError(ex.Message, () => LoadAirPlaneModel());
                 });
             }, ex =>
             {
                 VELBEVEX.LHDebug.Log(ex.Message);
+                PopupWindowManager.AssetLoadError(ex.Message, () => LoadAirPlaneModel());
             });
         }
 

@@ -478,6 +478,54 @@ namespace Marine.Tests
 		}
 
 		[Fact]
+		public void AnAircraftModelThatFailsToLoadShowsTheLoadErrorWhoseCloseLoadsItAgain()
+		{
+			var confirm = ToConfirm(View(ToArea()).OkButton);
+			// the first ship a carrier of country 1: its aircraft are models 13 and 3, not there yet
+			var play = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "api", "battle_quest_play.json")));
+			play["player"]["is_skip"] = true;
+			play["player"]["ship_list"][0]["category"] = 2;
+			play["player"]["ship_list"][0]["base_airplane_quantity"] = 10;
+			var airplanes = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "Airplanes");
+			var models = new[] { "13", "03" }.SelectMany(n => new[] { "High/gaoff_", "Low/gaoff_", "High/gaon_", "Low/gaon_" }.Select(q => System.IO.Path.Combine(airplanes, q + n))).ToArray();
+			Game.Setup();
+			Game.Server.SetAnswer("battle_quest_play", play.ToJsonString());
+			try
+			{
+				Game.Tap(Game.Get<Marine.Menu.Sally.Confirm.SallyConfirmView>(confirm, "view").SallyButton.Button());
+				Game.RunUntil(() => Popup<SimplePopupPresenter>() != null, "the asset load error", 30f);
+				var popup = Game.Get<SimplePopupView>(Popup<SimplePopupPresenter>(), "view");
+				Assert.Equal("Error.AssetLoadErrorNull", popup.MainLabel.text);
+				Assert.Null(Game.Find<Marine.Battle.UI.BattleUIManager>());
+
+				// once the models can be had, the popup's close loads them and the battle starts
+				foreach (var model in models)
+				{
+					System.IO.Directory.CreateDirectory(model);
+					System.IO.File.Copy(System.IO.Path.Combine(airplanes, "High", "gaoff_11", "AssetInfo.json"), System.IO.Path.Combine(model, "AssetInfo.json"));
+				}
+				Game.Tap(popup.OkButton.Button());
+				Game.RunUntil(() => Game.Find<Marine.Battle.UI.BattleUIManager>() != null, "the battle", 30f);
+			}
+			finally
+			{
+				Game.Server.SetAnswer("battle_quest_play", null);
+				foreach (var model in models.Where(System.IO.Directory.Exists)) System.IO.Directory.Delete(model, true);
+			}
+			Wait(60);
+			Game.Tap(Game.Get<Button>(Game.Find<Marine.Battle.UI.BattleUIManager>(), "skipButton"));
+			Game.RunUntil(() => Game.Find<BattleResultManager>() != null, "the skipped battle's result", 30f);
+			var result = Game.Find<BattleResultManager>();
+			Game.ResultTo(result, "RankShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "ShipIconShown");
+			Game.TapResultNext(result);
+			Game.ResultTo(result, "RewardsShown");
+			Game.TapResultNext(result);
+			Until<Marine.Menu.Stage.Area.AreaManager>("the area after the battle", 30f);
+		}
+
+		[Fact]
 		public void AfterASortieOfAnEarlierStageTheStageListComesBackOnThatStage()
 		{
 			var area = ToArea();
