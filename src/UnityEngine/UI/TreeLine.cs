@@ -88,11 +88,13 @@ namespace UnityEngine.UI
 		{
 			if (animationMaterial == null)
 			{
-				// The first call swaps in a per-instance copy of onMaterial, so setting _CutoutX
-				// affects only this line and the line stays on that copy afterwards.
+				// The first call makes a per-instance copy of onMaterial, so setting _CutoutX
+				// affects only this line.
 				animationMaterial = Instantiate(onMaterial);
-				material = animationMaterial;
 			}
+			// Every call puts the line back on that copy, as SetPosition may have swapped in the
+			// shared material.
+			material = animationMaterial;
 
 			Vector3 mesh		= endPos - startPos;
 			float meshWidth		= Mathf.Abs(mesh.x);
